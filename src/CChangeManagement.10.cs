@@ -11,6 +11,8 @@ using WSecurity;
 using WMsg;
 using Workflow;
 using Utilities;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {

@@ -14,6 +14,8 @@ using System.Globalization;
 using WMsg;
 using Search;
 using DCRBL;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 namespace ChangeManagement
 {
     public partial class CChangeManagement

@@ -11,6 +11,7 @@ using System.Drawing.Design;
 using DevExpress.Utils;
 using Nucleus_GateWay;
 using Lassalle.Flow;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Utilities;
 using System.ComponentModel;
 using Nucleus_GateWay;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 namespace ChangeManagement
 {
     public partial class CChangeManagement

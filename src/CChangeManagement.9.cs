@@ -11,6 +11,7 @@ using NumberGenerator;
 
 using WSecurity;
 using WMsg;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {

@@ -7,6 +7,8 @@ using Shared;
 using WBizLogics;
 using Utilities;
 using Workflow;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 
 namespace ChangeManagement

@@ -38,7 +38,7 @@ namespace ChangeManagement
             DataSet dsData2 = null;
             int iCurrentVersionOfDoc = 0;
             int iVersion = 0;
-            string sErrMsg;
+            string sErrMsg = string.Empty;
             string sCRRefNo = "";
           
             WBizLogics.CBom obom = new WBizLogics.CBom();
@@ -61,7 +61,7 @@ namespace ChangeManagement
                 EDOC_STATUS enumdocStatus = EDOC_STATUS.COPIED ;
                 EDCR_STATUS enumDCRStatus = EDCR_STATUS.SHIPPED /*Fast Track*/;
 
-                enumdocStatus = oOrderPublicTools.CanHaveChangeRequestForBOM(iBOM_ID, out iDCR_ID, out enumDCRStatus); 
+                enumdocStatus = oOrderPublicTools.CanHaveChangeRequestForBOM(iBOM_ID, ref iDCR_ID, ref enumDCRStatus); 
                 if (enumdocStatus == EDOC_STATUS.COPIED)
                     return;
 
@@ -245,7 +245,7 @@ namespace ChangeManagement
 
                 #region CCF Front Loading
 
-                iRights = oOrderPublicTools.CreateNewDCR(iBOM_ID, EDCR_ORIGINS.Direct , out enumdocStatus, out iDCR_ID, dsData, 0, out sErrMsg, (int)UPDATE_IN.BOM, sCRRefNo, true, oDsUpdateFlag  );
+                iRights = oOrderPublicTools.CreateNewDCR(iBOM_ID, EDCR_ORIGINS.Direct , ref enumdocStatus, ref iDCR_ID, dsData, 0, ref sErrMsg, (int)UPDATE_IN.BOM, sCRRefNo, true, oDsUpdateFlag  );
 
                 if (iRights == -1)
                 {
@@ -254,7 +254,7 @@ namespace ChangeManagement
                     return;
                 }
 
-                iRights = oCMHeader.FillData(out dsData, iDCR_ID, enumDCRStatus, out sErrMsg);
+                iRights = oCMHeader.FillData(ref dsData, iDCR_ID, enumDCRStatus, ref sErrMsg);
                 if (iRights != 1)
                     throw new Exception(sErrMsg);
                 
@@ -401,7 +401,7 @@ namespace ChangeManagement
                 if (bIsAutoGen)
                 {
                     NumberGenerator.NumberGen oNumberGenerator = new NumberGenerator.NumberGen(ref oTools);
-                    iRights = oNumberGenerator.Generate(Convert.ToInt32(Shared.NucleusEnumerators.Nucleus_Objects.COMPANY), "MODULE", System.Type.Missing, out sDcrRefNo, out sErrMsg, dsValues, out oDsUpdateFlag, out iAuditFlag, false);
+                    iRights = oNumberGenerator.Generate(Convert.ToInt32(Shared.NucleusEnumerators.Nucleus_Objects.COMPANY), "MODULE", System.Type.Missing, ref sDcrRefNo, ref sErrMsg, dsValues, ref oDsUpdateFlag, ref iAuditFlag, false);
                     if (iRights < 1)
                     {
                         return;

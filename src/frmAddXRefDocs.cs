@@ -14,6 +14,7 @@ using System.Data;
 using System.Reflection;
 using Shared;
 using DevExpress.XtraTreeList.Nodes;
+using Enumerators = Shared.Enumerators;
 
 namespace ChangeManagement
 {

@@ -23,6 +23,7 @@ using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraTreeList.Columns;
 using System.Globalization;
+using Enumerators = Shared.Enumerators;
 
 
 

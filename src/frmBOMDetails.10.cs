@@ -26,6 +26,8 @@ using Utilities;
 using PartMaster;
 using NumberGenerator;
 using RevisionManagement;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {
@@ -383,7 +385,7 @@ namespace ChangeManagement
         {
             try
             {
-                Tools.AllowOnlyNumbersOnKeyPress(sender, e, true);
+                Shared.Tools.AllowOnlyNumbersOnKeyPress(sender, e, true);
             }
             catch (Exception ex)
             {

@@ -9,6 +9,7 @@ using WBizLogics;
 using BOM;
 using Utilities;
 using Shared;
+using Enumerators = Shared.Enumerators;
 
 namespace ChangeManagement
 {

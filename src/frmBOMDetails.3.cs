@@ -44,7 +44,7 @@ namespace ChangeManagement
 
                                 }
                                 EnableDisableControls();
-                                CPartMaster oCPartMaster = new CPartMaster();
+                                WBizLogics.CPartMaster oCPartMaster = new WBizLogics.CPartMaster();
 
                                 drSelect = oDsBomChildDetails.Tables[0].Rows.Find(viTemID);
                                 if (drSelect == null)

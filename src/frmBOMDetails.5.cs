@@ -239,7 +239,7 @@ namespace ChangeManagement
                     }
                     if (sWhereCond != "")
                     {
-                        if (oCBOM.GetBOMHdrDetails(sWhereCond, "", ref oDsBomHdr, ref sErr) != -1)
+                        if ((int)oCBOM.GetBOMHdrDetails(sWhereCond, "", ref oDsBomHdr, ref sErr) != -1)
                         {
                             if (oDsBomHdr != null && oDsBomHdr.Tables.Count > 0 && oDsBomHdr.Tables[0].Rows.Count > 0)
                             {

@@ -230,7 +230,7 @@ namespace ChangeManagement
                             rsErr = string.Empty;
 
                             oTools.Msg("Saving Data.");
-                            if (CAccessGateway.GetNextID("NEXT_ITEM_ID", "SYS_COUNTERS", ref iItem_id, ref sErr) == -1)
+                            if ((int)CAccessGateway.GetNextID("NEXT_ITEM_ID", "SYS_COUNTERS", ref iItem_id, ref sErr) == -1)
                             {
                                 throw new Exception(sErr);
                             }

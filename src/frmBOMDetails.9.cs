@@ -21,6 +21,7 @@ using WMstLogics;
 using MOM;
 using System.Linq;
 using ChangeManagement.Properties;
+using Enumerators = Shared.Enumerators;
 
 namespace ChangeManagement
 {
@@ -117,7 +118,7 @@ namespace ChangeManagement
             string sGenKeys = string.Empty;
             int iRet = -1;
             LevelTools oLevelTools = new LevelTools(ref oTools);
-            CPartMaster oPartMaster = new CPartMaster();
+            WBizLogics.CPartMaster oPartMaster = new WBizLogics.CPartMaster();
             cPlant oPlant = new cPlant(ref oTools);
             DataSet dsPartAttributes = new DataSet();
             DataTable dtAttributes = null;

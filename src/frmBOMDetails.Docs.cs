@@ -8,6 +8,7 @@ using WSecurity;
 using WMsg;
 using Document;
 using DevExpress.XtraGrid.Views.Grid;
+using Enumerators = Shared.Enumerators;
 
 #endregion
 

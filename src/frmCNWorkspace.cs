@@ -1,4 +1,5 @@
 using  Shared;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 namespace ChangeManagement
 {
 	#region Using Directives...
@@ -22,6 +23,7 @@ namespace ChangeManagement
 	using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 	using Utilities;
 	using WSecurity;
+	using Tools = Shared.Tools;
 	using WMsg;
 	using System.IO;
 	using System.Threading;

@@ -11,6 +11,7 @@ using System.Data.SqlClient;
 using DevExpress.XtraEditors; using WConstants; using Wm.Extensions;
 using DevExpress.XtraSplashScreen;
 using Utilities;
+using Enumerators = Shared.Enumerators;
 
 #endregion
 namespace ChangeManagement

@@ -32,6 +32,8 @@ using Document;
 using MOMBL;
 using WBizLogics;
 using Tools = Shared.Tools;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {

@@ -10,6 +10,7 @@ using Lassalle.Flow;
 using Shared;
 using Utilities;
 using WSecurity;
+using Enumerators = Shared.Enumerators;
 
 namespace ChangeManagement
 {

@@ -17,6 +17,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using System.Drawing.Imaging;
 using CheckList;
 using Shared;
+using Shared.Enumerators.ChangeManagement;
 using ClsLevelStatus = LevelManager.Status;
 using WBipSecurity = WSecurity.Security;
 

@@ -27,13 +27,13 @@ using Shared.Enumerators.ECO;
 using DevExpress.XtraTreeList.Columns;
 using Shared.Enumerators.WorkFLow;
 using Shared.NucleusEnumerators;
-using Shared.Constants;
 using Shared;
 using CheckList;
 using LevelManager;
 using WMsg;
 
 using Nucleus_GateWay;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 #endregion
 
@@ -97,7 +97,7 @@ namespace ChangeManagement
 
                     if (oTools != null && saQuery[0]!=null)
                     {
-                        if (oTools.GetData(oTools.Native, saQuery, out oDsBoms, out sErrorMessage) != (int)DbReturnValue.eOK)
+                        if (oTools.GetData(oTools.Native, saQuery, ref oDsBoms, ref sErrorMessage) != (int)DbReturnValue.eOK)
                         {
                             throw (new Exception(sErrorMessage));
                         }
@@ -184,7 +184,7 @@ namespace ChangeManagement
 
                 if (oNewSecurity == null)
                     oNewSecurity = new CSecurity(ref oTools);
-                bRight = this.oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.eChangeManagement, -1, oTools.LoginName, CSecurity.SecurityAccess.Write, out sErrMsg);
+                bRight = this.oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.eChangeManagement, -1, oTools.LoginName, CSecurity.SecurityAccess.Write, ref sErrMsg);
                 if (!bRight)
                 {
                     if (sErrMsg.Length > 0)
@@ -192,13 +192,13 @@ namespace ChangeManagement
                     return;
                 }
 
-                EDOC_STATUS eDocStatus = EDOC_STATUS.eStatusUnabletoCreate;
+                Shared.Enumerators.ChangeManagement.EDOC_STATUS eDocStatus = Shared.Enumerators.ChangeManagement.EDOC_STATUS.eStatusUnabletoCreate;
 
                 EDCR_STATUS eStatus = EDCR_STATUS.eRelease;
 
                 DCRBL.CRPublicTools objDCRPublicTools = new DCRBL.CRPublicTools(ref oTools);
 
-                eDocStatus = (EDOC_STATUS)objDCRPublicTools.CanHaveChangeRequestForPart(iObjID, out iCRID, out eStatus);
+                eDocStatus = (Shared.Enumerators.ChangeManagement.EDOC_STATUS)objDCRPublicTools.CanHaveChangeRequestForPart(iObjID, ref iCRID, ref eStatus);
 
                 if (iCRID == this.iDCR_ID)
                 {
@@ -206,13 +206,13 @@ namespace ChangeManagement
                     return;
                 }
                 else
-                    if (eDocStatus == EDOC_STATUS.eUnderChangeRequest)
+                    if (eDocStatus == Shared.Enumerators.ChangeManagement.EDOC_STATUS.eUnderChangeRequest)
                     {
                         MessageBox.Show(MsgManager.GetMessage("M_3449"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }
 
-                if (eDocStatus != EDOC_STATUS.eForChangeChange)
+                if (eDocStatus != Shared.Enumerators.ChangeManagement.EDOC_STATUS.eForChangeChange)
                 {
                     return;
                 }
@@ -221,7 +221,7 @@ namespace ChangeManagement
                 DataSet oDsTmp = new DataSet();
                 saSection_Mst[0] = "*,Select GENO_KEY from PART_MASTER where PART_ID=" + iObjID;
 
-                int iStatus = oTools.GetData(oTools.Native, saSection_Mst, out oDsTmp, out sErrMsg);
+                int iStatus = oTools.GetData(oTools.Native, saSection_Mst, ref oDsTmp, ref sErrMsg);
                 if (iStatus != (int)DbReturnValue.eOK)
                     throw (new Exception(sErrMsg));
 
@@ -235,9 +235,9 @@ namespace ChangeManagement
                 }
 
                 Int32.TryParse(oDsTmp.Tables[0].Rows[0]["GENO_KEY"].ToString(), out pGeno);
-                iStatus = this.oTools.GetDate(out sCurrentDate, out sErrMsg);
+                iStatus = this.oTools.GetDate(ref sCurrentDate, ref sErrMsg);
                 saSection_Mst[0] = "*, select PART_NO,PART_DESC,PM.INT_REV_NO,EXTERNAL_REV_NO from PART_MASTER PM,REV_SERIES_DTL_MSTR RS WHERE   PM.REV_SERIES_ID=RS.REV_SERIES_ID AND  PM.INT_REV_NO=RS.INTERNAL_REV_NO AND PART_ID=" + iObjID; ;
-                iStatus = oTools.GetData(oTools.Native, saSection_Mst, out oDsTemp, out sErrMsg);
+                iStatus = oTools.GetData(oTools.Native, saSection_Mst, ref oDsTemp, ref sErrMsg);
                 if (iStatus != (int)DbReturnValue.eOK)
                     throw (new Exception(sErrMsg));
 
@@ -276,8 +276,8 @@ namespace ChangeManagement
                 if (oDsCRRequests == null)
                     return;
 
-                iRetVal = objDCRPublicTools.CreateNewDCR(iObjID, EDCR_ORIGINS.DesignChange_Part, out eStatus, out this.iDCR_ID,
-                                                    oDsCRRequests, (int)EDCRRequests.ePart, out sErrMsg, (int)EDOC_TYPE.eDCR, this.sCR_Ref_No,
+                iRetVal = objDCRPublicTools.CreateNewDCR(iObjID, EDCR_ORIGINS.DesignChange_Part, ref eDocStatus, ref this.iDCR_ID,
+                                                    oDsCRRequests, (int)EDCRRequests.ePart, ref sErrMsg, (int)EDOC_TYPE.eDCR, this.sCR_Ref_No,
                                                     false, oDsTemp.Copy());
 
                 if (iRetVal == -1)
@@ -333,8 +333,8 @@ namespace ChangeManagement
             NumberGenerator.NumberGen oGenerator = new NumberGenerator.NumberGen(ref oTools);
             iStatus = oGenerator.Generate(Convert.ToInt32(NucleusEnumerators.Nucleus_Objects.eChangeManagement),
                                                     "MODULE", System.Type.Missing,
-                                                    out sDcrRefNo,
-                                                    out sErrMessage, oNewDs, ref oDsUpdateFlag, out iDocType, false);
+                                                    ref sDcrRefNo,
+                                                    ref sErrMessage, oNewDs, ref oDsUpdateFlag, ref iDocType, false);
 
             if (iStatus < 1)
             {
@@ -382,7 +382,7 @@ namespace ChangeManagement
             if (oDsDcrRequests.Tables["DCR_DETAILS"].Rows[0]["ROUTING_TYPE"].ToString() == ""
                 || Convert.ToInt32(oDsDcrRequests.Tables["DCR_DETAILS"].Rows[0]["ROUTING_TYPE"].ToString()) != (int)EDCR_WORKFLOW.eWatership)
                 return;
-            if (oChangeManagement.HasWorkFlow(iDCR_ID, false, out isControlled, out sErrorMessage) == false)
+            if (oChangeManagement.HasWorkFlow(iDCR_ID, false, ref isControlled, ref sErrorMessage) == false)
             {
                 return;
             }
@@ -391,7 +391,7 @@ namespace ChangeManagement
                 DataSet dtCheck = new DataSet();
                 saQuery[0] = "*,select COUNT(*) CT FROM CR_BOARD_ROUTING_DETAILS WHERE cr_id=" + iDCR_ID + " and ESCAL_STATUS=0 AND LOGIN_NAME= N'" + (oTools.LoginName ?? string.Empty).Replace("'", "''") + "' and USER_TYPE=1";
                 saQuery[1] = "*,select COUNT(*) CT FROM CR_BOARD_ROUTING_DETAILS WHERE cr_id=" + iDCR_ID + " and ESCAL_STATUS=0 AND (COMMENTS='' OR COMMENTS IS NULL)";
-                iStatus = oTools.GetData(oTools.Native, saQuery, out dtCheck, out sErrorMessage);
+                iStatus = oTools.GetData(oTools.Native, saQuery, ref dtCheck, ref sErrorMessage);
                 if (iStatus != (int)DbReturnValue.eOK)
                     return;
                 if (!(dtCheck != null && dtCheck.Tables.Count >= 1 && dtCheck.Tables[0].Rows.Count >= 0) || dtCheck.Tables[1].Rows.Count < 1)
@@ -425,7 +425,7 @@ namespace ChangeManagement
                     NucleusEnumerators.ReturnCode_Nucleus iRetVal = NucleusEnumerators.ReturnCode_Nucleus.eFatalError;
                     NucleusEnumerators.SecurityAccess oSecurityAccess = NucleusEnumerators.SecurityAccess.eNoAccess;
                     sErrorMessage = string.Empty;
-                    iRetVal = oCSecurity.CheckSecurity<NucleusEnumerators.ChangeRequest.Security>(iDCR_ID, NucleusEnumerators.Nucleus_Objects.eChangeManagement, NucleusEnumerators.ChangeRequest.Security.EscalateDCR, oTools.LoginName, out oSecurityAccess, out sErrorMessage);
+                    iRetVal = oCSecurity.CheckSecurity<NucleusEnumerators.ChangeRequest.Security>(iDCR_ID, NucleusEnumerators.Nucleus_Objects.eChangeManagement, NucleusEnumerators.ChangeRequest.Security.EscalateDCR, oTools.LoginName, ref oSecurityAccess, ref sErrorMessage);
 
                     if (iRetVal == NucleusEnumerators.ReturnCode_Nucleus.eBusinessRuleViolation)
                     {
@@ -451,7 +451,7 @@ namespace ChangeManagement
 
                         return;
                     }
-                    if (oChangeManagement.HasWorkFlow(iDCR_ID, false, out isControlled, out sErrorMessage) == false)
+                    if (oChangeManagement.HasWorkFlow(iDCR_ID, false, ref isControlled, ref sErrorMessage) == false)
                     {
                         MessageBox.Show(oTools.GetMessage(MsgManager.GetMessage("M_4480"), 305084, true),
                                       oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -505,7 +505,7 @@ namespace ChangeManagement
 
                     saQuery[1] = "*,select EXPECT_COMP_DATE from CR_MST where  cr_id=" + iDCR_ID;
 
-                    iRetVal = oTools.GetData(oTools.Native, saQuery, out oDsRequestFlag, out sErrorMessage);
+                    iRetVal = oTools.GetData(oTools.Native, saQuery, ref oDsRequestFlag, ref sErrorMessage);
                     if (iRetVal != (int)DbReturnValue.eOK)
                     {
                         return;
@@ -516,7 +516,7 @@ namespace ChangeManagement
                     if (oNewSecurity == null)
                         oNewSecurity = new CSecurity(ref oTools);
                     bRight = this.oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.eChangeManagement,
-                        -1, oTools.LoginName, CSecurity.SecurityAccess.eDCR_ExpComDate, out sErrorMessage);
+                        -1, oTools.LoginName, CSecurity.SecurityAccess.eDCR_ExpComDate, ref sErrorMessage);
 
                     if (!bRight)
                     {
@@ -610,7 +610,7 @@ namespace ChangeManagement
                     if (oNewSecurity == null)
                         oNewSecurity = new CSecurity(ref oTools);
                     bRight = this.oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.eChangeManagement,
-                        -1, oTools.LoginName, CSecurity.SecurityAccess.eDCR_ExpComDate, out sErrorMessage);
+                        -1, oTools.LoginName, CSecurity.SecurityAccess.eDCR_ExpComDate, ref sErrorMessage);
 
                     if (!bRight)
                     {
@@ -628,7 +628,7 @@ namespace ChangeManagement
                             saQuery[0] = "*,select count(*) from CR_REQUESTS where cr_id=" + iDCR_ID + " and  object_id=" +
                                 iObjectId + " and object_type=" + iObjectType + " and request_by= N'" + (oTools.LoginName ?? string.Empty).Replace("'", "''") + "'";
 
-                            iRetVal = oTools.GetData(oTools.Native, saQuery, out oDsRequestFlag, out sErrorMessage);
+                            iRetVal = oTools.GetData(oTools.Native, saQuery, ref oDsRequestFlag, ref sErrorMessage);
                             if (iRetVal != (int)DbReturnValue.eOK)
                             {
                                 return;
@@ -712,11 +712,11 @@ namespace ChangeManagement
                         MessageBoxIcon.Information);
                     return;
                 }
-                if (oChangeManagement.HasWorkFlow(iDCR_ID, false, out bControlled, out sErrMsg))
+                if (oChangeManagement.HasWorkFlow(iDCR_ID, false, ref bControlled, ref sErrMsg))
                 {
                     sErrMsg = string.Empty;
 
-                    if (UserInCurrentWorkFlowStage(false, out sErrMsg) == false)
+                    if (UserInCurrentWorkFlowStage(false, ref sErrMsg) == false)
                     {
                         MessageBox.Show(MsgManager.GetMessage("M_4396"), oTools.ApplicationName, MessageBoxButtons.OK,
                             MessageBoxIcon.Information);
@@ -726,7 +726,7 @@ namespace ChangeManagement
                 eDcrOrigin = EDCR_ORIGINS.DCR;
 
                 // adding documents
-                iRetVal=oDocumentTools.Get_Documents(CorrespondenceDisplayMode.WIP, out oDsDocuments, out sErrMsg, "CR");
+                iRetVal=oDocumentTools.Get_Documents(CorrespondenceDisplayMode.WIP, ref oDsDocuments, ref sErrMsg, "CR");
 
                 if (iRetVal == (int)DbReturnValue.eOK && oDsDocuments!=null && oDsDocuments.Tables.Count>0 &&
                     oDsDocuments.Tables[0].Rows.Count>0)

@@ -109,7 +109,7 @@ namespace ChangeManagement
                     if (iReturn != 1)
                         return;
                     // sDate supplies the CR_RAISED_ON value written into the row below.
-                    iReturn = oTools.GetDate(out sDate, out sError);
+                    iReturn = oTools.GetDate(ref sDate, ref sError);
                     // ISNULL makes USER_REV_NO_VALUE fall back to REV_NO_VALUE, so that column is
                     // filled even when no user revision value is stored. REV_NO_VALUE is also read
                     // as USER_REV_NO, and INT_REV_NO as REVISION_NO.
@@ -117,7 +117,7 @@ namespace ChangeManagement
 
                     // A failed read is turned into an exception, so the catch below shows and logs
                     // sError; an empty result returns without a message.
-                    iReturn = oTools.GetData(oTools.Native, sSQL, out oDsDocs, out sError);
+                    iReturn = oTools.GetData(oTools.Native, sSQL, ref oDsDocs, ref sError);
                     if (iReturn != 1)
                         throw (new Exception(sError));
                     if (oDsDocs == null)
@@ -185,7 +185,7 @@ namespace ChangeManagement
                 // CreateNewDCR writes the new id into the iDCR_ID field. A result of -1 with an
                 // empty sError ends without any message; a non-empty sError is thrown to the
                 // catch.
-                iReturn = oCCRP.CreateNewDCR(Shared.Enumerators.ChangeManagement.EDCR_ORIGINS.NEW, out iDCR_ID, oDsSecurity, 1, false, oDsErrors, out sError);
+                iReturn = oCCRP.CreateNewDCR(Shared.Enumerators.ChangeManagement.EDCR_ORIGINS.NEW, ref iDCR_ID, oDsSecurity, 1, false, oDsErrors, ref sError);
                 if (iReturn == -1)
                 {
                     if (sError.Trim() != "")
@@ -291,7 +291,7 @@ namespace ChangeManagement
                 BOM.BOMUtilities oBOMUtilities = new BOM.BOMUtilities(ref this.oTools);
                 // Only the first row of the returned table is used. Int32.Parse throws on a
                 // non-numeric BOM_ID, which the catch below reports.
-                iReturn = oBOMUtilities.Get_BOM(WBizLogics.CEnum.BOMCategory.CHANGE_REQUEST, out ds, out sMessage, ChangeRequest : "CR");
+                iReturn = oBOMUtilities.Get_BOM(WBizLogics.CEnum.BOMCategory.CHANGE_REQUEST, ref ds, ref sMessage, ChangeRequest : "CR");
                 if ((iReturn == 1) && (ds != null && ds.Tables.Count > 0) && (ds.Tables[0].Rows.Count > 0))
                 {
                     iBOMId = (Int32.Parse(ds.Tables[0].Rows[0]["BOM_ID"].ToString()));
@@ -361,7 +361,7 @@ namespace ChangeManagement
                 // Write access on BOM_HEADER is checked for the current login; when sMessage is
                 // empty, the refusal shows nothing.
                 bRight = oNewSecurity.SM_CheckSecurity(Shared.NucleusEnumerators.Nucleus_Objects.BOM_HEADER, -1, this.oTools.LoginName,
-                                                        WSecurity.CSecurity.SecurityAccess.SECURITY_WRITE, out sMessage);
+                                                        WSecurity.CSecurity.SecurityAccess.SECURITY_WRITE, ref sMessage);
                 if (!bRight)
                 {
                     if (sMessage.Length > 0) MessageBox.Show(sMessage, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -372,7 +372,7 @@ namespace ChangeManagement
                 // returned through out here never changes the form's own status.
                 Shared.Enumerators.ChangeManagement.EDCR_STATUS eDcrStatus = (Shared.Enumerators.ChangeManagement.EDCR_STATUS)6;
                 CRPublicTools oCCRP = new CRPublicTools(ref this.oTools);
-                EdocStatus = oCCRP.CanHaveChangeRequestForBOM(iObjID, out iDCRId, out eDcrStatus);
+                EdocStatus = oCCRP.CanHaveChangeRequestForBOM(iObjID, ref iDCRId, ref eDcrStatus);
 
                 // A BOM already on this same request is refused as a duplicate.
                 if (iDCRId == iDCR_ID)
@@ -395,7 +395,7 @@ namespace ChangeManagement
                 sMessage = string.Empty;
                 // The BOM must resolve to a part; any return code other than SUCCESSFUL stops the
                 // add with message M_6064.
-                if (oBom.GetPartGenokeyByBOM(iObjID, ref iPartGenokey, out sPartNo, out sMessage) == CEnum.ReturnCodes.SUCCESSFUL)
+                if (oBom.GetPartGenokeyByBOM(iObjID, ref iPartGenokey, ref sPartNo, ref sMessage) == CEnum.ReturnCodes.SUCCESSFUL)
                 {
                 }
                 else
@@ -406,13 +406,13 @@ namespace ChangeManagement
                 }
 
 
-                iReturn = oTools.GetDate(out sDate, out sMessage);
+                iReturn = oTools.GetDate(ref sDate, ref sMessage);
                 // Joins the BOM header to its parent part, its usage and its revision series on
                 // the internal revision number. A BOM with no matching row in any of those tables
                 // comes back empty, and the method returns.
                 sSQL[0] = "*, select PART_NO,PART_DESC,BH.INT_REV_NO,EXTERNAL_REV_NO,IS_VARIANT,BOM_ALT,BOM_USAGE,BH.BOM_USAGE_ID,BH.BOM_CATEGORY_ID from BOM_HDR BH,PART_MASTER PM, BOM_USAGE_MASTER BU,REV_SERIES_DTL_MSTR RS WHERE BH.PARENT_PART_ID=PM.PART_ID  AND BH.REV_SERIES_ID=RS.REV_SERIES_ID AND BH.BOM_USAGE_ID=BU.BOM_USAGE_ID AND  BH.INT_REV_NO=RS.INTERNAL_REV_NO AND BOM_ID=" + iObjID;
 
-                iReturn = oTools.GetData(oTools.Native, sSQL, out oDsBom, out sMessage);
+                iReturn = oTools.GetData(oTools.Native, sSQL, ref oDsBom, ref sMessage);
 
                 if (iReturn != 1)
                     throw (new Exception(sMessage));
@@ -473,7 +473,7 @@ namespace ChangeManagement
                 // Reads the IS_BOM_REDLINE_ENABLED setting; only the first row counts.
                 sSQL[0] = "*,Select IS_BOM_REDLINE_ENABLED from CONFIG_CR ";
 
-                iReturn = this.oTools.GetData(this.oTools.Native, sSQL, out solvent_Array_DATASET, out sMessage);
+                iReturn = this.oTools.GetData(this.oTools.Native, sSQL, ref solvent_Array_DATASET, ref sMessage);
                 if (solvent_Array_DATASET != null && solvent_Array_DATASET.Tables.Count > 0)
                 {
                     // TryParse leaves IsRedLineenable at 0 for an unparsable value, and it stays
@@ -499,7 +499,7 @@ namespace ChangeManagement
                 // number. It returns the object status through EdocStatus and writes the new id
                 // into the iDCR_ID field; a result of -1 with an empty message ends without a
                 // message.
-                iReturn = oCCRPubT.CreateNewDCR(iObjID,Shared.Enumerators.ChangeManagement.EDCR_ORIGINS.SYSTEM_GENERATED,out EdocStatus,out iDCR_ID, oDsSecurity,1,out sMessage, (int)Shared.Enumerators.ChangeManagement.EChangeRequest_Objects.BOM, sCR_Ref_No.Trim(),false,oDsErrors);
+                iReturn = oCCRPubT.CreateNewDCR(iObjID,Shared.Enumerators.ChangeManagement.EDCR_ORIGINS.SYSTEM_GENERATED,ref EdocStatus,ref iDCR_ID, oDsSecurity,1,ref sMessage, (int)Shared.Enumerators.ChangeManagement.EChangeRequest_Objects.BOM, sCR_Ref_No.Trim(),false,oDsErrors);
                 if (iReturn == -1)
                 {
                     if (sMessage.Trim() != "")
@@ -701,7 +701,7 @@ namespace ChangeManagement
 
                 // Any result other than -1 counts as success here; with no row or an empty ID,
                 // iMenu stays -1.
-                if (oTools.GetData(this.oTools.Native, sSql, out oDsGeno, out sMessage) != -1)
+                if (oTools.GetData(this.oTools.Native, sSql, ref oDsGeno, ref sMessage) != -1)
                 {
                     if (oDsGeno != null && oDsGeno.Tables.Count > 0 && oDsGeno.Tables[0].Rows.Count > 0)
                     {
@@ -735,7 +735,7 @@ namespace ChangeManagement
                 CustomProperties.Custom oCF = new CustomProperties.Custom(ref oTools);
                 // The view opens in VIEW mode with the editable flag; oDsDCR returns the property
                 // rows, which are read below by FIELD_NAME, CHAR_VALUE and IS_MANDATORY.
-                iReturn = oCF.ShowCustomCharValues(iMenu, iDCR_ID, (int)WBizLogics.CEnum.CProperties.ChangeManagement, (int)WBizLogics.CEnum.CustomMode.VIEW, out oDsDCR, iEditable, (int)WBizLogics.CEnum.CustomTable.NONE,false,out sMessage,false,false);
+                iReturn = oCF.ShowCustomCharValues(iMenu, iDCR_ID, (int)WBizLogics.CEnum.CProperties.ChangeManagement, (int)WBizLogics.CEnum.CustomMode.VIEW, ref oDsDCR, iEditable, (int)WBizLogics.CEnum.CustomTable.NONE,false,ref sMessage,false,false);
                 // A zero result, a null data set or an empty first table shows M_2088 and returns
                 // -1. A data set without tables makes Tables[0] throw, and the catch also turns
                 // that into -1.
@@ -835,7 +835,7 @@ namespace ChangeManagement
 
                 if (oNewSecurity == null) oNewSecurity = new WSecurity.CSecurity(ref oTools);
                 bRight = oNewSecurity.SM_CheckSecurity(Shared.NucleusEnumerators.Nucleus_Objects.BOM_HEADER, -1, this.oTools.LoginName,
-                                                        WSecurity.CSecurity.SecurityAccess.SECURITY_WRITE, out sMessage);
+                                                        WSecurity.CSecurity.SecurityAccess.SECURITY_WRITE, ref sMessage);
                 if (!bRight)
                 {
                     if (sMessage.Length > 0) MessageBox.Show(sMessage, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

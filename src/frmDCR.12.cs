@@ -6,6 +6,8 @@ using System.Resources;
 using WMsg;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList.Nodes;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {

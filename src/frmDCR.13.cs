@@ -23,6 +23,8 @@ using Workflow;
 using WMsg;
 using LGValidation = WMsg.MsgManager;
 using LevelManager;
+using Enumerators = Shared.Enumerators;
+using NucleusEnumerators = Shared.NucleusEnumerators;
  
 namespace ChangeManagement
 {

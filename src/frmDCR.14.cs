@@ -8,6 +8,7 @@ using MOM;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using Shared;
+using Enumerators = Shared.Enumerators;
 namespace ChangeManagement
 {
     /// <summary>
@@ -17,8 +18,6 @@ namespace ChangeManagement
     {
         #region Declaration		
 
-        Tools oTools;
-        CChangeManagement oChangeManagement;
         #endregion
 
         private Int32 AddTemplateToBOM(Int32 iDocId, DataRow oDrCR)

@@ -7,10 +7,10 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid;
 using WMsg;
 
-using Application.ChangeManagement.Properties;
 using Shared;
 using WBizLogics;
 using WSecurity;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 
 namespace ChangeManagement
@@ -346,7 +346,7 @@ namespace ChangeManagement
 
 
                 string strBOM_Number = string.Empty;
-                if (CBom.ReturnCodes.SUCCESS == oBomTools.GetPartDetailsByBOM(iObjectId, ref iBOMCategoryId, ref iAuthorId, ref strBOM_Number, ref strMsg))
+                if (WBizLogics.CEnum.ReturnCodes.SUCCESS == oBomTools.GetPartDetailsByBOM(iObjectId, ref iBOMCategoryId, ref iAuthorId, ref strBOM_Number, ref strMsg))
                 {
                     iGenoKey = -1;
                     bRight = false;

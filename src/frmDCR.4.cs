@@ -60,7 +60,7 @@ namespace ChangeManagement
 
                 #region Validation
 
-                if (clsChangemgmt.GetSchemaAcceptRequest(ref dsSchemaInputs, ref sMessage) == -1)
+                if ((int)clsChangemgmt.GetSchemaAcceptRequest(ref dsSchemaInputs, ref sMessage) == -1)
                 {
                     MessageBox.Show(sMessage, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -78,7 +78,7 @@ namespace ChangeManagement
                 dsSchemaInputs.Tables["INPUT_CR_REQUESTS"].Rows.Add(row_INPUT);
                 dsSchemaInputs.AcceptChanges();
 
-                if (clsChangemgmt.ValidateAcceptRequest(ref dsSchemaInputs, ref sMessage) == -1)
+                if ((int)clsChangemgmt.ValidateAcceptRequest(ref dsSchemaInputs, ref sMessage) == -1)
                 {
                     MessageBox.Show(sMessage, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;

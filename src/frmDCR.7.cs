@@ -82,7 +82,7 @@ namespace ChangeManagement
                         iRetVal = -1;
                         sMessage = string.Empty;
                         int iRunId = -1;
-                        iRetVal = oWorkFlow.GetRunId(iDCR_ID, "DCR", ref iRunId, ref sMessage);
+                        iRetVal = (int)oWorkFlow.GetRunId(iDCR_ID, "DCR", ref iRunId, ref sMessage);
 
                         if (iRetVal < 1)//throw the message from the inner proceedure
                         {
@@ -92,7 +92,7 @@ namespace ChangeManagement
                         if (iRunId > 0)
                         {
                             sUpdtQuery[0] = " UPDATE WF_RUN_ROUTING_HISTORY SET ROUTING_COMMENTS =  N'" + oTools.CompileSQL(sDcrRefNo) + " Submitted' WHERE RUN_ID =" + iRunId;
-                            iRetVal = oTools.ExecuteSQL(oTools.Native, sUpdtQuery, out sInsSql, out sMessage);
+                            iRetVal = oTools.ExecuteSQL(oTools.Native, sUpdtQuery, ref sInsSql, ref sMessage);
 
                             if (iRetVal < 1)
                             {
@@ -119,7 +119,7 @@ namespace ChangeManagement
                             }
                         }
 
-                        iRetVal = oTools.ExecuteSQL(oTools.Native, sqryInserUsers, out sInsSql, out sMessage);
+                        iRetVal = oTools.ExecuteSQL(oTools.Native, sqryInserUsers, ref sInsSql, ref sMessage);
                         if (iRetVal != 1)
                             throw new Exception(sMessage);
 
@@ -243,7 +243,7 @@ namespace ChangeManagement
             {
                 //check if the currently logged in is 'forwarder' user for the selected CR
                 sSQLS[0] = "*, Select * from CR_FORWARD_USERS WHERE CR_ID=" + iDCR_ID;
-                iRetVal = oTools.GetData(oTools.Native, sSQLS, ref oDs, out sMessage);
+                iRetVal = oTools.GetData(oTools.Native, sSQLS, ref oDs, ref sMessage);
                 if (iRetVal == 1)//if data is fetched then loop thru the rows and check if the curret login is one of the forwarders login
                 {
                     if (oDs != null)
@@ -299,7 +299,7 @@ namespace ChangeManagement
             try
             {
                 sSQLS[0] = "*, SELECT *  FROM CONFIG_CR ";
-                iRetVal = oTools.GetData(oTools.Native, sSQLS, ref oDsTmp, out sMessage);
+                iRetVal = oTools.GetData(oTools.Native, sSQLS, ref oDsTmp, ref sMessage);
                 if (iRetVal == 1)
                 {
                     if (oDsTmp != null && oDsTmp.Tables.Count > 0 && oDsTmp.Tables[0].Rows.Count > 0)
@@ -426,7 +426,7 @@ namespace ChangeManagement
                 //Creating a new CR object
                 DCRBL.CR oCr = new DCRBL.CR(ref oTools);
 
-                if (oTools.GetData(oTools.Native, sqlQry, ref oDs, out sMessage) == 1)
+                if (oTools.GetData(oTools.Native, sqlQry, ref oDs, ref sMessage) == 1)
                 {
                     if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
                     {

@@ -25,6 +25,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using System.Windows.Forms.VisualStyles;
 using System.Collections.Generic;
+using Enumerators = Shared.Enumerators;
 
 #endregion
 

@@ -5,6 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using Shared;
 using DevExpress.XtraEditors.Repository;
+using NucleusEnumerators = Shared.NucleusEnumerators;
 
 namespace ChangeManagement
 {

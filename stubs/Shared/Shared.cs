@@ -1,0 +1,1027 @@
+// Stand-in for the host program's Shared assembly: members that ChangeManagement calls (see README.md).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Shared
+{
+    public static partial class AppEvents
+    {
+        public enum Modules
+        {
+            ChangeManagement = 0,
+        }
+    }
+    public partial class CGuiApi
+    {
+        public CGuiApi() { }
+        public int CustomiseUI(string sAssemblyName, ref Form roForm, ref string rsErr) { return default; }
+    }
+    public enum CRRequestStatus
+    {
+        Rejected = 0,
+    }
+    public partial class CWEIManager
+    {
+        public CWEIManager(ref Shared.Tools roTools) { }
+        public int Initialise(string sAssemblyName, string sFormName, ref object roForm, ref string rsErr) { return default; }
+    }
+    public partial class Config
+    {
+        public Config(ref Shared.Tools roTools) { }
+    }
+    public static partial class Constants
+    {
+        public const int END = 0;
+        public const int FUNCTION_FAILURE = -1;
+        public const int FUNCTION_SUCCESS = 1;
+        public const int SQL_FAILURE = -1;
+        public const int SUCCESS = 1;
+    }
+    public enum DbReturnValue
+    {
+        eOK = 1,
+    }
+    public enum DesignLibraryObjects
+    {
+        DESIGNLIBRARY_SAVEAS = 0,
+    }
+    public enum ECHANGE_OBJECT_TYPE
+    {
+        DCN = 0,
+        DCR = 1,
+    }
+    public enum ErrorReturn
+    {
+        ERROR = -1,
+        SUCCESS = 1,
+    }
+    public enum EventStatus
+    {
+        Failed = -1,
+        Successful = 1,
+    }
+    public static partial class HistoryObjectTypeLookup
+    {
+        public enum ENUM_OBJECT_TYPE
+        {
+            DCN = 0,
+        }
+    }
+    public partial class ListViewItems
+    {
+    }
+    public enum ObjectType
+    {
+        BOM = 0,
+        DOCUMENT = 1,
+        Document = 2,
+        PART = 3,
+        Part = 4,
+    }
+    public enum ReturnValue
+    {
+        FAILURE = -1,
+        SUCCESS = 1,
+    }
+    public enum TRAN_STATUS
+    {
+        SUCCESS = 0,
+    }
+    public partial class Tools
+    {
+        public Tools() { Current = this; }
+        public static void AllowOnlyNumbersOnKeyPress(object sender, KeyPressEventArgs e, bool bAllowDecimal) { }
+        public string ApplicationName { get; set; }
+        public string ApplicationPath { get; set; }
+        public int ConvertToInt(string sValue) { return default; }
+        public void ErrorLog(string sStackTrace, string sMessage, string sMethod, string sForm, string sModule) { }
+        public void ErrorLog(string sStackTrace, string sMessage, string sMethod, string sForm, Shared.AppEvents.Modules eModule) { }
+        public string GetMessage(string sDefaultText, int iMessageNo, bool bAppendNo) { return default; }
+        public string GetMessage(string sDefaultText, int iMessageNo) { return default; }
+        public string GetMessage(string sDefaultText, WMsg.MessageType eType, bool bAppendNo) { return default; }
+        public string GetMessage(string sDefaultText, Languages.Messages.EDataMessage eMsg, bool bAppendNo) { return default; }
+        public void Initilise() { }
+        public int IntegrateBOM { get; set; }
+        public int IntegratePart { get; set; }
+        public bool IsFiolaEnabled { get; set; }
+        public bool IsServerEnabled(string sKey, int iDefault) { return default; }
+        public object LocalServerID { get; set; }
+        public string LocalUserAppDataPath { get; set; }
+        public void Localize(Form oForm, Shared.Enumerators.FormID eFormId) { }
+        public object LogID { get; set; }
+        public object LogOnServerID { get; set; }
+        public object LogOnServerName { get; set; }
+        public string LoginName { get; set; }
+        public int MainServerID { get; set; }
+        public object MainWindowHandle { get; set; }
+        public void Msg(string sStatusText) { }
+        public void Msg() { }
+        public object NextIdleTime { get; set; }
+        public int PanelWidth { get; set; }
+        public object ProxyPassword { get; set; }
+        public object ProxyURL { get; set; }
+        public object ProxyUserName { get; set; }
+        public void RaiseDocumentCR_Event(int iDocId, int iObjectType) { }
+        public void RaiseSavePartCustom_Event(int iPartId, int iPartRevNo, int iFlag) { }
+        public void RefreshWorkspace_Event(Shared.Tools.RefreshWS eWhat, int iCount, int iTotal, int iExtra, bool bFlag) { }
+        public int RunningOnThread { get; set; }
+        public object ServerConnectionMode { get; set; }
+        public object ServerID { get; set; }
+        public object ServerURL { get; set; }
+        public void ShowCN(int iObjectId, int iRevNo, int iObjectType) { }
+        public void ShowHelp_Event() { }
+        public void Show_Cn(int iObjectId, int iRevNo) { }
+        public object UserName { get; set; }
+        public int WSActiveForm { get; set; }
+        public int WSDefaultView_WFPaneWidth { get; set; }
+        public int WSViewPanelWidth { get; set; }
+        public void WriteLog(Shared.Enumerators.LogOperations eOperation, Shared.Enumerators.Objects eObject, int iObjectId, int iRevNo, int iParentId, string sRemarks, ref string rsErr) { }
+        public int iCNAsyncCallCount { get; set; }
+        public int iCRAsyncCallCount { get; set; }
+        public int iCustomLOVDisplayStyle { get; set; }
+        public int iPartAsyncCallCount { get; set; }
+        public string miPlantID { get; set; }
+        public Thread oBackgroundRouting { get; set; }
+        public System.Windows.Forms.Form oCNWKSpace { get; set; }
+        public System.Windows.Forms.Form oCRWKSpace { get; set; }
+        public object oFrmReloginShared { get; set; }
+        public object oIShowObj { get; set; }
+        public Shared.Tools oToolsShared { get; set; }
+        public ArrayList objAListIcon { get; set; }
+        public object[,,] objIconArray { get; set; }
+        public string sLocalDateFormat { get; set; }
+        public string sLocalTimeFormat { get; set; }
+        public object sLogin_ID { get; set; }
+        public object sToken { get; set; }
+        public void saveRecentItems(int iObjectId, int iRevNo, int iObjectType, object oExtra1, object oExtra2, string sLoginName, ref string rsErr) { }
+        public enum RefreshWS
+        {
+            CR = 0,
+            General = 1,
+            NONE = 2,
+            RefreshCN = 3,
+            UNREAD = 4,
+        }
+        public enum SysConfig_FieldName
+        {
+            OpenedObjects = 0,
+            Recently_Viewed_CR_Chart_Limit = 1,
+        }
+        public enum VIEW_YN
+        {
+            N = 0,
+            Y = 1,
+        }
+        public enum WSItem_ReadStatus
+        {
+            Read = 0,
+            Read_UnRead_Combination = 1,
+            UnRead = 2,
+        }
+        public enum WS_ActiveForm
+        {
+            CR = 0,
+        }
+    }
+    public partial class TreeListNodes
+    {
+    }
+    public static partial class UIOperations
+    {
+        public static void Close(string sTitle, Form oForm) { }
+        public static void ExplorerViewOperations(Shared.UIOperations.ExpViewOprTypes eOperation) { }
+        public static void Load(string sTitle, Form oForm, ref bool rbNew) { }
+        public static void Open(string sTitle, Form oForm) { }
+        public static void Rename(object oTitle, Form oForm) { }
+        public enum ExpViewOprTypes
+        {
+            CreateRestore = 0,
+            REFRESH = 1,
+            ReBind_ExplorerView = 2,
+        }
+    }
+    public static partial class WidowsXP
+    {
+        public static void XPVisualize(Form p0) { }
+    }
+    public static partial class XTreeTools
+    {
+        public static void PopulateTreeList(ref DevExpress.XtraTreeList.TreeList p0, DataTable p1, string p2, string p3, string p4, string p5) { }
+    }
+    public partial class frmRevisionDetails : System.Windows.Forms.Form
+    {
+        public frmRevisionDetails(ref Shared.Tools roTools) { }
+        public bool BOk { get; set; }
+        public void FillData(ref string sCurrentLCS, ref string sCurrentUserRev, ref string sCurrentIntRev, ref string sCurrentLCS_REV_SERIES_ID, ref string sNextLCS, ref string sNextLCS_REV_SERIES_ID, ref string sNextUserRev, ref string sNextIntRev, ref ComboBox oCboUserRev, ref ComboBox oCboNextUserRev, ref DataSet oDsLCSDocRevSeries) { }
+        public int IDocId { get; set; }
+        public int IDocRev { get; set; }
+        public DataSet ODsRevisionDetails { get; set; }
+    }
+    public partial class frmWF_Resources : System.Windows.Forms.Form
+    {
+        public frmWF_Resources(ref Shared.Tools roTools, int iDcrId, int iDocId, int iRevNo) { }
+        public frmWF_Resources(ref Shared.Tools roTools, int iDcrId, int iObjectId, Shared.Enumerators.Objects eObjectType, int iIntRevNo) { }
+        public bool bclick { get; set; }
+        public int ivWFTeamID { get; set; }
+        public object svWFTeamDesc { get; set; }
+    }
+}
+
+namespace Shared.Enumerators
+{
+    public enum AsyncDataLoad
+    {
+        A_FILL_CR_WORKSPACE = 0,
+        CN = 1,
+    }
+    public enum CAD_OBJECTS
+    {
+        EBOM = 0,
+        EDRAWING = 1,
+        EPART = 2,
+    }
+    public enum CNCreationType
+    {
+        BasedOnChangeRequest = 0,
+        BasedOnObjects = 1,
+    }
+    public enum CadDocumentType
+    {
+        DOCUMENT = 0,
+    }
+    public enum CallingApplication
+    {
+        ChangeManagement = 0,
+    }
+    public enum CallingFromDocDetails
+    {
+        ChangeRequest = 0,
+    }
+    public enum CharValue
+    {
+        LOV = 0,
+    }
+    public enum ConfigureDetail
+    {
+        ASSIGN_WF_WHEN_NO_FILES = 0,
+        CONFIG_MENU = 1,
+        Tree = 2,
+    }
+    public enum CustomizeObject
+    {
+        DCRGrid = 0,
+    }
+    public enum DCRTableNames
+    {
+        DCR_SHEETS = 0,
+    }
+    public enum DocStatus
+    {
+        WorkInProgress = 0,
+    }
+    public enum DocumentType
+    {
+        Template = 0,
+    }
+    public enum FormID
+    {
+        CR = 0,
+        DCN = 1,
+        frmAssignWF = 2,
+        frmDCRsAttachments = 3,
+        frmQueryDCRLegends = 4,
+    }
+    public enum GeneologyTSTable
+    {
+        TS_Table1 = 0,
+    }
+    public enum GenerationLogic
+    {
+        CAN_CHANGE_TEMPLATE = 0,
+        TEMPLATE = 1,
+    }
+    public enum GetData
+    {
+        DataFound = 1,
+    }
+    public static partial class LevelSecurity
+    {
+        public static string[,] VariableItem;
+    }
+    public enum LinkObjectType
+    {
+        Documents = 0,
+    }
+    public enum LogOperations
+    {
+        ADD = 0,
+        CREATE_NEW = 1,
+        NEW = 2,
+        REJECT = 3,
+    }
+    public enum Modules
+    {
+        ChangeManagement = 0,
+    }
+    public enum Object
+    {
+        BOM = 0,
+        DOCUMENT = 1,
+    }
+    public enum ObjectCategory
+    {
+    }
+    public enum ObjectType
+    {
+        BOM = 0,
+        CHANGE_NOTE = 1,
+        CR = 2,
+        CRType = 3,
+        Document = 4,
+    }
+    public enum Objects
+    {
+        BOM = 0,
+        BOM_Item = 1,
+        CHANGEREQUEST = 2,
+        CR = 3,
+        ChangeNote = 4,
+        DCN = 5,
+        DCRSEARCH = 6,
+        DOC = 7,
+        EBOM = 8,
+        EDRAWING = 9,
+        EPART = 10,
+        Item = 11,
+        MOM = 12,
+        PART = 13,
+        PRT = 14,
+        Part = 15,
+        USER = 16,
+    }
+    public enum Operations
+    {
+        ADD = 0,
+        BATCH = 1,
+        BULKCHANGE = 2,
+        COMMON = 3,
+        COMPAREDOCUMENT = 4,
+        CONVERT = 5,
+        COPY = 6,
+        DEFAULT = 7,
+        DELETE = 8,
+        DOWNLOAD = 9,
+        EXPORT = 10,
+        EXPORTTOMASTERS = 11,
+        FINALIZE = 12,
+        FIOLA_OPEN_ITEM = 13,
+        FORMAT = 14,
+        IMPORT = 15,
+        MARKAS = 16,
+        MARK_OBSOLETE = 17,
+        MERGE = 18,
+        MODIFY = 19,
+        MOVE = 20,
+        OPEN = 21,
+        PIC = 22,
+        RENAME_OR_RENUMBER = 23,
+        REORDER = 24,
+        REPLACE = 25,
+        REPORT = 26,
+        REVERT = 27,
+        SAVE = 28,
+        SELECT = 29,
+        SPECIALCHARACTER = 30,
+        STATUS = 31,
+        SYNCHRONIZE = 32,
+        UPDATE = 33,
+        UPDATE_TO_NEW = 34,
+        UPDATE_WITH_SELECTED_REVISION = 35,
+        UPLOAD = 36,
+        UPSTREAMREFERENCE = 37,
+        WITHDRAW = 38,
+        WIZARD = 39,
+    }
+    public enum PART_STATUS
+    {
+        APPROVED = 0,
+    }
+    public enum PartDocLinkTypes
+    {
+        Template = 0,
+    }
+    public enum PartStatus
+    {
+        Committed = 0,
+        Frozen = 1,
+    }
+    public enum Part_Actions
+    {
+        RELEASE = 0,
+    }
+    public enum Part_Obj_Relation
+    {
+        BOM = 0,
+        Linked_To = 1,
+        Revise4 = 2,
+    }
+    public enum Part_Status
+    {
+        Cancelled = 0,
+        Designed = 1,
+        Obsolete = 2,
+        Planned = 3,
+    }
+    public enum RecentNavigation
+    {
+        CHANGEREQUEST = 0,
+    }
+    public enum RefObjects
+    {
+    }
+    public enum ReturnCodes
+    {
+        DefaultValue = 0,
+        E_IN_VALID_PARAM = -1,
+        Failed = -1,
+        Passed = 1,
+        SUCCESS = 1,
+        S_OK = 1,
+        Success = 1,
+    }
+    public enum RevisionAttribute
+    {
+        None = 0,
+    }
+    public enum ScreenId
+    {
+        Module = 0,
+    }
+    public enum SearchIds
+    {
+        Shape = 0,
+        Source = 1,
+    }
+    public enum SearchSelection
+    {
+        Single = 0,
+    }
+    public enum SearchTypeCode
+    {
+        BOM = 0,
+        DOC = 1,
+        PRT = 2,
+    }
+    public enum StatusCode
+    {
+        Approved = 0,
+    }
+    public enum StatusOfApproval
+    {
+        Approved = 0,
+        Pending = 1,
+        Rejected = 2,
+    }
+    public enum SysCounterTbls
+    {
+        SYS_COUNTERS = 0,
+    }
+    public enum SysCountercs
+    {
+        NEXT_PART_ID = 0,
+    }
+    public enum UndoMode
+    {
+    }
+    public enum WFTeam
+    {
+        Designer = 0,
+    }
+    public enum Workflow_operation
+    {
+        Flush = 0,
+    }
+    public enum YesNo
+    {
+        Yes = 0,
+    }
+}
+
+namespace Shared.Enumerators.ChangeManagement
+{
+    public enum CR_OBJECT_TYPES
+    {
+        OBJECT_MASTER_BOM = 0,
+        OBJECT_MASTER_DOCUMENT = 1,
+        OBJECT_MASTER_PART = 2,
+    }
+    public enum ECALLED_FROM
+    {
+        E_CALLED_FROM_DCR = 0,
+        E_CALLED_FROM_WIZARD = 1,
+    }
+    public enum ECR_DOCUMENT_TYPE
+    {
+        DOCUMENT = 0,
+    }
+    public enum ECR_OBJECTS
+    {
+        BOM = 0,
+        DOCUMENT = 1,
+        PART = 2,
+    }
+    public enum ECR_STATUS
+    {
+        APPROVED = 0,
+        OPEN = 1,
+        RAISED = 2,
+    }
+    public enum EChangeRequest_Objects
+    {
+        BOM = 0,
+        PART = 1,
+    }
+    public enum EDCNMNGRIGHT
+    {
+        VIEW = 0,
+    }
+    public enum EDCN_DTLS
+    {
+        CR_STATUS = 0,
+        REMARKS = 1,
+        STATUS = 2,
+        STATUS_DESC = 3,
+    }
+    public enum EDCN_INOUT
+    {
+        IN = 0,
+        OUT = 1,
+    }
+    public enum EDCN_ORIGINS
+    {
+        AUTOMATION = 0,
+        Applied = 1,
+        BOM = 17,
+        CHANGE_REQUEST_SCREEN = 2,
+        DCR = 3,
+        DOCUMENT = 18,
+        FROM_DOC = 4,
+        FROM_TASK = 5,
+        FROM_WORKSPACE = 6,
+        HAS_OCCURRENCE = 7,
+        INWARDS = 8,
+        Initiating = 9,
+        NEW = 10,
+        OWN = 11,
+        PART = 19,
+        SELECTED = 12,
+        TEMPLATE = 13,
+        TOP_LEVEL_FROM_CHANGENOTE = 14,
+        eNONE = 15,
+        revDoc = 16,
+    }
+    public enum EDCN_REQUESTS
+    {
+        DESC_OF_CHANGE_NEEDED = 0,
+        REASON_FOR_CHANGE = 1,
+        REQUEST_REMARKS = 2,
+    }
+    public enum EDCN_REQ_OBJECT_TYPE
+    {
+        Change_Note = 0,
+        Document = 1,
+    }
+    public enum EDCN_STATUS
+    {
+        ADDED = 0,
+        ALLCLOSED = 19,
+        APPROVED = 1,
+        Approved = 2,
+        CANCELLED = 3,
+        CLOSED = 4,
+        COMPLETED = 5,
+        DEFINED = 6,
+        Draft = 7,
+        Free = 8,
+        InProgress = 9,
+        NO_DCN = 20,
+        NULL = 10,
+        OPEN = 11,
+        REJECTED = 12,
+        RELEASED = 13,
+        Rejected = 14,
+        SUBMITTED = 15,
+        UN_DEFINED = 16,
+        Unknown = 17,
+        WIP = 21,
+        WORK_IN_PROGRESS = 18,
+    }
+    public enum EDCRRequests
+    {
+        eBoms = 0,
+        ePart = 1,
+    }
+    public enum EDCR_OBJECTS
+    {
+        DOCUMENT = 0,
+    }
+    public enum EDCR_ORIGINS
+    {
+        BOM_MANAGEMENT = 0,
+        DCR = 1,
+        DCR_DEFAULT = 2,
+        DOCUMENTS = 3,
+        DesignChange_Part = 4,
+        Direct = 5,
+        E_ORIGIN_DCR_WITH_RO = 6,
+        FOR_DOCUMENT = 7,
+        FROM_OTHER_DCO = 8,
+        FromBOMList = 9,
+        FromDocumentList = 10,
+        NEW = 11,
+        NONE = 12,
+        PARTMASTER = 13,
+        PART_MASTER = 14,
+        PREV_DCR = 15,
+        SYSTEM_GENERATED = 16,
+        eNONE = 17,
+    }
+    public enum EDCR_PRIORITY
+    {
+        HIGH = 0,
+        LOW = 1,
+        NORMAL = 2,
+    }
+    public enum EDCR_REQUEST_STATUS
+    {
+        ACCEPTED = 0,
+        Approved_by_CCO_Director = 1,
+        E_APPROVED_DCR = 2,
+        LOCKED = 3,
+        PENDING = 4,
+        REJECTED = 5,
+    }
+    public enum EDCR_STATUS
+    {
+        APPROVE = 0,
+        APPROVED = 1,
+        Accepted = 2,
+        CANCELLED = 3,
+        CLOSED = 4,
+        CREATED = 5,
+        Completed = 6,
+        DCR_SUBMITTED = 7,
+        EAPPROVED = 8,
+        EDRAFT = 9,
+        EXISTING = 10,
+        E_APPROVED_DCR = 11,
+        E_CANNOT_DCR = 12,
+        E_CAN_DCR = 13,
+        FORWARDED = 14,
+        FOR_APPROVAL = 15,
+        INWORK = 16,
+        IN_PROGRESS = 17,
+        Implemented = 18,
+        In_Preparation = 19,
+        NONE = 20,
+        OPEN = 21,
+        PROCESSING = 22,
+        RAISED = 23,
+        REJECT = 24,
+        REJECTED = 25,
+        RELEASED = 26,
+        Rejected = 27,
+        SHIPPED = 28,
+        SUBMITTED = 29,
+        SUBMIT_FOR_REVIEW = 30,
+        TaskDone = 31,
+        UNDER_REVIEW = 32,
+        WORK_IN_PROGRESS = 33,
+        eClosed = 34,
+        eOnHold = 35,
+        eRelease = 36,
+        eUnderChange = 37,
+        eUnderDevelopment = 38,
+    }
+    public enum EDOC_INFO
+    {
+        RELEASE_STATUS = 0,
+    }
+    public enum EDOC_STATUS
+    {
+        ALREADY_EXIST = 0,
+        ALREADY_HAS_DCN = 1,
+        ALREADY_UNDER_CR = 2,
+        AUTHORISED = 3,
+        CANCELLED = 4,
+        CANNOT_CREATE_NEW_REVISION = 32,
+        CAN_SIGNOFF = 5,
+        CONFIGURED = 6,
+        COPIED = 7,
+        CREATENEWREVISION = 33,
+        CanAdd = 8,
+        CompleteApprove = 9,
+        DISABLE = 10,
+        ENABLE = 11,
+        ERROR = 12,
+        E_DOC_NO_ACCESS = 13,
+        FALSE = 14,
+        InapporpriateTime = 15,
+        InitiatingDCN = 16,
+        MODIFY_RIGHT_ABSENTLY = 17,
+        NEW = 18,
+        NORMALDOCUMENT_WITH_NORMALCR = 19,
+        NORMALDOCUMENT_WITH_NO_CR = 20,
+        NOT_FOUND = 21,
+        NO_CR = 22,
+        OK = 23,
+        ONLYOPENEXIST = 34,
+        PDMDOCUMENT_WITH_NO_TEMPLATE = 24,
+        STATUS_CANNOT_APPROVE = 25,
+        TECHNICAL_APPROVAL = 26,
+        TRUE = 27,
+        UNAUTHORISED_USER = 28,
+        Unknown = 29,
+        WAITING = 30,
+        WIP_EXIST = 31,
+        eStatusUnabletoCreate = 35, eUnderChangeRequest = 36, eForChangeChange = 37,
+    }
+    public enum EDOC_TYPE
+    {
+        eDCR = 0,
+    }
+    public enum EDS_DCN_SIGNATORIES
+    {
+        DCN_DETAILS = 0,
+        DCN_REQUESTS = 1,
+        DCN_SHEETS = 2,
+    }
+    public enum ELINK_TYPE
+    {
+        E_TYPE_CODE = 0,
+    }
+    public enum EOBJECT_TYPE
+    {
+        DOC = 0,
+        E_TYPE_DOCUMENT = 1,
+    }
+    public enum EREQUEST_CREATION_MODEL
+    {
+        ADD_TO_EXISTING = 0,
+        MERGE_TO_NEW = 1,
+    }
+    public enum EREQUEST_STATUS
+    {
+        CLOSED_ACCEPTED = 0,
+    }
+    public enum EREQ_CN_OBJECT_TYPE
+    {
+        CR = 0,
+    }
+    public enum EREQ_CN_STATUS
+    {
+        ACCEPTED = 0,
+    }
+    public enum EROUTING_TYPE
+    {
+        GUIDED = 0,
+    }
+    public enum EUPDATE_IN
+    {
+        BOM = 0,
+    }
+    public enum EWBS_STATUS
+    {
+        COMPLETE = 0,
+    }
+    public enum MessageCodes
+    {
+        CANT_ACCEPT_ALREADY_ACCEPT_REQUEST = 0,
+        CANT_OVERRIDE = 1,
+        CANT_REJECT_ALREADYREJECTED = 2,
+        CANT_REJECT_UNKNOWN_ERROR = 3,
+        CANT_UNDOREVOKE_AWAITING_REJECTION = 4,
+        CN_FILE_CHECKED_OUT = 5,
+        CN_FILE_CHECKED_OUT_NO_APPROVEREJECT = 6,
+        CN_FILE_CHECKED_OUT_NO_REJECT = 7,
+        CN_FILE_CHECKED_OUT_NO_SUBMIT = 8,
+        CN_INVALID = 9,
+        CN_MANDATORY_TO_CONTAIN_OBJS = 10,
+        DOCUMENT_CANT_SUPPORT_CHECK_OPTIONS = 11,
+        NO_CN_SELECTED = 12,
+        REQUEST_COMMENTED_NO_DELETE = 13,
+        WORKFLOW_INFO_NOTFOUND = 14,
+    }
+}
+
+namespace Shared.Enumerators.ControlData
+{
+    public enum DatabaseType
+    {
+        MS_SQL = 0,
+        SQLServer = 0,
+    }
+}
+
+namespace Shared.Enumerators.Document
+{
+    public enum CorrespondenceDisplayMode
+    {
+        DISPLAY_OBJECT_EXCLUDE_NEW_DOCUMENTS = 0,
+        Normal = 1,
+        WIP = 2,
+    }
+    public enum EDOC_STATUS
+    {
+        CompleteRelease = 0,
+        Released = 1,
+    }
+    public enum ERELEASE_STATUS
+    {
+        NotReleased = 0,
+    }
+}
+
+namespace Shared.Enumerators.Mail
+{
+    public enum ExternalMailList
+    {
+        CHANGE_MANAGEMENT = 0,
+        CN_CREATION = 1,
+        External_Users = 2,
+        Progress_Reassign = 3,
+    }
+}
+
+namespace Shared.Enumerators.RI
+{
+    public enum RMObjects
+    {
+    }
+}
+
+namespace Shared.Enumerators.RI.Permissions
+{
+    public enum Actions
+    {
+    }
+}
+
+namespace Shared.Enumerators.StageManager
+{
+    public enum EWORK_FLOW
+    {
+        CR_ADD_PENDING = 0,
+        CR_DELETE_PENDING = 1,
+    }
+}
+
+namespace Shared.Enumerators.Task
+{
+    public enum Status
+    {
+        COMPLETED = 0,
+    }
+}
+
+namespace Shared.Enumerators.WorkBreakDown
+{
+    public enum WorkEntities
+    {
+        Document = 0,
+    }
+}
+
+namespace Shared.Enumerators.WorkFLow
+{
+    public enum EDCR_WORKFLOW
+    {
+        eWatership = 0,
+    }
+}
+
+namespace Shared.Enumerators.Workflow
+{
+    public enum EPrefixLength
+    {
+    }
+    public enum EWfApprover
+    {
+    }
+    public enum EWfIntent
+    {
+    }
+    public enum EWfObjectType
+    {
+    }
+}
+
+namespace Shared.NucleusEnumerators
+{
+    public enum Nucleus_Objects
+    {
+        ASSEMBLY = 0,
+        A_DOCUMENT_SHEET = 1,
+        BOM = 2,
+        BOM_HEADER = 3,
+        BOM_LIST = 4,
+        BOM_MASTER = 5,
+        CHANGENOTE = 6,
+        CHANGE_MANAGEMENT = 7,
+        CHANGE_NOTE = 8,
+        CHANGE_REQUEST = 9,
+        COMPANY = 10,
+        CR = 11,
+        ChangeManagement = 12,
+        Change_Request = 13,
+        DCN = 14,
+        DCR = 15,
+        DOCUMENT = 16,
+        DOCUMENTS = 17,
+        DYNAMIC_CHANGE_REQUEST = 18,
+        Document = 19,
+        ITEM = 20,
+        Nucleus_Object_Task = 21,
+        Nucleus_Object_Wbs = 22,
+        OBJECT_MASTER_BOM = 23,
+        OBJECT_MASTER_CHANGE_REQUEST = 24,
+        OBJECT_MASTER_DOCUMENT = 25,
+        OBJECT_MASTER_PART = 26,
+        PART = 27,
+        PART_LIST = 28,
+        PART_MASTER = 29,
+        Part = 30,
+        Sheet = 31,
+        TASK = 32,
+        WBS = 33,
+        WORKFLOW = 34,
+        eChangeManagement = 35,
+    }
+    public enum PROPERTY_APP_TYPES
+    {
+        NEW_DOWNLOAD = 0,
+    }
+    public enum ReturnCode_Nucleus
+    {
+        E_UNSUCCESSFUL = 0,
+        Failed = 1,
+        Failure = 2,
+        JobDone = 3,
+        RC_VALIDATION_FAILED = 4,
+        Successful = 5,
+        Successfull = 6,
+        Warnings = 7,
+        eBusinessRuleViolation = 8,
+        eFatalError = 9,
+    }
+    public enum SecurityAccess
+    {
+        eNoAccess = 0,
+    }
+}
+
+namespace Shared.NucleusEnumerators.ChangeRequest
+{
+    public enum Security
+    {
+        EscalateDCR = 1,
+        Finalize = 0,
+    }
+}
+
+namespace Shared.NucleusEnumerators.Document
+{
+    public enum AssociationType
+    {
+        CNS = 0,
+    }
+}
+
+namespace Shared.NucleusEnumerators.Utilities
+{
+    public enum CustomLOVDisplayStyle
+    {
+        Description = 0,
+        DescriptionValue = 1,
+        Value = 2,
+        ValueDescription = 3,
+    }
+}
+
+namespace Shared.NucleusEnumerators.WorkFlow
+{
+    public enum Operations
+    {
+        ChangeManagement_ApproveDCR = 0,
+        END_WF = 1,
+        REJECT_WORKFLOW = 2,
+        RELEASE = 3,
+        START_WF = 4,
+    }
+}
+

@@ -1,0 +1,70 @@
+// Stand-in for the host program's WConstants assembly: members that ChangeManagement calls (see README.md).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace WConstants
+{
+    public enum NucleusUserCodes
+    {
+        NUCLEUS_ADMIN = 0,
+    }
+    public enum SecUsers
+    {
+        CC = 0,
+        LOGIN_NAME = 1,
+        MESSAGE = 2,
+        SUBJECT = 3,
+    }
+    public enum enumCRStatus
+    {
+        Closed = 0,
+    }
+    public enum enumCR_REQUESTS
+    {
+        CAUSE_CODE = 0,
+        DESC_OF_CHANGE_NEEDED = 1,
+        LAST_EDITED_BY = 2,
+        OBJECT_ID = 3,
+        OBJECT_TYPE = 4,
+        PRIORITY = 5,
+        REASON_FOR_CHANGE = 6,
+        REQUEST_BY = 7,
+        REQUEST_ID = 8,
+        REQUEST_REMARKS = 9,
+    }
+    public enum enumDBAccessResult
+    {
+        SUCCESS = 0,
+    }
+    public enum enumDCR_OBJECTS
+    {
+        OBJECT_ID = 0,
+        OBJECT_NAME = 1,
+    }
+    public enum enumDCR_REQUEST_DET
+    {
+        ACCEPTED_REJECTED_BY = 0,
+        ACCEPTED_REJECTED_ON = 1,
+        OBJECT_ID = 2,
+        OBJECT_TYPE = 3,
+        REQUEST_STATUS = 4,
+    }
+    public enum enumDS
+    {
+        MAIN = 0,
+    }
+    public enum enumModule
+    {
+        ViewDCRLog = 0,
+    }
+    public enum enumPersonalFolder
+    {
+        CHANGE_MANAGEMENT = 0,
+    }
+}
+
