@@ -1,7 +1,7 @@
 #!/bin/bash
 # Makes sure a PostgreSQL 15 server runs on 127.0.0.1:$PGPORT (default 5432) and holds the module's database
 # $CM_DB (default changemgmt), owned by role $CM_DB_USER with password $CM_DB_PASSWORD (both default changemgmt),
-# made from schema.sql and settings.sql. Run as root on Debian. --fresh drops and recreates the database.
+# made from schema.sql, the stand-ins' tables (stubs*.sql) and settings.sql. Run as root on Debian. --fresh drops and recreates the database.
 # Prints the Npgsql connection string (the value for CM_CONNECTION).
 set -euo pipefail
 PORT=${PGPORT:-5432}; DB=${CM_DB:-changemgmt}; ROLE=${CM_DB_USER:-changemgmt}; PASS=${CM_DB_PASSWORD:-changemgmt}
@@ -24,6 +24,6 @@ su_psql -c "DO \$\$BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = '$R
 if [ -z "$(su_psql -c "SELECT 1 FROM pg_database WHERE datname = '$DB'")" ]; then
     su_psql -c "CREATE DATABASE $DB OWNER $ROLE ENCODING 'UTF8' TEMPLATE template0"
     PGPASSWORD=$PASS psql -h 127.0.0.1 -p "$PORT" -U "$ROLE" -d "$DB" -v ON_ERROR_STOP=1 -q \
-        -f "$DIR/schema.sql" -f "$DIR/settings.sql" >/dev/null
+        -f "$DIR/schema.sql" $(for f in "$DIR"/stubs*.sql; do echo -f "$f"; done) -f "$DIR/settings.sql" >/dev/null
 fi
 echo "Host=127.0.0.1;Port=$PORT;Database=$DB;Username=$ROLE;Password=$PASS"

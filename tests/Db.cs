@@ -2,6 +2,8 @@
 using System;
 using System.Data;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ChangeManagement.Tests
 {
     public static class Db

@@ -122,7 +122,8 @@ namespace BOM
         }
     }
 
-    // Lists the parts that may stand in for the line's part (every other non-obsolete part) and hands back the choice.
+    // Lists the parts that may stand in for the line's part (every other non-obsolete part). OK adds the chosen parts to
+    // the caller's SubstituteParts table, or, when SubstitutePartID names a row of it, puts the first choice in its place.
     public partial class frmSubstitutePart : Form
     {
         private DataGridView g = new DataGridView();
@@ -138,11 +139,19 @@ namespace BOM
             FormClosing += (s, e) =>
             {
                 if (DialogResult != DialogResult.OK) return;
-                DataRow[] a = PickForm.Selected(g);
-                DataTable dtOut = dt.Clone();
-                foreach (DataRow dr in a) dtOut.ImportRow(dr);
-                SubstituteParts = H8.Ds(dtOut);
-                if (a.Length > 0) SubstitutePartID = H8.I(a[0]["SUB_PART_ID"]);
+                if (SubstituteParts == null || SubstituteParts.Tables.Count == 0) SubstituteParts = H8.Ds(dt.Clone());
+                DataTable dtSub = SubstituteParts.Tables[0];
+                if (!dtSub.Columns.Contains("SUB_PART_ID")) dtSub.Columns.Add("SUB_PART_ID", typeof(int));
+                foreach (DataRow dr in PickForm.Selected(g))
+                {
+                    int iSub = H8.I(dr["SUB_PART_ID"]);
+                    DataRow drOld = dtSub.Rows.Cast<DataRow>().FirstOrDefault(r => r.RowState != DataRowState.Deleted && H8.I(r["SUB_PART_ID"]) == SubstitutePartID);
+                    if (dtSub.Rows.Cast<DataRow>().Any(r => r.RowState != DataRowState.Deleted && H8.I(r["SUB_PART_ID"]) == iSub)) continue;
+                    DataRow drNew = drOld ?? dtSub.NewRow();
+                    foreach (DataColumn c in dt.Columns) if (dtSub.Columns.Contains(c.ColumnName) && !dtSub.Columns[c.ColumnName].ReadOnly) drNew[c.ColumnName] = dr[c];
+                    if (drOld == null) dtSub.Rows.Add(drNew);
+                    SubstitutePartID = -1;
+                }
             };
         }
     }

@@ -1,17 +1,10 @@
-// Stand-in for the host program's CheckList assembly: members that ChangeManagement calls (see README.md).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
-using System.Threading;
-using System.Windows.Forms;
-
+// Stand-in for the host program's CheckList assembly: the module only constructs CheckList.Functions (its checklist
+// actions have empty bodies in the module), so the stand-in keeps the Tools it is given.
 namespace CheckList
 {
     public partial class Functions
     {
-        public Functions(ref Shared.Tools roTools) { }
+        private Shared.Tools oTools;
+        public Functions(ref Shared.Tools roTools) { oTools = roTools; }
     }
 }
-

@@ -147,7 +147,8 @@ namespace CustomProperties
         public int ObjectId { get; set; }
         public int ObjectType { get; set; }
         public int RevisionNumber { get; set; }
-        public DataSet oDsCharacters { get; set; }
+        private DataSet oDsChars;
+        public DataSet oDsCharacters { get { return oDsChars ?? Datasourse; } set { oDsChars = value; } }
         public frmCUstomCharValues(ref Shared.Tools roTools)
         {
             oTools = H8.T(roTools); Text = "Custom Properties"; Size = new Size(640, 380); StartPosition = FormStartPosition.CenterParent;

@@ -63,7 +63,8 @@ namespace DCRBL
             catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "CanHaveChangeRequestForDocument", "CRPublicTools", ref s); H8.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
         }
 
-        // Part: FALSE when free, TRUE with the CR's id and status when held (IN_PROGRESS when under revision), ERROR otherwise.
+        // Part: FALSE when free, TRUE with the CR's id and status when held (IN_PROGRESS when under revision), ERROR when
+        // unknown, or held in fast track (a fast-track CR is always new).
         public CM.EDOC_STATUS CanHaveChangeRequestForPart(int iPartId, ref int iChangeRequestID, ref CM.EDCR_STATUS eCrStat)
         {
             int iStatus = -1;
@@ -72,19 +73,25 @@ namespace DCRBL
                 if (H8.Obj(oTools, H8.PART, iPartId) == null) return CM.EDOC_STATUS.ERROR;
                 if (!Holds(H8.PART, iPartId, ref iChangeRequestID, ref iStatus)) { eCrStat = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.FALSE; }
                 eCrStat = iStatus == 2 ? CM.EDCR_STATUS.IN_PROGRESS : (CM.EDCR_STATUS)iStatus;
-                return CM.EDOC_STATUS.TRUE;
+                if (!bIsForFastTrack) return CM.EDOC_STATUS.TRUE;
+                H8.Show(oTools, "Part " + iPartId + " is already on change request " + iChangeRequestID + ".");
+                return CM.EDOC_STATUS.ERROR;
             }
             catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "CanHaveChangeRequestForPart", "CRPublicTools", ref s); H8.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
         }
 
-        // BOM: NO_CR when free, WIP_EXIST with the CR's id and status when held (WORK_IN_PROGRESS when under revision), ERROR otherwise.
+        // BOM: NO_CR when free, WIP_EXIST with the CR's id and status when held (WORK_IN_PROGRESS when under revision), ERROR
+        // when unknown, COPIED when held in fast track.
         public CM.EDOC_STATUS CanHaveChangeRequestForBOM(int iBOMID, ref int iCR_id, ref CM.EDCR_STATUS eCRStatus)
         {
             int iStatus = -1;
             try
             {
+                // The fast-track caller marks itself by handing in SHIPPED; a fast-track CR is always new.
+                bool bFast = bIsForFastTrack || eCRStatus == CM.EDCR_STATUS.SHIPPED;
                 if (H8.Obj(oTools, H8.BOM, iBOMID) == null) return CM.EDOC_STATUS.ERROR;
                 if (!Holds(H8.BOM, iBOMID, ref iCR_id, ref iStatus)) { eCRStatus = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.NO_CR; }
+                if (bFast) { H8.Show(oTools, "BOM " + iBOMID + " is already on change request " + iCR_id + "."); iCR_id = 0; return CM.EDOC_STATUS.COPIED; }
                 eCRStatus = iStatus == 2 ? CM.EDCR_STATUS.WORK_IN_PROGRESS : (CM.EDCR_STATUS)iStatus;
                 return CM.EDOC_STATUS.WIP_EXIST;
             }

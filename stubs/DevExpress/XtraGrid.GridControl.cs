@@ -63,8 +63,10 @@ namespace DevExpress.XtraGrid
 
         public void RefreshDataSource()
         {
-            foreach (BaseView v in lViews) if (v == oMain || v.oPane != null) v.RefreshData();
+            if (oMain is ColumnView cv && cv.oPane != null) { cv.RefreshData(); UpdateDetails(cv); }
         }
+        // the module changes its DataTables and calls Refresh(): rows added or removed are shown again
+        public override void Refresh() { RefreshDataSource(); base.Refresh(); }
         public BaseView GetViewAt(Point p)
         {
             foreach (BaseView v in lViews)

@@ -96,7 +96,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal readonly Dictionary<string, bool> dExpanded = new Dictionary<string, bool>();
         internal readonly HashSet<DataRow> hsFormatted = new HashSet<DataRow>();
         readonly List<int> lSelected = new List<int>();
-        DataTable oTable; int iFocused = GridControl.InvalidRowHandle, iSelLock; bool bSelChanged;
+        DataTable oTable; int iFocused = GridControl.InvalidRowHandle, iSelLock; bool bSelChanged, bSelPosted;
         internal bool bDetailsOpen = true;
 
         public ColumnView()
@@ -132,9 +132,12 @@ namespace DevExpress.XtraGrid.Views.Base
                 int i = 0;
                 foreach (DataColumn dc in oTable.Columns) Columns.Add(new GridColumn { FieldName = dc.ColumnName, Caption = dc.ColumnName, VisibleIndex = i++ });
             }
+            int prev = iFocused;
             iFocused = GridControl.InvalidRowHandle;
             lSelected.Clear();
             Rebuild(true);
+            if (MultiSelectOn && IsValidRowHandle(iFocused)) { lSelected.Add(iFocused); oPane?.ShowSelection(lSelected); }
+            if (prev != iFocused) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, iFocused));
         }
         static DataTable TableOf(object src)
         {
@@ -161,10 +164,11 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         public override void RefreshData()
         {
+            if (ParentView is ColumnView pv && GridControl != null) { GridControl.UpdateDetails(pv); return; }   // detail rows come from the master row
             DataRow drFocused = GetDataRow(iFocused);
             Rebuild(false);
             int h = drFocused == null ? -1 : lData.IndexOf(drFocused);
-            if (h >= 0) SetFocus(h, false);
+            if (h >= 0) SetFocus(h, true);
         }
         internal List<GridColumnSortInfo> SortList()
         {
@@ -367,7 +371,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public int[] GetSelectedRows()
         {
             if (!MultiSelectOn) return IsValidRowHandle(iFocused) ? new[] { iFocused } : new int[0];
-            return lVisible.Where(h => lSelected.Contains(h)).Concat(lSelected.Where(h => !lVisible.Contains(h))).ToArray();
+            var hs = new HashSet<int>(lSelected);
+            int[] a = lVisible.Where(hs.Contains).ToArray();
+            return a.Length == hs.Count ? a : a.Concat(lSelected.Where(h => !a.Contains(h))).ToArray();
         }
         public int SelectedRowsCount => GetSelectedRows().Length;
         public bool IsRowSelected(int rowHandle) => MultiSelectOn ? lSelected.Contains(rowHandle) : rowHandle == iFocused && IsValidRowHandle(rowHandle);
@@ -386,7 +392,12 @@ namespace DevExpress.XtraGrid.Views.Base
             var l = handles.ToList();
             if (l.Count == lSelected.Count && l.All(lSelected.Contains)) return;
             lSelected.Clear(); lSelected.AddRange(l);
-            if (MultiSelectOn) { bSelChanged = true; if (iSelLock == 0) { bSelChanged = false; SelectionChanged?.Invoke(this, new SelectionChangedEventArgs()); } }
+            if (!MultiSelectOn) return;
+            bSelChanged = true;
+            if (iSelLock > 0 || bSelPosted) return;
+            // the DataGridView clears and selects in several steps: one SelectionChanged for them all
+            if (oPane != null && oPane.IsHandleCreated) { bSelPosted = true; oPane.BeginInvoke((Action)(() => { bSelPosted = false; if (bSelChanged && iSelLock == 0) { bSelChanged = false; SelectionChanged?.Invoke(this, new SelectionChangedEventArgs()); } })); }
+            else { bSelChanged = false; SelectionChanged?.Invoke(this, new SelectionChangedEventArgs()); }
         }
         void SelectionDone()
         {

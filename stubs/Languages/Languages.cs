@@ -1,11 +1,4 @@
-// Stand-in for the host program's Languages assembly: members that ChangeManagement calls (see README.md).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
-using System.Threading;
-using System.Windows.Forms;
+// Stand-in for the host program's Languages assembly: the message ids that the module hands to Tools.GetMessage.
 
 namespace Languages
 {

@@ -1,11 +1,4 @@
-// Stand-in for the host program's Nucleus assembly: members that ChangeManagement calls (see README.md).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
-using System.Threading;
-using System.Windows.Forms;
+// Stand-in for the host program's Nucleus add-in enumerators: the object type code of a document (0, as in CR_OBJECTS).
 
 namespace Nucleus.AddInItems.Enumerators
 {

@@ -1,11 +1,4 @@
-// Stand-in for the host program's RevisionManagement assembly: members that ChangeManagement calls (see README.md).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
-using System.Threading;
-using System.Windows.Forms;
+// Stand-in for the host program's RevisionManagement assembly: MODIDsDS, which the module names only in a using alias.
 
 namespace RevisionManagement
 {

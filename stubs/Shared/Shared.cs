@@ -16,23 +16,9 @@ namespace Shared
             ChangeManagement = 0,
         }
     }
-    public partial class CGuiApi
-    {
-        public CGuiApi() { }
-        public int CustomiseUI(string sAssemblyName, ref Form roForm, ref string rsErr) { return default; }
-    }
     public enum CRRequestStatus
     {
         Rejected = 0,
-    }
-    public partial class CWEIManager
-    {
-        public CWEIManager(ref Shared.Tools roTools) { }
-        public int Initialise(string sAssemblyName, string sFormName, ref object roForm, ref string rsErr) { return default; }
-    }
-    public partial class Config
-    {
-        public Config(ref Shared.Tools roTools) { }
     }
     public static partial class Constants
     {
@@ -95,70 +81,6 @@ namespace Shared
     public partial class Tools
     {
         public Tools() { Current = this; }
-        public static void AllowOnlyNumbersOnKeyPress(object sender, KeyPressEventArgs e, bool bAllowDecimal) { }
-        public string ApplicationName { get; set; }
-        public string ApplicationPath { get; set; }
-        public int ConvertToInt(string sValue) { return default; }
-        public void ErrorLog(string sStackTrace, string sMessage, string sMethod, string sForm, string sModule) { }
-        public void ErrorLog(string sStackTrace, string sMessage, string sMethod, string sForm, Shared.AppEvents.Modules eModule) { }
-        public string GetMessage(string sDefaultText, int iMessageNo, bool bAppendNo) { return default; }
-        public string GetMessage(string sDefaultText, int iMessageNo) { return default; }
-        public string GetMessage(string sDefaultText, WMsg.MessageType eType, bool bAppendNo) { return default; }
-        public string GetMessage(string sDefaultText, Languages.Messages.EDataMessage eMsg, bool bAppendNo) { return default; }
-        public void Initilise() { }
-        public int IntegrateBOM { get; set; }
-        public int IntegratePart { get; set; }
-        public bool IsFiolaEnabled { get; set; }
-        public bool IsServerEnabled(string sKey, int iDefault) { return default; }
-        public object LocalServerID { get; set; }
-        public string LocalUserAppDataPath { get; set; }
-        public void Localize(Form oForm, Shared.Enumerators.FormID eFormId) { }
-        public object LogID { get; set; }
-        public object LogOnServerID { get; set; }
-        public object LogOnServerName { get; set; }
-        public string LoginName { get; set; }
-        public int MainServerID { get; set; }
-        public object MainWindowHandle { get; set; }
-        public void Msg(string sStatusText) { }
-        public void Msg() { }
-        public object NextIdleTime { get; set; }
-        public int PanelWidth { get; set; }
-        public object ProxyPassword { get; set; }
-        public object ProxyURL { get; set; }
-        public object ProxyUserName { get; set; }
-        public void RaiseDocumentCR_Event(int iDocId, int iObjectType) { }
-        public void RaiseSavePartCustom_Event(int iPartId, int iPartRevNo, int iFlag) { }
-        public void RefreshWorkspace_Event(Shared.Tools.RefreshWS eWhat, int iCount, int iTotal, int iExtra, bool bFlag) { }
-        public int RunningOnThread { get; set; }
-        public object ServerConnectionMode { get; set; }
-        public object ServerID { get; set; }
-        public object ServerURL { get; set; }
-        public void ShowCN(int iObjectId, int iRevNo, int iObjectType) { }
-        public void ShowHelp_Event() { }
-        public void Show_Cn(int iObjectId, int iRevNo) { }
-        public object UserName { get; set; }
-        public int WSActiveForm { get; set; }
-        public int WSDefaultView_WFPaneWidth { get; set; }
-        public int WSViewPanelWidth { get; set; }
-        public void WriteLog(Shared.Enumerators.LogOperations eOperation, Shared.Enumerators.Objects eObject, int iObjectId, int iRevNo, int iParentId, string sRemarks, ref string rsErr) { }
-        public int iCNAsyncCallCount { get; set; }
-        public int iCRAsyncCallCount { get; set; }
-        public int iCustomLOVDisplayStyle { get; set; }
-        public int iPartAsyncCallCount { get; set; }
-        public string miPlantID { get; set; }
-        public Thread oBackgroundRouting { get; set; }
-        public System.Windows.Forms.Form oCNWKSpace { get; set; }
-        public System.Windows.Forms.Form oCRWKSpace { get; set; }
-        public object oFrmReloginShared { get; set; }
-        public object oIShowObj { get; set; }
-        public Shared.Tools oToolsShared { get; set; }
-        public ArrayList objAListIcon { get; set; }
-        public object[,,] objIconArray { get; set; }
-        public string sLocalDateFormat { get; set; }
-        public string sLocalTimeFormat { get; set; }
-        public object sLogin_ID { get; set; }
-        public object sToken { get; set; }
-        public void saveRecentItems(int iObjectId, int iRevNo, int iObjectType, object oExtra1, object oExtra2, string sLoginName, ref string rsErr) { }
         public enum RefreshWS
         {
             CR = 0,
@@ -190,45 +112,6 @@ namespace Shared
     }
     public partial class TreeListNodes
     {
-    }
-    public static partial class UIOperations
-    {
-        public static void Close(string sTitle, Form oForm) { }
-        public static void ExplorerViewOperations(Shared.UIOperations.ExpViewOprTypes eOperation) { }
-        public static void Load(string sTitle, Form oForm, ref bool rbNew) { }
-        public static void Open(string sTitle, Form oForm) { }
-        public static void Rename(object oTitle, Form oForm) { }
-        public enum ExpViewOprTypes
-        {
-            CreateRestore = 0,
-            REFRESH = 1,
-            ReBind_ExplorerView = 2,
-        }
-    }
-    public static partial class WidowsXP
-    {
-        public static void XPVisualize(Form p0) { }
-    }
-    public static partial class XTreeTools
-    {
-        public static void PopulateTreeList(ref DevExpress.XtraTreeList.TreeList p0, DataTable p1, string p2, string p3, string p4, string p5) { }
-    }
-    public partial class frmRevisionDetails : System.Windows.Forms.Form
-    {
-        public frmRevisionDetails(ref Shared.Tools roTools) { }
-        public bool BOk { get; set; }
-        public void FillData(ref string sCurrentLCS, ref string sCurrentUserRev, ref string sCurrentIntRev, ref string sCurrentLCS_REV_SERIES_ID, ref string sNextLCS, ref string sNextLCS_REV_SERIES_ID, ref string sNextUserRev, ref string sNextIntRev, ref ComboBox oCboUserRev, ref ComboBox oCboNextUserRev, ref DataSet oDsLCSDocRevSeries) { }
-        public int IDocId { get; set; }
-        public int IDocRev { get; set; }
-        public DataSet ODsRevisionDetails { get; set; }
-    }
-    public partial class frmWF_Resources : System.Windows.Forms.Form
-    {
-        public frmWF_Resources(ref Shared.Tools roTools, int iDcrId, int iDocId, int iRevNo) { }
-        public frmWF_Resources(ref Shared.Tools roTools, int iDcrId, int iObjectId, Shared.Enumerators.Objects eObjectType, int iIntRevNo) { }
-        public bool bclick { get; set; }
-        public int ivWFTeamID { get; set; }
-        public object svWFTeamDesc { get; set; }
     }
 }
 
@@ -286,7 +169,7 @@ namespace Shared.Enumerators
     }
     public enum DocumentType
     {
-        Template = 0,
+        Template = 1,
     }
     public enum FormID
     {
@@ -537,9 +420,9 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum ECR_STATUS
     {
-        APPROVED = 0,
-        OPEN = 1,
-        RAISED = 2,
+        APPROVED = 2,
+        OPEN = 0,
+        RAISED = 1,
     }
     public enum EChangeRequest_Objects
     {
@@ -598,28 +481,28 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDCN_STATUS
     {
-        ADDED = 0,
-        ALLCLOSED = 19,
-        APPROVED = 1,
+        ADDED = 20,
+        ALLCLOSED = 21,
+        APPROVED = 2,
         Approved = 2,
-        CANCELLED = 3,
-        CLOSED = 4,
-        COMPLETED = 5,
-        DEFINED = 6,
-        Draft = 7,
-        Free = 8,
-        InProgress = 9,
-        NO_DCN = 20,
-        NULL = 10,
-        OPEN = 11,
-        REJECTED = 12,
-        RELEASED = 13,
-        Rejected = 14,
-        SUBMITTED = 15,
-        UN_DEFINED = 16,
-        Unknown = 17,
-        WIP = 21,
-        WORK_IN_PROGRESS = 18,
+        CANCELLED = 22,
+        CLOSED = 23,
+        COMPLETED = 24,
+        DEFINED = 25,
+        Draft = 0,
+        Free = 26,
+        InProgress = 1,
+        NO_DCN = 27,
+        NULL = 28,
+        OPEN = 0,
+        REJECTED = 3,
+        RELEASED = 29,
+        Rejected = 3,
+        SUBMITTED = 30,
+        UN_DEFINED = 31,
+        Unknown = 32,
+        WIP = 1,
+        WORK_IN_PROGRESS = 1,
     }
     public enum EDCRRequests
     {
@@ -668,45 +551,45 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDCR_STATUS
     {
-        APPROVE = 0,
-        APPROVED = 1,
-        Accepted = 2,
-        CANCELLED = 3,
-        CLOSED = 4,
-        CREATED = 5,
-        Completed = 6,
-        DCR_SUBMITTED = 7,
-        EAPPROVED = 8,
-        EDRAFT = 9,
-        EXISTING = 10,
-        E_APPROVED_DCR = 11,
-        E_CANNOT_DCR = 12,
-        E_CAN_DCR = 13,
-        FORWARDED = 14,
-        FOR_APPROVAL = 15,
-        INWORK = 16,
-        IN_PROGRESS = 17,
-        Implemented = 18,
-        In_Preparation = 19,
-        NONE = 20,
-        OPEN = 21,
-        PROCESSING = 22,
-        RAISED = 23,
-        REJECT = 24,
-        REJECTED = 25,
-        RELEASED = 26,
-        Rejected = 27,
-        SHIPPED = 28,
-        SUBMITTED = 29,
+        APPROVE = 2,
+        APPROVED = 2,
+        Accepted = 20,
+        CANCELLED = 6,
+        CLOSED = 5,
+        CREATED = 0,
+        Completed = 10,
+        DCR_SUBMITTED = 4,
+        EAPPROVED = 2,
+        EDRAFT = 0,
+        EXISTING = 21,
+        E_APPROVED_DCR = 2,
+        E_CANNOT_DCR = 22,
+        E_CAN_DCR = 23,
+        FORWARDED = 1,
+        FOR_APPROVAL = 24,
+        INWORK = 1,
+        IN_PROGRESS = 25,
+        Implemented = 7,
+        In_Preparation = 26,
+        NONE = 27,
+        OPEN = 0,
+        PROCESSING = 28,
+        RAISED = 0,
+        REJECT = 3,
+        REJECTED = 3,
+        RELEASED = 9,
+        Rejected = 3,
+        SHIPPED = 29,
+        SUBMITTED = 4,
         SUBMIT_FOR_REVIEW = 30,
-        TaskDone = 31,
-        UNDER_REVIEW = 32,
-        WORK_IN_PROGRESS = 33,
-        eClosed = 34,
-        eOnHold = 35,
-        eRelease = 36,
-        eUnderChange = 37,
-        eUnderDevelopment = 38,
+        TaskDone = 8,
+        UNDER_REVIEW = 31,
+        WORK_IN_PROGRESS = 32,
+        eClosed = 5,
+        eOnHold = 33,
+        eRelease = 9,
+        eUnderChange = 34,
+        eUnderDevelopment = 35,
     }
     public enum EDOC_INFO
     {

@@ -1,11 +1,5 @@
-// Stand-in for the host program's WConstants assembly: members that ChangeManagement calls (see README.md).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
-using System.Drawing;
-using System.Threading;
-using System.Windows.Forms;
+// Stand-in for the host program's WConstants assembly: enums whose names the module uses as column names and table
+// indexes; enumDBAccessResult.SUCCESS is the 1 that Tools.GetDate returns on success, enumDS.MAIN the first table.
 
 namespace WConstants
 {
@@ -39,7 +33,7 @@ namespace WConstants
     }
     public enum enumDBAccessResult
     {
-        SUCCESS = 0,
+        SUCCESS = 1,
     }
     public enum enumDCR_OBJECTS
     {

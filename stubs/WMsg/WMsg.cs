@@ -1,4 +1,5 @@
-// Stand-in for the host program's WMsg assembly: members that ChangeManagement calls (see README.md).
+// Stand-in for the host program's WMsg assembly (message catalogue): members that ChangeManagement calls (see README.md).
+// The message texts are not known: GetMessage hands back the id it is asked for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,8 +32,8 @@ namespace WMsg
     }
     public static partial class MsgManager
     {
-        public static string GetMessage(string p0) { return default; }
-        public static string GetMessage(WMsg.MessageCodes eCode) { return default; }
+        public static string GetMessage(string sMessageId) { return sMessageId ?? ""; }
+        public static string GetMessage(WMsg.MessageCodes eCode) { return eCode.ToString(); }
     }
     public enum MsgNumRange
     {

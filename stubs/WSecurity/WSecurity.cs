@@ -11,10 +11,6 @@ namespace WSecurity
 {
     public partial class CSecurity
     {
-        public CSecurity(ref Shared.Tools roTools) { }
-        public bool SM_CheckGenealogySecurity(Shared.NucleusEnumerators.Nucleus_Objects p0, int SelectedGenNo, string p2, WSecurity.CSecurity.SecurityAccess p3, ref string errString) { return default; }
-        public bool SM_CheckSecurity(Shared.NucleusEnumerators.Nucleus_Objects p0, int iParentBOMId, string p2, WSecurity.CSecurity.SecurityAccess eBOMRight, ref string sMessage) { return default; }
-        public bool SM_CheckSecurity(Shared.NucleusEnumerators.Nucleus_Objects eSecObject, ref DataSet dsObj, string p2, WSecurity.CSecurity.SecurityAccess eSecRight) { return default; }
         public enum ApprovalGridStates
         {
             PENDING = 0,
@@ -84,12 +80,6 @@ namespace WSecurity
     {
         CDMS_False = 0,
         CDMS_True = 1,
-    }
-    public partial class Tools
-    {
-        public Tools() { }
-        public Tools(ref Shared.Tools roTools) { }
-        public int GetAdminAccess(string p0, ref string sMsg) { return default; }
     }
 }
 
