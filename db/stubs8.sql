@@ -11,3 +11,8 @@ CREATE TABLE IF NOT EXISTS PART_SUBSTITUTES (PART_ID integer, SUB_PART_ID intege
 CREATE TABLE IF NOT EXISTS PART_CONVERSION_TYPES (PART_ID integer, CONV_UOM integer, CONV_FACT numeric);
 CREATE TABLE IF NOT EXISTS PART_APPROVED_VENDORS (PART_ID integer, SOURCE_ID integer, SEQUENCE integer);
 CREATE TABLE IF NOT EXISTS OBJECT_PLANT_LINK (OBJECT_TYPE integer, OBJECT_ID integer, PLANT_ID integer);
+-- Sub item number series of a BOM line (CBom.GetSubItemSeries): per item indicator (SUB_ITEM_VAL 0 standard, 1 alternate,
+-- 2 optional) the n-th sub item (INTERNAL_SERIES_ID) and the number it shows (EXTERNAL_SERIES_ID): standard 0.., others 1...
+CREATE TABLE IF NOT EXISTS BOM_SUB_ITEM_SERIES (SUB_ITEM_VAL integer, INTERNAL_SERIES_ID integer, EXTERNAL_SERIES_ID varchar);
+INSERT INTO BOM_SUB_ITEM_SERIES SELECT v, i, (CASE WHEN v = 0 THEN i - 1 ELSE i END)::text FROM generate_series(0, 2) v, generate_series(1, 9) i
+    WHERE NOT EXISTS (SELECT 1 FROM BOM_SUB_ITEM_SERIES);

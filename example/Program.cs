@@ -47,7 +47,7 @@ namespace Example
             nbcActions.Groups.AddRange(new NavBarGroup[] { oGroup });
             foreach (string sName in new[] { "ShowDetails", "SendToPFolder", "Expandall", "Collapse" })
             {
-                string sItem = "nbi" + sName + (sName == "ShowDetails" ? sSuffix.ToUpper() : sSuffix);
+                string sItem = sName == "ShowDetails" ? "nbi" + sSuffix.ToUpper() + sName : "nbi" + sName + (sName == "SendToPFolder" ? sSuffix.ToUpper() : sSuffix);
                 NavBarItem oItem = new NavBarItem { Name = sItem, Caption = sName };
                 nbcActions.Items.AddRange(new NavElement[] { oItem });
                 oGroup.ItemLinks.AddRange(new NavBarItemLink[] { new NavBarItemLink(oItem) });
@@ -99,8 +99,9 @@ namespace Example
                 {
                     oMain.AddActions("Cr");
                     ChangeManagement.frmCRWorkspace oWs = new ChangeManagement.frmCRWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer);
-                    ShowWorkspace(oMain, oWs);
                     oWs.AddMenuItem();
+                    oWs.DisplayCRDetails();
+                    ShowWorkspace(oMain, oWs);
                     oWs.SetSplitterDistance();
                     return;
                 }
@@ -108,8 +109,9 @@ namespace Example
                 {
                     oMain.AddActions("Cn");
                     ChangeManagement.frmCNWorkspace oWs = new ChangeManagement.frmCNWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer);
-                    ShowWorkspace(oMain, oWs);
                     oWs.AddMenuItem();
+                    oWs.DisplayCNWorkspaceDetails();
+                    ShowWorkspace(oMain, oWs);
                     oWs.SetSplitterDistance();
                     return;
                 }
@@ -124,10 +126,15 @@ namespace Example
             }
         }
 
+        // The workspace fills the main window's client area as a child control, not an MDI child: the screens it opens
+        // take its MdiParent and are shown modal, which a form with an MDI parent cannot be.
         static void ShowWorkspace(MainWindow oMain, Form oWs)
         {
-            oWs.MdiParent = oMain;
-            oWs.WindowState = FormWindowState.Maximized;
+            oWs.TopLevel = false;
+            oWs.FormBorderStyle = FormBorderStyle.None;
+            oWs.Dock = DockStyle.Fill;
+            oMain.Controls.Add(oWs);
+            oWs.BringToFront();
             oWs.Show();
         }
 

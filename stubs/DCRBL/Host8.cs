@@ -29,7 +29,7 @@ namespace HostStubs8
         public static DataTable Q(Shared.Tools oTools, string sSql, params object[] a)
         {
             DataTable dt = T(oTools).DbQuery(sSql, a);
-            foreach (DataColumn c in dt.Columns) c.ColumnName = c.ColumnName.ToUpperInvariant();
+            foreach (DataColumn c in dt.Columns) { string s = c.ColumnName.ToUpperInvariant(); c.ColumnName = "~" + s; c.ColumnName = s; } // a rename by case alone leaves the old name in the table's index (Merge then adds a twin column)
             return dt;
         }
         public static int X(Shared.Tools oTools, string sSql, params object[] a) { return T(oTools).DbExecute(sSql, a); }

@@ -1,8 +1,9 @@
 // Stand-in for the smaller DevExpress namespaces that the module uses or only imports, written for this project:
 // DevExpress.Data (sort order, summary type, selection event), LookAndFeel and Skins (settings; the skin's header
-// colour is the system's control text colour), Utils.Menu, XtraGrid.Localization, and empty namespaces that only
+// colour is the system's control text colour), Utils.Menu (the grid's menus), XtraGrid.Localization, and empty namespaces that only
 // have to exist for the module's using directives.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using DevExpress.LookAndFeel;
 
@@ -39,7 +40,20 @@ namespace DevExpress.Skins
 
 namespace DevExpress.Utils.Menu
 {
-    public class DXMenuItem { public bool Enabled { get; set; } = true; }
+    public class DXMenuItem
+    {
+        public DXMenuItem() { }
+        public DXMenuItem(string caption) { Caption = caption; }
+        public bool Enabled { get; set; } = true;
+        public string Caption { get; set; }
+        public object Tag { get; set; }
+        public event EventHandler Click;
+        internal void FireClick() => Click?.Invoke(this, EventArgs.Empty);
+    }
+    public class DXPopupMenu : DXMenuItem
+    {
+        public List<DXMenuItem> Items { get; } = new List<DXMenuItem>();
+    }
 }
 
 namespace DevExpress.XtraGrid.Localization

@@ -415,14 +415,15 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var l = Columns.lItems.Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
             if (l.Count == 0) l = Columns.lItems.Where(c => !string.IsNullOrEmpty(c.FieldName)).ToList();  // layout not given: show the bound columns
-            return l;
+            var lGrouped = SortList().Take(GroupLevels).Select(x => x.Column).ToList();   // grouped columns show in the group rows
+            return l.Count > lGrouped.Count ? l.Where(c => !lGrouped.Contains(c)).ToList() : l;
         }
         internal override void LayoutChanged()
         {
             if (iInit > 0 || oPane == null) return;
             oPane.BuildColumns();
         }
-        internal void DataChanged() { if (iInit == 0 && oPane != null) Rebuild(false); }
+        internal void DataChanged() { if (iInit == 0 && oPane != null) { oPane.BuildColumns(); Rebuild(false); } }
         internal void EnsurePane(GridControl grid)
         {
             if (oPane != null) return;

@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Xml;
 using DevExpress.Data;
 using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraGrid.Localization;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -106,10 +108,21 @@ namespace DevExpress.XtraGrid.Views.Grid
             return e;
         }
         internal void FireRowClick(MouseEventArgs m, int h) => RowClick?.Invoke(this, new RowClickEventArgs(m, h));
-        internal void FireShowGridMenu(GridHitInfo hi)
+        // The column menu offers best fit; handlers of ShowGridMenu may disable its items.
+        internal GridViewMenu FireShowGridMenu(GridHitInfo hi)
         {
             GridMenuType t = hi.HitTest == GridHitTest.Column ? GridMenuType.Column : hi.InRow ? (IsGroupRow(hi.RowHandle) ? GridMenuType.Group : GridMenuType.Row) : GridMenuType.User;
-            ShowGridMenu?.Invoke(this, new GridMenuEventArgs(hi, t));
+            var e = new GridMenuEventArgs(hi, t);
+            if (t == GridMenuType.Column && OptionsMenu.EnableColumnMenu)
+            {
+                var m1 = new DXMenuItem("Best Fit") { Tag = GridStringId.MenuColumnBestFit };
+                var m2 = new DXMenuItem("Best Fit (all columns)") { Tag = GridStringId.MenuColumnBestFitAllColumns };
+                m1.Click += (s, a) => oPane?.AutoResizeColumn(oPane.Columns.Cast<DataGridViewColumn>().First(c => c.Tag == hi.Column).Index, DataGridViewAutoSizeColumnMode.DisplayedCells);
+                m2.Click += (s, a) => BestFitColumns();
+                e.Menu.Items.Add(m1); e.Menu.Items.Add(m2);
+            }
+            ShowGridMenu?.Invoke(this, e);
+            return e.Menu;
         }
         internal bool RaiseMasterRowExpanding(int h)
         {
@@ -232,7 +245,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public AppearanceObject GroupRow { get; } = new AppearanceObject();
         public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
     }
-    public class GridViewMenu { }
+    public class GridViewMenu : DXPopupMenu { }
     #endregion
 
     #region event args

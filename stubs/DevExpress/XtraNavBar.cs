@@ -16,7 +16,7 @@ namespace DevExpress.XtraNavBar
     public enum NavBarGroupStyle { Default, LargeIconsText, SmallIconsText, LargeIconsList, SmallIconsList, ControlContainer }
     public enum NavPaneState { Expanded, Collapsed }
 
-    public class NavBarControl : Control, ISupportInitialize
+    public class NavBarControl : ScrollableControl, ISupportInitialize
     {
         int iInit;
         readonly List<Control> lShown = new List<Control>();
@@ -25,6 +25,7 @@ namespace DevExpress.XtraNavBar
             Items = new NavItemCollection(this);
             Groups = new NavBarGroupCollection(this);
             BackColor = SystemColors.Control;
+            AutoScroll = true;   // groups that do not fit scroll
         }
         public void BeginInit() { iInit++; }
         public void EndInit() { if (iInit > 0) iInit--; Changed(); }
@@ -68,7 +69,7 @@ namespace DevExpress.XtraNavBar
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            int y = 2, w = ClientSize.Width;
+            int y0 = AutoScrollPosition.Y, y = y0 + 2, w = ClientSize.Width;
             foreach (NavBarGroup g in Groups.lItems)
             {
                 if (!g.Visible) continue;
@@ -85,6 +86,7 @@ namespace DevExpress.XtraNavBar
                 }
                 y += 4;
             }
+            AutoScrollMinSize = new Size(0, y - y0);
         }
         protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); Changed(); }
     }
@@ -106,7 +108,7 @@ namespace DevExpress.XtraNavBar
     {
         bool bExpanded; NavBarGroupStyle eStyle;
         public NavBarGroup() { ItemLinks = new NavLinkCollection(this); }
-        public NavBarGroupStyle GroupStyle { get => eStyle; set { eStyle = value; oNavBar?.Changed(); } }
+        public NavBarGroupStyle GroupStyle { get => eStyle; set { eStyle = value; if (value == NavBarGroupStyle.ControlContainer && ControlContainer == null) ControlContainer = new NavBarGroupControlContainer(); oNavBar?.Changed(); } }
         public bool Expanded { get => bExpanded; set { bExpanded = value; oNavBar?.Changed(); } }
         public NavLinkCollection ItemLinks { get; }
         public NavBarGroupControlContainer ControlContainer { get; set; }

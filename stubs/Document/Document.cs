@@ -55,6 +55,7 @@ namespace Document
                 DataTable dtIn = oDsOperIn.Tables[0];
                 int[] aIds = dtIn.Rows.Cast<DataRow>().Select(r => H8.I(H8.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID"))).Where(i => i > 0).Distinct().ToArray();
                 DataTable dt = H8.Q(oTools, DETAILS + " WHERE DI.idoc_id = ANY(@p0) ORDER BY DI.doc_no, DI.sheet_no", aIds);
+                if (dt.Columns.Contains("REVISION_NO")) dt.Columns.Remove("REVISION_NO");   // DOC_INFO's own column, upper-cased by Tools
                 dt.Columns.Add("REVISION_NO", typeof(int), "INT_REV_NO");
                 oDsOperOut = H8.Ds(dt);
                 return 1;

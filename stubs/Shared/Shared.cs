@@ -63,11 +63,11 @@ namespace Shared
     }
     public enum ObjectType
     {
-        BOM = 0,
-        DOCUMENT = 1,
-        Document = 2,
-        PART = 3,
-        Part = 4,
+        BOM = 8,
+        DOCUMENT = 0,
+        Document = 0,
+        PART = 2,
+        Part = 2,
     }
     public enum ReturnValue
     {
@@ -101,9 +101,9 @@ namespace Shared
         }
         public enum WSItem_ReadStatus
         {
-            Read = 0,
-            Read_UnRead_Combination = 1,
-            UnRead = 2,
+            UnRead = 0,
+            Read = 1,
+            Read_UnRead_Combination = 2,
         }
         public enum WS_ActiveForm
         {
@@ -124,8 +124,8 @@ namespace Shared.Enumerators
     }
     public enum CAD_OBJECTS
     {
-        EBOM = 0,
-        EDRAWING = 1,
+        EBOM = 8,
+        EDRAWING = 0,
         EPART = 2,
     }
     public enum CNCreationType
@@ -213,38 +213,38 @@ namespace Shared.Enumerators
     }
     public enum Object
     {
-        BOM = 0,
-        DOCUMENT = 1,
+        BOM = 8,
+        DOCUMENT = 0,
     }
     public enum ObjectCategory
     {
     }
     public enum ObjectType
     {
-        BOM = 0,
+        BOM = 8,
         CHANGE_NOTE = 1,
-        CR = 2,
-        CRType = 3,
-        Document = 4,
+        CR = 3,
+        CRType = 4,
+        Document = 0,
     }
     public enum Objects
     {
-        BOM = 0,
+        BOM = 8,
         BOM_Item = 1,
-        CHANGEREQUEST = 2,
+        CHANGEREQUEST = 17,
         CR = 3,
         ChangeNote = 4,
         DCN = 5,
         DCRSEARCH = 6,
-        DOC = 7,
+        DOC = 0,
         EBOM = 8,
-        EDRAWING = 9,
-        EPART = 10,
+        EDRAWING = 0,
+        EPART = 2,
         Item = 11,
         MOM = 12,
-        PART = 13,
-        PRT = 14,
-        Part = 15,
+        PART = 2,
+        PRT = 2,
+        Part = 2,
         USER = 16,
     }
     public enum Operations
@@ -399,8 +399,8 @@ namespace Shared.Enumerators.ChangeManagement
 {
     public enum CR_OBJECT_TYPES
     {
-        OBJECT_MASTER_BOM = 0,
-        OBJECT_MASTER_DOCUMENT = 1,
+        OBJECT_MASTER_BOM = 8,
+        OBJECT_MASTER_DOCUMENT = 0,
         OBJECT_MASTER_PART = 2,
     }
     public enum ECALLED_FROM
@@ -414,8 +414,8 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum ECR_OBJECTS
     {
-        BOM = 0,
-        DOCUMENT = 1,
+        BOM = 8,
+        DOCUMENT = 0,
         PART = 2,
     }
     public enum ECR_STATUS
@@ -426,8 +426,8 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EChangeRequest_Objects
     {
-        BOM = 0,
-        PART = 1,
+        BOM = 8,
+        PART = 2,
     }
     public enum EDCNMNGRIGHT
     {
@@ -564,14 +564,14 @@ namespace Shared.Enumerators.ChangeManagement
         EXISTING = 21,
         E_APPROVED_DCR = 2,
         E_CANNOT_DCR = 22,
-        E_CAN_DCR = 23,
+        E_CAN_DCR = 11,
         FORWARDED = 1,
         FOR_APPROVAL = 24,
         INWORK = 1,
         IN_PROGRESS = 25,
         Implemented = 7,
         In_Preparation = 26,
-        NONE = 27,
+        NONE = 11,
         OPEN = 0,
         PROCESSING = 28,
         RAISED = 0,
@@ -651,7 +651,7 @@ namespace Shared.Enumerators.ChangeManagement
     public enum EOBJECT_TYPE
     {
         DOC = 0,
-        E_TYPE_DOCUMENT = 1,
+        E_TYPE_DOCUMENT = 0,
     }
     public enum EREQUEST_CREATION_MODEL
     {
@@ -808,15 +808,15 @@ namespace Shared.NucleusEnumerators
 {
     public enum Nucleus_Objects
     {
-        ASSEMBLY = 0,
-        A_DOCUMENT_SHEET = 1,
-        BOM = 2,
+        ASSEMBLY = 36,
+        A_DOCUMENT_SHEET = 0,
+        BOM = 8,
         BOM_HEADER = 3,
         BOM_LIST = 4,
         BOM_MASTER = 5,
         CHANGENOTE = 6,
         CHANGE_MANAGEMENT = 7,
-        CHANGE_NOTE = 8,
+        CHANGE_NOTE = 37,
         CHANGE_REQUEST = 9,
         COMPANY = 10,
         CR = 11,
@@ -824,10 +824,10 @@ namespace Shared.NucleusEnumerators
         Change_Request = 13,
         DCN = 14,
         DCR = 15,
-        DOCUMENT = 16,
-        DOCUMENTS = 17,
+        DOCUMENT = 0,
+        DOCUMENTS = 0,
         DYNAMIC_CHANGE_REQUEST = 18,
-        Document = 19,
+        Document = 0,
         ITEM = 20,
         Nucleus_Object_Task = 21,
         Nucleus_Object_Wbs = 22,
@@ -835,10 +835,10 @@ namespace Shared.NucleusEnumerators
         OBJECT_MASTER_CHANGE_REQUEST = 24,
         OBJECT_MASTER_DOCUMENT = 25,
         OBJECT_MASTER_PART = 26,
-        PART = 27,
+        PART = 2,
         PART_LIST = 28,
         PART_MASTER = 29,
-        Part = 30,
+        Part = 2,
         Sheet = 31,
         TASK = 32,
         WBS = 33,

@@ -227,6 +227,8 @@ namespace Shared
                     if (iCol >= 0 && (t[iOp].Text == "=" || t[iOp].Text == "<>" || t[iOp].Text == "!=") && t[iCol].Kind == K.Id &&
                         NumericColumns.Contains(t[iCol].Text.ToLowerInvariant())) { o.Add(Raw("0")); continue; }   // T-SQL reads '' as 0
                 }
+                if (k.Kind == K.Str && k.Text.EndsWith(" '") && Prev(t, i) >= 0 && t[Prev(t, i)].Text == "=" && (oNext == null || oNext.Text == ")" || oNext.Is("AND") || oNext.Is("OR") || oNext.Is("ORDER")))
+                { o.Add(new Tok(K.Str, k.Text.Substring(0, k.Text.Length - 1).TrimEnd() + "'")); continue; }   // T-SQL's = ignores trailing blanks
                 if (k.Is("CONVERT") && oNext != null && oNext.Text == "(")
                 {
                     int iEnd = Match(t, iNext), iComma = FindTop(t, iNext + 1, iEnd, j => t[j].Text == ",");

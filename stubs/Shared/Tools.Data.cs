@@ -167,7 +167,7 @@ namespace Shared
             {
                 string sName;
                 if (!dNames.TryGetValue(oCol.ColumnName.ToLowerInvariant(), out sName)) sName = oCol.ColumnName.ToUpperInvariant();
-                if (sName != oCol.ColumnName && !dt.Columns.Cast<DataColumn>().Any(x => x != oCol && x.ColumnName == sName)) oCol.ColumnName = sName;
+                if (sName != oCol.ColumnName && !dt.Columns.Cast<DataColumn>().Any(x => x != oCol && x.ColumnName == sName)) { oCol.ColumnName = "~" + sName; oCol.ColumnName = sName; } // by case alone: see H8.Q
             }
         }
 
@@ -179,6 +179,7 @@ namespace Shared
             {
                 foreach (string sEntry in saQueries ?? new string[0])
                 {
+                    if (string.IsNullOrWhiteSpace(sEntry)) continue; // unused slots of the caller's array (frmBOMDetails.LoadGenealogy)
                     Dictionary<string, string> dNames = new Dictionary<string, string>();
                     LoadNumericColumns();
                     string sSql = SqlRewrite.Rewrite(rxPrefix.Replace(sEntry ?? "", ""), dNames), sName = ds.Tables.Count == 0 ? "Table" : "Table" + ds.Tables.Count;

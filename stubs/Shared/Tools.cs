@@ -25,7 +25,7 @@ namespace Shared
             {
                 if (string.IsNullOrEmpty(sLocalUserAppDataPath))
                     sLocalUserAppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ChangeManagement");
-                Directory.CreateDirectory(sLocalUserAppDataPath);
+                Directory.CreateDirectory(Path.Combine(sLocalUserAppDataPath, "Cache"));
                 return sLocalUserAppDataPath;
             }
             set { sLocalUserAppDataPath = value; }

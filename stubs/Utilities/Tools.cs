@@ -360,7 +360,8 @@ namespace Utilities
             try { return U7.N(oTools, "SELECT COALESCE(MAX(IS_WF_PANE), 0) FROM WS_USER_DEFAULT_VIEWS WHERE FILE_ID = @p0 AND LOGIN_NAME = @p1", iViewFileId, oTools.LoginName); }
             catch (Exception ex) { return U7.Log(oTools, ex, "GetViewsPreviewPaneStatus", "DocumentTools", ref sErrMessage); }
         }
-        // Marks the rows (OBJECT_TYPE, OBJECT_ID, ROUTING_ID) read (iRead 1) or unread (0) for the user (WS_READ_STATUS); iUR = rows changed.
+        // Marks the workspace rows (ROUTING_ID, ROUTING_SUB_ID) read (iRead 1) or unread (0): their routing rows'
+        // IS_READ, which the workspaces list, and the rows' IS_READ for the caller's grid; iUR = rows changed.
         public int UpdateReadStatusOfWSItems(ref DataSet oDsread, int iRead, ref string sErr, ref int iUR)
         {
             try
@@ -369,10 +370,9 @@ namespace Utilities
                 if (oDsread == null || oDsread.Tables.Count == 0) return 1;
                 foreach (DataRow dr in oDsread.Tables[0].Rows)
                 {
-                    int iType = dr.Table.Columns.Contains("OBJECT_TYPE") ? Db7.I(dr["OBJECT_TYPE"]) : -1, iId = Db7.I(dr["OBJECT_ID"]);
-                    int iRouting = dr.Table.Columns.Contains("ROUTING_ID") ? Db7.I(dr["ROUTING_ID"]) : -1;
-                    oTools.DbExecute("DELETE FROM WS_READ_STATUS WHERE LOGIN_NAME = @p0 AND OBJECT_TYPE = @p1 AND OBJECT_ID = @p2 AND ROUTING_ID = @p3", oTools.LoginName, iType, iId, iRouting);
-                    iUR += oTools.DbExecute("INSERT INTO WS_READ_STATUS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, ROUTING_ID, IS_READ) VALUES (@p0, @p1, @p2, @p3, @p4)", oTools.LoginName, iType, iId, iRouting, iRead);
+                    iUR += oTools.DbExecute("UPDATE WF_RUN_ROUTING_HISTORY SET IS_READ = @p0 WHERE ROUTING_ID = @p1 AND ROUTING_SUB_ID = @p2 AND SENT_TO = @p3",
+                        iRead, Db7.I(dr["ROUTING_ID"]), Db7.I(dr["ROUTING_SUB_ID"]), oTools.LoginName);
+                    if (dr.Table.Columns.Contains("IS_READ")) dr["IS_READ"] = iRead;
                 }
                 return 1;
             }
@@ -492,7 +492,7 @@ namespace Utilities
                 sb.AppendLine();
                 sb.AppendLine(sBody);
                 iMail_ID = DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                File.WriteAllText(Path.Combine(Folder, iMail_ID + ".eml"), sb.ToString(), Encoding.UTF8);
+                File.WriteAllText(Path.Combine(Folder, iMail_ID + ".eml"), sb.ToString(), new UTF8Encoding(false));
                 return 1;
             }
             catch (Exception ex) { return U7.Log(oTools, ex, "SendMail", "MailTools", ref sErr); }
@@ -504,13 +504,15 @@ namespace Utilities
             {
                 if (dr.RowState == DataRowState.Deleted || (dt.Columns.Contains("ROW_STATUS") && dr["ROW_STATUS"].ToString() == "D")) continue;
                 bool bIsCc = dt.Columns.Contains("CC") && dr["CC"].ToString() == "1";
-                if (bIsCc == bCc) yield return dr["LOGIN_NAME"].ToString().Trim();
+                string sMail = dt.Columns.Contains("EXT_MAIL_ID") ? dr["EXT_MAIL_ID"].ToString().Trim() : "";
+                if (bIsCc == bCc) yield return dr["LOGIN_NAME"].ToString().Trim() + (sMail.Contains("@") ? " <" + sMail + ">" : "");
             }
         }
         // One mail from sFrom to sTo.
         public int SendMail(string sFrom, string sTo, int iPriority, string sSubject, string sMessage, DataSet dsAttachInfo, int iFlag, int iObjectType, int iTaskId, Shared.Enumerators.Mail.ExternalMailList eList, ref string sErr)
         { return Write(sFrom, new[] { sTo }, null, sSubject, sMessage, dsAttachInfo, iObjectType.ToString(), iTaskId, eList.ToString(), ref sErr); }
-        // One mail to the users of dsUsers.Tables[0] (LOGIN_NAME; CC = 1 for copies; ROW_STATUS 'D' left out).
+        // One mail to the users of dsUsers.Tables[0] (LOGIN_NAME, with EXT_MAIL_ID when it is an address; CC = 1 for copies;
+        // ROW_STATUS 'D' left out).
         public int SendMail(string sFrom, DataSet dsUsers, string sSubjectMail, string sMessageMail, DataSet dsDocs, int iFlag, string sObjectType, int iObjectId, Shared.Enumerators.Mail.ExternalMailList eList, ref string sErrorDescription)
         {
             DataTable dt = dsUsers != null && dsUsers.Tables.Count > 0 ? dsUsers.Tables[0] : null;

@@ -35,12 +35,13 @@ namespace WBizLogics
         }
         public CEnum.ReturnCodes GetBOMDetails(int iBomId, ref DataSet roDs, bool bFlag, ref string rsErr)
         {
-            return Read("SELECT * FROM bom_dtl WHERE bom_id=@p0", ref roDs, ref rsErr, iBomId);
+            return Read("SELECT BD.*, BH.int_rev_no AS last_modified_bom_int_rev_no, BH.order_id FROM bom_dtl BD LEFT JOIN bom_hdr BH ON BH.bom_id=BD.bom_id WHERE BD.bom_id=@p0", ref roDs, ref rsErr, iBomId);
         }
         public CEnum.ReturnCodes GetBOMHdrDetails(string sCriteria, string sOrderBy, ref DataSet roDsBomHdr, ref string rsErr)
         {
-            return Read("SELECT BH.*, PM.part_no, PM.part_desc, UM.uom, PM.geno_key FROM bom_hdr BH JOIN part_master PM ON PM.part_id=BH.parent_part_id " +
-                "LEFT JOIN uom_mstr UM ON UM.uom_code=PM.uom_code" + W(sCriteria) + (string.IsNullOrWhiteSpace(sOrderBy) ? "" : " ORDER BY " + sOrderBy), ref roDsBomHdr, ref rsErr);
+            return Read("SELECT BH.*, BH.parent_part_id AS part_id, PM.part_no, PM.part_desc, UM.uom, PM.geno_key, BU.bom_usage, RS.external_rev_no FROM bom_hdr BH JOIN part_master PM ON PM.part_id=BH.parent_part_id " +
+                "LEFT JOIN uom_mstr UM ON UM.uom_code=PM.uom_code LEFT JOIN bom_usage_master BU ON BU.bom_usage_id=BH.bom_usage_id " +
+                "LEFT JOIN rev_series_dtl_mstr RS ON RS.rev_series_id=BH.rev_series_id AND RS.internal_rev_no=BH.int_rev_no_index" + W(sCriteria) + (string.IsNullOrWhiteSpace(sOrderBy) ? "" : " ORDER BY " + sOrderBy), ref roDsBomHdr, ref rsErr);
         }
         public CEnum.ReturnCodes GetBomHdrIntRevNo(int iBomId, ref int riRevNo, ref int riOrderNo, ref string rsErr)
         {
@@ -78,14 +79,19 @@ namespace WBizLogics
             riValue1 = H8.I(dr["cnt"]); riValue2 = H8.I(dr["parent_part_id"]); rsValue = H8.S(dr["part_no"]);
             return CEnum.ReturnCodes.SUCCESS;
         }
+        // The BOM's lines with the names the module's redline query gives them (ITEM_NO_DESC, shape, source, weight unit), keyed on ITEM_ID.
         public CEnum.ReturnCodes GetSelectedBOMDetails(string sCriteria, ref DataSet roDs, ref string rsErr)
         {
-            return Read("SELECT BD.*, PM.part_no, PM.part_desc, PM.part_status, UM.uom FROM bom_dtl BD LEFT JOIN part_master PM ON PM.part_id=BD.child_part_id " +
-                "LEFT JOIN uom_mstr UM ON UM.uom_code=BD.base_uom_code" + W(sCriteria), ref roDs, ref rsErr);
+            CEnum.ReturnCodes eRet = Read("SELECT BD.*, LPAD(BD.item_no::text, 4, '0') AS item_no_desc, CASE BD.item_cat_id WHEN 0 THEN 'Stock Item' WHEN 1 THEN 'Variable Item' WHEN 2 THEN 'Text Item' ELSE 'Z Item' END AS item_category_desc, PM.part_no, PM.part_desc, PM.part_status, PM.geno_key, GENO.genealogy_string, UM.uom, " +
+                "WT_UM.uom AS weight_uom_desc, SRC.source_name, SM.shape_code, SM.formula FROM bom_dtl BD LEFT JOIN part_master PM ON PM.part_id=BD.child_part_id " +
+                "LEFT JOIN genealogy GENO ON GENO.geno_key=PM.geno_key LEFT JOIN uom_mstr UM ON UM.uom_code=BD.base_uom_code LEFT JOIN uom_mstr WT_UM ON WT_UM.uom_code=BD.weight_uom " +
+                "LEFT JOIN shape_master SM ON SM.shape_id=BD.shape_id LEFT JOIN source_master SRC ON SRC.source_id=BD.source_id" + W(sCriteria), ref roDs, ref rsErr);
+            if (eRet == CEnum.ReturnCodes.SUCCESS) roDs.Tables[0].PrimaryKey = new[] { roDs.Tables[0].Columns["ITEM_ID"] };
+            return eRet;
         }
         public CEnum.ReturnCodes GetSubItemSeries(ref DataSet roDs, ref string rsErr)
         {
-            return Read("SELECT * FROM rev_series_hdr_mst", ref roDs, ref rsErr);
+            return Read("SELECT * FROM bom_sub_item_series", ref roDs, ref rsErr);
         }
         // Workflow team of the object's active run (WF_RUN), else 0.
         public int GetWorkflowAgainstObject(int iObjectType, int iObjectId)
@@ -133,8 +139,8 @@ namespace WBizLogics
             }
         }
 
-        // A BOM line is valid when its part exists and is not obsolete, its quantity is positive and, on add, the part is
-        // not already a line of the parent BOM. roDsItemInfo gets one row (the line), rbValid the verdict.
+        // A BOM line (the row of roDsItemInfo) is valid when its part exists and is not obsolete, its quantity is positive unless
+        // "as required" and, on add, the part is not already a line of the BOM. rbValid gets the verdict, rsErr the reason.
         public int ValidateDtl(bool bFlag, int iParentPartId, CEnum.Action eAction, CEnum.BOMCategory eCategory, DataSet oDsPartDetails, int iIsUnderRevision, CEnum.BOM_Status eBomStatus, ref DataSet roDsItemInfo, ref DataSet roDsCircuitRef, ref bool rbValid, ref string rsErr)
         {
             return RedlineValidateDtl(bFlag, iParentPartId, eAction, eCategory, oDsPartDetails, iIsUnderRevision, eBomStatus, ref roDsItemInfo, ref roDsCircuitRef, ref rbValid, 0, ref rsErr);
@@ -144,21 +150,19 @@ namespace WBizLogics
             try
             {
                 rbValid = false;
-                if (oDsPartDetails == null || oDsPartDetails.Tables.Count == 0 || oDsPartDetails.Tables[0].Rows.Count == 0) { rsErr = "No BOM line given."; return 1; }
-                DataRow dr = oDsPartDetails.Tables[0].Rows[0];
+                if (roDsItemInfo == null || roDsItemInfo.Tables.Count == 0 || roDsItemInfo.Tables[0].Rows.Count == 0) { rsErr = "No BOM line given."; return 1; }
+                DataRow dr = roDsItemInfo.Tables[0].Rows[0];
                 int iChild = H8.I(H8.Col(dr, "CHILD_PART_ID", "PART_ID"));
                 DataRow drPart = H8.Obj(oTools, H8.PART, iChild);
-                decimal dQty; decimal.TryParse(H8.Col(dr, "ITEM_QTY", "QTY"), out dQty);
+                decimal dQty; decimal.TryParse(H8.Col(dr, "BASE_QTY", "ITEM_QTY"), out dQty);
                 if (drPart == null) rsErr = "Part " + iChild + " not found.";
                 else if (H8.I(drPart["part_status"]) == (int)CEnum.PartStatus.OBSOLETE) rsErr = "Part " + H8.S(drPart["part_no"]) + " is obsolete.";
                 else if (iChild == iParentPartId) rsErr = "A part cannot be a line of its own BOM.";
-                else if (dr.Table.Columns.Contains("ITEM_QTY") && dQty <= 0) rsErr = "Quantity must be positive.";
+                else if (H8.I(H8.Col(dr, "QTY_AS_REQD")) != 1 && dQty <= 0) rsErr = "Quantity must be positive.";
                 else if ((eAction == CEnum.Action.Add || eAction == CEnum.Action.ADD) && dr.Table.Columns.Contains("BOM_ID") &&
                     H8.N(oTools, "SELECT COUNT(*) FROM bom_dtl WHERE bom_id=@p0 AND child_part_id=@p1 AND COALESCE(is_deleted,0)=0", H8.I(dr["BOM_ID"]), iChild) > 0)
                     rsErr = "Part " + H8.S(drPart["part_no"]) + " is already a line of this BOM.";
                 else rbValid = true;
-                roDsItemInfo = new DataSet();
-                roDsItemInfo.Tables.Add(oDsPartDetails.Tables[0].Copy());
                 if (roDsCircuitRef == null) roDsCircuitRef = new DataSet();
                 return 1;
             }
@@ -189,7 +193,7 @@ namespace WBizLogics
         public enum ItemIndicator { NORMAL = 0, STANDARD = 0, Standard = 0, ALTERNATE = 1, Alternate = 1, OPTIONAL = 2, Optional = 2 }
         public enum Item_Category { Stock_Item = 0, Tool_Item = 1 }
         public enum Item_Indicator { PARENT_ADD_PART = 1 }
-        public enum Item_Mode { ADD = 0, UPDATE = 1, MAPCHANGE = 2 }
+        public enum Item_Mode { ADD = 1, UPDATE = 2, MAPCHANGE = 4 }
         public enum MailSettingUser { ENABLE_INT_MAIL = 1 }
         public enum Mail_Settings { MS_CHANGE_MANAGEMENT_USER = 1 }
         public enum ObjectType { Part = 2, BOM = 8 }
@@ -231,7 +235,8 @@ namespace WBizLogics
         {
             try
             {
-                roDs = H8.Ds(H8.Q(roTools, "SELECT PM.*, UM.uom FROM part_master PM LEFT JOIN uom_mstr UM ON UM.uom_code=PM.uom_code" +
+                roDs = H8.Ds(H8.Q(roTools, "SELECT PM.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name FROM part_master PM LEFT JOIN uom_mstr UM ON UM.uom_code=PM.uom_code " +
+                    "LEFT JOIN shape_master SM ON SM.shape_id=PM.shape_id LEFT JOIN source_master SRC ON SRC.source_id=PM.source_id" +
                     (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria)));
                 return CEnum.ReturnCodes.SUCCESS;
             }

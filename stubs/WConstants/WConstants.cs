@@ -16,7 +16,7 @@ namespace WConstants
     }
     public enum enumCRStatus
     {
-        Closed = 0,
+        Closed = 5,
     }
     public enum enumCR_REQUESTS
     {

@@ -1,0 +1,143 @@
+// Issue 16: the BOM line editor (frmBOMDetails) on a BOM of three lines in a CR, through the editor's own handlers.
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ChangeManagement.Tests
+{
+    public class BomDetailsTests
+    {
+        // A BOM of three lines (items 10, 20, 30 on parts P1..P3) in a CR of the given status, a spare part P4, and a
+        // user with the BOM and item rights the update checks. Returns the CR id; riBom the BOM, riItem the first line,
+        // riSpare the spare part.
+        static int Seed(Shared.Tools oTools, int iCrStatus, out int riBom, out int riItem, out int riSpare)
+        {
+            int iPart = Math.Max(Db.NextId(oTools, "PART_MASTER", "PART_ID"), 1);
+            riBom = Db.NextId(oTools, "BOM_HDR", "BOM_ID");
+            riItem = Math.Max(Db.NextId(oTools, "BOM_DTL", "ITEM_ID"), Db.NextId(oTools, "REDLINE_BOM_DTL", "ITEM_ID"));
+            riSpare = iPart + 4;
+            int iCr = Db.NextId(oTools, "CR_MST", "CR_ID");
+            oTools.DbExecute("INSERT INTO UOM_MSTR (UOM_CODE, UOM) VALUES (1, 'EA') ON CONFLICT DO NOTHING");
+            for (int i = 0; i <= 4; i++)
+                oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO) VALUES (@p0, @p1, @p2, 1, 1, 0, 0)",
+                    iPart + i, "P" + (iPart + i), "Part " + i);
+            oTools.DbExecute("INSERT INTO BOM_HDR (BOM_ID, PARENT_PART_ID, BOM_STATUS, BOM_CATEGORY_ID, BOM_ALT, QTY, IS_UNDER_REV, IS_VARIANT, INT_REV_NO) VALUES (@p0, @p1, 1, 1, 1, 1, 0, 0, 0)", riBom, iPart);
+            for (int i = 0; i < 3; i++)
+                oTools.DbExecute("INSERT INTO BOM_DTL (BOM_ID, ITEM_ID, ITEM_NO, SUB_ITEM_NO, ITEM_CAT_ID, ITEM_INDICATOR, CHILD_PART_ID, BASE_QTY, ITEM_QTY, BASE_UOM_CODE, IS_DELETED, QTY_AS_REQD) " +
+                    "VALUES (@p0, @p1, @p2, 0, 0, 0, @p3, 2, 2, 1, 0, 0)", riBom, riItem + i, 10 * (i + 1), iPart + 1 + i);
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, STATUS) VALUES (@p0, @p1, @p2, @p3)", iCr, "CR-" + iCr, oTools.LoginName, iCrStatus);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 8, 0)", iCr, riBom);
+            oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME) VALUES (@p0, @p0) ON CONFLICT DO NOTHING", oTools.LoginName);
+            oTools.DbExecute("DELETE FROM USER_RIGHTS WHERE LOGIN_NAME = @p0", oTools.LoginName);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM', -1, 'Update', 1), (@p0, 'ITEM', -1, 'UpdateFabricatedItem', 1)", oTools.LoginName);
+            return iCr;
+        }
+
+        // The editor as the CR screen's redline item opens it (frmDCR.tsmBomRedline_Click): on the CR's BOM, editable while
+        // the CR is open, the CR id in its Tag.
+        static frmBOMDetails Open(Shared.Tools oTools, int iCr, int iBom)
+        {
+            DataSet dsRequests = new DataSet();
+            int iStatus = Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr));
+            frmBOMDetails oForm = new frmBOMDetails(WBizLogics.CEnum.BOMCategory.ORG_PLANTS, 0, iBom, -1, new DataSet(),
+                iStatus == 0 ? WBizLogics.CEnum.Action.Edit : WBizLogics.CEnum.Action.View, iCr, ref dsRequests, ref oTools);
+            oForm.Tag = iCr;
+            oForm.Show();
+            Application.DoEvents();
+            return oForm;
+        }
+
+        static void Click(Form oForm, string sHandler)
+        {
+            oForm.GetType().GetMethod(sHandler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(oForm, new object[] { null, EventArgs.Empty });
+        }
+        static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
+
+        [Fact]
+        public void Update_ChangedQuantity_WritesRequestAndRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<TextBox>(oForm, "txtQty").Text = "5";
+                Ctl<Button>(oForm, "btnUpdate").PerformClick();
+                oForm.Close();
+                Console.WriteLine("MSGS: " + string.Join(" | ", ui.Messages));
+            }
+            Assert.Single(Db.Rows(oTools, "SELECT * FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_TYPE = 8 AND OBJECT_ID = @p1", iCr, iBom).Rows);
+            DataTable dt = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
+            Assert.Single(dt.Rows);
+            Assert.Equal(5m, dt.Rows[0]["BASE_QTY"]);
+        }
+
+        [Fact]
+        public void Remove_SelectedLine_WritesDeleteRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<Button>(oForm, "btnRemove").PerformClick();
+                oForm.Close();
+                Console.WriteLine("MSGS: " + string.Join(" | ", ui.Messages));
+            }
+            Assert.Contains("Deleted", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iBom).Rows[0][0].ToString());
+            DataTable dt = Db.Rows(oTools, "SELECT ITEM_ID, ITEM_MODE FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
+            Assert.Single(dt.Rows);
+            Assert.Equal(iItem, dt.Rows[0]["ITEM_ID"]);
+            Assert.Equal(3, dt.Rows[0]["ITEM_MODE"]);
+        }
+
+        [Fact]
+        public void Replace_PartOfLine_WritesReplaceRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_MASTER', -1, 'EDIT', 1), (@p0, 'PART_MASTER', -1, 'CHECKOUTFORBOMMODIFICATION', 1)", oTools.LoginName);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
+                Click(oForm, "txtPartNo_Leave");
+                Ctl<Button>(oForm, "btnApply").PerformClick();
+                oForm.Close();
+                Console.WriteLine("MSGS: " + string.Join(" | ", ui.Messages));
+            }
+            DataTable dt = Db.Rows(oTools, "SELECT ITEM_ID, ITEM_MODE, CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
+            Assert.Single(dt.Rows);
+            Assert.Equal(4, dt.Rows[0]["ITEM_MODE"]);
+            Assert.Equal(iSpare, dt.Rows[0]["CHILD_PART_ID"]);
+            Assert.Contains("PART REPLACE", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void Update_OnACRNotOpen_IsRefused()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 2, out iBom, out iItem, out iSpare);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<TextBox>(oForm, "txtQty").Text = "5";
+                Click(oForm, "btnUpdate_Click");
+                oForm.Close();
+                Assert.Contains("M_2299", ui.Messages);
+            }
+            Assert.Empty(Db.Rows(oTools, "SELECT * FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows);
+            Assert.Empty(Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows);
+        }
+    }
+}

@@ -1,0 +1,328 @@
+// Issue 13: the CR and CN workspaces (jobs 93-102), opened as the example host opens them, on items routed to a user of
+// the test's own through WF_RUN / WF_RUN_STAGE_STATUS / WF_RUN_ROUTING_HISTORY rows, and driven through their own handlers.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraNavBar;
+using Xunit;
+
+namespace ChangeManagement.Tests
+{
+    public class WorkspaceTests
+    {
+        #region Seed
+        // A user of the test's own, so that the workspace lists only what the test routes to it.
+        static Shared.Tools NewUser()
+        {
+            Shared.Tools oTools = Db.NewTools();
+            oTools.LoginName = "ws" + Db.NextId(oTools, "WF_RUN", "RUN_ID");
+            oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, AUTO_REFRESH_WS) VALUES (@p0, @p0, 0)", oTools.LoginName);
+            return oTools;
+        }
+
+        // An object routed to a user: a run on it, a stage and the user's pending routing row; returns the routing id.
+        static int Route(Shared.Tools oTools, string sType, int iObject, string sTo)
+        {
+            int iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID"), iRouting = Db.NextId(oTools, "WF_RUN_STAGE_STATUS", "ROUTING_ID");
+            oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, WF_TEAM_ID, STATUS, GUIDED_UNGUIDED) VALUES (@p0, @p1, @p2, 0, 0, 1)", iRun, iObject, sType);
+            oTools.DbExecute("INSERT INTO WF_RUN_STAGE_STATUS (RUN_ID, ROUTING_ID, STAGE_ID, STAGE_TYPE, APPROVAL_OF_STAGE, IS_EXTERNAL) VALUES (@p0, @p1, 1, 1, 0, 0)", iRun, iRouting);
+            oTools.DbExecute("INSERT INTO WF_RUN_ROUTING_HISTORY (RUN_ID, ROUTING_ID, ROUTING_SUB_ID, SENT_BY, SENT_TO, SENT_DATE, FROM_STAGE_ID, SENT_TO_STAGE_ID, " +
+                "ROUTE_SUB_TYPE, ROUTE_STATUS, STATUS, SEQUENCE, REQUEST, IS_READ, GUIDED_UNGUIDED, USR_ACCESS) VALUES (@p0, @p1, 1, 'admin', @p2, LOCALTIMESTAMP, 0, 1, 2, 0, 0, 1, 'Please check', 0, 1, 1)",
+                iRun, iRouting, sTo);
+            return iRouting;
+        }
+
+        // A CR on a document, routed to sTo; returns the CR id.
+        static int RouteCr(Shared.Tools oTools, string sTo)
+        {
+            int iCr = Db.NextId(oTools, "CR_MST", "CR_ID"), iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_STATUS, INT_REV_NO, REV_SERIES_ID, ORDER_ID) VALUES (@p0, @p1, 1, 0, 1, 0)", iDoc, "D" + iDoc);
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS, REMARKS) VALUES (@p0, @p1, 'admin', LOCALTIMESTAMP, 1, 'ws')", iCr, "CR-" + iCr);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", iCr, iDoc);
+            Route(oTools, "DCR", iCr, sTo);
+            return iCr;
+        }
+
+        static int RouteCn(Shared.Tools oTools, string sTo)
+        {
+            int iCn = Db.NextId(oTools, "DCN_MST", "DCN_ID");
+            oTools.DbExecute("INSERT INTO DCN_MST (DCN_ID, DCN_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, 'admin', LOCALTIMESTAMP, 1)", iCn, "CN-" + iCn);
+            Route(oTools, "DCN", iCn, sTo);
+            return iCn;
+        }
+        #endregion
+
+        #region Host and grid
+        // As example/Program.cs opens a workspace: main window with its navigation bars, AddMenuItem, the list, Show, splitter.
+        static T Open<T>(Shared.Tools oTools) where T : Form
+        {
+            Example.MainWindow oMain = new Example.MainWindow();
+            oMain.AddActions(typeof(T) == typeof(frmCRWorkspace) ? "Cr" : "Cn");
+            oMain.Show();
+            NavBarControl nbcActions = oMain.nbcActions, nbcContainer = oMain.nbcContainer;
+            T oWs = (T)(typeof(T) == typeof(frmCRWorkspace) ? (Form)new frmCRWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer)
+                : new frmCNWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer));
+            Call(oWs, "AddMenuItem");
+            Call(oWs, typeof(T) == typeof(frmCRWorkspace) ? "DisplayCRDetails" : "DisplayCNWorkspaceDetails");
+            oWs.TopLevel = false;
+            oWs.Dock = DockStyle.Fill;
+            oMain.Controls.Add(oWs);
+            oWs.BringToFront();
+            oWs.Show();
+            Call(oWs, "SetSplitterDistance");
+            Application.DoEvents();
+            return oWs;
+        }
+
+        static void Close(Form oWs)
+        {
+            Form oMain = oWs.Parent as Form;
+            oWs.Close();
+            oMain.Close();
+            oMain.Dispose();
+        }
+
+        static object Call(Form oForm, string sMethod, params object[] aArgs)
+        {
+            MethodInfo oMethod = oForm.GetType().GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            return oMethod.Invoke(oForm, aArgs.Length == 0 && oMethod.GetParameters().Length == 2 ? new object[] { null, EventArgs.Empty } : aArgs);
+        }
+
+        static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
+
+        static GridView Grid(Form oWs) { return Ctl<GridView>(oWs, "gridView1"); }
+
+        // The grid's data rows, as listed.
+        static List<DataRow> Rows(Form oWs)
+        {
+            GridView gv = Grid(oWs);
+            return Enumerable.Range(0, gv.DataRowCount).Select(gv.GetDataRow).ToList();
+        }
+
+        static List<int> Ids(Form oWs, string sKey) { return Rows(oWs).Select(r => Convert.ToInt32(r[sKey])).ToList(); }
+
+        // The user clicks the row of that key.
+        static void Select(Form oWs, string sKey, int iId)
+        {
+            GridView gv = Grid(oWs);
+            int h = Enumerable.Range(0, gv.DataRowCount).First(i => Convert.ToInt32(gv.GetDataRow(i)[sKey]) == iId);
+            gv.ClearSelection();
+            gv.FocusedRowHandle = h;
+            gv.SelectRow(h);
+        }
+
+        static int IsRead(Shared.Tools oTools, int iRouting)
+        {
+            return Convert.ToInt32(oTools.DbScalar("SELECT IS_READ FROM WF_RUN_ROUTING_HISTORY WHERE ROUTING_ID = @p0", iRouting));
+        }
+        #endregion
+
+        #region CR workspace (jobs 93-98)
+        [Fact]
+        public void CRWorkspace_ListsTheCRsRoutedToMe()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCr1 = RouteCr(oTools, oTools.LoginName), iCr2 = RouteCr(oTools, oTools.LoginName), iOther = RouteCr(oTools, "admin");
+
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+            List<int> lIds = Ids(oWs, "DCR_ID");
+            Close(oWs);
+
+            Assert.Equal(new[] { iCr1, iCr2 }, lIds.OrderBy(i => i));
+            Assert.DoesNotContain(iOther, lIds);
+        }
+
+        [Fact]
+        public void CRWorkspace_Refresh_ShowsANewlyRoutedCR()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCr1 = RouteCr(oTools, oTools.LoginName);
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+            int iCr2 = RouteCr(oTools, oTools.LoginName);
+
+            Call(oWs, "tsbRefresh_Click");
+            List<int> lIds = Ids(oWs, "DCR_ID");
+            Close(oWs);
+
+            Assert.Equal(new[] { iCr1, iCr2 }, lIds.OrderBy(i => i));
+        }
+
+        [Fact]
+        public void CRWorkspace_DoubleClick_OpensTheCRScreenAndMarksItRead()
+        {
+            Shared.Tools oTools = NewUser();
+            RouteCr(oTools, oTools.LoginName);
+            int iCr = RouteCr(oTools, oTools.LoginName);
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+            Select(oWs, "DCR_ID", iCr);
+            int iCrShown = 0;
+            using (var ui = new Ui().On<frmDCR>(f => { iCrShown = Convert.ToInt32(Ctl<object>(f, "iDCR_ID")); f.Close(); }))
+            {
+                Call(oWs, "gridView1_DoubleClick", Grid(oWs), EventArgs.Empty);
+                Assert.True(ui.Dialogs.Contains("frmDCR"), string.Join("|", ui.Messages));
+            }
+            string sRead = Rows(oWs).First(r => Convert.ToInt32(r["DCR_ID"]) == iCr)["READ_UNREAD"].ToString();
+            Close(oWs);
+
+            Assert.Equal(iCr, iCrShown);
+            Assert.Equal(1, IsRead(oTools, RoutingOf(oTools, "DCR", iCr)));
+            Assert.Equal("Read", sRead);
+        }
+
+        [Fact]
+        public void CRWorkspace_MarkAsReadAndUnread_ChangesTheRowAndTheRoutingRow()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCr = RouteCr(oTools, oTools.LoginName);
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+            Select(oWs, "DCR_ID", iCr);
+
+            Call(oWs, "cMnuMarkAsRead_Click");
+            string sRead = Rows(oWs)[0]["READ_UNREAD"].ToString();
+            int iRead = IsRead(oTools, RoutingOf(oTools, "DCR", iCr));
+            Call(oWs, "tsmMarkAsUnread_Click");
+            string sUnread = Rows(oWs)[0]["READ_UNREAD"].ToString();
+            Close(oWs);
+
+            Assert.Equal("Read", sRead);
+            Assert.Equal(1, iRead);
+            Assert.Equal("Unread", sUnread);
+            Assert.Equal(0, IsRead(oTools, RoutingOf(oTools, "DCR", iCr)));
+        }
+
+        [Fact]
+        public void CRWorkspace_AdvancedAndSavedView_ShowsColumnsAndSavesTheViewToTheMenu()
+        {
+            Shared.Tools oTools = NewUser();
+            RouteCr(oTools, oTools.LoginName);
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+
+            Call(oWs, "tsmAdvancedView_Click");
+            bool bDocNoShown = Grid(oWs).Columns["OBJECT_NUMBER"].Visible;
+            using (new Ui().On<Utilities.frmSaveView>(f => { Ctl<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
+                Call(oWs, "tsmCustomViews_Click");
+            ToolStripItem oItem = Ctl<ToolStripDropDownButton>(oWs, "tsmView").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Mine");
+            Call(oWs, "tsmNormal_Click");
+            bool bDocNoNormal = Grid(oWs).Columns["OBJECT_NUMBER"].Visible;
+            string sView = Ctl<Label>(oWs, "lblSelectedView").Text;
+            Close(oWs);
+
+            Assert.True(bDocNoShown);
+            Assert.False(bDocNoNormal);
+            Assert.NotNull(oItem);
+            Assert.Equal("Workspace View: Default View", sView);
+            DataTable dt = Db.Rows(oTools, "SELECT VIEW_TYPE, TYPE FROM WS_VIEWS WHERE LOGIN_NAME = @p0 AND VIEW_NAME = 'Mine'", oTools.LoginName);
+            Assert.Equal(1, Convert.ToInt32(dt.Rows[0]["VIEW_TYPE"]));
+            Assert.Single(Db.Rows(oTools, "SELECT * FROM WS_USER_DEFAULT_VIEWS WHERE LOGIN_NAME = @p0 AND TYPE = 0", oTools.LoginName).Rows);
+        }
+
+        [Fact]
+        public void CRWorkspace_PreviewPersonalFolderAndGroups()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCr = RouteCr(oTools, oTools.LoginName), iFolder = Db.NextId(oTools, "PERSONAL_FOLDERS", "FOLDER_ID");
+            oTools.DbExecute("INSERT INTO PERSONAL_FOLDERS (FOLDER_ID, FOLDER_NAME, LOGIN_NAME, FOLDER_TYPE) VALUES (@p0, 'Mine', @p1, 0)", iFolder, oTools.LoginName);
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+            Select(oWs, "DCR_ID", iCr);
+
+            Call(oWs, "tsmPreviewOnOff_Click");
+            if (Ctl<Panel>(oWs, "pnlWF").Controls.OfType<Workflow.frmWorkspacePreview>().Count() == 0) Call(oWs, "tsmPreviewOnOff_Click");
+            int iPreviews = Ctl<Panel>(oWs, "pnlWF").Controls.OfType<Workflow.frmWorkspacePreview>().Count();
+            using (new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => true); f.DialogResult = DialogResult.OK; }))
+                Call(oWs, "tsmSendToPFolder_Click");
+            Call(oWs, "tsmCollapseAll_Click");
+            int iCollapsed = Grid(oWs).RowCount;
+            Call(oWs, "tsmExpandAll_Click");
+            int iExpanded = Grid(oWs).RowCount;
+            Close(oWs);
+
+            Assert.Equal(1, iPreviews);
+            Assert.Single(Db.Rows(oTools, "SELECT * FROM PERSONAL_FOLDER_ITEMS WHERE FOLDER_ID = @p0 AND OBJECT_ID = @p1", iFolder, iCr).Rows);
+            Assert.Equal(1, iCollapsed);
+            Assert.Equal(2, iExpanded);
+        }
+        #endregion
+
+        #region CN workspace (jobs 99-102)
+        [Fact]
+        public void CNWorkspace_ListsTheCNRoutedToMe()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = RouteCn(oTools, oTools.LoginName);
+            RouteCn(oTools, "admin");
+            RouteCr(oTools, oTools.LoginName);
+
+            frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
+            List<int> lIds = Ids(oWs, "OBJECT_ID");
+            Close(oWs);
+
+            Assert.Equal(new[] { iCn }, lIds);
+        }
+
+        [Fact]
+        public void CNWorkspace_Refresh_ShowsANewlyRoutedCN()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn1 = RouteCn(oTools, oTools.LoginName);
+            frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
+            int iCn2 = RouteCn(oTools, oTools.LoginName);
+
+            Call(oWs, "tsbRefresh_Click");
+            List<int> lIds = Ids(oWs, "OBJECT_ID");
+            Close(oWs);
+
+            Assert.Equal(new[] { iCn1, iCn2 }, lIds.OrderBy(i => i));
+        }
+
+        [Fact]
+        public void CNWorkspace_DoubleClick_OpensTheCNScreen()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = RouteCn(oTools, oTools.LoginName);
+            frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
+            Select(oWs, "OBJECT_ID", iCn);
+            int iCnShown = 0;
+            using (var ui = new Ui().On<frmDCN>(f => { iCnShown = Convert.ToInt32(Ctl<object>(f, "iDcnId")); f.Close(); }))
+            {
+                Call(oWs, "gridView1_DoubleClick", Grid(oWs), EventArgs.Empty);
+                Assert.True(ui.Dialogs.Contains("frmDCN"), string.Join("|", ui.Messages));
+            }
+            Close(oWs);
+
+            Assert.Equal(iCn, iCnShown);
+            Assert.Equal(1, IsRead(oTools, RoutingOf(oTools, "DCN", iCn)));
+        }
+
+        [Fact]
+        public void CNWorkspace_MarkAsReadAndUnread_ChangesTheRowAndTheRoutingRow()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = RouteCn(oTools, oTools.LoginName);
+            frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
+            Select(oWs, "OBJECT_ID", iCn);
+
+            Call(oWs, "tsmMarkAsRead_Click");
+            string sRead = Rows(oWs)[0]["READ_UNREAD"].ToString();
+            int iRead = IsRead(oTools, RoutingOf(oTools, "DCN", iCn));
+            Call(oWs, "cMnuMarkAsUnread_Click");
+            string sUnread = Rows(oWs)[0]["READ_UNREAD"].ToString();
+            Close(oWs);
+
+            Assert.Equal("Read", sRead);
+            Assert.Equal(1, iRead);
+            Assert.Equal("Unread", sUnread);
+            Assert.Equal(0, IsRead(oTools, RoutingOf(oTools, "DCN", iCn)));
+        }
+        #endregion
+
+        static int RoutingOf(Shared.Tools oTools, string sType, int iObject)
+        {
+            return Convert.ToInt32(oTools.DbScalar("SELECT H.ROUTING_ID FROM WF_RUN_ROUTING_HISTORY H JOIN WF_RUN R ON R.RUN_ID = H.RUN_ID WHERE R.OBJECT_TYPE = @p0 AND R.OBJECT_ID = @p1", sType, iObject));
+        }
+    }
+}
