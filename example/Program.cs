@@ -75,6 +75,8 @@ namespace Example
                 Setting("DbHost"), Setting("DbPort"), Setting("DbName"), Setting("DbUser"), Setting("DbPassword"));
             oTools.LoginName = Setting("LoginName");
             oTools.ApplicationName = "ChangeManagement";
+            // the host's workspace layout: grid width of a chosen view, widest grid beside the preview
+            oTools.WSViewPanelWidth = 640; oTools.WSDefaultView_WFPaneWidth = 640;
             return oTools;
         }
 

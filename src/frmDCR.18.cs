@@ -514,13 +514,25 @@ namespace ChangeManagement
             }
         }
 
-        // Saves the header and the objects' expected completion dates (UpdateDcrData), then reloads.
+        // Saves the header (UpdateDcrData: checks, custom properties, objects' expected completion dates; then the CR_MST
+        // fields it validates but leaves unwritten: category, remarks, expected completion date), then reloads.
         private void btnSave_Click(object sender, EventArgs e)
         {
             try
             {
                 if (iDCR_ID <= 0) return;
                 if (UpdateDcrData() != 1) return;
+                DataRow[] oCategory = oDsViews.Tables[0].Select("FIELD_NAME ='CATEGORY_DESCR' ");
+                DataRow[] oRemarks = oDsViews.Tables[0].Select("FIELD_NAME ='REMARKS' ");
+                DataRow[] oDate = oDsViews.Tables[0].Select("FIELD_NAME ='EXPECT_COMP_DATE' ");
+                string sRemarks = oRemarks.Length > 0 ? oRemarks[0]["VALUE"].ToString() : sEmptyString;
+                DateTime dtDate;
+                oTools.DbExecute("UPDATE CR_MST SET CR_CATEGORY = @p0, REMARKS = @p1, EXPECT_COMP_DATE = @p2, LAST_EDITED_BY = @p3, LAST_EDITED_ON = @p4 WHERE CR_ID = @p5",
+                    oCategory.Length > 0 ? (object)oTools.ConvertToInt(oCategory[0]["KEY_FIELD"].ToString()) : DBNull.Value,
+                    sRemarks.Length > 128 ? sRemarks.Substring(0, 128) : sRemarks,
+                    oDate.Length > 0 && (DateTime.TryParseExact(oDate[0]["VALUE"].ToString(), oTools.sLocalDateFormat, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dtDate)
+                        || DateTime.TryParse(oDate[0]["VALUE"].ToString(), out dtDate)) ? (object)dtDate : DBNull.Value,
+                    oTools.LoginName, DateTime.Now, iDCR_ID);
                 HandleButtonsForProcess(ButtonAction.Action_Save);
                 FillDcrDetails(iDCR_ID);
             }
@@ -1262,14 +1274,26 @@ namespace ChangeManagement
                 DataRow oSheet = GetSelectedSheetRow();
                 if (oSheet == null || oSheet["OBJECT_TYPE"].ToString() != ((int)Enumerators.ChangeManagement.ECR_OBJECTS.BOM).ToString()) return;
                 int iBomId = Convert.ToInt32(oSheet["OBJECT_ID"]);
-                DataSet oDsBomHeader = new DataSet();
-                oDsBomHeader.Tables.Add(oTools.DbQuery("SELECT BH.*, P.PART_NO, P.PART_DESC, U.UOM, BU.BOM_USAGE, R.EXTERNAL_REV_NO FROM BOM_HDR BH " +
-                    "INNER JOIN PART_MASTER P ON P.PART_ID = BH.PARENT_PART_ID LEFT JOIN UOM_MSTR U ON U.UOM_CODE = P.UOM_CODE " +
-                    "LEFT JOIN BOM_USAGE_MASTER BU ON BU.BOM_USAGE_ID = BH.BOM_USAGE_ID " +
-                    "LEFT JOIN REV_SERIES_DTL_MSTR R ON R.REV_SERIES_ID = BH.REV_SERIES_ID AND R.INTERNAL_REV_NO = BH.INT_REV_NO_INDEX WHERE BH.BOM_ID = @p0", iBomId));
+                DataSet oDsBomHeader = null;
+                string sErr = sEmptyString;
+                int iGenoKey = 0;
+                WBizLogics.CBom oCBom = new WBizLogics.CBom();
+                if (oCBom.GetBOMHdrDetails("BOM_ID =" + iBomId, "", ref oDsBomHeader, ref sErr) != WBizLogics.CEnum.ReturnCodes.SUCCESS
+                    || oDsBomHeader == null || oDsBomHeader.Tables.Count == 0 || oDsBomHeader.Tables[0].Rows.Count == 0)
+                {
+                    MessageBox.Show(WMsg.MsgManager.GetMessage("M_1332") + sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                // BOM_CATEGORY_ID 1 is a plant-wide BOM, else a local one; the category's genealogy key goes with it.
+                WBizLogics.CEnum.BOMCategory eCategory = oDsBomHeader.Tables[0].Rows[0]["BOM_CATEGORY_ID"].ToString() == "1" ? WBizLogics.CEnum.BOMCategory.PLANT_WIDE : WBizLogics.CEnum.BOMCategory.LOCAL;
+                if ((int)oCBom.GetBOMCategoryGenoKey(ref iGenoKey, eCategory, ref sErr) == -1)
+                {
+                    MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
                 WBizLogics.CEnum.Action eAction = (eDcrStatus == (Enumerators.ChangeManagement.EDCR_STATUS)0 || eDcrStatus == Enumerators.ChangeManagement.EDCR_STATUS.SUBMITTED)
                     ? WBizLogics.CEnum.Action.Edit : WBizLogics.CEnum.Action.View;
-                frmBOMDetails oBomDetails = new frmBOMDetails(WBizLogics.CEnum.BOMCategory.ORG_PLANTS, 0, iBomId, -1, oDsBomHeader, eAction, iDCR_ID, ref oDsDcrRequests, ref oTools);
+                frmBOMDetails oBomDetails = new frmBOMDetails(eCategory, iGenoKey, iBomId, -1, oDsBomHeader, eAction, iDCR_ID, ref oDsDcrRequests, ref oTools);
                 oBomDetails.Tag = iDCR_ID;
                 oBomDetails.ShowDialog(this);
                 FillDcrDetails(iDCR_ID);

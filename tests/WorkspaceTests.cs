@@ -20,7 +20,7 @@ namespace ChangeManagement.Tests
         static Shared.Tools NewUser()
         {
             Shared.Tools oTools = Db.NewTools();
-            oTools.LoginName = "ws" + Db.NextId(oTools, "WF_RUN", "RUN_ID");
+            oTools.LoginName = "ws" + Guid.NewGuid().ToString("N").Substring(0, 10);
             oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, AUTO_REFRESH_WS) VALUES (@p0, @p0, 0)", oTools.LoginName);
             return oTools;
         }
@@ -44,6 +44,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_STATUS, INT_REV_NO, REV_SERIES_ID, ORDER_ID) VALUES (@p0, @p1, 1, 0, 1, 0)", iDoc, "D" + iDoc);
             oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS, REMARKS) VALUES (@p0, @p1, 'admin', LOCALTIMESTAMP, 1, 'ws')", iCr, "CR-" + iCr);
             oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", iCr, iDoc);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 0, @p2, 'admin', LOCALTIMESTAMP, 'Change', 0)", iCr, iDoc, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"));
             Route(oTools, "DCR", iCr, sTo);
             return iCr;
         }
@@ -127,7 +128,7 @@ namespace ChangeManagement.Tests
         public void CRWorkspace_ListsTheCRsRoutedToMe()
         {
             Shared.Tools oTools = NewUser();
-            int iCr1 = RouteCr(oTools, oTools.LoginName), iCr2 = RouteCr(oTools, oTools.LoginName), iOther = RouteCr(oTools, "admin");
+            int iCr1 = RouteCr(oTools, oTools.LoginName), iCr2 = RouteCr(oTools, oTools.LoginName), iOther = RouteCr(oTools, oTools.LoginName + "x");
 
             frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
             List<int> lIds = Ids(oWs, "DCR_ID");
@@ -160,8 +161,8 @@ namespace ChangeManagement.Tests
             int iCr = RouteCr(oTools, oTools.LoginName);
             frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
             Select(oWs, "DCR_ID", iCr);
-            int iCrShown = 0;
-            using (var ui = new Ui().On<frmDCR>(f => { iCrShown = Convert.ToInt32(Ctl<object>(f, "iDCR_ID")); f.Close(); }))
+            string sShown = null;
+            using (var ui = new Ui().On<frmDCR>(f => { sShown = Ctl<DataSet>(f, "oDsDcrRequests").Tables.Cast<DataTable>().Where(t => t.Columns.Contains("CR_REF_NO") && t.Rows.Count > 0).Select(t => t.Rows[0]["CR_REF_NO"].ToString()).FirstOrDefault(); f.Close(); }))
             {
                 Call(oWs, "gridView1_DoubleClick", Grid(oWs), EventArgs.Empty);
                 Assert.True(ui.Dialogs.Contains("frmDCR"), string.Join("|", ui.Messages));
@@ -169,9 +170,29 @@ namespace ChangeManagement.Tests
             string sRead = Rows(oWs).First(r => Convert.ToInt32(r["DCR_ID"]) == iCr)["READ_UNREAD"].ToString();
             Close(oWs);
 
-            Assert.Equal(iCr, iCrShown);
+            Assert.Equal("CR-" + iCr, sShown);
             Assert.Equal(1, IsRead(oTools, RoutingOf(oTools, "DCR", iCr)));
             Assert.Equal("Read", sRead);
+        }
+
+        [Fact]
+        public void CRWorkspace_ShowDetailsOnAGroupRow_GivesTheModulesMessage()
+        {
+            Shared.Tools oTools = NewUser();
+            RouteCr(oTools, oTools.LoginName);
+            RouteCr(oTools, oTools.LoginName);
+            frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
+            GridView gv = Grid(oWs);
+            gv.ClearSelection();
+            gv.FocusedRowHandle = -1;
+            gv.SelectRow(-1);
+            using (var ui = new Ui())
+            {
+                Call(oWs, "tsmShowDetails_Click");
+                Close(oWs);
+                Assert.Equal(new[] { "M_3856" }, ui.Messages);
+                Assert.Empty(ui.Dialogs);
+            }
         }
 
         [Fact]
@@ -254,7 +275,7 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = NewUser();
             int iCn = RouteCn(oTools, oTools.LoginName);
-            RouteCn(oTools, "admin");
+            RouteCn(oTools, oTools.LoginName + "x");
             RouteCr(oTools, oTools.LoginName);
 
             frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
@@ -286,15 +307,15 @@ namespace ChangeManagement.Tests
             int iCn = RouteCn(oTools, oTools.LoginName);
             frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
             Select(oWs, "OBJECT_ID", iCn);
-            int iCnShown = 0;
-            using (var ui = new Ui().On<frmDCN>(f => { iCnShown = Convert.ToInt32(Ctl<object>(f, "iDcnId")); f.Close(); }))
+            string sShown = null;
+            using (var ui = new Ui().On<frmDCN>(f => { sShown = Ctl<Control>(f, "txtDCNRefNo").Text; f.Close(); }))
             {
                 Call(oWs, "gridView1_DoubleClick", Grid(oWs), EventArgs.Empty);
                 Assert.True(ui.Dialogs.Contains("frmDCN"), string.Join("|", ui.Messages));
             }
             Close(oWs);
 
-            Assert.Equal(iCn, iCnShown);
+            Assert.Equal("CN-" + iCn, sShown);
             Assert.Equal(1, IsRead(oTools, RoutingOf(oTools, "DCN", iCn)));
         }
 

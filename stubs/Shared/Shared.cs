@@ -76,7 +76,7 @@ namespace Shared
     }
     public enum TRAN_STATUS
     {
-        SUCCESS = 0,
+        SUCCESS = 1,
     }
     public partial class Tools
     {
@@ -542,12 +542,12 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDCR_REQUEST_STATUS
     {
-        ACCEPTED = 0,
-        Approved_by_CCO_Director = 1,
-        E_APPROVED_DCR = 2,
+        ACCEPTED = 1,
+        Approved_by_CCO_Director = 4,
+        E_APPROVED_DCR = 5,
         LOCKED = 3,
-        PENDING = 4,
-        REJECTED = 5,
+        PENDING = 0,
+        REJECTED = 2,
     }
     public enum EDCR_STATUS
     {
@@ -588,8 +588,8 @@ namespace Shared.Enumerators.ChangeManagement
         eClosed = 5,
         eOnHold = 33,
         eRelease = 9,
-        eUnderChange = 34,
-        eUnderDevelopment = 35,
+        eUnderChange = 4,
+        eUnderDevelopment = 0,
     }
     public enum EDOC_INFO
     {
@@ -597,7 +597,7 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDOC_STATUS
     {
-        ALREADY_EXIST = 0,
+        ALREADY_EXIST = 38,
         ALREADY_HAS_DCN = 1,
         ALREADY_UNDER_CR = 2,
         AUTHORISED = 3,
@@ -613,26 +613,26 @@ namespace Shared.Enumerators.ChangeManagement
         ENABLE = 11,
         ERROR = 12,
         E_DOC_NO_ACCESS = 13,
-        FALSE = 14,
+        FALSE = 0,
         InapporpriateTime = 15,
         InitiatingDCN = 16,
         MODIFY_RIGHT_ABSENTLY = 17,
         NEW = 18,
-        NORMALDOCUMENT_WITH_NORMALCR = 19,
-        NORMALDOCUMENT_WITH_NO_CR = 20,
+        NORMALDOCUMENT_WITH_NORMALCR = 0,
+        NORMALDOCUMENT_WITH_NO_CR = 2,
         NOT_FOUND = 21,
-        NO_CR = 22,
+        NO_CR = 0,
         OK = 23,
         ONLYOPENEXIST = 34,
         PDMDOCUMENT_WITH_NO_TEMPLATE = 24,
-        STATUS_CANNOT_APPROVE = 25,
+        STATUS_CANNOT_APPROVE = 2,
         TECHNICAL_APPROVAL = 26,
-        TRUE = 27,
+        TRUE = 2,
         UNAUTHORISED_USER = 28,
         Unknown = 29,
         WAITING = 30,
-        WIP_EXIST = 31,
-        eStatusUnabletoCreate = 35, eUnderChangeRequest = 36, eForChangeChange = 37,
+        WIP_EXIST = 2,
+        eStatusUnabletoCreate = 35, eUnderChangeRequest = 2, eForChangeChange = 0,
     }
     public enum EDOC_TYPE
     {
@@ -668,7 +668,7 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EREQ_CN_STATUS
     {
-        ACCEPTED = 0,
+        ACCEPTED = 1,
     }
     public enum EROUTING_TYPE
     {
@@ -856,8 +856,8 @@ namespace Shared.NucleusEnumerators
         Failure = 2,
         JobDone = 3,
         RC_VALIDATION_FAILED = 4,
-        Successful = 5,
-        Successfull = 6,
+        Successful = 1,
+        Successfull = 1,
         Warnings = 7,
         eBusinessRuleViolation = 8,
         eFatalError = 9,

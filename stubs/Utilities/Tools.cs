@@ -378,15 +378,16 @@ namespace Utilities
             }
             catch (Exception ex) { return U7.Log(oTools, ex, "UpdateReadStatusOfWSItems", "DocumentTools", ref sErr); }
         }
-        // The selected rows of the grid (a DevExpress GridView stand-in) as a table.
+        // The selected rows of the grid (a DevExpress GridView stand-in) as a table; a selected group row stands for its rows.
         public void GetGridsSelectedObjectsAndGroupedObjects(DevExpress.XtraGrid.Views.Grid.GridView gv, string sKeyField, ref DataSet oDsSelectedRows, string sExtra)
         {
             oDsSelectedRows = new DataSet();
             DataTable dt = null;
-            foreach (int iRow in gv.GetSelectedRows())
+            HashSet<DataRow> hsDone = new HashSet<DataRow>();
+            foreach (int iRow in gv.GetSelectedRows().SelectMany(h => gv.Group(h) == null ? new[] { h } : Enumerable.Range(gv.Group(h).First, gv.Group(h).Count)))
             {
                 DataRow dr = gv.GetDataRow(iRow);
-                if (dr == null) continue;
+                if (dr == null || !hsDone.Add(dr)) continue;
                 if (dt == null) dt = dr.Table.Clone();
                 dt.ImportRow(dr);
             }
