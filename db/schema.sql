@@ -1087,7 +1087,7 @@ CREATE TABLE WF_TEAM_STAGE_DET (
 );
 CREATE TABLE WS_USER_DEFAULT_VIEWS (
     FILE_ID integer,
-    IS_WF_PANE smallint DEFAULT 0,
+    IS_WF_PANE integer DEFAULT 0,
     LOGIN_NAME varchar,
     TYPE integer
 );
@@ -1134,7 +1134,8 @@ CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
 -- parent (0 on the first level). The filter is SQL on DOC_INFO (" AND DOC_INFO.IDOC_ID <> 12 ...").
 CREATE FUNCTION genealogy_docs(p_kind text, p_idoc integer, p_rev integer, p_filter text, p_flag integer)
 RETURNS TABLE (idoc_id integer, revision_no integer, x_idoc_id integer, x_revision_no integer, doc_no varchar,
-               doc_description varchar, sheet_no varchar, user_rev_no_value varchar, lcs_code varchar, wf_team_id integer)
+               doc_description varchar, sheet_no varchar, user_rev_no_value varchar, lcs_code varchar, wf_team_id integer,
+               user_rev_no varchar, wf_team_name varchar)
 LANGUAGE plpgsql AS $$
 DECLARE
     sStep text;
@@ -1150,7 +1151,9 @@ BEGIN
         || ' UNION SELECT S.ID, S.REV, S.XID, S.XREV, T.DEPTH + 1 FROM (%1$s) S JOIN T ON S.XID = T.ID AND S.XREV = T.REV'
         || ' WHERE T.DEPTH < 32)'
         || ' SELECT DISTINCT T.ID, T.REV, T.XID, T.XREV, DOC_INFO.DOC_NO, DOC_INFO.DOC_DESCRIPTION, DOC_INFO.SHEET_NO,'
-        || ' DOC_INFO.USER_REV_NO_VALUE, DOC_INFO.LCS_CODE, CAST(NULL AS integer)'
-        || ' FROM T INNER JOIN DOC_INFO ON DOC_INFO.IDOC_ID = T.ID WHERE 1 = 1 %2$s', sStep, coalesce(p_filter, ''))
+        || ' DOC_INFO.USER_REV_NO_VALUE, DOC_INFO.LCS_CODE, WR.WF_TEAM_ID, DOC_INFO.REV_NO_VALUE, WT.WF_TEAM_NAME'
+        || ' FROM T INNER JOIN DOC_INFO ON DOC_INFO.IDOC_ID = T.ID'
+        || ' LEFT JOIN (SELECT OBJECT_ID, MAX(WF_TEAM_ID) AS WF_TEAM_ID FROM WF_RUN WHERE OBJECT_TYPE = ''DOC'' GROUP BY OBJECT_ID) WR ON WR.OBJECT_ID = T.ID'
+        || ' LEFT JOIN WF_TEAM_MST WT ON WT.WF_TEAM_ID = WR.WF_TEAM_ID WHERE 1 = 1 %2$s', sStep, coalesce(p_filter, ''))
         USING p_idoc, p_rev;
 END $$;

@@ -100,6 +100,7 @@ namespace Example
                 if (sEntry == "CRWorkspace")
                 {
                     oMain.AddActions("Cr");
+                    oTools.WSActiveForm = 0;   // the active workspace (its auto-refresh runs only then)
                     ChangeManagement.frmCRWorkspace oWs = new ChangeManagement.frmCRWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer);
                     oWs.AddMenuItem();
                     oWs.DisplayCRDetails();
@@ -110,6 +111,7 @@ namespace Example
                 if (sEntry == "CNWorkspace")
                 {
                     oMain.AddActions("Cn");
+                    oTools.WSActiveForm = 3;   // the active workspace (its auto-refresh runs only then)
                     ChangeManagement.frmCNWorkspace oWs = new ChangeManagement.frmCNWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer);
                     oWs.AddMenuItem();
                     oWs.DisplayCNWorkspaceDetails();

@@ -246,7 +246,7 @@ namespace ChangeManagement
 
                 saRequestDtlsFieldName = new string[2, 11]{ 
                         {"CR_ID","CR_REF_NO","CR_RAISED_BY","CR_RAISED_ON","OBJECT_ID","OBJECT_TYPE","OBJECT","OBJECT_NO","DESCRIPTION","REVISION_NO","USER_REV_NO"},
-                        {iDCR_ID.ToString().Trim(),sCR_Ref_No,this.oTools.LoginName,sCurrentDate,iObjID.ToString(),((int)EDCRRequests.ePart).ToString(),
+                        {iDCR_ID.ToString().Trim(),sCR_Ref_No,this.oTools.LoginName,sCurrentDate,iObjID.ToString(),((int)Shared.Enumerators.ChangeManagement.EChangeRequest_Objects.PART).ToString(),
                         "PRT" ,oDsTemp.Tables[0].Rows[0]["PART_NO"].ToString(),oDsTemp.Tables[0].Rows[0]["PART_DESC"].ToString(),
                         oDsTemp.Tables[0].Rows[0]["INT_REV_NO"].ToString(),oDsTemp.Tables[0].Rows[0]["EXTERNAL_REV_NO"].ToString()} };
 

@@ -1487,7 +1487,7 @@ namespace ChangeManagement
                 }
 
 				int.TryParse(oDataClone["OBJECT_ID"].ToString(), out this.iObjectId);
-				int.TryParse(oDataClone["INT_REV_NO"].ToString(), out this.iObjectRev);
+				int.TryParse(oDataClone[oDataClone.Table.Columns.Contains("INT_REV_NO") ? "INT_REV_NO" : "REVISION_NO"].ToString(), out this.iObjectRev);
 				sDocNumber = oDataClone["OBJECT_NO"].ToString();
 				sSheetNo = oDataClone["SHEET_NO"].ToString();
 
@@ -1688,7 +1688,7 @@ namespace ChangeManagement
                     oRow = oDrColl[i];
                     int.TryParse(oRow["OBJECT_ID"].ToString(), out this.iObjectId);
                     int.TryParse(oRow["OBJECT_TYPE"].ToString(), out iObjType);
-                    int.TryParse(oRow["INT_REV_NO"].ToString(), out this.iObjectRev);
+                    int.TryParse(oRow[oRow.Table.Columns.Contains("INT_REV_NO") ? "INT_REV_NO" : "REVISION_NO"].ToString(), out this.iObjectRev);
 
                     if (iObjType != (int)Enumerators.Object.DOCUMENT)
                     {

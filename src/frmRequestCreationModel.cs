@@ -401,6 +401,7 @@ namespace ChangeManagement
             this.MinimizeBox = false;
             this.Name = "frmRequestCreationModel";
             this.Load += new System.EventHandler(this.frmRequestCreationModel_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmRequestCreationModel_FormClosing);
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();

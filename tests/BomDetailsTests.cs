@@ -37,11 +37,11 @@ namespace ChangeManagement.Tests
 
         // The editor as the CR screen's redline item opens it (frmDCR.tsmBomRedline_Click): on the CR's BOM, editable while
         // the CR is open, the CR id in its Tag.
-        static frmBOMDetails Open(Shared.Tools oTools, int iCr, int iBom)
+        static frmBOMDetails Open(Shared.Tools oTools, int iCr, int iBom, DataSet dsHeader = null)
         {
             DataSet dsRequests = new DataSet();
             int iStatus = Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr));
-            frmBOMDetails oForm = new frmBOMDetails(WBizLogics.CEnum.BOMCategory.ORG_PLANTS, 0, iBom, -1, new DataSet(),
+            frmBOMDetails oForm = new frmBOMDetails(WBizLogics.CEnum.BOMCategory.ORG_PLANTS, 0, iBom, -1, dsHeader ?? new DataSet(),
                 iStatus == 0 ? WBizLogics.CEnum.Action.Edit : WBizLogics.CEnum.Action.View, iCr, ref dsRequests, ref oTools);
             oForm.Tag = iCr;
             oForm.Show();
@@ -51,7 +51,8 @@ namespace ChangeManagement.Tests
 
         static void Click(Form oForm, string sHandler)
         {
-            oForm.GetType().GetMethod(sHandler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(oForm, new object[] { null, EventArgs.Empty });
+            MethodInfo oMethod = oForm.GetType().GetMethod(sHandler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
+            oMethod.Invoke(oForm, new object[] { null, oMethod.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
         }
         static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
 
@@ -138,6 +139,82 @@ namespace ChangeManagement.Tests
             }
             Assert.Empty(Db.Rows(oTools, "SELECT * FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows);
             Assert.Empty(Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows);
+        }
+
+        [Fact]
+        public void DetachDocument_OfTheLinesPart_DeletesTheLink()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iPart = Convert.ToInt32(oTools.DbScalar("SELECT CHILD_PART_ID FROM BOM_DTL WHERE ITEM_ID = @p0", iItem));
+            int iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID"), iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID");
+            oTools.DbExecute("INSERT INTO DOC_STATUS_MSTR (DOC_STATUS_ID, DOC_STATUS_DESC) VALUES (1, 'Released') ON CONFLICT DO NOTHING");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE) VALUES (@p0, '.txt')", iFile);
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, FILE_ID) VALUES (@p0, @p1, 'Drawing', 1, 0, @p2)", iDoc, "D" + iDoc, iFile);
+            oTools.DbExecute("INSERT INTO PART_DOCUMENTS (PART_ID, IDOC_ID, LINK_TYPE, DOC_REVNO) VALUES (@p0, @p1, 0, 0)", iPart, iDoc);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                TabControl tbGeneral = Ctl<TabControl>(oForm, "tbGeneral");
+                tbGeneral.SelectedTab = Ctl<TabPage>(oForm, "tpDocuments");
+                Application.DoEvents();
+                DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
+                Assert.Equal(iDoc, Convert.ToInt32(oView.GetDataRow(0)["IDOC_ID"]));
+                oView.FocusedRowHandle = 0; oView.ClearSelection(); oView.SelectRow(0);
+                Click(oForm, "cmnuidetach_Click");
+                oForm.Close();
+                Assert.Equal(new[] { "M_238", "M_3407" }, ui.Messages);
+            }
+            Assert.Empty(Db.Rows(oTools, "SELECT * FROM PART_DOCUMENTS WHERE PART_ID = @p0", iPart).Rows);
+        }
+
+        [Fact]
+        public void FlushWorkflow_OfAWipBom_ClosesItsRun()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("UPDATE BOM_HDR SET BOM_STATUS = 0 WHERE BOM_ID = @p0", iBom);
+            int iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID");
+            oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, STATUS) VALUES (@p0, @p1, 'BOM', 0)", iRun, iBom);
+            DataSet dsHeader = null; string sErr = "";
+            new WBizLogics.CBom().GetBOMHdrDetails("BH.BOM_ID = " + iBom, "", ref dsHeader, ref sErr);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom, dsHeader);
+                Click(oForm, "nbiFlushWF_LinkClicked");
+                oForm.Close();
+                Assert.Empty(ui.Messages);
+            }
+            Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE RUN_ID = @p0", iRun)));
+        }
+
+        [Fact]
+        public void PartBrowse_PicksThePartThatReplacesTheLines()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_MASTER', -1, 'EDIT', 1), (@p0, 'PART_MASTER', -1, 'CHECKOUTFORBOMMODIFICATION', 1)", oTools.LoginName);
+            using (var ui = new Ui().On<PartMaster.frmPartSearch>(f =>
+            {
+                DataGridView g = Ctl<DataGridView>(f, "g");
+                foreach (DataGridViewRow r in g.Rows) r.Selected = ((DataRowView)r.DataBoundItem)["PART_ID"].ToString() == iSpare.ToString();
+                f.DialogResult = DialogResult.OK;
+            }))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<Button>(oForm, "btnPartBrowse").PerformClick();
+                Assert.Equal("P" + iSpare, Ctl<TextBox>(oForm, "txtPartNo").Text);
+                Ctl<Button>(oForm, "btnApply").PerformClick();
+                oForm.Close();
+                Assert.Equal(new[] { "frmPartSearch" }, ui.Dialogs);
+            }
+            Assert.Equal(iSpare, Db.Rows(oTools, "SELECT CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0 AND ITEM_MODE = 4", iCr).Rows[0][0]);
         }
     }
 }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -52,7 +51,10 @@ namespace ChangeManagement.Tests
         static int RouteCn(Shared.Tools oTools, string sTo)
         {
             int iCn = Db.NextId(oTools, "DCN_MST", "DCN_ID");
+            int iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_STATUS, INT_REV_NO, REV_SERIES_ID, ORDER_ID) VALUES (@p0, @p1, 1, 0, 1, 0)", iDoc, "D" + iDoc);
             oTools.DbExecute("INSERT INTO DCN_MST (DCN_ID, DCN_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, 'admin', LOCALTIMESTAMP, 1)", iCn, "CN-" + iCn);
+            oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 0, 0)", iCn, iDoc);
             Route(oTools, "DCN", iCn, sTo);
             return iCn;
         }
@@ -66,6 +68,7 @@ namespace ChangeManagement.Tests
             oMain.AddActions(typeof(T) == typeof(frmCRWorkspace) ? "Cr" : "Cn");
             oMain.Show();
             NavBarControl nbcActions = oMain.nbcActions, nbcContainer = oMain.nbcContainer;
+            oTools.WSActiveForm = typeof(T) == typeof(frmCRWorkspace) ? 0 : 3;   // the active workspace, as the host tells it
             T oWs = (T)(typeof(T) == typeof(frmCRWorkspace) ? (Form)new frmCRWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer)
                 : new frmCNWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer));
             Call(oWs, "AddMenuItem");
@@ -139,18 +142,25 @@ namespace ChangeManagement.Tests
         }
 
         [Fact]
-        public void CRWorkspace_Refresh_ShowsANewlyRoutedCR()
+        public void CRWorkspace_RefreshAndAutoRefresh_ShowNewlyRoutedCRs()
         {
             Shared.Tools oTools = NewUser();
+            oTools.DbExecute("UPDATE USER_MSTR SET AUTO_REFRESH_WS = 2 WHERE LOGIN_NAME = @p0", oTools.LoginName);
             int iCr1 = RouteCr(oTools, oTools.LoginName);
             frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
             int iCr2 = RouteCr(oTools, oTools.LoginName);
 
             Call(oWs, "tsbRefresh_Click");
             List<int> lIds = Ids(oWs, "DCR_ID");
+            int iCr3 = RouteCr(oTools, oTools.LoginName);
+            oWs.AutoRefresh();                                   // what the timer's tick does
+            List<int> lAuto = Ids(oWs, "DCR_ID");
+            int iInterval = Ctl<Timer>(oWs, "oCRTimer").Interval;
             Close(oWs);
 
             Assert.Equal(new[] { iCr1, iCr2 }, lIds.OrderBy(i => i));
+            Assert.Equal(new[] { iCr1, iCr2, iCr3 }, lAuto.OrderBy(i => i));
+            Assert.Equal(2 * 60 * 1000, iInterval);
         }
 
         [Fact]
@@ -176,21 +186,25 @@ namespace ChangeManagement.Tests
         }
 
         [Fact]
-        public void CRWorkspace_ShowDetailsOnAGroupRow_GivesTheModulesMessage()
+        public void CRWorkspace_ShowDetailsOnAGroupRowOrTwoRows_GivesTheModulesMessages()
         {
             Shared.Tools oTools = NewUser();
             RouteCr(oTools, oTools.LoginName);
             RouteCr(oTools, oTools.LoginName);
             frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
             GridView gv = Grid(oWs);
-            gv.ClearSelection();
-            gv.FocusedRowHandle = -1;
-            gv.SelectRow(-1);
             using (var ui = new Ui())
             {
+                gv.ClearSelection();
+                gv.FocusedRowHandle = -1;
+                gv.SelectRow(-1);
+                Call(oWs, "tsmShowDetails_Click");
+                gv.ClearSelection();
+                gv.SelectRow(0);
+                gv.SelectRow(1);
                 Call(oWs, "tsmShowDetails_Click");
                 Close(oWs);
-                Assert.Equal(new[] { "M_3856" }, ui.Messages);
+                Assert.Equal(new[] { "M_3856", "M_2664" }, ui.Messages);
                 Assert.Empty(ui.Dialogs);
             }
         }
@@ -286,7 +300,7 @@ namespace ChangeManagement.Tests
         }
 
         [Fact]
-        public void CNWorkspace_Refresh_ShowsANewlyRoutedCN()
+        public void CNWorkspace_RefreshAndAutoRefresh_ShowNewlyRoutedCNs()
         {
             Shared.Tools oTools = NewUser();
             int iCn1 = RouteCn(oTools, oTools.LoginName);
@@ -295,9 +309,13 @@ namespace ChangeManagement.Tests
 
             Call(oWs, "tsbRefresh_Click");
             List<int> lIds = Ids(oWs, "OBJECT_ID");
+            int iCn3 = RouteCn(oTools, oTools.LoginName);
+            oWs.AutoRefresh();                                   // what the timer's tick does
+            List<int> lAuto = Ids(oWs, "OBJECT_ID");
             Close(oWs);
 
             Assert.Equal(new[] { iCn1, iCn2 }, lIds.OrderBy(i => i));
+            Assert.Equal(new[] { iCn1, iCn2, iCn3 }, lAuto.OrderBy(i => i));
         }
 
         [Fact]
@@ -338,6 +356,30 @@ namespace ChangeManagement.Tests
             Assert.Equal(1, iRead);
             Assert.Equal("Unread", sUnread);
             Assert.Equal(0, IsRead(oTools, RoutingOf(oTools, "DCN", iCn)));
+        }
+
+        [Fact]
+        public void CNWorkspace_SavedViewPersonalFolderAndGroups()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = RouteCn(oTools, oTools.LoginName), iFolder = Db.NextId(oTools, "PERSONAL_FOLDERS", "FOLDER_ID");
+            oTools.DbExecute("INSERT INTO PERSONAL_FOLDERS (FOLDER_ID, FOLDER_NAME, LOGIN_NAME, FOLDER_TYPE) VALUES (@p0, 'Mine', @p1, 0)", iFolder, oTools.LoginName);
+            frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
+            Select(oWs, "OBJECT_ID", iCn);
+
+            using (new Ui().On<Utilities.frmSaveView>(f => { Ctl<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
+                Call(oWs, "tsmCustomViews_Click");
+            ToolStripItem oItem = Ctl<ToolStripDropDownButton>(oWs, "tsmView").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Mine");
+            using (new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => true); f.DialogResult = DialogResult.OK; }))
+                Call(oWs, "tsmSendToPFolder_Click");
+            Call(oWs, "tsmCollapseAll_Click");
+            int iCollapsed = Grid(oWs).RowCount;
+            Close(oWs);
+
+            Assert.NotNull(oItem);
+            Assert.Single(Db.Rows(oTools, "SELECT * FROM WS_VIEWS WHERE LOGIN_NAME = @p0 AND VIEW_NAME = 'Mine' AND TYPE = 3", oTools.LoginName).Rows);
+            Assert.Single(Db.Rows(oTools, "SELECT * FROM PERSONAL_FOLDER_ITEMS WHERE FOLDER_ID = @p0 AND OBJECT_ID = @p1", iFolder, iCn).Rows);
+            Assert.Equal(1, iCollapsed);
         }
         #endregion
 

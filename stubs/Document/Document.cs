@@ -56,7 +56,13 @@ namespace Document
                 int[] aIds = dtIn.Rows.Cast<DataRow>().Select(r => H8.I(H8.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID"))).Where(i => i > 0).Distinct().ToArray();
                 DataTable dt = H8.Q(oTools, DETAILS + " WHERE DI.idoc_id = ANY(@p0) ORDER BY DI.doc_no, DI.sheet_no", aIds);
                 if (dt.Columns.Contains("REVISION_NO")) dt.Columns.Remove("REVISION_NO");   // DOC_INFO's own column, upper-cased by Tools
-                dt.Columns.Add("REVISION_NO", typeof(int), "INT_REV_NO");
+                dt.Columns.Add("REVISION_NO", typeof(int)); // a plain column: frmDCRExternalList keys the table on (IDOC_ID, REVISION_NO)
+                foreach (DataRow dr in dt.Rows) // the revision the caller names (DCR_EXTERNAL_LINKS.REVISION_NO), else the current one
+                {
+                    DataRow drIn = dtIn.Rows.Cast<DataRow>().FirstOrDefault(r => H8.I(H8.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID")) == H8.I(dr["IDOC_ID"]));
+                    string sRev = drIn == null ? "" : H8.Col(drIn, "REVISION_NO", "INT_REV_NO");
+                    dr["REVISION_NO"] = sRev.Length > 0 ? (object)H8.I(sRev) : dr["INT_REV_NO"];
+                }
                 oDsOperOut = H8.Ds(dt);
                 return 1;
             }

@@ -102,8 +102,10 @@ namespace PartMaster
         private frmPartSearch(Shared.Tools oTools, string sCriteria, bool bMulti)
         {
             Text = "Part Search"; Size = new Size(760, 440); StartPosition = FormStartPosition.CenterParent;
-            DataTable dt = H8.Q(oTools, "SELECT PM.part_id, PM.part_no, PM.part_desc, PM.int_rev_no, PM.part_status, PM.geno_key FROM part_master PM" +
-                (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY PM.part_no");
+            // The part's details as CPartMaster.GetPartDetails gives them; the criteria names the table PART_MASTER.
+            DataTable dt = H8.Q(oTools, "SELECT part_master.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name FROM part_master LEFT JOIN uom_mstr UM ON UM.uom_code=part_master.uom_code " +
+                "LEFT JOIN shape_master SM ON SM.shape_id=part_master.shape_id LEFT JOIN source_master SRC ON SRC.source_id=part_master.source_id" +
+                (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY part_master.part_no");
             PickForm.Build(this, dt, bMulti, false, g);
             FormClosing += (s, e) =>
             {

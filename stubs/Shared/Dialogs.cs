@@ -169,9 +169,9 @@ namespace Shared
             }
             oCboUserRev.Text = sCurrentUserRev; oCboNextUserRev.Text = sNextUserRev;
             DataTable dtRev = new DataTable("REVISION_DETAILS");
-            foreach (string sCol in new[] { "NEXT_LCS_CODE", "NEXT_REVISION_NO", "NEXT_USER_REV_NO_VALUE", "NEXT_REV_NO_INDEX", "NEXT_USER_REV_NO_INDEX", "NEXT_LCS_REV_SERIES_ID", "CR_LCS_REV_OVERRIDEN", "REV_SERIES_ID" })
+            foreach (string sCol in new[] { "NEXT_LCS_CODE", "NEXT_REVISION_NO", "NEXT_USER_REV_NO_VALUE", "NEXT_REV_NO_INDEX", "NEXT_USER_REV_NO_INDEX", "NEXT_LCS_REV_SERIES_ID", "CR_LCS_REV_OVERRIDEN", "REV_SERIES_ID", "IDOC_ID" })
                 dtRev.Columns.Add(sCol);
-            dtRev.Rows.Add(sNextLCS, sNextIntRev, sNextUserRev, IndexOf(0, sNextIntRev), IndexOf(1, sNextUserRev), sSeries, 0, sSeries);
+            dtRev.Rows.Add(sNextLCS, sNextIntRev, sNextUserRev, IndexOf(0, sNextIntRev), IndexOf(1, sNextUserRev), sSeries, 0, sSeries, IDocId);
             ODsRevisionDetails = new DataSet(); ODsRevisionDetails.Tables.Add(dtRev);
         }
         static string NextOf(DataTable dt, string sCurrent)

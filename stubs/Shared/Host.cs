@@ -72,7 +72,10 @@ namespace Shared
             oTree.KeyFieldName = KEY;
             oTree.ParentFieldName = PARENT;
             oTree.RootValue = "_";
-            oTree.DataSource = dtRows;
+            DataTable dtTree = dtRows.Clone(); // the nodes hold the rows' values as their own (a tick column of the caller's is editable)
+            foreach (DataColumn dc in dtTree.Columns) { dc.Expression = ""; dc.ReadOnly = false; }
+            foreach (DataRow dr in dtRows.Rows) dtTree.Rows.Add(dr.ItemArray);
+            oTree.DataSource = dtTree;
         }
     }
 }

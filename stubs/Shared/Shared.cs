@@ -448,7 +448,7 @@ namespace Shared.Enumerators.ChangeManagement
     public enum EDCN_ORIGINS
     {
         AUTOMATION = 0,
-        Applied = 1,
+        Applied = FROM_WORKSPACE,   // set by frmDCN.WorkFlowData (the CN workspace), read by frmDCN_Load as FROM_WORKSPACE
         BOM = 17,
         CHANGE_REQUEST_SCREEN = 2,
         DCR = 3,
@@ -561,7 +561,7 @@ namespace Shared.Enumerators.ChangeManagement
         DCR_SUBMITTED = 4,
         EAPPROVED = 2,
         EDRAFT = 0,
-        EXISTING = 21,
+        EXISTING = 2,   // frmRequestCreationModel.ShowDetails lists the rows with DCR_STATUS 2 that its caller selects with EXISTING
         E_APPROVED_DCR = 2,
         E_CANNOT_DCR = 22,
         E_CAN_DCR = 11,
@@ -607,15 +607,15 @@ namespace Shared.Enumerators.ChangeManagement
         CONFIGURED = 6,
         COPIED = 7,
         CREATENEWREVISION = 33,
-        CanAdd = 8,
-        CompleteApprove = 9,
+        CanAdd = MODIFY_RIGHT_ABSENTLY,     // CanHaveChangeNoteForDocument returns it, frmDCN_Load creates the CN on it
+        CompleteApprove = 1,    // DCN_MST.STATUS work in progress (HasWorkInProgressChangeNote)
         DISABLE = 10,
         ENABLE = 11,
         ERROR = 12,
         E_DOC_NO_ACCESS = 13,
         FALSE = 0,
-        InapporpriateTime = 15,
-        InitiatingDCN = 16,
+        InapporpriateTime = ALREADY_HAS_DCN,     // returned for a live CN, frmDCN_Load opens it
+        InitiatingDCN = 0,    // DCN_MST.STATUS open
         MODIFY_RIGHT_ABSENTLY = 17,
         NEW = 18,
         NORMALDOCUMENT_WITH_NORMALCR = 0,
@@ -655,8 +655,9 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EREQUEST_CREATION_MODEL
     {
-        ADD_TO_EXISTING = 0,
-        MERGE_TO_NEW = 1,
+        // frmRequestCreationModel's choices: 2 = only the objects without an open CR, 3 = a new CR for them (0 = not cached).
+        ADD_TO_EXISTING = 2,
+        MERGE_TO_NEW = 3,
     }
     public enum EREQUEST_STATUS
     {

@@ -46,7 +46,7 @@ namespace Shared
         public object ProxyUserName { get; set; }
         public int RunningOnThread { get; set; }
         public object ServerConnectionMode { get; set; }
-        public object ServerID { get; set; }
+        public object ServerID { get; set; } = 1;   // the one server of the session (DCN_MST.SERVER_ID)
         public object ServerURL { get; set; }
         public int WSActiveForm { get; set; }
         public int WSDefaultView_WFPaneWidth { get; set; }

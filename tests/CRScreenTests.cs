@@ -1,0 +1,306 @@
+// The CR screen (frmDCR), jobs 21-66: the screen is built as CChangeManagement.InvokeDCR builds it, shown, and driven
+// through its own handlers as the user would; the rows of CR_MST, CR_OBJECTS and CR_REQUESTS tell the result.
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ChangeManagement.Tests
+{
+    public class CRScreenTests
+    {
+        #region Helpers
+
+        // A user with every right, a document, a part and a BOM (on a parent part) of the test's own.
+        static Shared.Tools Seed(out int riDoc, out int riPart, out int riBom)
+        {
+            Shared.Tools oTools = Db.NewTools("cruser");
+            oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, IS_ADMIN) VALUES (@p0, @p0, 1) ON CONFLICT DO NOTHING", oTools.LoginName);
+            riDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, REV_SERIES_ID, ORDER_ID, NO_OF_SHEETS, SHEET_NO, REV_NO_VALUE) VALUES (@p0, @p1, 'Drawing', 0, 0, 0, 0, 1, '1', '0')", riDoc, "D" + riDoc);
+            int iSeries = Db.NextId(oTools, "REV_SERIES_DTL_MSTR", "REV_SERIES_ID"), iUsage = Db.NextId(oTools, "BOM_USAGE_MASTER", "BOM_USAGE_ID");
+            oTools.DbExecute("INSERT INTO REV_SERIES_DTL_MSTR (REV_SERIES_ID, INTERNAL_REV_NO, EXTERNAL_REV_NO) VALUES (@p0, 0, 'A'), (@p0, 1, 'B')", iSeries);
+            oTools.DbExecute("INSERT INTO BOM_USAGE_MASTER (BOM_USAGE_ID, BOM_USAGE) VALUES (@p0, 'Production')", iUsage);
+            riPart = Db.NextId(oTools, "PART_MASTER", "PART_ID");
+            oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO, REV_SERIES_ID) VALUES (@p0, @p1, 'Shaft', 1, 1, 1, 0, @p3), (@p0 + 1, @p2, 'Assembly', 1, 1, 1, 0, @p3)", riPart, "P" + riPart, "A" + riPart, iSeries);
+            riBom = Db.NextId(oTools, "BOM_HDR", "BOM_ID");
+            oTools.DbExecute("INSERT INTO BOM_HDR (BOM_ID, PARENT_PART_ID, BOM_STATUS, BOM_CATEGORY_ID, BOM_ALT, QTY, IS_UNDER_REV, IS_VARIANT, INT_REV_NO, REV_SERIES_ID, BOM_USAGE_ID) VALUES (@p0, @p1, 1, 1, 1, 1, 0, 0, 0, @p2, @p3)", riBom, riPart + 1, iSeries, iUsage);
+            return oTools;
+        }
+
+        // A CR (status 0) on the document with one pending request of the user.
+        static int SeedCr(Shared.Tools oTools, int iDoc, out int riReq)
+        {
+            int iCr = Db.NextId(oTools, "CR_MST", "CR_ID");
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, 0)", iCr, "CR-" + iCr, oTools.LoginName);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", iCr, iDoc);
+            riReq = Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID");
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 0, @p2, @p3, LOCALTIMESTAMP, 'Change', 0)", iCr, iDoc, riReq, oTools.LoginName);
+            return iCr;
+        }
+
+        // As CChangeManagement.InvokeDCR: the screen on a CR (or blank), shown.
+        static frmDCR Open(Shared.Tools oTools, int iCr)
+        {
+            frmDCR oFrm = iCr > 0 ? new frmDCR(ref oTools, iCr) : new frmDCR(ref oTools);
+            oFrm.Show();
+            Application.DoEvents();
+            return oFrm;
+        }
+
+        static T Field<T>(object o, string sName)
+        {
+            return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
+        }
+
+        // Invokes a private handler as its control would: (sender, args) with empty args.
+        static void Click(object o, string sHandler)
+        {
+            MethodInfo oMethod = o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).First(m => m.Name == sHandler);
+            object[] aArgs = oMethod.GetParameters().Length == 0 ? new object[0]
+                : new object[] { o, oMethod.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null };
+            oMethod.Invoke(o, aArgs);
+            Application.DoEvents();
+        }
+
+        // In a picker: the row whose column holds the value, then OK.
+        static void Pick(Form oForm, string sColumn, object oValue)
+        {
+            DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
+            oGrid.ClearSelection();
+            foreach (DataGridViewRow oRow in oGrid.Rows)
+                if (((DataRowView)oRow.DataBoundItem)[sColumn].ToString() == oValue.ToString()) oRow.Selected = true;
+            oForm.DialogResult = DialogResult.OK;
+            oForm.Close();
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control oParent)
+        {
+            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
+        }
+
+        // In the request dialog: the change text, then Save.
+        static void Request(frmDCRreq oReq, string sChange)
+        {
+            Field<TextBox>(oReq, "txtChange").Text = sChange;
+            Click(oReq, "btnSave_Click");
+        }
+
+        // Focuses the request row of the CR screen (the object row, then its request).
+        static void SelectRequest(frmDCR oFrm, int iReqId)
+        {
+            var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            var oReqs = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
+            for (int i = 0; i < oSheets.RowCount; i++)
+            {
+                oSheets.FocusedRowHandle = i;
+                for (int j = 0; j < oReqs.RowCount; j++)
+                    if (Convert.ToInt32(oReqs.GetDataRow(j)["REQUEST_ID"]) == iReqId)
+                    {
+                        oReqs.FocusedRowHandle = j;
+                        oReqs.ClearSelection();
+                        oReqs.SelectRow(j);
+                        Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oReqs;
+                        return;
+                    }
+            }
+            throw new Exception("request " + iReqId + " not on the screen");
+        }
+
+        static object Scalar(Shared.Tools oTools, string sSql, params object[] aArgs)
+        {
+            return oTools.DbScalar(sSql, aArgs);
+        }
+
+        // Answers the dialogs by their type name (the stand-ins' pickers are not all public) and message boxes with Yes.
+        sealed class Answers : IDisposable
+        {
+            public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+            readonly System.Collections.Generic.Dictionary<string, Action<Form>> oActions = new System.Collections.Generic.Dictionary<string, Action<Form>>();
+            readonly Timer oTimer = new Timer { Interval = 50 };
+            public Answers() { oTimer.Tick += (s, e) => Serve(); oTimer.Start(); }
+            public Answers On(string sType, Action<Form> oAction) { oActions[sType] = oAction; return this; }
+            void Serve()
+            {
+                foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!oForm.Visible || !oForm.Modal || oForm.Tag as string == "served") continue;
+                    oForm.Tag = "served";
+                    string sType = oForm.GetType().Name;
+                    if (sType == "MessageBoxForm")
+                    {
+                        Messages.Add(oForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(oForm) as string);
+                        System.IO.File.AppendAllText("/tmp/crscreen/run/msgs.txt", sType + " MSG: " + Messages.Last() + "\n");
+                        oForm.DialogResult = DialogResult.Yes;
+                        oForm.Close();
+                    }
+                    else if (oActions.TryGetValue(sType, out Action<Form> oAction)) { System.IO.File.AppendAllText("/tmp/crscreen/run/msgs.txt", "DLG " + sType + "\n"); oAction(oForm); }
+                    else if (System.IO.File.Exists("/dev/null") && false) { }
+                    else { System.IO.File.AppendAllText("/tmp/crscreen/run/msgs.txt", "CANCEL " + sType + "\n"); oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
+                }
+            }
+            public void Dispose() { oTimer.Stop(); oTimer.Dispose(); }
+        }
+
+        #endregion
+
+        // Jobs 21, 24, 66: a blank screen starts a new CR; the user picks the document and enters the request.
+        [Fact]
+        public void NewCrOnDocument()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            frmDCR oFrm;
+            using (new Answers().On("PickForm", f => Pick(f, "IDOC_ID", iDoc)).On("frmDCRreq", f => Request((frmDCRreq)f, "New hole")))
+                oFrm = Open(oTools, -1);
+            int iCr = Convert.ToInt32(Scalar(oTools, "SELECT MAX(CR_ID) FROM CR_OBJECTS WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 0", iDoc));
+            Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
+            Assert.Equal("New hole", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc));
+            oFrm.Close();
+        }
+    
+        // Job 22: a BOM is added to the CR (picked, with its request).
+        [Fact]
+        public void AddBomToCr()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers().On("PickForm", f => Pick(f, "BOM_ID", iBom)).On("frmDCRreq", f => Request((frmDCRreq)f, "New BOM line")))
+                Click(oFrm, "nbiAddBOM_LinkClicked");
+            Assert.Equal(1L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 8", iCr, iBom)));
+            Assert.Equal("New BOM line", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 8", iCr, iBom));
+            oFrm.Close();
+        }
+
+        // Job 23: a part is added to the CR.
+        [Fact]
+        public void AddPartToCr()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            oTools.DbExecute("UPDATE CONFIG_CR SET IS_CR_REQ_PART = 1");
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers().On("frmPartSearch", f => Pick(f, "PART_ID", iPart)).On("frmDCRreq", f => Request((frmDCRreq)f, "Longer shaft")))
+                Click(oFrm, "nbiAddPart_LinkClicked");
+            Assert.Equal(1L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 2", iCr, iPart)));
+            Assert.Equal("Longer shaft", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 2", iCr, iPart));
+            oFrm.Close();
+        }
+
+        // Job 30 (edit): the selected request's text is changed in the request dialog.
+        [Fact]
+        public void EditRequest()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            SelectRequest(oFrm, iReq);
+            using (new Answers().On("frmDCRreq", f => Request((frmDCRreq)f, "Changed text")))
+                Click(oFrm, "mnuDCREditRequest_Click");
+            Assert.Equal("Changed text", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq));
+            oFrm.Close();
+        }
+
+        // Jobs 29, 63: the header (category, remarks) is edited and saved; the reopened screen shows the new values.
+        [Fact]
+        public void SaveHeaderAndReopen()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            int iCat = Db.NextId(oTools, "CR_CATEGORY_MSTR", "CATEGORY_ID");
+            oTools.DbExecute("INSERT INTO CR_CATEGORY_MSTR (CATEGORY_ID, CATEGORY_DESCR) VALUES (@p0, @p1)", iCat, "Cat" + iCat);
+            frmDCR oFrm = Open(oTools, iCr);
+            Click(oFrm, "btnEdit_Click");
+            DataTable oDt = Field<DataSet>(oFrm, "oDsViews").Tables[0];
+            DataRow oCat = oDt.Select("FIELD_NAME = 'CATEGORY_DESCR'")[0];
+            oCat["VALUE"] = "Cat" + iCat; oCat["KEY_FIELD"] = iCat;
+            oDt.Select("FIELD_NAME = 'REMARKS'")[0]["VALUE"] = "Urgent";
+            Field<Button>(oFrm, "btnSave").Tag = 1;
+            using (new Answers()) Click(oFrm, "btnSave_Click");
+            oFrm.Close();
+            Assert.Equal("Urgent", Scalar(oTools, "SELECT REMARKS FROM CR_MST WHERE CR_ID = @p0", iCr));
+            Assert.Equal(iCat, Convert.ToInt32(Scalar(oTools, "SELECT CR_CATEGORY FROM CR_MST WHERE CR_ID = @p0", iCr)));
+            oFrm = Open(oTools, iCr);
+            oDt = Field<DataSet>(oFrm, "oDsViews").Tables[0];
+            Assert.Equal("Urgent", oDt.Select("FIELD_NAME = 'REMARKS'")[0]["VALUE"].ToString());
+            Assert.Equal("Cat" + iCat, oDt.Select("FIELD_NAME = 'CATEGORY_DESCR'")[0]["VALUE"].ToString());
+            oFrm.Close();
+        }
+
+        // Job 31: the selected request is accepted with a comment.
+        [Fact]
+        public void AcceptRequest()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            SelectRequest(oFrm, iReq);
+            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Fine")))
+                Click(oFrm, "mnuDCRAcceptRequest_Click");
+            Assert.Equal(1, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
+            oFrm.Close();
+        }
+
+        // Job 32 (issue 10): rejecting asks for the reason and stores it with the request.
+        [Fact]
+        public void RejectRequestStoresReason()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            SelectRequest(oFrm, iReq);
+            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Not needed")))
+                Click(oFrm, "mnuDCRRejectRequest_Click");
+            DataRow oRow = Db.Rows(oTools, "SELECT REQUEST_STATUS, ACC_REJ_REVOKE_RES FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq).Rows[0];
+            Assert.Equal(2, Convert.ToInt32(oRow[0]));
+            Assert.Equal("Not needed", oRow[1]);
+            oFrm.Close();
+        }
+
+        // Job 32 (issue 10): an empty reason is refused; the dialog stays until cancelled and the request stays pending.
+        [Fact]
+        public void RejectRequestEmptyReasonRefused()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            SelectRequest(oFrm, iReq);
+            bool bStayed = false;
+            using (new Answers().On("frmReqRejRes", f =>
+            {
+                Reason((frmReqRejRes)f, "   ");
+                bStayed = f.Visible && f.DialogResult != DialogResult.OK;
+                f.DialogResult = DialogResult.Cancel; f.Close();
+            }))
+                Click(oFrm, "mnuDCRRejectRequest_Click");
+            Assert.True(bStayed);
+            Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
+            oFrm.Close();
+        }
+
+        // Job 32: reject with no request selected changes nothing.
+        [Fact]
+        public void RejectWithoutSelection()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            oSheets.ClearSelection();
+            Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oSheets;
+            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "x")))
+                Click(oFrm, "mnuDCRRejectRequest_Click");
+            Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
+            oFrm.Close();
+        }
+
+        static void Reason(frmReqRejRes oDlg, string sReason)
+        {
+            oDlg.txtReason.Text = sReason;
+            oDlg.btnOK.PerformClick();
+            if (oDlg.DialogResult != DialogResult.OK) Click(oDlg, "btnOK_Click");
+        }
+    }
+}
