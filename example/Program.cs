@@ -74,6 +74,7 @@ namespace Example
             oTools.ConnectionString = string.Format("Host={0};Port={1};Database={2};Username={3};Password={4}",
                 Setting("DbHost"), Setting("DbPort"), Setting("DbName"), Setting("DbUser"), Setting("DbPassword"));
             oTools.LoginName = Setting("LoginName");
+            oTools.miPlantID = Setting("PlantID");
             oTools.ApplicationName = "ChangeManagement";
             // the host's workspace layout: grid width of a chosen view, widest grid beside the preview
             oTools.WSViewPanelWidth = 640; oTools.WSDefaultView_WFPaneWidth = 640;

@@ -56,22 +56,58 @@ namespace ChangeManagement.Tests
         }
         static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
 
+        // Answers the windows that open while the CR screen's handler runs: the editor gets oAction once, message boxes are
+        // recorded and closed. (Ui marks the windows it serves through their Tag, which holds the editor's CR id.)
+        static Timer Answer(System.Collections.Generic.List<string> lMessages, Action<frmBOMDetails> oAction)
+        {
+            bool bDone = false;
+            Timer oTimer = new Timer { Interval = 50 };
+            oTimer.Tick += (s, e) =>
+            {
+                foreach (Form f in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                {
+                    if (f.GetType().FullName.EndsWith("MessageBoxForm") && f.Visible)
+                    {
+                        lMessages.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string);
+                        f.DialogResult = DialogResult.OK;
+                        f.Close();
+                    }
+                    else if (f is frmBOMDetails && f.Visible && !bDone) { bDone = true; f.BeginInvoke((Action)(() => oAction((frmBOMDetails)f))); }
+                }
+            };
+            oTimer.Start();
+            return oTimer;
+        }
+
         [Fact]
-        public void Update_ChangedQuantity_WritesRequestAndRedline()
+        public void RedlineItemOfTheCRScreen_UpdateOfAQuantity_WritesRequestAndRedline()
         {
             Shared.Tools oTools = Db.NewTools("bomuser");
             oTools.miPlantID = "1";
             int iBom, iItem, iSpare;
             int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
-            using (var ui = new Ui())
+            oTools.DbExecute("INSERT INTO BOM_USAGE_MASTER (BOM_USAGE_ID, BOM_USAGE) VALUES (1, 'Production') ON CONFLICT DO NOTHING");
+            oTools.DbExecute("UPDATE BOM_HDR SET BOM_USAGE_ID = 1 WHERE BOM_ID = @p0", iBom);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 8, @p3, 0, 'Change')",
+                iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), iBom, oTools.LoginName);
+            var lMessages = new System.Collections.Generic.List<string>();
+            using (Timer oTimer = Answer(lMessages, f =>
             {
-                frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<TextBox>(oForm, "txtQty").Text = "5";
-                Ctl<Button>(oForm, "btnUpdate").PerformClick();
-                oForm.Close();
-                Console.WriteLine("MSGS: " + string.Join(" | ", ui.Messages));
+                Ctl<TextBox>(f, "txtQty").Text = "5";
+                Ctl<Button>(f, "btnUpdate").PerformClick();
+                f.Close();
+            }))
+            {
+                frmDCR oDcr = new frmDCR(ref oTools, iCr);
+                oDcr.Show();
+                Assert.Equal(1, oDcr.FillDcrDetails(iCr));
+                DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oDcr, "xgdDCR").FocusedView;
+                oView.FocusedRowHandle = 0; oView.ClearSelection(); oView.SelectRow(0);
+                Click(oDcr, "tsmBomRedline_Click");
+                oDcr.Close();
             }
-            Assert.Single(Db.Rows(oTools, "SELECT * FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_TYPE = 8 AND OBJECT_ID = @p1", iCr, iBom).Rows);
+            Assert.Equal(new[] { "M_528" }, lMessages);
+            Assert.Contains("Quantity change", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_TYPE = 8 AND OBJECT_ID = @p1 ORDER BY REQUEST_ID DESC", iCr, iBom).Rows[0][0].ToString());
             DataTable dt = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
             Assert.Single(dt.Rows);
             Assert.Equal(5m, dt.Rows[0]["BASE_QTY"]);
@@ -89,7 +125,7 @@ namespace ChangeManagement.Tests
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
                 Ctl<Button>(oForm, "btnRemove").PerformClick();
                 oForm.Close();
-                Console.WriteLine("MSGS: " + string.Join(" | ", ui.Messages));
+                Assert.Equal(new[] { "M_209" }, ui.Messages);
             }
             Assert.Contains("Deleted", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iBom).Rows[0][0].ToString());
             DataTable dt = Db.Rows(oTools, "SELECT ITEM_ID, ITEM_MODE FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
@@ -113,7 +149,7 @@ namespace ChangeManagement.Tests
                 Click(oForm, "txtPartNo_Leave");
                 Ctl<Button>(oForm, "btnApply").PerformClick();
                 oForm.Close();
-                Console.WriteLine("MSGS: " + string.Join(" | ", ui.Messages));
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
             DataTable dt = Db.Rows(oTools, "SELECT ITEM_ID, ITEM_MODE, CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
             Assert.Single(dt.Rows);
@@ -215,6 +251,28 @@ namespace ChangeManagement.Tests
                 Assert.Equal(new[] { "frmPartSearch" }, ui.Dialogs);
             }
             Assert.Equal(iSpare, Db.Rows(oTools, "SELECT CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0 AND ITEM_MODE = 4", iCr).Rows[0][0]);
+        }
+
+        [Fact]
+        public void SourceBrowse_SetsTheLinesSourceInTheRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iSource = Db.NextId(oTools, "SOURCE_MASTER", "SOURCE_ID");
+            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, @p1)", iSource, "Source " + iSource);
+            using (var ui = new Ui().On<Search.frmSerach>(f => { f.SelectRows(dr => Convert.ToInt32(dr["SOURCE_ID"]) == iSource); f.DialogResult = DialogResult.OK; }))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Click(oForm, "btnBrowseSourse_Click");
+                Assert.Equal("Source " + iSource, Ctl<TextBox>(oForm, "txtSource").Text);
+                Ctl<TextBox>(oForm, "txtQty").Text = "3";
+                Ctl<Button>(oForm, "btnUpdate").PerformClick();
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            Assert.Equal(iSource, Db.Rows(oTools, "SELECT SOURCE_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0][0]);
         }
     }
 }

@@ -14,6 +14,7 @@ namespace ChangeManagement.Tests
             oTools.ConnectionString = Environment.GetEnvironmentVariable("CM_CONNECTION")
                 ?? "Host=127.0.0.1;Port=5432;Database=changemgmt;Username=changemgmt;Password=changemgmt";
             oTools.LoginName = sLogin;
+            oTools.miPlantID = "1";
             oTools.ApplicationName = "ChangeManagement";
             return oTools;
         }

@@ -37,11 +37,13 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, SHEET_NO, DOC_DESCRIPTION, INT_REV_NO, REVISION_NO, REV_NO_VALUE, USER_REV_NO_VALUE, LCS_CODE, DOC_STATUS, REV_SERIES_ID) VALUES (@p0, @p1, '1', 'Pump housing', 0, 0, 'A', 'A', 'WIP', 1, @p0)", iDoc, "D-" + iDoc);
             oTools.DbExecute("INSERT INTO REV_SERIES_DTL_MSTR (REV_SERIES_ID, INTERNAL_REV_NO, EXTERNAL_REV_NO) VALUES (@p0, 0, 'A'), (@p0, 1, 'B')", iDoc);
             oTools.DbExecute("INSERT INTO CAUSE_CODE_MSTR (CAUSE_CODE, CAUSE_DESCR) VALUES (@p0, @p1)", iCause, "Design error " + iCause);
+            oTools.DbExecute("INSERT INTO CR_NARRATION_MSTR (NARRATION_ID, REQ_NARRATION) VALUES (@p0, @p1)", Db.NextId(oTools, "CR_NARRATION_MSTR", "NARRATION_ID"), "Thicken the flange " + iCause);
+            oTools.DbExecute("INSERT INTO CR_REASON_MSTR (REASON_ID, REASON_DESCR) VALUES (@p0, @p1)", Db.NextId(oTools, "CR_REASON_MSTR", "REASON_ID"), "Leaks at 6 bar " + iCause);
             int iNextReq = new CChangeManagement(ref oTools).GetMaxInnerID();
             DataSet ds = CrRequestRow(oTools, iCr, iDoc);
             frmDCRreq oForm = new frmDCRreq(ref oTools, ref ds, 0) { iObjectId = iDoc };
             DialogResult eResult;
-            using (Ui ui = new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => r["CAUSE_CODE"].ToString() == iCause.ToString()); f.DialogResult = DialogResult.OK; })
+            using (Ui ui = new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => r[1].ToString().EndsWith(" " + iCause)); f.DialogResult = DialogResult.OK; })
                                    .On<Shared.frmRevisionDetails>(f => f.DialogResult = DialogResult.OK)
                                    .On<frmDCRreq>(f => Later(f, () =>
                                    {
@@ -49,8 +51,8 @@ namespace ChangeManagement.Tests
                                        Get<TextBox>(f, "txtChange").Text = "";
                                        Get<Button>(f, "btnSave").PerformClick();
                                        Get<Button>(f, "btnSelectCauseCode").PerformClick();
-                                       Get<TextBox>(f, "txtChange").Text = "Thicken the flange";
-                                       Get<TextBox>(f, "txtReason").Text = "Leaks at 6 bar";
+                                       Get<Button>(f, "btnSelectChange").PerformClick();
+                                       Get<Button>(f, "btnSelectReason").PerformClick();
                                        Get<ComboBox>(f, "cboPriority").SelectedIndex = 1;
                                        Get<Button>(f, "btnSave").PerformClick();
                                    })))
@@ -61,8 +63,8 @@ namespace ChangeManagement.Tests
 
             Assert.Equal(DialogResult.OK, eResult);
             DataRow dr = oForm.GetDataSet.Tables[0].Rows[0];
-            Assert.Equal("Thicken the flange", dr["DESC_OF_CHANGE_NEEDED"]);
-            Assert.Equal("Leaks at 6 bar", dr["REASON_FOR_CHANGE"]);
+            Assert.Equal("Thicken the flange " + iCause, dr["DESC_OF_CHANGE_NEEDED"]);
+            Assert.Equal("Leaks at 6 bar " + iCause, dr["REASON_FOR_CHANGE"]);
             Assert.Equal(iCause, Convert.ToInt32(dr["CAUSE_CODE"]));
             Assert.Equal(1, Convert.ToInt32(dr["PRIORITY"]));
             Assert.Equal(iNextReq, Convert.ToInt32(dr["REQUEST_ID"]));
@@ -232,7 +234,7 @@ namespace ChangeManagement.Tests
         }
 
         [Fact]
-        public void ChangeObjWF_PreviewKeepsTheTeamsUsers_AndOkAcceptsTheWorkflow()
+        public void ChangeObjWF_AssignPicksTheWorkflowAndItsUsers_AndOkRefusesAStartWithoutOne()
         {
             Shared.Tools oTools = Db.NewTools();
             int iCr = Db.NextId(oTools, "CR_MST", "CR_ID"), iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
@@ -242,21 +244,27 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, 1)", iTeam, "Team " + iTeam);
             oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE) VALUES (@p0, @p1, 'Check', 1)", iTeam, iStage);
             oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, @p1, @p2, 1)", iTeam, iStage, sUser);
+            // The CR's sheet rows as CR approval hands them over (DCR_SHEETS), a document marked to start its workflow.
             DataTable dt = new DataTable("DCR_SHEETS");
-            foreach (string s in new[] { "OBJECT_ID", "OBJECT_TYPE", "WF_TEAM_ID", "STARTWF", "DYNAMIC_ASSIGN", "ZOOM_PIXEL" }) dt.Columns.Add(s, typeof(int));
-            foreach (string s in new[] { "S_OBJECT_TYPE", "OBJECT_NO", "SHEET_NO", "STATUS", "WF_NAME", "WF_TEAM_NAME" }) dt.Columns.Add(s);
-            dt.Rows.Add(iDoc, 0, iTeam, 1, 0, null, "DOC", "D-" + iDoc, "1", "Document", "WF", "Team " + iTeam);
+            foreach (string s in new[] { "OBJECT_ID", "OBJECT_TYPE", "INT_REV_NO", "WF_TEAM_ID", "STARTWF", "DYNAMIC_ASSIGN", "ZOOM_PIXEL" }) dt.Columns.Add(s, typeof(int));
+            foreach (string s in new[] { "S_OBJECT_TYPE", "OBJECT_NO", "SHEET_NO", "STATUS", "WF_NAME", "WF_TEAM_NAME", "RESOURCES" }) dt.Columns.Add(s);
+            dt.Rows.Add(iDoc, 0, 0, null, 1, 0, null, "DOC", "D-" + iDoc, "1", "Document", "", "", "");
             dt.AcceptChanges();
             frmChangeObjWF oForm = new frmChangeObjWF(ref oTools, ref dt, new DataSet(), iCr);
-            Ui ui = new Ui().On<frmChangeObjWF>(f => Later(f, () =>
-            {
-                Get<Button>(f, "btnOK").PerformClick();
-                if (f.Visible) f.Close();
-            }));
+            Ui ui = new Ui().On<Shared.frmWF_Resources>(f => { f.SelectRows(r => r["WF_TEAM_ID"].ToString() == iTeam.ToString()); f.DialogResult = DialogResult.OK; })
+                            .On<Workflow.frmRunAssignUsers>(f => Later(f, () => ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick()))
+                            .On<frmChangeObjWF>(f => Later(f, () =>
+                            {
+                                Get<Button>(f, "btnOK").PerformClick();
+                                Get<Button>(f, "btnAssign").PerformClick();
+                                Get<Button>(f, "btnOK").PerformClick();
+                                if (f.Visible) f.Close();
+                            }));
             using (ui) oForm.ShowDialog();
 
-            Assert.Empty(ui.Messages);
+            Assert.Equal(new[] { "M_4647", "M_727" }, ui.Messages.ConvertAll(s => s.Substring(0, Math.Min(6, s.Length))));
             Assert.False(oForm.bAbort);
+            Assert.Equal(iTeam, Convert.ToInt32(dt.Rows[0]["WF_TEAM_ID"]));
             Assert.Equal(1, Convert.ToInt32(dt.Rows[0]["DYNAMIC_ASSIGN"]));
             Assert.Equal(sUser, oTools.DbScalar("SELECT LOGIN_NAME FROM TEMP_WF_START_RES WHERE OBJECT_TYPE = 'DOC' AND OBJECT_ID = @p0 AND STAGE_ID = @p1", iDoc, iStage));
         }

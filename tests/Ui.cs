@@ -13,6 +13,7 @@ namespace ChangeManagement.Tests
         public readonly List<string> Dialogs = new List<string>();
         readonly Dictionary<Type, Action<Form>> oActions = new Dictionary<Type, Action<Form>>();
         readonly Timer oTimer = new Timer { Interval = 50 };
+        readonly HashSet<Form> oServed = new HashSet<Form>();
         public DialogResult Answer = DialogResult.Yes;
 
         public Ui()
@@ -31,8 +32,7 @@ namespace ChangeManagement.Tests
         {
             foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (!oForm.Visible || !oForm.Modal || oForm.Tag as string == "served") continue;
-                oForm.Tag = "served";
+                if (!oForm.Visible || !oForm.Modal || !oServed.Add(oForm)) continue;
                 if (oForm.GetType().FullName.EndsWith("MessageBoxForm"))
                 {
                     Messages.Add(oForm.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(oForm) as string);
