@@ -2,7 +2,6 @@
 -- CustomProperties, WMstLogics, LevelManager, ChangeMgmtLogic) read or write and that the module's own SQL does not name.
 -- Run after schema.sql.
 ALTER TABLE DOC_INFO ADD COLUMN IF NOT EXISTS REV_NO_INDEX integer;       -- index of REV_NO_VALUE in the revision series
-ALTER TABLE DOC_INFO ADD COLUMN IF NOT EXISTS WF_TEAM_ID integer;         -- workflow team of the document
 ALTER TABLE CUSTOM_CHAR_MSTR ADD COLUMN IF NOT EXISTS IS_MANDATORY integer DEFAULT 0;
 CREATE TABLE IF NOT EXISTS CUSTOM_CHAR_VALUES (OBJECT_TYPE integer, OBJECT_ID integer, CHAR_ID integer, CHAR_VALUE varchar, LOV_IDS varchar);
 CREATE TABLE IF NOT EXISTS BOM_CIRCUIT_REF (CIRCUIT_REF_ID integer PRIMARY KEY, BOM_ID integer, ITEM_ID integer, CIRCUIT_REF varchar);

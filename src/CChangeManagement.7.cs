@@ -755,7 +755,7 @@ namespace ChangeManagement
                 dtsNextDCRReqNo.Tables[0].Rows[0]["ACC_REJ_ON"] = dtsNextDCRReqNo.Tables[0].Rows[0]["REQUEST_ON"];
                 if (dtsNextDCRReqNo.Tables[0].Columns.Contains("REQUEST_STATUS"))
                     dtsNextDCRReqNo.Tables[0].Columns.Remove("REQUEST_STATUS");
-                dtsNextDCRReqNo.Tables[0].Columns.Add("REQUEST_STATUS", typeof(int), " N'" + 1 + "'");
+                dtsNextDCRReqNo.Tables[0].Columns.Add("REQUEST_STATUS", typeof(int), " '" + 1 + "'");
                 dtsNextDCRReqNo.Tables[0].AcceptChanges();
 
                 objCRPublic.oDtDelSqls = new DataTable();

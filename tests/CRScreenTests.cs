@@ -132,16 +132,21 @@ namespace ChangeManagement.Tests
                     if (sType == "MessageBoxForm")
                     {
                         Messages.Add(oForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(oForm) as string);
-                        System.IO.File.AppendAllText("/tmp/crscreen/run/msgs.txt", sType + " MSG: " + Messages.Last() + "\n");
+                        Trace(sType + " MSG: " + Messages.Last() + "\n");
                         oForm.DialogResult = DialogResult.Yes;
                         oForm.Close();
                     }
-                    else if (oActions.TryGetValue(sType, out Action<Form> oAction)) { System.IO.File.AppendAllText("/tmp/crscreen/run/msgs.txt", "DLG " + sType + "\n"); oAction(oForm); }
-                    else if (System.IO.File.Exists("/dev/null") && false) { }
-                    else { System.IO.File.AppendAllText("/tmp/crscreen/run/msgs.txt", "CANCEL " + sType + "\n"); oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
+                    else if (oActions.TryGetValue(sType, out Action<Form> oAction)) { Trace("DLG " + sType + "\n"); oAction(oForm); }
+                    else { Trace("CANCEL " + sType + "\n"); oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
                 }
             }
             public void Dispose() { oTimer.Stop(); oTimer.Dispose(); }
+            // CRSCREEN_TRACE names a file that gets the dialogs and messages seen (to follow a failing test).
+            static void Trace(string sLine)
+            {
+                string sFile = Environment.GetEnvironmentVariable("CRSCREEN_TRACE");
+                if (!string.IsNullOrEmpty(sFile)) System.IO.File.AppendAllText(sFile, sLine);
+            }
         }
 
         #endregion
@@ -293,6 +298,150 @@ namespace ChangeManagement.Tests
             using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "x")))
                 Click(oFrm, "mnuDCRRejectRequest_Click");
             Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
+            oFrm.Close();
+        }
+
+        // Job 50: the CR is submitted to the forwarders the user picks.
+        [Fact]
+        public void SubmitCr()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, IS_ADMIN) VALUES ('crboard', 'crboard', 1) ON CONFLICT DO NOTHING");
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1 WHERE REQUEST_ID = @p0", iReq);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers().On("PickListDialog", f => Pick(f, "LOGIN_NAME", "crboard")))
+                Click(oFrm, "btnSubmit_Click");
+            Assert.Equal(4, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
+            Assert.Equal("crboard", Scalar(oTools, "SELECT LOGIN_NAME FROM CR_FORWARD_USERS WHERE CR_ID = @p0", iCr));
+            oFrm.Close();
+        }
+
+        // Jobs 51, 55: the submitted CR is forwarded into a workflow team, then approved.
+        [Fact]
+        public void ForwardIntoWorkflowAndApprove()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1 WHERE REQUEST_ID = @p0", iReq);
+            oTools.DbExecute("UPDATE CR_MST SET STATUS = 4 WHERE CR_ID = @p0", iCr);
+            oTools.DbExecute("INSERT INTO CR_FORWARD_USERS (CR_ID, LOGIN_NAME) VALUES (@p0, @p1)", iCr, oTools.LoginName);
+            int iTeam = Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID"), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
+            oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
+            oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
+            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, 1, 'Approve', 1, 1)", iTeam);
+            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, 1, @p1, 1)", iTeam, oTools.LoginName);
+            // the CR type's root in the genealogy (its custom properties are checked before forwarding)
+            if (Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM GENEALOGY WHERE OBJECT = 4 AND LEVEL_NUMBER = -1")) == 0)
+                oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 4, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
+                .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Click(f, "btnSelectWFT_Click"); Click(f, "btnAssign_Click"); }))))
+                Click(oFrm, "btnSubmit_Click");
+            Assert.Equal(1, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
+            Assert.Equal(iTeam, Convert.ToInt32(Scalar(oTools, "SELECT WF_TEAM_ID FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCR' AND STATUS = 0", iCr)));
+            oFrm.Close();
+            oFrm = Open(oTools, iCr);
+            using (new Answers().On("frmChangeObjWF", f => f.BeginInvoke(new Action(() => Click(f, "btnOK_Click")))))
+                Click(oFrm, "btnApprove_Click");
+            Assert.Equal(2, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
+            oFrm.Close();
+        }
+
+        // Job 33: the rejection of the selected request is cancelled with a reason; the request is pending again.
+        [Fact]
+        public void CancelRejection()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 2, ACC_REJ_BY = @p1 WHERE REQUEST_ID = @p0", iReq, oTools.LoginName);
+            frmDCR oFrm = Open(oTools, iCr);
+            SelectRequest(oFrm, iReq);
+            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Needed after all")))
+                Click(oFrm, "mnuDCRCancelRejection_Click");
+            Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
+            oFrm.Close();
+        }
+
+        // Job 34: all pending requests of the selected object are accepted.
+        [Fact]
+        public void AcceptAllRequestsOfObject()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 0, @p2, @p3, LOCALTIMESTAMP, 'Second', 0)", iCr, iDoc, iReq + 1, oTools.LoginName);
+            frmDCR oFrm = Open(oTools, iCr);
+            var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            oSheets.FocusedRowHandle = 0; oSheets.SelectRow(0);
+            Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oSheets;
+            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "All fine")))
+                Click(oFrm, "mnuAcceptAll_Click");
+            Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_REQUESTS WHERE CR_ID = @p0 AND REQUEST_STATUS <> 1", iCr)));
+            oFrm.Close();
+        }
+
+        // Job 57: an approved CR is closed.
+        [Fact]
+        public void CloseApprovedCr()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("UPDATE CR_MST SET STATUS = 2 WHERE CR_ID = @p0", iCr);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers()) Click(oFrm, "nbiClose_LinkClicked");
+            Assert.Equal(5, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
+            oFrm.Close();
+        }
+
+        // Job 60 (comments): a board member adds a comment to the CR's board routing.
+        [Fact]
+        public void AddBoardComment()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("INSERT INTO CR_BOARD_ROUTING_DETAILS (CR_BRD_RD_ID, CR_ID, LOGIN_NAME, ESCAL_CYCLE, ESCAL_STATUS, USER_TYPE, BOARD_CODE) VALUES (@p0, @p1, @p2, 1, 0, 0, 'B1')",
+                Db.NextId(oTools, "CR_BOARD_ROUTING_DETAILS", "CR_BRD_RD_ID"), iCr, oTools.LoginName);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers().On("frmBoardUsersComment", f => f.BeginInvoke(new Action(() =>
+            {
+                All(f).OfType<TextBox>().First(c => c.Name == "txtComment").Text = "Agreed";
+                All(f).OfType<Button>().First(c => c.Name == "btnOK").PerformClick();
+            }))))
+                Click(oFrm, "nbiAddComments_LinkClicked");
+            Assert.Equal("Agreed", Scalar(oTools, "SELECT COMMENTS FROM CR_BOARD_ROUTING_DETAILS WHERE CR_ID = @p0", iCr));
+            oFrm.Close();
+        }
+
+        // Job 30 (delete): the selected request of an object with two requests is deleted.
+        [Fact]
+        public void DeleteRequest()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 0, @p2, @p3, LOCALTIMESTAMP, 'Second', 0)", iCr, iDoc, iReq + 1, oTools.LoginName);
+            frmDCR oFrm = Open(oTools, iCr);
+            SelectRequest(oFrm, iReq + 1);
+            using (new Answers()) Click(oFrm, "mnuDCRDeleteRequest_Click");
+            Assert.Equal(iReq, Convert.ToInt32(Scalar(oTools, "SELECT STRING_AGG(REQUEST_ID::text, ',') FROM CR_REQUESTS WHERE CR_ID = @p0", iCr)));
+            oFrm.Close();
+        }
+
+        // Job 22/23 (remove): the selected object is taken off the CR with its requests; the other object stays.
+        [Fact]
+        public void RemoveObjectFromCr()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 2, 0)", iCr, iPart);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 2, @p2, @p3, LOCALTIMESTAMP, 'Part', 0)", iCr, iPart, iReq + 1, oTools.LoginName);
+            frmDCR oFrm = Open(oTools, iCr);
+            var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            for (int i = 0; i < oSheets.RowCount; i++)
+                if (Convert.ToInt32(oSheets.GetDataRow(i)["OBJECT_TYPE"]) == 2) { oSheets.FocusedRowHandle = i; oSheets.ClearSelection(); oSheets.SelectRow(i); }
+            Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oSheets;
+            using (new Answers()) Click(oFrm, "mnuDeleteDoc_Click");
+            Assert.Equal("0", Scalar(oTools, "SELECT STRING_AGG(OBJECT_TYPE::text, ',') FROM CR_OBJECTS WHERE CR_ID = @p0", iCr));
+            Assert.Equal(iReq, Convert.ToInt32(Scalar(oTools, "SELECT STRING_AGG(REQUEST_ID::text, ',') FROM CR_REQUESTS WHERE CR_ID = @p0", iCr)));
             oFrm.Close();
         }
 

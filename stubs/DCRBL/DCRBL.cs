@@ -107,7 +107,7 @@ namespace DCRBL
                 string sKey = iType == H8.DOC ? "IDOC_ID" : "PART_ID";
                 DataTable dt = new DataTable();
                 foreach (string c in new[] { "OBJECT_ID", "OBJECT_TYPE", "DCR_STATUS", "EXT_DCR_ID" }) dt.Columns.Add(c, typeof(int));
-                foreach (string c in new[] { sKey, "OBJECT", "OBJECT_NO", "OBJECT_DESC", "DESCRIPTION", "SHEET_NO", "REV_NO_VALUE", "USER_REV_NO", "USER_REV_NO_VALUE", "REVISION_NO", "INT_REV_NO", "LCS_CODE", "ERROR" })
+                foreach (string c in new[] { sKey, "OBJECT", "OBJECT_NO", "OBJECT_DESC", "DESCRIPTION", "SHEET_NO", "REV_NO_VALUE", "USER_REV_NO", "USER_REV_NO_VALUE", "REVISION_NO", "INT_REV_NO", "LCS_CODE", "ERROR", "TEAM_ID" })
                     if (!dt.Columns.Contains(c)) dt.Columns.Add(c, typeof(string));
                 bool bDisabled = false;
                 foreach (DataRow drIn in dtIn.Rows)
@@ -181,13 +181,28 @@ namespace DCRBL
         #endregion
 
         #region Create
+        // p9: fast track (the callers approve nothing afterwards): the CR is approved at once and its objects revised.
         public int CreateNewDCR(int iObjID, CM.EDCR_ORIGINS eDcrOrigin, ref CM.EDOC_STATUS eDocStatus, ref int iDCR_ID, DataSet dtsNextDCRReqNo, int iCRRelated, ref string strORASerror, int p7, string strCRRefNo, bool p9, DataSet oDsUpdateFlag)
         {
-            return WriteCR(dtsNextDCRReqNo, iObjID, p7, strCRRefNo, ref iDCR_ID, ref strORASerror);
+            int iRet = WriteCR(dtsNextDCRReqNo, iObjID, p7, strCRRefNo, ref iDCR_ID, ref strORASerror);
+            return iRet == 1 && p9 ? FastTrack(iDCR_ID, ref strORASerror) : iRet;
         }
+        // p4: fast track, as above (ApproveDCR skips the approval step for a fast-track CR).
         public int CreateNewDCR(CM.EDCR_ORIGINS p0, ref int iExtID, DataSet ds, int iSource, bool p4, DataSet oDsUpdateFlag, ref string sErrorDescription)
         {
-            return WriteCR(ds, -1, -1, null, ref iExtID, ref sErrorDescription);
+            int iRet = WriteCR(ds, -1, -1, null, ref iExtID, ref sErrorDescription);
+            return iRet == 1 && p4 ? FastTrack(iExtID, ref sErrorDescription) : iRet;
+        }
+        private int FastTrack(int iCr, ref string rsErr)
+        {
+            try
+            {
+                foreach (DataRow dr in H8.Q(oTools, "SELECT * FROM cr_objects WHERE cr_id=@p0", iCr).Rows)
+                    if (H8.Revise(oTools, H8.I(dr["OBJECT_TYPE"]), H8.I(dr["OBJECT_ID"]), dr, ref rsErr) != 1) return -1;
+                H8.X(oTools, "UPDATE cr_mst SET status=2, approved_by=@p1, approved_on=@p2, is_obj_revised=1 WHERE cr_id=@p0", iCr, oTools.LoginName ?? "", DateTime.Now);
+                return 1;
+            }
+            catch (Exception ex) { return H8.Log(oTools, ex, "CreateNewDCR", "CRPublicTools", ref rsErr); }
         }
 
         // Writes the CR from the request rows that frmDCRreq hands back: the CR_MST row when the id is new (the given id, the

@@ -130,8 +130,8 @@ namespace Shared.Enumerators
     }
     public enum CNCreationType
     {
-        BasedOnChangeRequest = 0,
-        BasedOnObjects = 1,
+        BasedOnChangeRequest = 1,   // 0: not set (CreateAutoCNNumberGenerate numbers CNs only when CN_CREATION_TYPE > 0)
+        BasedOnObjects = 2,
     }
     public enum CadDocumentType
     {
@@ -853,7 +853,7 @@ namespace Shared.NucleusEnumerators
     public enum ReturnCode_Nucleus
     {
         E_UNSUCCESSFUL = 0,
-        Failed = 1,
+        Failed = -1,
         Failure = 2,
         JobDone = 3,
         RC_VALIDATION_FAILED = 4,

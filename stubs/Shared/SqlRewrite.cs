@@ -170,6 +170,7 @@ namespace Shared
                     t.Insert(iName, Raw("RECURSIVE "));
             }
             if (t.Any(k => k.Is("UNION"))) UnionEmptyItems(t);
+            AssignAliases(t);
             if (t[iFirst].Is("INSERT")) InsertEmptyNumbers(t);
             return Render(Rw(t));
         }
@@ -192,6 +193,36 @@ namespace Shared
                     bool bItemStart = p >= 0 && (t[p].Text == "," || t[p].Is("SELECT") || t[p].Is("DISTINCT"));
                     bool bItemEnd = q < 0 || t[q].Text == "," || (t[q].Kind == K.Id && (!hsKeywords.Contains(t[q].Text) || t[q].Is("FROM") || t[q].Is("AS")));
                     if (bItemStart && bItemEnd) t[i] = Raw(NullMark);
+                }
+            }
+        }
+
+        // A select-list item in T-SQL's alias form "name = expr" becomes "expr AS name".
+        static void AssignAliases(List<Tok> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("SELECT")) continue;
+                int iStart = i + 1, iDepth = 0;
+                for (int j = i + 1; j <= t.Count; j++)
+                {
+                    bool bEnd = j == t.Count || (iDepth == 0 && (t[j].Is("FROM") || t[j].Is("INTO") || t[j].Is("WHERE") || t[j].Is("UNION") || t[j].Text == ")"));
+                    if (bEnd || (iDepth == 0 && t[j].Kind == K.Punct && t[j].Text == ","))
+                    {
+                        int a = Next(t, iStart - 1);
+                        if (a >= 0 && a < j && t[a].Is("DISTINCT")) a = Next(t, a);
+                        int e = a < 0 ? -1 : Next(t, a);
+                        if (e > 0 && e < j && (t[a].Kind == K.Id || t[a].Kind == K.QId) && !hsKeywords.Contains(t[a].Text) && t[e].Kind == K.Punct && t[e].Text == "=")
+                        {
+                            t.Insert(j, Raw(" AS " + t[a].Text));
+                            t.RemoveRange(a, e - a + 1);
+                            j -= e - a;
+                        }
+                        if (bEnd) break;
+                        iStart = j + 1;
+                    }
+                    else if (t[j].Kind == K.Punct && t[j].Text == "(") iDepth++;
+                    else if (t[j].Kind == K.Punct && t[j].Text == ")") iDepth--;
                 }
             }
         }

@@ -156,7 +156,7 @@ namespace Utilities
                 int iAssoId = U7.N(oTools, "SELECT COALESCE(MAX(DOC_ID_ASSO), 0) + 1 FROM DOC_INFO_ASSO");
                 oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, @p1, @p2)", iFileId, Path.GetExtension(sFile), Path.GetFileName(sFile));
                 oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE) VALUES (@p0, @p1, @p2, @p3, @p4)",
-                    iAssoId, iFileId, iLinkObjId, iLinkObjVerNo, IsMarkUpForCr);
+                    iAssoId, iFileId, iLinkObjId, IsMarkUpForCr == 1 && iObjRevNo > 0 ? iObjRevNo : iLinkObjVerNo, IsMarkUpForCr); // a CR request attachment: the request id
                 File.Copy(sFile, AssoFile(iAssoId, Path.GetExtension(sFile)), true);
                 oDocDs = Db7.Ds(Db7.Q(oTools, "SELECT * FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAssoId));
                 return 1;
@@ -492,7 +492,8 @@ namespace Utilities
                             sb.AppendLine("X-Attachment: " + string.Join(", ", dr.ItemArray.Select(o => o.ToString())));
                 sb.AppendLine();
                 sb.AppendLine(sBody);
-                iMail_ID = DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                // a number: the module records it in MAIL_SUB_OBJECTS.MAIL_ID (integer)
+                iMail_ID = (Directory.GetFiles(Folder, "*.eml").Select(f => int.TryParse(Path.GetFileNameWithoutExtension(f), out int i) ? i : 0).DefaultIfEmpty(0).Max() + 1).ToString();
                 File.WriteAllText(Path.Combine(Folder, iMail_ID + ".eml"), sb.ToString(), new UTF8Encoding(false));
                 return 1;
             }

@@ -10,7 +10,7 @@ namespace WBizLogics
 {
     public partial class CBom
     {
-        public enum BOMStates { WIP = 0, RELEASED = 1 }
+        public enum BOMStates { WIP = 0, RELEASED = 2 }   // 1: not yet released (CanHaveChangeNoteForBOM refuses it)
         public enum ReturnCodes { FAILURE = -1, SUCCESS = 1 }
         private Shared.Tools oTools { get { return Shared.Tools.Current; } }
         public CBom() { }

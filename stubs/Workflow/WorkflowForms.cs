@@ -273,6 +273,21 @@ namespace Workflow
                 "CASE b.user_type WHEN 1 THEN 'Chairperson/Convenor' ELSE 'Member' END AS \"Role\", b.comments AS \"Comments\", " +
                 "CASE b.escal_status WHEN 0 THEN 'Open' ELSE 'Closed' END AS \"Status\" FROM cr_board_routing_details b LEFT JOIN user_mstr u ON u.login_name=b.login_name " +
                 "WHERE b.cr_id=@p0 ORDER BY b.escal_cycle, b.board_code, b.login_name", iDcrId)));
+            if (sMode != "ADD") return;
+            // ADD: the user's comment goes into the user's open row of the board routing (a new row when the user has none)
+            TextBox txtComment = new TextBox { Dock = DockStyle.Bottom, Multiline = true, Height = 60, Name = "txtComment" };
+            Button btnOK = new Button { Dock = DockStyle.Bottom, Text = "OK", Name = "btnOK" };
+            btnOK.Click += (s, e) =>
+            {
+                if (txtComment.Text.Trim().Length == 0) return;
+                if (oTools.DbExecute("UPDATE cr_board_routing_details SET comments=@p0 WHERE cr_id=@p1 AND UPPER(login_name)=UPPER(@p2) AND escal_status=0", txtComment.Text.Trim(), iDcrId, oTools.LoginName) == 0)
+                    oTools.DbExecute("INSERT INTO cr_board_routing_details (cr_brd_rd_id, cr_id, login_name, comments, escal_cycle, escal_status, user_type, board_code) " +
+                        "SELECT COALESCE((SELECT MAX(cr_brd_rd_id) FROM cr_board_routing_details),0)+1, @p0, @p1, @p2, COALESCE(MAX(escal_cycle),1), 0, 0, MAX(board_code) FROM cr_board_routing_details WHERE cr_id=@p0",
+                        iDcrId, oTools.LoginName, txtComment.Text.Trim());
+                DialogResult = DialogResult.OK;
+                Close();
+            };
+            Controls.Add(txtComment); Controls.Add(btnOK);
         }
     }
 
