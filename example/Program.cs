@@ -78,6 +78,7 @@ namespace Example
             oTools.ApplicationName = "ChangeManagement";
             // the host's workspace layout: grid width of a chosen view, widest grid beside the preview
             oTools.WSViewPanelWidth = 640; oTools.WSDefaultView_WFPaneWidth = 640;
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.LocalUserAppDataPath, "Cache"));   // the screens' layout cache
             return oTools;
         }
 

@@ -1250,8 +1250,12 @@ namespace ChangeManagement
                 Form oForm = null;
                 switch (iForm)
                 {
-                    case 1: oForm = new frmAddDependancy(ref oTools, ref oDsObjects, iDCR_ID, iObjId, iRev, bViewOnly); break;
-                    case 2: oForm = new frmAddXRefDocs(ref oTools, ref oDsObjects, iDCR_ID, iObjId, iRev, bViewOnly); break;
+                    case 1: oForm = new frmAddDependancy(ref oTools, ref oDsObjects, iDCR_ID, iObjId, iRev, false); break;   // the form checks the CR status itself
+                    case 2:
+                        // the form writes the attached documents into the object table under these names
+                        foreach (string sCol in new[] { "DOC_NO", "SHEET_DESC", "SHEET_REV_NO", "USER_REV_NO" })
+                            if (!oDsObjects.Tables[0].Columns.Contains(sCol)) oDsObjects.Tables[0].Columns.Add(sCol);
+                        oForm = new frmAddXRefDocs(ref oTools, ref oDsObjects, iDCR_ID, iObjId, iRev, bViewOnly); break;
                     case 3: oForm = new frmDCRExternalList(ref oTools, iDCR_ID, iObjId, iRev); break;
                     default: oForm = new frmAffectivity(ref oTools, iDCR_ID, iObjId, iRev); break;
                 }
