@@ -151,6 +151,30 @@ namespace ChangeManagement.Tests
 
         #endregion
 
+        // The navigation bar's Legends link runs the screen's handler, which shows the CR legend (frmDCRLegends).
+        [Fact]
+        public void NavBarLegendsLinkShowsTheLegend()
+        {
+            Shared.Tools oTools = Db.NewTools();
+            using (Ui oUi = new Ui())
+            {
+                frmDCR oFrm = Open(oTools, 0);
+                LinkLabel oLink = Controls(oFrm).OfType<LinkLabel>().First(l => ((DevExpress.XtraNavBar.NavBarItemLink)l.Tag).Item.Name == "nbiLegends");
+                typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oLink, new object[] { new LinkLabelLinkClickedEventArgs(oLink.Links[0]) });
+                oFrm.Close();
+                Assert.Contains("frmDCRLegends", oUi.Dialogs);
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Controls(Control oParent)
+        {
+            foreach (Control c in oParent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Controls(c)) yield return d;
+            }
+        }
+
         // Jobs 21, 24, 66: a blank screen starts a new CR; the user picks the document and enters the request.
         [Fact]
         public void NewCrOnDocument()

@@ -80,14 +80,14 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = Db.NewTools("wsuser");
             int iCr = Db.NextId(oTools, "CR_MST", "CR_ID"), iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID");
-            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, STATUS) VALUES (@p0, 'WS', 1), (@p0 + 1, 'OTHER', 1)", iCr);
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, STATUS) VALUES (@p0, 'WS' || @p0, 1), (@p0 + 1, 'OTHER' || @p0, 1)", iCr);
             oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, STATUS) VALUES (@p0, @p1, 'DCR', 0), (@p0 + 1, @p1 + 1, 'DCR', 0)", iRun, iCr);
             oTools.DbExecute("INSERT INTO WF_RUN_ROUTING_HISTORY (RUN_ID, SENT_TO, STATUS, SENT_TO_STAGE_ID) VALUES (@p0, 'wsuser', 0, 1), (@p0 + 1, 'someone', 0, 1)", iRun);
             DataSet ds = null; string sErr = "";
 
             Assert.Equal(1, new CChangeManagement(ref oTools).GetCRWorkSpaceDataCount(ref ds, ref sErr));
-            Assert.Single(ds.Tables[0].Select("CR_REF_NO = 'WS'"));
-            Assert.Empty(ds.Tables[0].Select("CR_REF_NO = 'OTHER'"));
+            Assert.Single(ds.Tables[0].Select("CR_REF_NO = 'WS" + iCr + "'"));
+            Assert.Empty(ds.Tables[0].Select("CR_REF_NO = 'OTHER" + iCr + "'"));
         }
     }
 }
