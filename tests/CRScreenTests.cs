@@ -68,12 +68,16 @@ namespace ChangeManagement.Tests
         // In a picker: the row whose column holds the value, then OK.
         static void Pick(Form oForm, string sColumn, object oValue)
         {
-            DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
-            oGrid.ClearSelection();
-            foreach (DataGridViewRow oRow in oGrid.Rows)
-                if (((DataRowView)oRow.DataBoundItem)[sColumn].ToString() == oValue.ToString()) oRow.Selected = true;
-            oForm.DialogResult = DialogResult.OK;
-            oForm.Close();
+            // after the picker has finished showing (its grid selects its first row when it binds)
+            oForm.BeginInvoke(new Action(() =>
+            {
+                DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
+                oGrid.ClearSelection();
+                foreach (DataGridViewRow oRow in oGrid.Rows)
+                    if (((DataRowView)oRow.DataBoundItem)[sColumn].ToString() == oValue.ToString()) oRow.Selected = true;
+                oForm.DialogResult = DialogResult.OK;
+                oForm.Close();
+            }));
         }
 
         static System.Collections.Generic.IEnumerable<Control> All(Control oParent)
@@ -360,7 +364,7 @@ namespace ChangeManagement.Tests
                 oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 4, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));
             frmDCR oFrm = Open(oTools, iCr);
             using (new Answers().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
-                .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Click(f, "btnSelectWFT_Click"); Click(f, "btnAssign_Click"); }))))
+                .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Click(f, "btnSelectWFT_Click"); Click(f, "btnAssign_Click"); if (f.Visible) f.Close(); }))))
                 Click(oFrm, "btnSubmit_Click");
             Assert.Equal(1, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             Assert.Equal(iTeam, Convert.ToInt32(Scalar(oTools, "SELECT WF_TEAM_ID FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCR' AND STATUS = 0", iCr)));

@@ -35,7 +35,7 @@ namespace Utilities
         public enum RequestStatus
         {
             ActionPending = 0,
-            Rejected = 1,
+            Rejected = 2,   // DCN_REQUEST_DET.REQUEST_STATUS: pending 0, accepted 1, rejected 2
         }
     }
     public static partial class MMessages
