@@ -64,7 +64,9 @@ namespace ChangeManagement.Tests
 
         static void Handler(object o, string sName)
         {
-            o.GetType().GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
+            Type t = o.GetType();
+            while (t.GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null) t = t.BaseType;
+            t.GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
         }
 
         static DataTable Requests(Shared.Tools oTools, int iCn)
@@ -147,6 +149,65 @@ namespace ChangeManagement.Tests
             DataTable dtReq = Requests(oTools, iCn);
             Assert.Single(dtReq.Rows);
             Assert.Equal("Edited change", dtReq.Rows[0]["DESC_OF_CHANGE_NEEDED"]);
+        }
+
+        // Rejects the selected request, giving sReason in frmReqRejRes (OK clicked; with an empty reason the user then cancels).
+        static Ui Reject(frmDCN oFrm, string sReason)
+        {
+            SelectRequest(oFrm);
+            var ui = new Ui().On<frmReqRejRes>(f =>
+            {
+                f.txtReason.Text = sReason;
+                Handler(f, "btnOK_Click");
+                if (f.Visible) Handler(f, "btnCancel_Click");
+            });
+            using (ui) Call(oFrm, "mnuDCNRejectRequest_Click");
+            return ui;
+        }
+
+        [Fact]
+        public void RejectRequest_AsksTheReasonAndStoresIt()
+        {
+            Shared.Tools oTools = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Ui ui = Reject(oFrm, "Not needed");
+            oFrm.Close();
+            Assert.Contains("frmReqRejRes", ui.Dialogs);
+            DataRow drReq = Requests(oTools, iCn).Rows[0];
+            Assert.Equal(2, Convert.ToInt32(drReq["REQUEST_STATUS"]));
+            Assert.Equal("Not needed", drReq["REJECTION_REASON"]);
+            Assert.Equal(oTools.LoginName, drReq["REJECTED_BY"]);
+        }
+
+        [Fact]
+        public void RejectRequest_WithAnEmptyReason_IsRefused()
+        {
+            Shared.Tools oTools = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Ui ui = Reject(oFrm, "  ");
+            oFrm.Close();
+            Assert.Contains("frmReqRejRes", ui.Dialogs);
+            DataRow drReq = Requests(oTools, iCn).Rows[0];
+            Assert.Equal(0, Convert.ToInt32(drReq["REQUEST_STATUS"]));
+            Assert.Equal(DBNull.Value, drReq["REJECTION_REASON"]);
+        }
+
+        [Fact]
+        public void CancelRejection_AsksTheReasonAndSetsTheRequestPending()
+        {
+            Shared.Tools oTools = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Reject(oFrm, "Not needed");
+            SelectRequest(oFrm);
+            using (var ui = new Ui().On<frmCancelRejReason>(f => { f.RejectReason = "Needed after all"; Handler(f, "btnOK_Click"); }))
+            {
+                Call(oFrm, "mnuDCNCancelRejection_Click");
+                oFrm.Close();
+                Assert.True(ui.Dialogs.Contains("frmCancelRejReason"), string.Join("|", ui.Messages));
+            }
+            DataRow drReq = Requests(oTools, iCn).Rows[0];
+            Assert.Equal(0, Convert.ToInt32(drReq["REQUEST_STATUS"]));
+            Assert.Equal(oTools.LoginName, drReq["CANCEL_REJECTION_BY"]);
         }
     }
 }

@@ -12,7 +12,7 @@ bash db/setup.sh --fresh
 dotnet build ChangeManagement.sln
 if [ -z "$DISPLAY" ]; then
   Xvfb :91 -screen 0 1280x1024x24 >/dev/null 2>&1 & XPID=$!
-  trap 'kill $XPID 2>/dev/null' EXIT
+  trap 'kill $XPID 2>/dev/null || true' EXIT
   export DISPLAY=:91
 fi
 export MONO_IOMAP=all
