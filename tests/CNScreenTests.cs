@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ChangeManagement.Tests
 {
-    public class CNScreenTests
+    public partial class CNScreenTests
     {
         #region Seed
         // A user of the test's own with every right.

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ChangeManagement.Tests
 {
-    public class CRScreenTests
+    public partial class CRScreenTests
     {
         #region Helpers
 
@@ -68,16 +68,19 @@ namespace ChangeManagement.Tests
         // In a picker: the row whose column holds the value, then OK.
         static void Pick(Form oForm, string sColumn, object oValue)
         {
-            // after the picker has finished showing (its grid selects its first row when it binds)
-            oForm.BeginInvoke(new Action(() =>
+            // after the picker has finished showing and its grid has bound its rows (it selects its first row when it binds)
+            Action oPick = null;
+            oPick = () =>
             {
                 DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
+                DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
+                if (oMatch == null) { oForm.BeginInvoke(oPick); return; }
                 oGrid.ClearSelection();
-                foreach (DataGridViewRow oRow in oGrid.Rows)
-                    if (((DataRowView)oRow.DataBoundItem)[sColumn].ToString() == oValue.ToString()) oRow.Selected = true;
+                oMatch.Selected = true;
                 oForm.DialogResult = DialogResult.OK;
                 oForm.Close();
-            }));
+            };
+            oForm.BeginInvoke(oPick);
         }
 
         static System.Collections.Generic.IEnumerable<Control> All(Control oParent)
