@@ -1,7 +1,11 @@
-// Issue 17: the CR screen's related-object forms (frmAddDependancy, frmAddXRefDocs, frmDCRExternalList, frmDCRLegends),
-// opened with the arguments the CR screen's handlers give them and worked through their own handlers.
+// Issue 17: the CR screen's related-object forms (frmAddDependancy, frmAddXRefDocs, frmDCRExternalList), each opened from
+// its item on the CR screen (frmDCR's handler, on the selected document) as a user would, listing from the database and
+// doing its action; the rows of CR_OBJECTS and DCR_EXTERNAL_LINKS tell the result. The legend (frmDCRLegends, from the
+// navigation bar's Legends link) is CRScreenTests.NavBarLegendsLinkShowsTheLegend; frmAffectivity opens from its items but
+// its loader has no caller, so it has no job to test (README).
 using System;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -10,126 +14,123 @@ namespace ChangeManagement.Tests
 {
     public class FormsTests
     {
-        // A CR of the given status holding document iDoc (revision 0), and documents iDoc+1, iDoc+2 (revision 0, authorised).
-        static int Seed(Shared.Tools oTools, int iStatus, out int riDoc)
+        // A CR of the given status holding document riDoc (revision 0), and documents riDoc+1, riDoc+2 (revision 0, authorised).
+        static Shared.Tools Seed(int iStatus, out int riCr, out int riDoc)
         {
-            int iCr = Db.NextId(oTools, "CR_MST", "CR_ID");
+            Shared.Tools oTools = Db.NewTools("formsuser");
+            oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, IS_ADMIN) VALUES (@p0, @p0, 1) ON CONFLICT DO NOTHING", oTools.LoginName);
+            riCr = Db.NextId(oTools, "CR_MST", "CR_ID");
             riDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
-            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, STATUS) VALUES (@p0, @p1, @p2, @p3)", iCr, "CR-" + iCr, oTools.LoginName, iStatus);
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, @p3)", riCr, "CR-" + riCr, oTools.LoginName, iStatus);
             for (int i = 0; i < 3; i++)
                 oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, SHEET_NO, DOC_STATUS, INT_REV_NO, REV_NO_VALUE, USER_REV_NO_VALUE) VALUES (@p0, @p1, @p2, '1', 3, 0, 'A', 'A')",
                     riDoc + i, "D" + (riDoc + i), "Document " + i);
-            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", iCr, riDoc);
-            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 0, @p3, 0, 'Change')",
-                iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), riDoc, oTools.LoginName);
-            return iCr;
-        }
-
-        // The CR's objects as the CR screen hands them to the forms: a copy of its DCR_SHEETS table.
-        static DataSet Objects(Shared.Tools oTools, int iCr)
-        {
-            DataSet ds = null; string sErr = "";
-            Assert.Equal(1, new CChangeManagement(ref oTools).FillData(ref ds, iCr, Shared.Enumerators.ChangeManagement.EDCR_STATUS.OPEN, ref sErr));
-            DataSet dsObjects = new DataSet();
-            dsObjects.Tables.Add(ds.Tables[2].Copy());
-            return dsObjects;
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", riCr, riDoc);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 0, 'Change')",
+                riCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), riDoc, oTools.LoginName);
+            return oTools;
         }
 
         static T Field<T>(object oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
-        static void Call(object oForm, string sMethod, params object[] aArgs)
+
+        // The CR screen on the CR, as CChangeManagement.InvokeDCR shows it.
+        static frmDCR Open(Shared.Tools oTools, int iCr)
         {
-            oForm.GetType().GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oForm, aArgs.Length == 0 ? new object[] { null, EventArgs.Empty } : aArgs);
+            frmDCR oScreen = new frmDCR(ref oTools, iCr);
+            oScreen.Show();
+            Application.DoEvents();
+            return oScreen;
         }
 
-        [Fact]
-        public void AddDependancy_AttachesTheTickedTaskDocument()
+        // On the screen, the document's row is selected and the item's handler run; the form T it opens is handed to the
+        // action once it shows (and closed after it, if the action left it open). No message may come up.
+        static void Run<T>(frmDCR oScreen, int iDoc, string sHandler, Action<T> oAction) where T : Form
         {
-            Shared.Tools oTools = Db.NewTools("formsuser");
-            int iDoc;
-            int iCr = Seed(oTools, (int)Shared.Enumerators.ChangeManagement.EDCR_STATUS.INWORK, out iDoc);
+            var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oScreen, "grdMainViewSheets");
+            for (int i = 0; i < oSheets.RowCount; i++)
+                if (Convert.ToInt32(oSheets.GetDataRow(i)["OBJECT_ID"]) == iDoc) { oSheets.FocusedRowHandle = i; oSheets.ClearSelection(); oSheets.SelectRow(i); }
+            Field<DevExpress.XtraGrid.GridControl>(oScreen, "xgdDCR").FocusedView = oSheets;
+            Exception oFault = new Exception(typeof(T).Name + " did not open");
+            using (Ui oUi = new Ui().On<T>(f => f.BeginInvoke(new Action(() =>
+            {
+                try { oFault = null; oAction(f); }
+                catch (Exception ex) { oFault = ex; }
+                if (!f.IsDisposed && f.Visible) f.Close();
+            }))))
+            {
+                MethodInfo oHandler = typeof(frmDCR).GetMethod(sHandler, BindingFlags.NonPublic | BindingFlags.Instance);
+                oHandler.Invoke(oScreen, new object[] { oScreen, oHandler.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
+                Application.DoEvents();
+                if (oFault != null) throw oFault;
+                Assert.Empty(oUi.Messages);
+            }
+        }
+
+        // Job 109: "Add Task Objects" lists the documents sharing the document's planning task; Add stays off on an open
+        // CR and, on a CR in work, attaches the ticked document under it.
+        [Fact]
+        public void AddDependancy_FromScreen_AttachesTheTickedTaskDocument()
+        {
+            Shared.Tools oTools = Seed(0, out int iCr, out int iDoc);
             int iTask = Db.NextId(oTools, "WBS_DETAILS", "TASK_ID"), iWbs = Db.NextId(oTools, "WBS_HEADER", "WBS_ID"), iOrder = Db.NextId(oTools, "ORDER_MASTER", "ORDER_ID");
             oTools.DbExecute("INSERT INTO ORDER_MASTER (ORDER_ID, ORDER_NO) VALUES (@p0, 'ORD')", iOrder);
             oTools.DbExecute("INSERT INTO WBS_HEADER (WBS_ID, ORDER_ID, STATUS) VALUES (@p0, @p1, 1)", iWbs, iOrder);
             oTools.DbExecute("INSERT INTO WBS_DETAILS (WBS_ID, TASK_ID, TASK_REVNO, TASK_NAME) VALUES (@p0, @p1, 0, 'Task')", iWbs, iTask);
             oTools.DbExecute("INSERT INTO WBS_OBJECTS (TASK_ID, TASK_REV_NO, OBJECT_ID, OBJECT_TYPE) VALUES (@p0, 0, @p1, 0), (@p0, 0, @p1 + 1, 0)", iTask, iDoc);
-            using (var ui = new Ui())
+            using (frmDCR oScreen = Open(oTools, iCr))
             {
-                DataSet dsObjects = Objects(oTools, iCr);
-                frmAddDependancy oForm = new frmAddDependancy(ref oTools, ref dsObjects, iCr, iDoc, 0, false);
-                oForm.Show();
-                Application.DoEvents();
-                DataTable dtListed = Field<DataSet>(oForm, "oDsDependancy").Tables[0];
-                Assert.Single(dtListed.Rows);
-                Assert.Equal(iDoc + 1, Convert.ToInt32(dtListed.Rows[0]["OBJECT_ID"]));
-                Field<DevExpress.XtraGrid.Views.Grid.GridView>(oForm, "gvMainview").SetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(oForm, "gcSelected"), 1);
-                Field<Button>(oForm, "cmdAdd").PerformClick();
-                oForm.Close();
-                Assert.Empty(ui.Messages);
+                Run<frmAddDependancy>(oScreen, iDoc, "mnuAddTaskDocs_Click", f => Assert.False(Field<Button>(f, "cmdAdd").Enabled));
+                oTools.DbExecute("UPDATE CR_MST SET STATUS = 1 WHERE CR_ID = @p0", iCr);
+                Run<frmAddDependancy>(oScreen, iDoc, "mnuAddTaskDocs_Click", f =>
+                {
+                    DataTable dtListed = Field<DataSet>(f, "oDsDependancy").Tables[0];
+                    Assert.Equal(iDoc + 1, Convert.ToInt32(Assert.Single(dtListed.Rows.Cast<DataRow>())["OBJECT_ID"]));
+                    Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMainview").SetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(f, "gcSelected"), 1);
+                    Field<Button>(f, "cmdAdd").PerformClick();
+                });
             }
             Assert.Single(Db.Rows(oTools, "SELECT * FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND PARENT_OBJECT_ID = @p2", iCr, iDoc + 1, iDoc).Rows);
         }
 
+        // Job 110: "Referenced Documents" lists the document's child and parent references and attaches the ticked child.
         [Fact]
-        public void AddXRefDocs_AttachesTheTickedChildDocument()
+        public void AddXRefDocs_FromScreen_AttachesTheTickedChildDocument()
         {
-            Shared.Tools oTools = Db.NewTools("formsuser");
-            int iDoc;
-            int iCr = Seed(oTools, 0, out iDoc);
+            Shared.Tools oTools = Seed(0, out int iCr, out int iDoc);
             oTools.DbExecute("INSERT INTO DOC_REF_DOC (IDOC_ID, DOC_INT_REV_NO, REF_IDOC_ID, REF_INT_REV_NO) VALUES (@p0, 0, @p0 + 1, 0), (@p0 + 2, 0, @p0, 0)", iDoc);
-            using (var ui = new Ui())
+            using (frmDCR oScreen = Open(oTools, iCr))
             {
-                DataSet dsObjects = Objects(oTools, iCr);
-                foreach (string sCol in new[] { "DOC_NO", "SHEET_DESC", "SHEET_REV_NO", "USER_REV_NO" }) dsObjects.Tables[0].Columns.Add(sCol); // the form writes these too
-                frmAddXRefDocs oForm = new frmAddXRefDocs(ref oTools, ref dsObjects, iCr, iDoc, 0, false);
-                oForm.Show();
-                Application.DoEvents();
-                DevExpress.XtraTreeList.TreeList xtlChilds = Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlChilds");
-                Assert.Equal(1, xtlChilds.Nodes.Count);
-                Assert.Equal(1, Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlParents").Nodes.Count);
-                xtlChilds.Nodes[0]["SELECTED"] = 1;
-                Field<Button>(oForm, "btnAttach").PerformClick();
-                oForm.Close();
-                Assert.Empty(ui.Messages);
+                Run<frmAddXRefDocs>(oScreen, iDoc, "tsmreferencedDocuments_Click", f =>
+                {
+                    DevExpress.XtraTreeList.TreeList xtlChilds = Field<DevExpress.XtraTreeList.TreeList>(f, "xtlChilds");
+                    Assert.Equal(iDoc + 1, Convert.ToInt32(xtlChilds.Nodes[0]["IDOC_ID"]));
+                    Assert.Equal(iDoc + 2, Convert.ToInt32(Field<DevExpress.XtraTreeList.TreeList>(f, "xtlParents").Nodes[0]["IDOC_ID"]));
+                    xtlChilds.Nodes[0]["SELECTED"] = 1;
+                    Field<Button>(f, "btnAttach").PerformClick();
+                });
             }
             Assert.Single(Db.Rows(oTools, "SELECT * FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND PARENT_OBJECT_ID = @p2", iCr, iDoc + 1, iDoc).Rows);
             Assert.Empty(Db.Rows(oTools, "SELECT * FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc + 2).Rows);
         }
 
+        // Job 111: "Related Objects" lists the CR's external links; Remove deletes the selected one.
         [Fact]
-        public void ExternalList_RemovesTheSelectedLink()
+        public void ExternalList_FromScreen_RemovesTheSelectedLink()
         {
-            Shared.Tools oTools = Db.NewTools("formsuser");
-            int iDoc;
-            int iCr = Seed(oTools, 0, out iDoc);
+            Shared.Tools oTools = Seed(0, out int iCr, out int iDoc);
             oTools.DbExecute("INSERT INTO DCR_EXTERNAL_LINKS (DCR_ID, IDOC_ID, REVISION_NO) VALUES (@p0, @p1 + 1, 0), (@p0, @p1 + 2, 0)", iCr, iDoc);
-            using (var ui = new Ui())
+            using (frmDCR oScreen = Open(oTools, iCr))
             {
-                frmDCRExternalList oForm = new frmDCRExternalList(ref oTools, iCr, iDoc, 0);
-                oForm.Show();
-                Application.DoEvents();
-                DevExpress.XtraTreeList.TreeList xtl = Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlExternalLinks");
-                Assert.Equal(2, xtl.Nodes.Count);
-                xtl.FocusedNode = xtl.Nodes[0];
-                Field<ToolStripMenuItem>(oForm, "tsmRemove").PerformClick();
-                Assert.Equal(1, xtl.Nodes.Count);
-                oForm.Close();
-                Assert.Empty(ui.Messages);
+                Run<frmDCRExternalList>(oScreen, iDoc, "mnurelatedObjects_Click", f =>
+                {
+                    DevExpress.XtraTreeList.TreeList xtl = Field<DevExpress.XtraTreeList.TreeList>(f, "xtlExternalLinks");
+                    Assert.Equal(2, xtl.Nodes.Count);
+                    xtl.FocusedNode = xtl.Nodes[0];
+                    Field<ToolStripMenuItem>(f, "tsmRemove").PerformClick();
+                    Assert.Equal(1, xtl.Nodes.Count);
+                });
             }
-            DataTable dt = Db.Rows(oTools, "SELECT IDOC_ID FROM DCR_EXTERNAL_LINKS WHERE DCR_ID = @p0", iCr);
-            Assert.Single(dt.Rows);
-            Assert.Equal(iDoc + 2, dt.Rows[0][0]);
-        }
-
-        [Fact]
-        public void Legends_ShowsAndEscapeCloses()
-        {
-            Shared.Tools oTools = Db.NewTools("formsuser");
-            frmDCRLegends oForm = new frmDCRLegends(ref oTools);
-            oForm.Show();
-            Application.DoEvents();
-            Assert.True(oForm.lblAccepted.Visible && oForm.lblRejected.Visible);
-            Call(oForm, "frmDCRLegends_KeyDown", oForm, new KeyEventArgs(Keys.Escape));
-            Assert.True(oForm.IsDisposed || !oForm.Visible);
+            Assert.Equal(iDoc + 2, Convert.ToInt32(Assert.Single(Db.Rows(oTools, "SELECT IDOC_ID FROM DCR_EXTERNAL_LINKS WHERE DCR_ID = @p0", iCr).Rows.Cast<DataRow>())[0]));
         }
     }
 }
