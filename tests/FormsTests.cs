@@ -14,14 +14,14 @@ namespace ChangeManagement.Tests
 {
     public class FormsTests
     {
-        // A CR of the given status holding document riDoc (revision 0), and documents riDoc+1, riDoc+2 (revision 0, authorised).
-        static Shared.Tools Seed(int iStatus, out int riCr, out int riDoc)
+        // An open CR (status 0) holding document riDoc (revision 0), and documents riDoc+1, riDoc+2 (revision 0, authorised).
+        static Shared.Tools Seed(out int riCr, out int riDoc)
         {
             Shared.Tools oTools = Db.NewTools("formsuser");
             oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, IS_ADMIN) VALUES (@p0, @p0, 1) ON CONFLICT DO NOTHING", oTools.LoginName);
             riCr = Db.NextId(oTools, "CR_MST", "CR_ID");
             riDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
-            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, @p3)", riCr, "CR-" + riCr, oTools.LoginName, iStatus);
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, 0)", riCr, "CR-" + riCr, oTools.LoginName);
             for (int i = 0; i < 3; i++)
                 oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, SHEET_NO, DOC_STATUS, INT_REV_NO, REV_NO_VALUE, USER_REV_NO_VALUE) VALUES (@p0, @p1, @p2, '1', 3, 0, 'A', 'A')",
                     riDoc + i, "D" + (riDoc + i), "Document " + i);
@@ -71,7 +71,7 @@ namespace ChangeManagement.Tests
         [Fact]
         public void AddDependancy_FromScreen_AttachesTheTickedTaskDocument()
         {
-            Shared.Tools oTools = Seed(0, out int iCr, out int iDoc);
+            Shared.Tools oTools = Seed(out int iCr, out int iDoc);
             int iTask = Db.NextId(oTools, "WBS_DETAILS", "TASK_ID"), iWbs = Db.NextId(oTools, "WBS_HEADER", "WBS_ID"), iOrder = Db.NextId(oTools, "ORDER_MASTER", "ORDER_ID");
             oTools.DbExecute("INSERT INTO ORDER_MASTER (ORDER_ID, ORDER_NO) VALUES (@p0, 'ORD')", iOrder);
             oTools.DbExecute("INSERT INTO WBS_HEADER (WBS_ID, ORDER_ID, STATUS) VALUES (@p0, @p1, 1)", iWbs, iOrder);
@@ -96,7 +96,7 @@ namespace ChangeManagement.Tests
         [Fact]
         public void AddXRefDocs_FromScreen_AttachesTheTickedChildDocument()
         {
-            Shared.Tools oTools = Seed(0, out int iCr, out int iDoc);
+            Shared.Tools oTools = Seed(out int iCr, out int iDoc);
             oTools.DbExecute("INSERT INTO DOC_REF_DOC (IDOC_ID, DOC_INT_REV_NO, REF_IDOC_ID, REF_INT_REV_NO) VALUES (@p0, 0, @p0 + 1, 0), (@p0 + 2, 0, @p0, 0)", iDoc);
             using (frmDCR oScreen = Open(oTools, iCr))
             {
@@ -117,7 +117,7 @@ namespace ChangeManagement.Tests
         [Fact]
         public void ExternalList_FromScreen_RemovesTheSelectedLink()
         {
-            Shared.Tools oTools = Seed(0, out int iCr, out int iDoc);
+            Shared.Tools oTools = Seed(out int iCr, out int iDoc);
             oTools.DbExecute("INSERT INTO DCR_EXTERNAL_LINKS (DCR_ID, IDOC_ID, REVISION_NO) VALUES (@p0, @p1 + 1, 0), (@p0, @p1 + 2, 0)", iCr, iDoc);
             using (frmDCR oScreen = Open(oTools, iCr))
             {
