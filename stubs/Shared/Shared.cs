@@ -573,7 +573,7 @@ namespace Shared.Enumerators.ChangeManagement
         In_Preparation = 26,
         NONE = 11,
         OPEN = 0,
-        PROCESSING = 28,
+        PROCESSING = 1,   // frmDCR asks for the workflow stage checks (GetWorkFlowSecurity ...) on a CR in its workflow: INWORK
         RAISED = 0,
         REJECT = 3,
         REJECTED = 3,
