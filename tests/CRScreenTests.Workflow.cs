@@ -14,7 +14,7 @@ namespace ChangeManagement.Tests
         #region Workflow helpers
 
         // A submitted CR (forwarder: the seeding user) and a team of two stages, one user each; the CR is forwarded into the
-        // team from the CR screen (job 51). Returns the CR id; rsOne and rsTwo are the stage users.
+        // team from the CR screen (job 51). Returns the CR id; roOne and roTwo are the stage users.
         static int ForwardIntoTwoStages(out Shared.Tools roOne, out Shared.Tools roTwo)
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
@@ -101,8 +101,6 @@ namespace ChangeManagement.Tests
             string sStages = null;
             using (new Answers().On("frmWorkflowView", f => f.BeginInvoke(new Action(() =>
             {
-                Application.DoEvents();
-                Shot(f);
                 sStages = string.Join(",", All(f).OfType<Lassalle.Flow.AddFlow>().First().Items.Cast<Lassalle.Flow.Item>().OfType<Lassalle.Flow.Node>().Select(n => n.Url));
                 f.Close();
             }))))
@@ -111,13 +109,23 @@ namespace ChangeManagement.Tests
             Assert.Equal("1,2", sStages);
         }
 
-        // WF_SHOT names a file that gets a picture of the screen (to look at the workflow view).
-        static void Shot(Form oForm)
+        // Job 54 (forward, close route): the first user forwards his entry to the second user inside stage one; the second
+        // user closes the route, which ends the run.
+        [Fact]
+        public void WorkflowForwardThenCloseRoute()
         {
-            string sFile = Environment.GetEnvironmentVariable("WF_SHOT");
-            if (string.IsNullOrEmpty(sFile)) return;
-            oForm.Refresh();
-            System.Diagnostics.Process.Start("import", "-window root " + sFile).WaitForExit();
+            int iCr = ForwardIntoTwoStages(out Shared.Tools oOne, out Shared.Tools oTwo);
+            frmDCR oFrm = Open(oOne, iCr);
+            using (new Answers().On("frmWorkflowView", f => Act(f, "btnForward", oTwo.LoginName)))
+                Click(oFrm, "nbiForward_LinkClicked");
+            oFrm.Close();
+            Assert.Equal("1:" + oTwo.LoginName, PendingAt(oOne, iCr));
+
+            oFrm = Open(oTwo, iCr);
+            using (new Answers()) Click(oFrm, "nbiWFClose_LinkClicked");
+            oFrm.Close();
+            Assert.Equal("", PendingAt(oOne, iCr));
+            Assert.Equal(1, Convert.ToInt32(Scalar(oOne, "SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCR'", iCr)));
         }
     }
 }
