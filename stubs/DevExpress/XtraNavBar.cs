@@ -66,6 +66,11 @@ namespace DevExpress.XtraNavBar
             PerformLayout();
             Invalidate();
         }
+        // an item's Enabled only greys its shown links (no rebuild: the screens set it on many items in a row)
+        internal void ItemEnabled(NavBarItem it)
+        {
+            foreach (Control c in lShown) if (c.Tag is NavBarItemLink l && l.Item == it) c.Enabled = it.Enabled;
+        }
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
@@ -128,7 +133,7 @@ namespace DevExpress.XtraNavBar
     public class NavBarItem : NavElement
     {
         bool bEnabled = true;
-        public bool Enabled { get => bEnabled; set { bEnabled = value; oNavBar?.Changed(); } }
+        public bool Enabled { get => bEnabled; set { bEnabled = value; oNavBar?.ItemEnabled(this); } }
         public bool CanDrag { get; set; }
         public AppearanceObject AppearanceHotTracked { get; } = new AppearanceObject();
         public event NavBarLinkEventHandler LinkClicked;
