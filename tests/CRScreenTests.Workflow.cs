@@ -57,9 +57,11 @@ namespace ChangeManagement.Tests
             DevExpress.XtraNavBar.NavBarControl nbcActions = oMain.nbcActions, nbcContainer = oMain.nbcContainer;
             oTools.WSActiveForm = 0;
             frmCRWorkspace oWs = new frmCRWorkspace(0, ref oTools, ref nbcActions, ref nbcContainer) { TopLevel = false, Dock = DockStyle.Fill };
+            oWs.AddMenuItem();
             oWs.DisplayCRDetails();
             oMain.Controls.Add(oWs);
             oWs.Show();
+            oWs.SetSplitterDistance();
             Application.DoEvents();
             var oView = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oWs, "gridView1");
             List<int> lIds = Enumerable.Range(0, oView.DataRowCount).Select(i => Convert.ToInt32(oView.GetDataRow(i)["DCR_ID"])).ToList();
