@@ -666,7 +666,7 @@ namespace ChangeManagement
         #region CheckIn and Check Out methods
         private int GetCheckOptionsSecurity(ref DataRow roDocSheetRow)
         {
-            return GetAttachCommentsSecurity(roDocSheetRow["IDOC_ID"]);
+            return GetAttachCommentsSecurity(roDocSheetRow["OBJECT_ID"]);
         }
 
         private int GetCheckInSecurity(DataRow oAttachment, DataRow oSheet, bool vbIsUndo)

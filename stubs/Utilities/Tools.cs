@@ -231,14 +231,21 @@ namespace Utilities
                 return U7.Fail(ref sMsg, dr["COUT_BY"].ToString());
             return UndoCheckout_Assoicated(iAssociatedDocId, ref sMsg);
         }
-        // Copy-out into sTargetFilePath (a folder, or a file name; empty: the work folder); the path copied to comes back.
+        // Copy-out into sTargetFilePath (a folder, or a file name; empty: the work folder); the caller reads a value left in
+        // sTargetFilePath as the failure's text, so it comes back empty on success.
         public int Copy_Associated(int iAssociatedDocId, int iShowUIFlag, ref string sTargetFilePath)
         {
             string sErr = "";
+            int iRet = CopyAsso(iAssociatedDocId, ref sTargetFilePath, ref sErr);
+            sTargetFilePath = iRet == 1 ? "" : sErr;
+            return iRet;
+        }
+        int CopyAsso(int iAssociatedDocId, ref string sTargetFilePath, ref string sErr)
+        {
             try
             {
                 DataRow dr = Asso(iAssociatedDocId);
-                if (dr == null) return U7.Fail(ref sErr, "");
+                if (dr == null) return U7.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
                 string sName = dr["ORIGINAL_F_NAME"].ToString().Trim().Length > 0 ? dr["ORIGINAL_F_NAME"].ToString().Trim() : Path.GetFileName(AssoPath(dr));
                 string sTarget = string.IsNullOrEmpty(sTargetFilePath) ? HostStubs8.H8.WorkFolder(oTools) : sTargetFilePath;
                 if (Directory.Exists(sTarget)) sTarget = Path.Combine(sTarget, sName);
@@ -251,7 +258,7 @@ namespace Utilities
         public int Copy_AssociatedCRCN(int iAssociatedDocId, int iReadOnly, ref string sErr)
         {
             string sTarget = "";
-            int iRet = Copy_Associated(iAssociatedDocId, 1, ref sTarget);
+            int iRet = CopyAsso(iAssociatedDocId, ref sTarget, ref sErr);
             if (iRet == 1 && iReadOnly == 1) File.SetAttributes(sTarget, FileAttributes.ReadOnly);
             if (iRet == 1) sErr = sTarget;
             return iRet;
@@ -286,14 +293,19 @@ namespace Utilities
                 if (View_Associated(iAsso, ref strMsg) != 1) return -1;
             return 1;
         }
-        // A markup: an association of the document (LINK_OBJECT_TYPE = IsMarkUpForCr) starting from a copy of its revision file.
+        // A markup: an association of the document (LINK_OBJECT_TYPE = IsMarkUpForCr) starting from a copy of its revision file
+        // (the document's file when no FILE_ID is given), stored as a .markup file; oDsMarkup gets table MARKUP with MARKUP_ID.
         public int CreateMarkup(int IDoc_Id, int iFileID, int iFileRevNo, int iAssoRevNo, int iMarkupRevNo, int iFirstRevNo, ref DataSet oDsMarkup, bool bIsEditMode, ref string sMsg)
         {
-            string sCopy = Path.Combine(Path.GetTempPath(), "markup_" + IDoc_Id + "_" + iFileRevNo);
+            if (iFileID <= 0) iFileID = U7.N(oTools, "SELECT COALESCE(MAX(FILE_ID), 0) FROM DOC_INFO WHERE IDOC_ID = @p0", IDoc_Id);
+            string sCopy = Path.Combine(Path.GetTempPath(), "markup_" + IDoc_Id + "_" + iFileRevNo + ".markup");
             if (Copy_File(iFileID, ref sCopy, ref sMsg) != 1) return -1;
             iLinkObjId = iLinkObjId > 0 ? iLinkObjId : IDoc_Id;
             iLinkObjVerNo = iLinkObjVerNo > 0 ? iLinkObjVerNo : iFileRevNo;
-            return Add_Associated(sCopy, ref oDsMarkup, true, ref sMsg);
+            if (Add_Associated(sCopy, ref oDsMarkup, true, ref sMsg) != 1) return -1;
+            oDsMarkup.Tables[0].TableName = "MARKUP";
+            oDsMarkup.Tables[0].Columns.Add("MARKUP_ID", typeof(int), "DOC_ID_ASSO");
+            return 1;
         }
         #endregion
 

@@ -1,0 +1,302 @@
+// The CR screen (frmDCR), jobs 39-44 and 46-49: request attachments (list, view, copy out, check out/in, delete, markup)
+// and the CR's reference documents, driven through the screen's own handlers; the rows of DOC_INFO_ASSO, FILE_INDEX and
+// CR_ATTACHMENTS and the files in the stand-ins' vault and work folders tell the result.
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
+using Xunit;
+
+namespace ChangeManagement.Tests
+{
+    public partial class CRScreenTests
+    {
+        #region Attachment helpers
+
+        // The stand-ins' vault (CM_VAULT_FOLDER, else <temp>/cm_vault) and the user's work folder (<temp>/cm_work/<login>).
+        static string VaultFolder()
+        {
+            string s = Environment.GetEnvironmentVariable("CM_VAULT_FOLDER");
+            s = string.IsNullOrEmpty(s) ? Path.Combine(Path.GetTempPath(), "cm_vault") : s;
+            Directory.CreateDirectory(s);
+            return s;
+        }
+
+        static string WorkFile(Shared.Tools oTools, string sName)
+        {
+            string s = Path.Combine(Path.GetTempPath(), "cm_work", oTools.LoginName);
+            Directory.CreateDirectory(s);
+            s = Path.Combine(s, sName);
+            if (File.Exists(s)) { File.SetAttributes(s, FileAttributes.Normal); File.Delete(s); }
+            return s;
+        }
+
+        // The document's file (FILE_INDEX row, DOC_INFO.FILE_ID) and its revision 0 in the vault; the vault file's path.
+        static string SeedDocFile(Shared.Tools oTools, int iDoc, string sText)
+        {
+            int iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE) VALUES (@p0, '.txt')", iFile);
+            oTools.DbExecute("UPDATE DOC_INFO SET FILE_ID = @p1 WHERE IDOC_ID = @p0", iDoc, iFile);
+            string sPath = Path.Combine(VaultFolder(), iDoc + "_0.txt");
+            File.WriteAllText(sPath, sText);
+            return sPath;
+        }
+
+        // A comment file attached to the request (DOC_INFO_ASSO linked to the CR with the request id, as the screen attaches).
+        static int SeedAttachment(Shared.Tools oTools, int iCr, int iReq, string sText)
+        {
+            int iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID"), iAsso = Db.NextId(oTools, "DOC_INFO_ASSO", "DOC_ID_ASSO");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, '.txt', @p1)", iFile, "note" + iAsso + ".txt");
+            oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE) VALUES (@p0, @p1, @p2, @p3, 1)", iAsso, iFile, iCr, iReq);
+            File.WriteAllText(Path.Combine(VaultFolder(), "asso_" + iAsso + ".txt"), sText);
+            return iAsso;
+        }
+
+        // Opens the request's attachment window (mnuDCRAttachments) and, in it, selects the attachment and runs the action.
+        static void InAttachments(Answers oAnswers, frmDCR oFrm, int iReq, int iAsso, Action<GridView> oInside)
+        {
+            SelectRequest(oFrm, iReq);
+            oAnswers.On("frmDCRAttachments", f => f.BeginInvoke(new Action(() =>
+            {
+                try
+                {
+                    GridView oView = (GridView)Field<DevExpress.XtraGrid.GridControl>(f, "grdAttachments").MainView;
+                    for (int i = 0; i < oView.RowCount; i++)
+                        if (Convert.ToInt32(oView.GetDataRow(i)["DOC_ID_ASSO"]) == iAsso) { oView.FocusedRowHandle = i; oView.ClearSelection(); oView.SelectRow(i); }
+                    oInside(oView);
+                }
+                finally { f.Close(); }
+            })));
+            Click(oFrm, "mnuDCRAttachments_Click");
+        }
+
+        // The text the stand-ins' file viewer showed.
+        static Action<Form> Viewed(System.Collections.Generic.List<string> lTexts)
+        {
+            return f => { lTexts.Add(All(f).OfType<TextBox>().First().Text); f.Close(); };
+        }
+
+        // In a file dialog of the platform (Mono's): the file typed and Open pressed, or the folder dialog's preset folder taken.
+        static Action<Form> FileDialog(string sFile)
+        {
+            return f =>
+            {
+                BindingFlags eFlags = BindingFlags.NonPublic | BindingFlags.Instance;
+                object oOwner = f.GetType().GetField("owner", eFlags).GetValue(f);
+                if (oOwner is System.Windows.Forms.FileDialog)
+                {
+                    ((ComboBox)typeof(System.Windows.Forms.FileDialog).GetField("fileNameComboBox", eFlags).GetValue(oOwner)).Text = sFile;
+                    ((Button)typeof(System.Windows.Forms.FileDialog).GetField("openSaveButton", eFlags).GetValue(oOwner)).PerformClick();
+                    return;
+                }
+                f.DialogResult = DialogResult.OK;
+                f.Close();
+            };
+        }
+
+        // A reference document of the CR (CR_ATTACHMENTS) with its file; the screen opened on the CR with the reference selected.
+        static frmDCR OpenWithReference(out Shared.Tools roTools, out int riCr, out int riRef, out string rsVaultFile)
+        {
+            Shared.Tools oTools = roTools = Seed(out int iDoc, out int iPart, out int iBom);
+            riCr = SeedCr(oTools, iDoc, out int iReq);
+            riRef = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, SHEET_NO, REV_NO_VALUE) VALUES (@p0, @p1, 'Standard', 0, 0, '1', '0')", riRef, "R" + riRef);
+            rsVaultFile = SeedDocFile(oTools, riRef, "reference " + riRef);
+            oTools.DbExecute("INSERT INTO CR_ATTACHMENTS (CR_ID, IDOC_ID, INT_REV_NO) VALUES (@p0, @p1, 0)", riCr, riRef);
+            frmDCR oFrm = Open(oTools, riCr);
+            GridView oRefs = Field<GridView>(oFrm, "gcDCRatttachments");
+            for (int i = 0; i < oRefs.RowCount; i++)
+                if (Convert.ToInt32(oRefs.GetDataRow(i)["IDOC_ID"]) == riRef) { oRefs.FocusedRowHandle = i; oRefs.ClearSelection(); oRefs.SelectRow(i); }
+            return oFrm;
+        }
+
+        #endregion
+
+        // Jobs 39, 41, 43: the request's attachment window lists its file; in it the file is viewed, copied out, then deleted.
+        [Fact]
+        public void AttachmentListViewCopyOutDelete()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            int iAsso = SeedAttachment(oTools, iCr, iReq, "comment " + iReq);
+            string sCopied = WorkFile(oTools, "note" + iAsso + ".txt");
+            frmDCR oFrm = Open(oTools, iCr);
+            var lViewed = new System.Collections.Generic.List<string>();
+            var lListed = new System.Collections.Generic.List<int>();
+            using (Answers oAnswers = new Answers().On("Viewer", Viewed(lViewed)))
+                InAttachments(oAnswers, oFrm, iReq, iAsso, v =>
+                {
+                    for (int i = 0; i < v.RowCount; i++) lListed.Add(Convert.ToInt32(v.GetDataRow(i)["DOC_ID_ASSO"]));
+                    Click(oFrm, "mnuAttachmentsCommentsView_Click");
+                    Click(oFrm, "mnuAttachmentsCommentsCopyOut_Click");
+                    Click(oFrm, "mnuAttachmentsDelete_Click");
+                });
+            oFrm.Close();
+            Assert.Equal(new[] { iAsso }, lListed);
+            Assert.Equal(new[] { "comment " + iReq }, lViewed);
+            Assert.Equal("comment " + iReq, File.ReadAllText(sCopied));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAsso)));
+            Assert.False(File.Exists(Path.Combine(VaultFolder(), "asso_" + iAsso + ".txt")));
+        }
+
+        // Job 42: the attachment is checked out (FILE_INDEX.COUT_BY), the check-out cancelled, checked out again, edited and checked in.
+        [Fact]
+        public void AttachmentCheckOutCancelCheckIn()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            int iAsso = SeedAttachment(oTools, iCr, iReq, "draft");
+            string sWork = WorkFile(oTools, "asso_" + iAsso + ".txt");
+            frmDCR oFrm = Open(oTools, iCr);
+            string sOutBy = null, sAfterCancel = null;
+            using (Answers oAnswers = new Answers())
+                InAttachments(oAnswers, oFrm, iReq, iAsso, v =>
+                {
+                    Click(oFrm, "mnuAttachmentsCommentsCheckOut_Click");
+                    sOutBy = Scalar(oTools, "SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO_ASSO A ON A.FILE_ID = FI.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAsso) as string;
+                    Click(oFrm, "mnuAttachmentsCommentsCancelCheckOut_Click");
+                    sAfterCancel = Convert.ToString(Scalar(oTools, "SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO_ASSO A ON A.FILE_ID = FI.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAsso));
+                    Click(oFrm, "mnuAttachmentsCommentsCheckOut_Click");
+                    File.WriteAllText(sWork, "final");
+                    Click(oFrm, "mnuAttachmentsCommentsCheckIn_Click");
+                });
+            oFrm.Close();
+            Assert.Equal(oTools.LoginName, sOutBy);
+            Assert.Equal("", sAfterCancel);
+            Assert.Equal("", Convert.ToString(Scalar(oTools, "SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO_ASSO A ON A.FILE_ID = FI.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAsso)));
+            Assert.Equal("final", File.ReadAllText(Path.Combine(VaultFolder(), "asso_" + iAsso + ".txt")));
+        }
+
+        // Jobs 44, 40: in the attachment window a markup of the request's document is created (a copy of its file), then viewed.
+        [Fact]
+        public void CreateAndViewMarkup()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            SeedDocFile(oTools, iDoc, "drawing " + iDoc);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            int iAsso = SeedAttachment(oTools, iCr, iReq, "comment");
+            frmDCR oFrm = Open(oTools, iCr);
+            var lViewed = new System.Collections.Generic.List<string>();
+            using (Answers oAnswers = new Answers().On("Viewer", Viewed(lViewed)))
+                InAttachments(oAnswers, oFrm, iReq, iAsso, v =>
+                {
+                    Click(oFrm, "mnuCreateMarkUp_Click");
+                    for (int i = 0; i < v.RowCount; i++)
+                        if (v.GetDataRow(i)["ATTACHMENT_TYPE"].ToString() == "MARKUP") { v.FocusedRowHandle = i; v.ClearSelection(); v.SelectRow(i); }
+                    Click(oFrm, "mnuAttachmentsMarkupView_Click");
+                });
+            oFrm.Close();
+            DataTable dt = Db.Rows(oTools, "SELECT A.DOC_ID_ASSO, FI.FILE_TYPE FROM DOC_INFO_ASSO A JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.LINK_OBJECT_ID = @p0 AND A.LINK_OBJECT_INT_REV_NO = @p1 AND A.DOC_ID_ASSO <> @p2", iCr, iReq, iAsso);
+            Assert.Single(dt.Rows);
+            Assert.Equal(".markup", dt.Rows[0]["FILE_TYPE"]);
+            Assert.Equal(new[] { "drawing " + iDoc }, lViewed);
+        }
+
+        // Job 46: a new reference document is added to the CR (frmAddDocument with a file) and listed.
+        [Fact]
+        public void AddReferenceDocument()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            string sFile = Path.Combine(Path.GetTempPath(), "ref" + iCr + ".txt");
+            File.WriteAllText(sFile, "standard " + iCr);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Answers().On("frmAddDocument", f => f.BeginInvoke(new Action(() =>
+            {
+                Field<TextBox>(f, "txtDocNo").Text = "REF-" + iCr;
+                Field<TextBox>(f, "txtFile").Text = sFile;
+                Click(f, "Save");
+            }))))
+                Click(oFrm, "tsmiAddReference_Click");
+            int iRef = Convert.ToInt32(Scalar(oTools, "SELECT CA.IDOC_ID FROM CR_ATTACHMENTS CA JOIN DOC_INFO DI ON DI.IDOC_ID = CA.IDOC_ID WHERE CA.CR_ID = @p0 AND DI.DOC_NO = @p1", iCr, "REF-" + iCr));
+            GridView oRefs = Field<GridView>(oFrm, "gcDCRatttachments");
+            Assert.Equal(iRef, Convert.ToInt32(oRefs.GetDataRow(0)["IDOC_ID"]));
+            oFrm.Close();
+            Assert.Equal("standard " + iCr, File.ReadAllText(Path.Combine(VaultFolder(), iRef + "_0.txt")));
+        }
+
+        // Jobs 47, 48: the reference is viewed, its details shown, copied out, checked out (FILE_INDEX.COUT_BY), edited and checked in.
+        [Fact]
+        public void ReferenceViewDetailsCopyOutCheckOutIn()
+        {
+            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iRef, out string sVaultFile);
+            string sWork = WorkFile(oTools, iRef + "_0.txt");
+            var lViewed = new System.Collections.Generic.List<string>();
+            int iDetails = -1;
+            string sCopied = null, sOutBy = null;
+            using (new Answers().On("Viewer", Viewed(lViewed))
+                .On("frmDocDetails", f => { iDetails = ((Document.frmDocDetails)f).DocumentID; f.Close(); })
+                .On("DialogForm", f => { FileDialog(null)(f); }))
+            {
+                Click(oFrm, "tsmiViewReference_Click");
+                Click(oFrm, "tsmiShowDetails_Click");
+                Click(oFrm, "tsmiCopyOutReference_Click");
+                sCopied = File.Exists(sWork) ? File.ReadAllText(sWork) : null;
+                File.Delete(sWork);
+                Click(oFrm, "tsmiCheckoutReference_Click");
+                sOutBy = Scalar(oTools, "SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO DI ON DI.FILE_ID = FI.FILE_ID WHERE DI.IDOC_ID = @p0", iRef) as string;
+                File.WriteAllText(sWork, "revised");
+                Click(oFrm, "tsmiCheckInReference_Click");
+            }
+            oFrm.Close();
+            Assert.Equal(new[] { "reference " + iRef }, lViewed);
+            Assert.Equal(iRef, iDetails);
+            Assert.Equal("reference " + iRef, sCopied);
+            Assert.Equal(oTools.LoginName, sOutBy);
+            Assert.Equal("", Convert.ToString(Scalar(oTools, "SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO DI ON DI.FILE_ID = FI.FILE_ID WHERE DI.IDOC_ID = @p0", iRef)));
+            Assert.Equal("revised", File.ReadAllText(sVaultFile));
+        }
+
+        // Job 49: the reference's file is replaced by a file the user picks, the file deleted from the vault, the reference detached.
+        [Fact]
+        public void ReferenceReplaceDeleteDetach()
+        {
+            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iRef, out string sVaultFile);
+            string sNew = Path.Combine(Path.GetTempPath(), "new" + iRef + ".txt");
+            File.WriteAllText(sNew, "replacement " + iRef);
+            string sReplaced = null;
+            using (new Answers().On("DialogForm", FileDialog(sNew)))
+            {
+                Click(oFrm, "tsmiReplace_Click");
+                sReplaced = File.ReadAllText(sVaultFile);
+                Click(oFrm, "tsmiDelete_Click");
+                Click(oFrm, "tsmiDetachReference_Click");
+            }
+            oFrm.Close();
+            Assert.Equal("replacement " + iRef, sReplaced);
+            Assert.False(File.Exists(sVaultFile));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS WHERE CR_ID = @p0", iCr)));
+        }
+
+        // The harmless mistakes: checking in an attachment another user has checked out (M_5398) and adding a reference on a
+        // CR not yet made (M_2541) give the module's message and change nothing.
+        [Fact]
+        public void AttachmentMistakesChangeNothing()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            int iAsso = SeedAttachment(oTools, iCr, iReq, "draft");
+            oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = 'other' WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0)", iAsso);
+            frmDCR oFrm = Open(oTools, iCr);
+            Answers oAnswers = new Answers();
+            using (oAnswers)
+                InAttachments(oAnswers, oFrm, iReq, iAsso, v => Click(oFrm, "mnuAttachmentsCommentsCheckIn_Click"));
+            oFrm.Close();
+            int iRefs = Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS"));
+            Answers oBlank = new Answers();
+            using (oBlank)
+            {
+                oFrm = Open(oTools, -1);
+                Click(oFrm, "tsmiAddReference_Click");
+                oFrm.Close();
+            }
+            Assert.Contains(oAnswers.Messages, m => m.Contains("M_5398"));
+            Assert.Equal("other", Scalar(oTools, "SELECT COUT_BY FROM FILE_INDEX WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0)", iAsso));
+            Assert.Contains(oBlank.Messages, m => m.Contains("M_2541"));
+            Assert.Equal(iRefs, Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS")));
+        }
+    }
+}
