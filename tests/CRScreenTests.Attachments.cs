@@ -98,14 +98,19 @@ namespace ChangeManagement.Tests
         }
 
         // A reference document of the CR (CR_ATTACHMENTS) with its file; the screen opened on the CR with the reference selected.
-        static frmDCR OpenWithReference(out Shared.Tools roTools, out int riCr, out int riRef, out string rsVaultFile)
+        static frmDCR OpenWithReference(out Shared.Tools roTools, out int riCr, out int riReq, out int riRef, out string rsVaultFile, int iOutBy = 0)
         {
             Shared.Tools oTools = roTools = Seed(out int iDoc, out int iPart, out int iBom);
-            riCr = SeedCr(oTools, iDoc, out int iReq);
+            riCr = SeedCr(oTools, iDoc, out riReq);
             riRef = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
             oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, SHEET_NO, REV_NO_VALUE) VALUES (@p0, @p1, 'Standard', 0, 0, '1', '0')", riRef, "R" + riRef);
             rsVaultFile = SeedDocFile(oTools, riRef, "reference " + riRef);
             oTools.DbExecute("INSERT INTO CR_ATTACHMENTS (CR_ID, IDOC_ID, INT_REV_NO) VALUES (@p0, @p1, 0)", riCr, riRef);
+            if (iOutBy > 0) // the reference checked out by another user, a comment file on the request
+            {
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = 'other' WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO WHERE IDOC_ID = @p0)", riRef);
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = 'other' WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0)", SeedAttachment(oTools, riCr, riReq, "draft"));
+            }
             frmDCR oFrm = Open(oTools, riCr);
             GridView oRefs = Field<GridView>(oFrm, "gcDCRatttachments");
             for (int i = 0; i < oRefs.RowCount; i++)
@@ -222,7 +227,7 @@ namespace ChangeManagement.Tests
         [Fact]
         public void ReferenceViewDetailsCopyOutCheckOutIn()
         {
-            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iRef, out string sVaultFile);
+            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iReq, out int iRef, out string sVaultFile);
             string sWork = WorkFile(oTools, iRef + "_0.txt");
             var lViewed = new System.Collections.Generic.List<string>();
             int iDetails = -1;
@@ -254,7 +259,7 @@ namespace ChangeManagement.Tests
         [Fact]
         public void ReferenceReplaceDeleteDetach()
         {
-            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iRef, out string sVaultFile);
+            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iReq, out int iRef, out string sVaultFile);
             string sNew = Path.Combine(Path.GetTempPath(), "new" + iRef + ".txt");
             File.WriteAllText(sNew, "replacement " + iRef);
             string sReplaced = null;
@@ -271,32 +276,25 @@ namespace ChangeManagement.Tests
             Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS WHERE CR_ID = @p0", iCr)));
         }
 
-        // The harmless mistakes: checking in an attachment another user has checked out (M_5398) and adding a reference on a
-        // CR not yet made (M_2541) give the module's message and change nothing.
+        // The harmless mistakes: checking in a request attachment (M_5398) or checking out a reference (M_1456) that another
+        // user has checked out gives the module's message and changes nothing.
         [Fact]
         public void AttachmentMistakesChangeNothing()
         {
-            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
-            int iCr = SeedCr(oTools, iDoc, out int iReq);
-            int iAsso = SeedAttachment(oTools, iCr, iReq, "draft");
-            oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = 'other' WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0)", iAsso);
-            frmDCR oFrm = Open(oTools, iCr);
+            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iReq, out int iRef, out string sVaultFile, 1);
+            int iAsso = Convert.ToInt32(Scalar(oTools, "SELECT MAX(DOC_ID_ASSO) FROM DOC_INFO_ASSO WHERE LINK_OBJECT_ID = @p0 AND LINK_OBJECT_TYPE = 1", iCr));
+            string sWork = WorkFile(oTools, iRef + "_0.txt");
             Answers oAnswers = new Answers();
             using (oAnswers)
-                InAttachments(oAnswers, oFrm, iReq, iAsso, v => Click(oFrm, "mnuAttachmentsCommentsCheckIn_Click"));
-            oFrm.Close();
-            int iRefs = Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS"));
-            Answers oBlank = new Answers();
-            using (oBlank)
             {
-                oFrm = Open(oTools, -1);
-                Click(oFrm, "tsmiAddReference_Click");
-                oFrm.Close();
+                InAttachments(oAnswers, oFrm, iReq, iAsso, v => Click(oFrm, "mnuAttachmentsCommentsCheckIn_Click"));
+                Click(oFrm, "tsmiCheckoutReference_Click");
             }
+            oFrm.Close();
             Assert.Contains(oAnswers.Messages, m => m.Contains("M_5398"));
-            Assert.Equal("other", Scalar(oTools, "SELECT COUT_BY FROM FILE_INDEX WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0)", iAsso));
-            Assert.Contains(oBlank.Messages, m => m.Contains("M_2541"));
-            Assert.Equal(iRefs, Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS")));
+            Assert.Contains(oAnswers.Messages, m => m.Contains("M_1456"));
+            Assert.Equal("other,other", Scalar(oTools, "SELECT STRING_AGG(COUT_BY, ',') FROM FILE_INDEX WHERE FILE_ID IN ((SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0), (SELECT FILE_ID FROM DOC_INFO WHERE IDOC_ID = @p1))", iAsso, iRef));
+            Assert.False(File.Exists(sWork));
         }
     }
 }
