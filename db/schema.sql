@@ -485,6 +485,7 @@ CREATE TABLE DOC_INFO (
     PRIMARY KEY (IDOC_ID)
 );
 CREATE TABLE DOC_INFO_ASSO (
+    ASSOCIATION_TYPE integer,
     DOC_ID_ASSO integer,
     FILE_ID integer,
     LINK_OBJECT_ID integer,

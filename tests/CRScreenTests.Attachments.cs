@@ -98,7 +98,8 @@ namespace ChangeManagement.Tests
         }
 
         // A reference document of the CR (CR_ATTACHMENTS) with its file; the screen opened on the CR with the reference selected.
-        static frmDCR OpenWithReference(out Shared.Tools roTools, out int riCr, out int riReq, out int riRef, out string rsVaultFile, int iOutBy = 0)
+        // iCase -1: a file attached to the reference; 1: the reference and a request attachment checked out by another user.
+        static frmDCR OpenWithReference(out Shared.Tools roTools, out int riCr, out int riReq, out int riRef, out string rsVaultFile, int iCase = 0)
         {
             Shared.Tools oTools = roTools = Seed(out int iDoc, out int iPart, out int iBom);
             riCr = SeedCr(oTools, iDoc, out riReq);
@@ -106,7 +107,12 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, SHEET_NO, REV_NO_VALUE) VALUES (@p0, @p1, 'Standard', 0, 0, '1', '0')", riRef, "R" + riRef);
             rsVaultFile = SeedDocFile(oTools, riRef, "reference " + riRef);
             oTools.DbExecute("INSERT INTO CR_ATTACHMENTS (CR_ID, IDOC_ID, INT_REV_NO) VALUES (@p0, @p1, 0)", riCr, riRef);
-            if (iOutBy > 0) // the reference checked out by another user, a comment file on the request
+            if (iCase < 0) // a file attached to the reference document's revision (DOC_INFO_ASSO of the document)
+            {
+                int iAsso = SeedAttachment(oTools, riRef, 0, "attached to " + riRef);
+                oTools.DbExecute("UPDATE DOC_INFO_ASSO SET LINK_OBJECT_TYPE = 0 WHERE DOC_ID_ASSO = @p0", iAsso);
+            }
+            if (iCase > 0) // the reference checked out by another user, a comment file on the request
             {
                 oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = 'other' WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO WHERE IDOC_ID = @p0)", riRef);
                 oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = 'other' WHERE FILE_ID = (SELECT FILE_ID FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0)", SeedAttachment(oTools, riCr, riReq, "draft"));
@@ -223,11 +229,27 @@ namespace ChangeManagement.Tests
             Assert.Equal("standard " + iCr, File.ReadAllText(Path.Combine(VaultFolder(), iRef + "_0.txt")));
         }
 
-        // Jobs 47, 48: the reference is viewed, its details shown, copied out, checked out (FILE_INDEX.COUT_BY), edited and checked in.
+        // Double click on the reference's Has Attachment cell (gcDCRatttachments_MouseDown), as the grid reports it.
+        static void DoubleClickHasAttachment(frmDCR oFrm)
+        {
+            DevExpress.XtraGrid.GridControl oGrid = Field<DevExpress.XtraGrid.GridControl>(oFrm, "DCRAttchments");
+            for (Control c = oGrid; c != null; c = c.Parent)
+                if (c is TabPage && c.Parent is TabControl) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            Application.DoEvents();
+            DataGridView oPane = All(oGrid).OfType<DataGridView>().First();
+            DataGridViewColumn oCol = oPane.Columns.Cast<DataGridViewColumn>().First(c => (c.Tag as DevExpress.XtraGrid.Columns.GridColumn)?.FieldName == "HAS_ATTACHMENT");
+            System.Drawing.Rectangle r = oPane.GetCellDisplayRectangle(oCol.Index, 0, false);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 2, oPane.Left + r.X + r.Width / 2, oPane.Top + r.Y + r.Height / 2, 0);
+            typeof(frmDCR).GetMethod("gcDCRatttachments_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oFrm, new object[] { Field<GridView>(oFrm, "gcDCRatttachments"), e });
+            Application.DoEvents();
+        }
+
+        // Jobs 47, 48: the reference is viewed, its details shown, copied out, its attached file opened by double click on
+        // Has Attachment; it is checked out (FILE_INDEX.COUT_BY), edited and checked in.
         [Fact]
         public void ReferenceViewDetailsCopyOutCheckOutIn()
         {
-            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iReq, out int iRef, out string sVaultFile);
+            frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iReq, out int iRef, out string sVaultFile, -1);
             string sWork = WorkFile(oTools, iRef + "_0.txt");
             var lViewed = new System.Collections.Generic.List<string>();
             int iDetails = -1;
@@ -239,6 +261,7 @@ namespace ChangeManagement.Tests
                 Click(oFrm, "tsmiViewReference_Click");
                 Click(oFrm, "tsmiShowDetails_Click");
                 Click(oFrm, "tsmiCopyOutReference_Click");
+                DoubleClickHasAttachment(oFrm);
                 sCopied = File.Exists(sWork) ? File.ReadAllText(sWork) : null;
                 File.Delete(sWork);
                 Click(oFrm, "tsmiCheckoutReference_Click");
@@ -247,7 +270,7 @@ namespace ChangeManagement.Tests
                 Click(oFrm, "tsmiCheckInReference_Click");
             }
             oFrm.Close();
-            Assert.Equal(new[] { "reference " + iRef }, lViewed);
+            Assert.Equal(new[] { "reference " + iRef, "attached to " + iRef }, lViewed);
             Assert.Equal(iRef, iDetails);
             Assert.Equal("reference " + iRef, sCopied);
             Assert.Equal(oTools.LoginName, sOutBy);

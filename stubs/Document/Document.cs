@@ -281,7 +281,12 @@ namespace Document
             if (dr == null) return Fail(ref sErr, "Document " + p0 + " not found.");
             return Viewer.Open(H8.VaultFile(p0, iLatestRevNo < 0 ? H8.I(dr["INT_REV_NO"]) : iLatestRevNo, ".spector"), H8.S(dr["DOC_NO"]), ref sErr);
         }
-        public int ViewAssociatedDocument(int iParentDocId, int iDocID, int iAssociationType, bool isFromOldRev, ref string sErr) { return View(iDocID, -1, ref sErr); }
+        // iDocID: the parent document's association (DOC_INFO_ASSO.DOC_ID_ASSO); its file in the viewer.
+        public int ViewAssociatedDocument(int iParentDocId, int iDocID, int iAssociationType, bool isFromOldRev, ref string sErr)
+        {
+            Shared.Tools t = oTools;
+            return new Utilities.DocumentTools(ref t).View_Associated(iDocID, ref sErr);
+        }
         #endregion
     }
 
