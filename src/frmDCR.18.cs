@@ -1018,7 +1018,12 @@ namespace ChangeManagement
             GridView oView = sender as GridView;
             if (oView == null || e.Button != MouseButtons.Right) return;
             DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo oHit = oView.CalcHitInfo(e.Location);
-            if (!oHit.InRow) return;
+            if (!oHit.InRow)
+            {
+                // in the attachment window, outside the rows: attach markup / comments, create a markup (mnuAddAttachments)
+                if (CurrentGrid != null) mnuAddAttachments.Show(oView.GridControl, e.Location);
+                return;
+            }
             oView.FocusedRowHandle = oHit.RowHandle;
             oView.ClearSelection();
             oView.SelectRow(oHit.RowHandle);
