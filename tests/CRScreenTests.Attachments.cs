@@ -222,6 +222,7 @@ namespace ChangeManagement.Tests
                 Click(f, "Save");
             }))))
                 Click(oFrm, "tsmiAddReference_Click");
+            File.Delete(sFile);
             int iRef = Convert.ToInt32(Scalar(oTools, "SELECT CA.IDOC_ID FROM CR_ATTACHMENTS CA JOIN DOC_INFO DI ON DI.IDOC_ID = CA.IDOC_ID WHERE CA.CR_ID = @p0 AND DI.DOC_NO = @p1", iCr, "REF-" + iCr));
             GridView oRefs = Field<GridView>(oFrm, "gcDCRatttachments");
             Assert.Equal(iRef, Convert.ToInt32(oRefs.GetDataRow(0)["IDOC_ID"]));
@@ -294,6 +295,7 @@ namespace ChangeManagement.Tests
                 Click(oFrm, "tsmiDetachReference_Click");
             }
             oFrm.Close();
+            File.Delete(sNew);
             Assert.Equal("replacement " + iRef, sReplaced);
             Assert.False(File.Exists(sVaultFile));
             Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_ATTACHMENTS WHERE CR_ID = @p0", iCr)));
