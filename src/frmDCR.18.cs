@@ -717,7 +717,6 @@ namespace ChangeManagement
                 }
                 if (iImported > 0)
                 {
-                    oTools.DbExecute("UPDATE CR_MST SET IS_IMPORTED = 1 WHERE CR_ID = @p0", iDCR_ID);
                     bIsImportedFromDcn = true;
                 }
                 MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage(iImported > 0 ? "M_1839" : "M_4070"), 305020, true), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -937,6 +936,8 @@ namespace ChangeManagement
                 e.Cancel = true;
                 return;
             }
+            sObjectId = oSheet["OBJECT_ID"].ToString(); // the object the referred-template items act on
+            iTmpltIDocId = iTmpltRevNo = -1;
             bool bOpen = eDcrStatus == (Enumerators.ChangeManagement.EDCR_STATUS)0 || eDcrStatus == Enumerators.ChangeManagement.EDCR_STATUS.SUBMITTED;
             bool bDoc = oSheet["OBJECT_TYPE"].ToString() == ((int)Enumerators.ChangeManagement.ECR_OBJECTS.DOCUMENT).ToString();
             mnuDocSheetsAddRequests.Enabled = bOpen;

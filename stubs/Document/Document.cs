@@ -182,7 +182,9 @@ namespace Document
         {
             string sPath = "";
             DataSet ds = null;
-            return Copy_Bulk(new ArrayList { iDocID + (p1 >= 0 ? ":" + p1 : "") }, ref sPath, ref ds, ref strMsg);
+            int iRet = Copy_Bulk(new ArrayList { iDocID + (p1 >= 0 ? ":" + p1 : "") }, ref sPath, ref ds, ref strMsg);
+            if (iRet == 1) strMsg = "";   // the callers take a message as a failure
+            return iRet;
         }
         public int Copy_Bulk(ArrayList aDocIDS, ref string sCopyToPath, ref DataSet dsCopyOut, ref string sMessage)
         {
