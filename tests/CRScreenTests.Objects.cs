@@ -127,7 +127,12 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = Open(oTools, iCr);
             System.Collections.Generic.List<string> lShown = new System.Collections.Generic.List<string>();
             using (new Answers().On("frmDocDetails", f => { lShown.Add("doc " + ((Document.frmDocDetails)f).DocumentID); CloseWith(f, DialogResult.OK); })
-                .On("frmPartDetails", f => { lShown.Add("part " + f.Text); CloseWith(f, DialogResult.OK); }))
+                .On("frmPartDetails", f =>
+                {
+                    DataTable oValues = (DataTable)All(f).OfType<DataGridView>().First().DataSource;
+                    lShown.Add("part " + oValues.Select("PROPERTY = 'PART_ID'")[0]["VALUE"]);
+                    CloseWith(f, DialogResult.OK);
+                }))
             {
                 SelectObject(oFrm, iDoc, 0);
                 Click(oFrm, "mnuDocSheetsProperties_Click");
@@ -139,7 +144,7 @@ namespace ChangeManagement.Tests
             BOM.frmBOMPropertyValues oBomForm = Application.OpenForms.OfType<BOM.frmBOMPropertyValues>().Single();
             Assert.Equal(iBom, oBomForm.BOM_ID);
             oBomForm.Close();
-            Assert.Equal(new[] { "doc " + iDoc, "part Part Details" }, lShown);
+            Assert.Equal(new[] { "doc " + iDoc, "part " + iPart }, lShown);
             oFrm.Close();
         }
 

@@ -18,7 +18,7 @@ namespace Shared
     }
     public enum CRRequestStatus
     {
-        Rejected = 0,
+        Rejected = 2,   // as EDCR_REQUEST_STATUS.REJECTED: the screen shows the rejected rows with 2
     }
     public static partial class Constants
     {
