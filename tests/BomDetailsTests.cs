@@ -1,6 +1,9 @@
 // Issue 16: the BOM line editor (frmBOMDetails) on a BOM of three lines in a CR, through the editor's own handlers.
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -55,6 +58,34 @@ namespace ChangeManagement.Tests
             oMethod.Invoke(oForm, new object[] { null, oMethod.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
         }
         static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
+
+        // Picks the row whose sColumn is oValue in a picker (once its grid has bound its rows) and presses OK.
+        static void Pick(Form oForm, string sColumn, object oValue)
+        {
+            Action oPick = null;
+            oPick = () =>
+            {
+                DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
+                DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
+                if (oMatch == null) { oForm.BeginInvoke(oPick); return; }
+                oGrid.ClearSelection();
+                oMatch.Selected = true;
+                oForm.DialogResult = DialogResult.OK;
+                oForm.Close();
+            };
+            oForm.BeginInvoke(oPick);
+        }
+        static IEnumerable<Control> All(Control oParent)
+        {
+            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
+        }
+        // Selects the document's row in the editor's documents grid (the part's documents).
+        static void SelectDoc(frmBOMDetails oForm, int iDoc)
+        {
+            DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
+            int iRow = Enumerable.Range(0, oView.RowCount).First(i => Convert.ToInt32(oView.GetDataRow(i)["IDOC_ID"]) == iDoc);
+            oView.FocusedRowHandle = iRow; oView.ClearSelection(); oView.SelectRow(iRow);
+        }
 
         // Answers the windows that open while the CR screen's handler runs: the editor gets oAction once, message boxes are
         // recorded and closed. (Ui marks the windows it serves through their Tag, which holds the editor's CR id.)
@@ -273,6 +304,77 @@ namespace ChangeManagement.Tests
                 Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
             Assert.Equal(iSource, Db.Rows(oTools, "SELECT SOURCE_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0][0]);
+        }
+            [Fact]
+        public void DocumentsMenu_RelatesShowsCopiesChecksOutAndInAndViews()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iPart = Convert.ToInt32(oTools.DbScalar("SELECT CHILD_PART_ID FROM BOM_DTL WHERE ITEM_ID = @p0", iItem));
+            int iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID"), iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID");
+            oTools.DbExecute("INSERT INTO DOC_STATUS_MSTR (DOC_STATUS_ID, DOC_STATUS_DESC) VALUES (1, 'Released') ON CONFLICT DO NOTHING");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE) VALUES (@p0, '.txt'), (@p0 + 1, '.txt')", iFile);
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, FILE_ID) VALUES (@p0, @p1, 'Drawing', 1, 0, @p2), (@p3, @p4, 'Sheet', 1, 0, @p5)",
+                iDoc, "D" + iDoc, iFile, iDoc + 1, "D" + (iDoc + 1), iFile + 1);
+            oTools.DbExecute("INSERT INTO PART_DOCUMENTS (PART_ID, IDOC_ID, LINK_TYPE, DOC_REVNO) VALUES (@p0, @p1, 0, 0)", iPart, iDoc);
+            // the document's file in the vault of the document stand-in (CM_VAULT_FOLDER, else <temp>/cm_vault), and the user's work folder
+            string sVault = Environment.GetEnvironmentVariable("CM_VAULT_FOLDER");
+            if (string.IsNullOrEmpty(sVault)) sVault = Path.Combine(Path.GetTempPath(), "cm_vault");
+            Directory.CreateDirectory(sVault);
+            string sFile = Path.Combine(sVault, iDoc + "_0.txt"), sWork = Path.Combine(Path.GetTempPath(), "cm_work", oTools.LoginName, iDoc + "_0.txt");
+            File.WriteAllText(sFile, "rev 0");
+            if (File.Exists(sWork)) File.Delete(sWork);
+            Type tFolder = typeof(Form).Assembly.GetType("System.Windows.Forms.CommonDialog+DialogForm");
+            using (var ui = new Ui().On<PartMaster.frmRelateObject>(f => Pick(f, "IDOC_ID", iDoc + 1)))
+            {
+                typeof(Ui).GetMethod("On").MakeGenericMethod(tFolder).Invoke(ui, new object[] { (Action<Form>)(f => { f.DialogResult = DialogResult.OK; f.Close(); }) });
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<TabControl>(oForm, "tbGeneral").SelectedTab = Ctl<TabPage>(oForm, "tpDocuments");
+                Application.DoEvents();
+                Click(oForm, "cmnuiaddLinked_Click");
+                foreach (string sItem in new[] { "cmnuishowDetails_Click", "cmnuiAttachments_Click", "cmnuicopyOut_Click" }) { SelectDoc(oForm, iDoc); Click(oForm, sItem); }
+                Assert.Equal("rev 0", File.ReadAllText(sWork));
+                File.Delete(sWork);
+                SelectDoc(oForm, iDoc);
+                Click(oForm, "cmnuicheckOut_Click");
+                Assert.Equal(oTools.LoginName, oTools.DbScalar("SELECT COUT_BY FROM FILE_INDEX WHERE FILE_ID = @p0", iFile));
+                File.WriteAllText(sWork, "rev 0 edited");
+                foreach (string sItem in new[] { "cmnuicheckIn_Click", "cmnuiview_Click" }) { SelectDoc(oForm, iDoc); Click(oForm, sItem); }
+                oForm.Close();
+                Assert.Empty(ui.Messages);
+                Assert.Equal(new[] { "frmRelateObject", "frmDocDetails", "frmDocDetails", "DialogForm", "Viewer" }, ui.Dialogs);
+            }
+            Assert.Equal(DBNull.Value, oTools.DbScalar("SELECT COUT_BY FROM FILE_INDEX WHERE FILE_ID = @p0", iFile));
+            Assert.Equal("rev 0 edited", File.ReadAllText(sFile));
+            Assert.Equal(new[] { iDoc, iDoc + 1 }, Db.Rows(oTools, "SELECT IDOC_ID FROM PART_DOCUMENTS WHERE PART_ID = @p0 ORDER BY IDOC_ID", iPart).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+
+        [Fact]
+        public void PartDetailsMoreBomInfoAndWorkflowLinks_OpenTheirWindows()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID");
+            oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, STATUS) VALUES (@p0, @p1, 'BOM', 0)", iRun, iBom);
+            var lTitles = new List<string>();
+            Action<Form> oSeen = f => { lTitles.Add(f.Text); f.Close(); };
+            using (var ui = new Ui().On<PartMaster.frmPartDetails>(oSeen).On<BOM.frmBOMPropertyValues>(oSeen))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Click(oForm, "nbiPartdetails_LinkClicked");
+                Click(oForm, "lnkMoreBOMInfo_LinkClicked");
+                Click(oForm, "nbiShowWF_LinkClicked");
+                Click(oForm, "nbiRoute_LinkClicked");
+                oForm.Close();
+                Assert.Empty(ui.Messages);
+                Assert.Equal(new[] { "frmPartDetails", "frmBOMPropertyValues", "PickForm", "frmWorkflowView" }, ui.Dialogs);
+            }
+            Assert.Equal("Part-" + Db.Rows(oTools, "SELECT PM.PART_NO FROM BOM_DTL BD JOIN PART_MASTER PM ON PM.PART_ID = BD.CHILD_PART_ID WHERE BD.ITEM_ID = @p0", iItem).Rows[0][0], lTitles[0]);
+            Assert.StartsWith("BOM " + iBom + " (", lTitles[1]);
         }
     }
 }
