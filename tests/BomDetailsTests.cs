@@ -376,5 +376,40 @@ namespace ChangeManagement.Tests
             Assert.Equal("Part-" + Db.Rows(oTools, "SELECT PM.PART_NO FROM BOM_DTL BD JOIN PART_MASTER PM ON PM.PART_ID = BD.CHILD_PART_ID WHERE BD.ITEM_ID = @p0", iItem).Rows[0][0], lTitles[0]);
             Assert.StartsWith("BOM " + iBom + " (", lTitles[1]);
         }
+            [Fact]
+        public void AlternateVendorShapeAndCalculatedWeight_GoIntoTheLinesRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iSource = Db.NextId(oTools, "SOURCE_MASTER", "SOURCE_ID"), iShape = Db.NextId(oTools, "SHAPE_MASTER", "SHAPE_ID");
+            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, @p1)", iSource, "Vendor " + iSource);
+            oTools.DbExecute("INSERT INTO SHAPE_MASTER (SHAPE_ID, SHAPE_CODE, SHAPE_DESC, FORMULA, DIMENSION1, DIMENSION2) VALUES (@p0, @p1, 'Plate', 'L*W*0.5', 'L', 'W')", iShape, "S" + iShape);
+            oTools.DbExecute("INSERT INTO UOM_MSTR (UOM_CODE, UOM) VALUES (2, 'KG') ON CONFLICT DO NOTHING");
+            using (var ui = new Ui().On<BOM.frmSubstitutePart>(f => Pick(f, "SUB_PART_ID", iSpare)).On<Search.frmSerach>(f => Pick(f, "SHAPE_ID", iShape))
+                .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", iSource); else Pick(f, "UOM_CODE", 2); }))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<ComboBox>(oForm, "cboItemCategory").SelectedIndex = 1;
+                Click(oForm, "btnAddAltPart_Click");
+                Click(oForm, "btnAssign_Click");
+                Click(oForm, "btnbrowseShape_Click");
+                DataTable dtSizes = Ctl<DataSet>(oForm, "oDsVariableItems").Tables[0];
+                dtSizes.Rows[0]["COLUMN_VALUE"] = 2; dtSizes.Rows[1]["COLUMN_VALUE"] = 3;
+                Click(oForm, "btnWeightUOM_Click");
+                Ctl<TextBox>(oForm, "txtQty").Text = "4";
+                Click(oForm, "btnCalc_Click");
+                Assert.Equal("12", Ctl<TextBox>(oForm, "txtGrossWeight").Text);
+                Ctl<Button>(oForm, "btnUpdate").PerformClick();
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            DataRow dr = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0];
+            Assert.Equal(new object[] { 1, iShape, 2m, 3m, 3m, 12m, 2 }, new[] { "ITEM_CAT_ID", "SHAPE_ID", "VAR_SIZE1", "VAR_SIZE2", "NET_VOLUME", "GROSS_WEIGHT", "WEIGHT_UOM" }.Select(c => dr[c]));
+            string sChange = Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString();
+            Assert.Contains("Added Substitute Part(s)[P" + iSpare + "]", sChange);
+            Assert.Contains("Added Venders and their priority Vendor " + iSource + "[1]", sChange);
+        }
     }
 }

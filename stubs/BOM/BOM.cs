@@ -42,8 +42,9 @@ namespace BOM
         {
             try
             {
-                oDsVendors = H8.Ds(H8.Q(oTools, "SELECT SM.source_id AS vendor_code, SM.source_name AS vendor_name, V.sequence FROM part_approved_vendors V " +
+                oDsVendors = H8.Ds(H8.Q(oTools, "SELECT SM.source_id AS vendor_code, SM.source_name AS vendor_name, CAST(NULL AS varchar) AS vendor_remarks, V.sequence AS priority FROM part_approved_vendors V " +
                     "JOIN source_master SM ON SM.source_id=V.source_id WHERE V.part_id=@p0 ORDER BY V.sequence", p1));
+                oDsVendors.Tables[0].PrimaryKey = new[] { oDsVendors.Tables[0].Columns["VENDOR_CODE"] };
                 return 1;
             }
             catch (Exception ex) { return H8.Log(oTools, ex, "GetApprovedListofVendors", "BOMUtilities", ref sErr); }

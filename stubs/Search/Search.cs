@@ -47,7 +47,7 @@ namespace Search
         public int Get_UOM(ref DataSet oDs, ref string sErr)
         { return Pick("Unit of Measure", "SELECT UOM_CODE, UOM FROM UOM_MSTR ORDER BY UOM", new object[0], false, ref oDs, ref sErr); }
         public int Get_Vendor(ref DataSet dsVendorSerach, ref string sErr)
-        { return Pick("Vendors", "SELECT SOURCE_ID, SOURCE_NAME FROM SOURCE_MASTER ORDER BY SOURCE_NAME", new object[0], true, ref dsVendorSerach, ref sErr); }
+        { return Pick("Vendors", "SELECT SOURCE_ID AS VENDOR_CODE, SOURCE_NAME AS VENDOR_NAME FROM SOURCE_MASTER ORDER BY SOURCE_NAME", new object[0], true, ref dsVendorSerach, ref sErr); }
         public int Get_NonMappedTemplates(ref DataSet oDsTemplate, ref string sMsg)
         {
             return Pick("Templates", "SELECT DI.IDOC_ID, DI.DOC_NO, DI.DOC_DESCRIPTION, FI.FILE_ID, FI.ORIGINAL_F_NAME FROM DOC_INFO DI " +
@@ -149,14 +149,14 @@ namespace Search
         }
     }
 
-    // Masters to pick from: shapes (SHAPE_MASTER, filtered by formula when given) or sources (SOURCE_MASTER).
+    // Masters to pick from: shapes (SHAPE_MASTER with its dimensions, filtered by the caller's condition on it) or sources (SOURCE_MASTER).
     public partial class frmSerach : PickListDialog
     {
         public frmSerach(ref Shared.Tools roTools, Shared.Enumerators.SearchIds eSearchId, Shared.Enumerators.SearchSelection eSelection, string sCriteria)
             : base("Search", "", null, eSelection != Shared.Enumerators.SearchSelection.Single, true)
         {
             SetRows("", eSearchId == Shared.Enumerators.SearchIds.Shape
-                ? Db7.Q(roTools, "SELECT SHAPE_ID, SHAPE_CODE, SHAPE_DESC, FORMULA FROM SHAPE_MASTER WHERE @p0 = '' OR FORMULA = @p0 ORDER BY SHAPE_CODE", sCriteria ?? "")
+                ? Db7.Q(roTools, "SELECT * FROM SHAPE_MASTER" + (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY SHAPE_CODE")
                 : Db7.Q(roTools, "SELECT SOURCE_ID, SOURCE_NAME FROM SOURCE_MASTER ORDER BY SOURCE_NAME"));
             Accepted += (s, e) => { PropDsSearchResult = new DataSet(); PropDsSearchResult.Tables.Add(SelectedRows()); };
         }

@@ -40,7 +40,7 @@ namespace WMstLogics
         {
             try
             {
-                oDsSourceMaster = H8.Ds(H8.Q(null, "SELECT SM.source_id AS vendor_code, SM.source_name AS vendor_name, V.sequence FROM source_master SM " +
+                oDsSourceMaster = H8.Ds(H8.Q(null, "SELECT SM.source_id AS vendor_code, SM.source_name AS vendor_name, CAST(NULL AS varchar) AS vendor_remarks, V.sequence AS priority FROM source_master SM " +
                     "LEFT JOIN part_approved_vendors V ON V.source_id=SM.source_id AND V.part_id=@p0 ORDER BY V.sequence NULLS LAST, SM.source_name", p0));
                 return 1;
             }
@@ -51,8 +51,9 @@ namespace WMstLogics
         {
             try
             {
-                oDsVendors = H8.Ds(H8.Q(null, "SELECT SM.source_id AS vendor_code, SM.source_name AS vendor_name, V.sequence FROM part_approved_vendors V JOIN source_master SM ON SM.source_id=V.source_id " +
+                oDsVendors = H8.Ds(H8.Q(null, "SELECT SM.source_id AS vendor_code, SM.source_name AS vendor_name, CAST(NULL AS varchar) AS vendor_remarks, V.sequence AS priority FROM part_approved_vendors V JOIN source_master SM ON SM.source_id=V.source_id " +
                     "WHERE V.part_id IN (SELECT child_part_id FROM bom_dtl WHERE item_id=@p0 UNION SELECT child_part_id FROM redline_bom_dtl WHERE item_id=@p0) ORDER BY V.sequence", iTemID));
+                oDsVendors.Tables[0].PrimaryKey = new[] { oDsVendors.Tables[0].Columns["VENDOR_CODE"] };
                 return WBizLogics.CEnum.ReturnCodes.SUCCESS;
             }
             catch (Exception ex) { H8.Log(null, ex, "GetApprovedVendors", "CSourceMaster", ref sErr); return WBizLogics.CEnum.ReturnCodes.FAILURE; }
