@@ -411,5 +411,39 @@ namespace ChangeManagement.Tests
             Assert.Contains("Added Substitute Part(s)[P" + iSpare + "]", sChange);
             Assert.Contains("Added Venders and their priority Vendor " + iSource + "[1]", sChange);
         }
+            [Fact]
+        public void NewPartOfAGenealogy_GetsANumberFromItsTemplateAndReplacesTheLinesPart()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_MASTER', -1, 'EDIT', 1), (@p0, 'PART_MASTER', -1, 'CHECKOUTFORBOMMODIFICATION', 1), " +
+                "(@p0, 'PART_LIST', -1, 'Create', 1)", oTools.LoginName);
+            // a part genealogy whose new parts take their number from a template made of the genealogy's code and a counter
+            int iGeno = Db.NextId(oTools, "GENEALOGY", "GENO_KEY"), iTemplate = Db.NextId(oTools, "NUMBER_TEMPLATE", "TEMPLATE_ID"), iObject = (int)Shared.Enumerators.Objects.Part;
+            oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, PARENT_GENO_KEY, LEVEL_CODE, LEVEL_NUMBER, OBJECT, GENEALOGY_STRING) VALUES (@p0, 0, @p1, 0, @p2, @p1)", iGeno, "G" + iGeno, iObject);
+            oTools.DbExecute("INSERT INTO LEVEL_MASTER (LEVEL_NUMBER, LEVEL_FIELD_NAME, OBJECT) SELECT 0, 'PART_CLASS', @p0 WHERE NOT EXISTS (SELECT 1 FROM LEVEL_MASTER WHERE OBJECT = @p0)", iObject);
+            oTools.DbExecute("INSERT INTO NUMBER_TEMPLATE (TEMPLATE_ID, TEMPLATE_NAME, FORMAT, NEXT_NO) VALUES (@p0, 'Parts', '{PART_CLASS}-###', 7)", iTemplate);
+            oTools.DbExecute("INSERT INTO GENEALOGY_PART_DEFAULTS (GENO_KEY, PART_NUM_TMPL_ID, PART_DESC, UOM_CODE, PART_TYPE_ID, REV_SERIES_ID) VALUES (@p0, @p1, 'Bracket', 1, 1, 1)", iGeno, iTemplate);
+            oTools.DbExecute("UPDATE SYS_COUNTERS SET NEXT_PART_ID = (SELECT MAX(PART_ID) + 10 FROM PART_MASTER)");
+            string sPartNo = "G" + iGeno + "-007";
+            using (var ui = new Ui().On<Shared.PickListDialog>(f => Pick(f, "GENO_KEY", iGeno)))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<RadioButton>(oForm, "rbNewPart").Checked = true;
+                Click(oForm, "btnPartGenealogy_Click");
+                Click(oForm, "btnPartBrowse_Click");
+                Assert.Equal(sPartNo, Ctl<TextBox>(oForm, "txtPartNo").Text);
+                Ctl<Button>(oForm, "btnApply").PerformClick();
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            DataRow drPart = Db.Rows(oTools, "SELECT * FROM PART_MASTER WHERE PART_NO = @p0", sPartNo).Rows[0];
+            Assert.Equal(new object[] { "Bracket", iGeno, 1 }, new[] { "PART_DESC", "GENO_KEY", "UOM_CODE" }.Select(c => drPart[c]));
+            Assert.Equal(Convert.ToInt32(drPart["PART_ID"]) + 1, Convert.ToInt32(oTools.DbScalar("SELECT NEXT_PART_ID FROM SYS_COUNTERS")));
+            Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM OBJECT_PLANT_LINK WHERE OBJECT_ID = @p0 AND PLANT_ID = 1", drPart["PART_ID"])));
+            Assert.Equal(drPart["PART_ID"], Db.Rows(oTools, "SELECT CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0 AND ITEM_MODE = 4", iCr).Rows[0][0]);
+        }
     }
 }

@@ -121,7 +121,8 @@ namespace Search
             DataSet ds = null;
             int iRet = Pick("Genealogy", "SELECT GENO_KEY, PARENT_GENO_KEY, LEVEL_CODE, GENEALOGY_STRING FROM GENEALOGY ORDER BY GENEALOGY_STRING", new object[0], bMulti, ref ds, ref errString);
             if (iRet != 1) return iRet;
-            resultTable = ds.Tables[0];
+            resultTable = ds.Tables[0].Copy();   // a table of its own, which the caller may add to its data sets
+            resultTable.TableName = "GENEALOGY";
             SelectedGenNo = resultTable.Rows.Count > 0 ? Convert.ToInt32(resultTable.Rows[0]["GENO_KEY"]) : 0;
             return 1;
         }

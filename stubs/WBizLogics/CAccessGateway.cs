@@ -7,7 +7,9 @@ namespace WBizLogics
 {
     public static partial class CAccessGateway
     {
-        public static string miPlantID { get; set; }
+        // The session's plant: the one set here, else that of the session's Shared.Tools.
+        private static string sPlantID;
+        public static string miPlantID { get { return sPlantID ?? Tools.miPlantID; } set { sPlantID = value; } }
 
         private static Shared.Tools Tools { get { return Shared.Tools.Current ?? new Shared.Tools(); } }
 

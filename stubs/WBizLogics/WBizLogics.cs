@@ -218,19 +218,32 @@ namespace WBizLogics
     public partial class CPartMaster
     {
         public CPartMaster() { }
-        // Default custom property values of a genealogy key (CUSTOM_CHAR_MSTR characteristics of the classes linked to it).
+        // The default values of a new part in a genealogy (GENEALOGY_PART_DEFAULTS, db/stubs16.sql), one row per genealogy, empty when none are set.
         public CEnum.ReturnCodes GetDefaultProperties(int iGenoKey, ref DataSet roDs, ref string rsErr)
         {
             try
             {
-                roDs = H8.Ds(H8.Q(null, "SELECT CM.char_id, CM.char_name, CM.data_type, CC.class_id, NULL::text AS value FROM custom_class_char_mstr CC " +
-                    "JOIN custom_char_mstr CM ON CM.char_id=CC.char_id JOIN custom_obj_type_class_link L ON L.class_id=CC.class_id WHERE L.obj_type_id=@p0", iGenoKey));
+                roDs = H8.Ds(H8.Q(null, "SELECT G.geno_key, D.part_num_tmpl_id, D.can_change_num_logic, D.part_desc, D.uom_code, UM.uom, D.part_type_id, D.is_wf_reqd, D.rev_series_id, " +
+                    "D.is_design_driven, D.is_approval_reqd, D.is_configurable, D.is_assembly, D.is_assembly_driven FROM genealogy G LEFT JOIN genealogy_part_defaults D ON D.geno_key=G.geno_key " +
+                    "LEFT JOIN uom_mstr UM ON UM.uom_code=D.uom_code WHERE G.geno_key=@p0", iGenoKey));
                 return CEnum.ReturnCodes.SUCCESS;
             }
             catch (Exception ex) { H8.Log(null, ex, "GetDefaultProperties", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
         public CEnum.ReturnCodes GetPartDetails(int iPartId, ref DataSet roDs, ref string rsErr) { Shared.Tools oT = Shared.Tools.Current; return GetPartDetails(ref oT, ref roDs, "PM.PART_ID=" + iPartId, ref rsErr); } // frmBOMDetails.9.cs:436
-        public CEnum.ReturnCodes Validate(ref DataSet roDsPart, ref bool rbValid, string sAction, ref string rsErr) { return default; } // frmBOMDetails.9.cs:373 (skeleton line, srcfix)
+        // A new part ("ADD") needs a part number that no part has yet.
+        public CEnum.ReturnCodes Validate(ref DataSet roDsPart, ref bool rbValid, string sAction, ref string rsErr)
+        {
+            try
+            {
+                string sPartNo = H8.S(roDsPart.Tables[0].Rows[0]["PART_NO"]).Trim();
+                rbValid = sPartNo.Length > 0 && (sAction != "ADD" || H8.N(null, "SELECT COUNT(*) FROM part_master WHERE part_no=@p0", sPartNo) == 0);
+                if (rbValid) return CEnum.ReturnCodes.SUCCESS;
+                rsErr = "Part number " + sPartNo + " is empty or taken.";
+                return CEnum.ReturnCodes.FAILURE;
+            }
+            catch (Exception ex) { H8.Log(null, ex, "Validate", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+        }
         public CEnum.ReturnCodes GetPartDetails(ref Shared.Tools roTools, ref DataSet roDs, string sCriteria, ref string rsErr)
         {
             try
