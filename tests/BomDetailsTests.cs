@@ -79,6 +79,12 @@ namespace ChangeManagement.Tests
         {
             foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
         }
+        // Focuses (and so selects) the node of a tree list whose sColumn is iValue.
+        static void Focus(DevExpress.XtraTreeList.TreeList oTree, string sColumn, int iValue)
+        {
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode oNode in oTree.Nodes)
+                if (Convert.ToInt32(oNode[sColumn]) == iValue) oTree.FocusedNode = oNode;
+        }
         // Selects the document's row in the editor's documents grid (the part's documents).
         static void SelectDoc(frmBOMDetails oForm, int iDoc)
         {
@@ -305,7 +311,8 @@ namespace ChangeManagement.Tests
             }
             Assert.Equal(iSource, Db.Rows(oTools, "SELECT SOURCE_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0][0]);
         }
-            [Fact]
+
+        [Fact]
         public void DocumentsMenu_RelatesShowsCopiesChecksOutAndInAndViews()
         {
             Shared.Tools oTools = Db.NewTools("bomuser");
@@ -376,7 +383,8 @@ namespace ChangeManagement.Tests
             Assert.Equal("Part-" + Db.Rows(oTools, "SELECT PM.PART_NO FROM BOM_DTL BD JOIN PART_MASTER PM ON PM.PART_ID = BD.CHILD_PART_ID WHERE BD.ITEM_ID = @p0", iItem).Rows[0][0], lTitles[0]);
             Assert.StartsWith("BOM " + iBom + " (", lTitles[1]);
         }
-            [Fact]
+
+        [Fact]
         public void AlternateVendorShapeAndCalculatedWeight_GoIntoTheLinesRedline()
         {
             Shared.Tools oTools = Db.NewTools("bomuser");
@@ -384,16 +392,24 @@ namespace ChangeManagement.Tests
             int iBom, iItem, iSpare;
             int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
             int iSource = Db.NextId(oTools, "SOURCE_MASTER", "SOURCE_ID"), iShape = Db.NextId(oTools, "SHAPE_MASTER", "SHAPE_ID");
-            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, @p1)", iSource, "Vendor " + iSource);
+            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, 'Vendor A'), (@p0 + 1, 'Vendor B')", iSource);
             oTools.DbExecute("INSERT INTO SHAPE_MASTER (SHAPE_ID, SHAPE_CODE, SHAPE_DESC, FORMULA, DIMENSION1, DIMENSION2) VALUES (@p0, @p1, 'Plate', 'L*W*0.5', 'L', 'W')", iShape, "S" + iShape);
             oTools.DbExecute("INSERT INTO UOM_MSTR (UOM_CODE, UOM) VALUES (2, 'KG') ON CONFLICT DO NOTHING");
-            using (var ui = new Ui().On<BOM.frmSubstitutePart>(f => Pick(f, "SUB_PART_ID", iSpare)).On<Search.frmSerach>(f => Pick(f, "SHAPE_ID", iShape))
-                .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", iSource); else Pick(f, "UOM_CODE", 2); }))
+            var qAlternates = new Queue<int>(new[] { iSpare, iSpare - 2 });
+            var qVendors = new Queue<int>(new[] { iSource, iSource + 1 });
+            using (var ui = new Ui().On<BOM.frmSubstitutePart>(f => Pick(f, "SUB_PART_ID", qAlternates.Dequeue())).On<Search.frmSerach>(f => Pick(f, "SHAPE_ID", iShape))
+                .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", qVendors.Dequeue()); else Pick(f, "UOM_CODE", 2); }))
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
                 Ctl<ComboBox>(oForm, "cboItemCategory").SelectedIndex = 1;
+                // two alternates, the second removed again; two vendors
                 Click(oForm, "btnAddAltPart_Click");
+                Click(oForm, "btnAddAltPart_Click");
+                Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare - 2);
+                Click(oForm, "btnRemoveAltPart_Click");
                 Click(oForm, "btnAssign_Click");
+                Click(oForm, "btnAssign_Click");
+                // a shape with its sizes, the weight unit, the quantity, and the weight calculated from them
                 Click(oForm, "btnbrowseShape_Click");
                 DataTable dtSizes = Ctl<DataSet>(oForm, "oDsVariableItems").Tables[0];
                 dtSizes.Rows[0]["COLUMN_VALUE"] = 2; dtSizes.Rows[1]["COLUMN_VALUE"] = 3;
@@ -409,9 +425,10 @@ namespace ChangeManagement.Tests
             Assert.Equal(new object[] { 1, iShape, 2m, 3m, 3m, 12m, 2 }, new[] { "ITEM_CAT_ID", "SHAPE_ID", "VAR_SIZE1", "VAR_SIZE2", "NET_VOLUME", "GROSS_WEIGHT", "WEIGHT_UOM" }.Select(c => dr[c]));
             string sChange = Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString();
             Assert.Contains("Added Substitute Part(s)[P" + iSpare + "]", sChange);
-            Assert.Contains("Added Venders and their priority Vendor " + iSource + "[1]", sChange);
+            Assert.Contains("Added Venders and their priority Vendor A[1],Vendor B[2]", sChange);
         }
-            [Fact]
+
+        [Fact]
         public void NewPartOfAGenealogy_GetsANumberFromItsTemplateAndReplacesTheLinesPart()
         {
             Shared.Tools oTools = Db.NewTools("bomuser");

@@ -59,10 +59,13 @@ namespace WBizLogics
         {
             return Read("SELECT * FROM part_conversion_types WHERE part_id=@p0", ref roDs, ref rsErr, iPartId);
         }
+        // The line's substitutes, keyed on the substitute.
         public CEnum.ReturnCodes GetExistingSubstitutePart(int iItemId, string sCriteria, ref DataSet roDs, ref string rsErr)
         {
-            return Read("SELECT S.*, PM.part_no, PM.part_desc FROM bom_substitute_parts S JOIN part_master PM ON PM.part_id=S.sub_part_id WHERE S.item_id=@p0" +
+            CEnum.ReturnCodes eRet = Read("SELECT S.*, PM.part_no, PM.part_desc FROM bom_substitute_parts S JOIN part_master PM ON PM.part_id=S.sub_part_id WHERE S.item_id=@p0" +
                 (string.IsNullOrWhiteSpace(sCriteria) ? "" : " AND " + sCriteria), ref roDs, ref rsErr, iItemId);
+            if (eRet == CEnum.ReturnCodes.SUCCESS) roDs.Tables[0].PrimaryKey = new[] { roDs.Tables[0].Columns["SUB_PART_ID"] };
+            return eRet;
         }
         public CEnum.ReturnCodes GetSubstituteParts(int iItemId, ref DataSet roDs, bool bFlag, ref string rsErr)
         {

@@ -11,12 +11,13 @@ namespace WMstLogics
     public partial class CPartMaster
     {
         public CPartMaster() { }
-        // Substitutes defined on the part itself (PART_SUBSTITUTES).
+        // Substitutes defined on the part itself (PART_SUBSTITUTES), keyed on the substitute.
         public void GetSubstituteParts(int p0, bool p1, ref DataSet oDsSubstituteParts, ref string sErr)
         {
             try
             {
                 oDsSubstituteParts = H8.Ds(H8.Q(null, "SELECT S.sub_part_id, PM.part_no, PM.part_desc, PM.int_rev_no FROM part_substitutes S JOIN part_master PM ON PM.part_id=S.sub_part_id WHERE S.part_id=@p0", p0));
+                oDsSubstituteParts.Tables[0].PrimaryKey = new[] { oDsSubstituteParts.Tables[0].Columns["SUB_PART_ID"] };
             }
             catch (Exception ex) { H8.Log(null, ex, "GetSubstituteParts", "CPartMaster", ref sErr); }
         }
