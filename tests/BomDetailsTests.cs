@@ -376,9 +376,10 @@ namespace ChangeManagement.Tests
                 Click(oForm, "lnkMoreBOMInfo_LinkClicked");
                 Click(oForm, "nbiShowWF_LinkClicked");
                 Click(oForm, "nbiRoute_LinkClicked");
+                Click(oForm, "nbiReassignResource_LinkClicked");
                 oForm.Close();
                 Assert.Empty(ui.Messages);
-                Assert.Equal(new[] { "frmPartDetails", "frmBOMPropertyValues", "PickForm", "frmWorkflowView" }, ui.Dialogs);
+                Assert.Equal(new[] { "frmPartDetails", "frmBOMPropertyValues", "PickForm", "frmWorkflowView", "frmReassign" }, ui.Dialogs);
             }
             Assert.Equal("Part-" + Db.Rows(oTools, "SELECT PM.PART_NO FROM BOM_DTL BD JOIN PART_MASTER PM ON PM.PART_ID = BD.CHILD_PART_ID WHERE BD.ITEM_ID = @p0", iItem).Rows[0][0], lTitles[0]);
             Assert.StartsWith("BOM " + iBom + " (", lTitles[1]);
