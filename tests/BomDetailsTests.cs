@@ -463,5 +463,30 @@ namespace ChangeManagement.Tests
             Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM OBJECT_PLANT_LINK WHERE OBJECT_ID = @p0 AND PLANT_ID = 1", drPart["PART_ID"])));
             Assert.Equal(drPart["PART_ID"], Db.Rows(oTools, "SELECT CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0 AND ITEM_MODE = 4", iCr).Rows[0][0]);
         }
+
+        [Fact]
+        public void NewAlternateLine_OfAnExistingPart_WritesAnAddRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_LIST', -1, 'Modify', 1), (@p0, 'PART_LIST', -1, 'ModifyBOM', 1)", oTools.LoginName);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Click(oForm, "btnClear_Click");
+                Ctl<RadioButton>(oForm, "rbAlternate").Checked = true;
+                Ctl<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
+                Click(oForm, "txtPartNo_Leave");
+                Ctl<TextBox>(oForm, "txtQty").Text = "6";
+                Click(oForm, "btnAddNewItem_Click");
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            DataRow dr = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0];
+            Assert.Equal(new object[] { 1, iSpare, 1, 6m }, new[] { "ITEM_MODE", "CHILD_PART_ID", "ITEM_INDICATOR", "BASE_QTY" }.Select(c => dr[c]));
+            Assert.Contains("Part No[P" + iSpare + "] Added", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString());
+        }
     }
 }
