@@ -396,17 +396,19 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, 'Vendor A'), (@p0 + 1, 'Vendor B')", iSource);
             oTools.DbExecute("INSERT INTO SHAPE_MASTER (SHAPE_ID, SHAPE_CODE, SHAPE_DESC, FORMULA, DIMENSION1, DIMENSION2) VALUES (@p0, @p1, 'Plate', 'L*W*0.5', 'L', 'W')", iShape, "S" + iShape);
             oTools.DbExecute("INSERT INTO UOM_MSTR (UOM_CODE, UOM) VALUES (2, 'KG') ON CONFLICT DO NOTHING");
-            var qAlternates = new Queue<int>(new[] { iSpare, iSpare - 2 });
+            var qAlternates = new Queue<int>(new[] { iSpare, iSpare - 2, iSpare - 1 });
             var qVendors = new Queue<int>(new[] { iSource, iSource + 1 });
             using (var ui = new Ui().On<BOM.frmSubstitutePart>(f => Pick(f, "SUB_PART_ID", qAlternates.Dequeue())).On<Search.frmSerach>(f => Pick(f, "SHAPE_ID", iShape))
                 .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", qVendors.Dequeue()); else Pick(f, "UOM_CODE", 2); }))
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
                 Ctl<ComboBox>(oForm, "cboItemCategory").SelectedIndex = 1;
-                // two alternates, the second removed again; two vendors
+                // two alternates, the second changed for a third part, the first removed again; two vendors
                 Click(oForm, "btnAddAltPart_Click");
                 Click(oForm, "btnAddAltPart_Click");
                 Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare - 2);
+                Click(oForm, "btnEditAltPart_Click");
+                Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare);
                 Click(oForm, "btnRemoveAltPart_Click");
                 Click(oForm, "btnAssign_Click");
                 Click(oForm, "btnAssign_Click");
@@ -425,7 +427,7 @@ namespace ChangeManagement.Tests
             DataRow dr = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0];
             Assert.Equal(new object[] { 1, iShape, 2m, 3m, 3m, 12m, 2 }, new[] { "ITEM_CAT_ID", "SHAPE_ID", "VAR_SIZE1", "VAR_SIZE2", "NET_VOLUME", "GROSS_WEIGHT", "WEIGHT_UOM" }.Select(c => dr[c]));
             string sChange = Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString();
-            Assert.Contains("Added Substitute Part(s)[P" + iSpare + "]", sChange);
+            Assert.Contains("Added Substitute Part(s)[P" + (iSpare - 1) + "]", sChange);
             Assert.Contains("Added Venders and their priority Vendor A[1],Vendor B[2]", sChange);
         }
 
