@@ -1,6 +1,9 @@
 // Issue 16: the BOM line editor (frmBOMDetails) on a BOM of three lines in a CR, through the editor's own handlers.
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -55,6 +58,40 @@ namespace ChangeManagement.Tests
             oMethod.Invoke(oForm, new object[] { null, oMethod.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
         }
         static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
+
+        // Picks the row whose sColumn is oValue in a picker (once its grid has bound its rows) and presses OK.
+        static void Pick(Form oForm, string sColumn, object oValue)
+        {
+            Action oPick = null;
+            oPick = () =>
+            {
+                DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
+                DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
+                if (oMatch == null) { oForm.BeginInvoke(oPick); return; }
+                oGrid.ClearSelection();
+                oMatch.Selected = true;
+                oForm.DialogResult = DialogResult.OK;
+                oForm.Close();
+            };
+            oForm.BeginInvoke(oPick);
+        }
+        static IEnumerable<Control> All(Control oParent)
+        {
+            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
+        }
+        // Focuses (and so selects) the node of a tree list whose sColumn is iValue.
+        static void Focus(DevExpress.XtraTreeList.TreeList oTree, string sColumn, int iValue)
+        {
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode oNode in oTree.Nodes)
+                if (Convert.ToInt32(oNode[sColumn]) == iValue) oTree.FocusedNode = oNode;
+        }
+        // Selects the document's row in the editor's documents grid (the part's documents).
+        static void SelectDoc(frmBOMDetails oForm, int iDoc)
+        {
+            DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
+            int iRow = Enumerable.Range(0, oView.RowCount).First(i => Convert.ToInt32(oView.GetDataRow(i)["IDOC_ID"]) == iDoc);
+            oView.FocusedRowHandle = iRow; oView.ClearSelection(); oView.SelectRow(iRow);
+        }
 
         // Answers the windows that open while the CR screen's handler runs: the editor gets oAction once, message boxes are
         // recorded and closed. (Ui marks the windows it serves through their Tag, which holds the editor's CR id.)
@@ -273,6 +310,185 @@ namespace ChangeManagement.Tests
                 Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
             Assert.Equal(iSource, Db.Rows(oTools, "SELECT SOURCE_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0][0]);
+        }
+
+        [Fact]
+        public void DocumentsMenu_RelatesShowsCopiesChecksOutAndInAndViews()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iPart = Convert.ToInt32(oTools.DbScalar("SELECT CHILD_PART_ID FROM BOM_DTL WHERE ITEM_ID = @p0", iItem));
+            int iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID"), iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID");
+            oTools.DbExecute("INSERT INTO DOC_STATUS_MSTR (DOC_STATUS_ID, DOC_STATUS_DESC) VALUES (1, 'Released') ON CONFLICT DO NOTHING");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE) VALUES (@p0, '.txt'), (@p0 + 1, '.txt')", iFile);
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, FILE_ID) VALUES (@p0, @p1, 'Drawing', 1, 0, @p2), (@p3, @p4, 'Sheet', 1, 0, @p5)",
+                iDoc, "D" + iDoc, iFile, iDoc + 1, "D" + (iDoc + 1), iFile + 1);
+            oTools.DbExecute("INSERT INTO PART_DOCUMENTS (PART_ID, IDOC_ID, LINK_TYPE, DOC_REVNO) VALUES (@p0, @p1, 0, 0)", iPart, iDoc);
+            // the document's file in the vault of the document stand-in (CM_VAULT_FOLDER, else <temp>/cm_vault), and the user's work folder
+            string sVault = Environment.GetEnvironmentVariable("CM_VAULT_FOLDER");
+            if (string.IsNullOrEmpty(sVault)) sVault = Path.Combine(Path.GetTempPath(), "cm_vault");
+            Directory.CreateDirectory(sVault);
+            string sFile = Path.Combine(sVault, iDoc + "_0.txt"), sWork = Path.Combine(Path.GetTempPath(), "cm_work", oTools.LoginName, iDoc + "_0.txt");
+            File.WriteAllText(sFile, "rev 0");
+            if (File.Exists(sWork)) File.Delete(sWork);
+            Type tFolder = typeof(Form).Assembly.GetType("System.Windows.Forms.CommonDialog+DialogForm");
+            using (var ui = new Ui().On<PartMaster.frmRelateObject>(f => Pick(f, "IDOC_ID", iDoc + 1)))
+            {
+                typeof(Ui).GetMethod("On").MakeGenericMethod(tFolder).Invoke(ui, new object[] { (Action<Form>)(f => { f.DialogResult = DialogResult.OK; f.Close(); }) });
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<TabControl>(oForm, "tbGeneral").SelectedTab = Ctl<TabPage>(oForm, "tpDocuments");
+                Application.DoEvents();
+                Click(oForm, "cmnuiaddLinked_Click");
+                foreach (string sItem in new[] { "cmnuishowDetails_Click", "cmnuiAttachments_Click", "cmnuicopyOut_Click" }) { SelectDoc(oForm, iDoc); Click(oForm, sItem); }
+                Assert.Equal("rev 0", File.ReadAllText(sWork));
+                File.Delete(sWork);
+                SelectDoc(oForm, iDoc);
+                Click(oForm, "cmnuicheckOut_Click");
+                Assert.Equal(oTools.LoginName, oTools.DbScalar("SELECT COUT_BY FROM FILE_INDEX WHERE FILE_ID = @p0", iFile));
+                File.WriteAllText(sWork, "rev 0 edited");
+                foreach (string sItem in new[] { "cmnuicheckIn_Click", "cmnuiview_Click" }) { SelectDoc(oForm, iDoc); Click(oForm, sItem); }
+                oForm.Close();
+                Assert.Empty(ui.Messages);
+                Assert.Equal(new[] { "frmRelateObject", "frmDocDetails", "frmDocDetails", "DialogForm", "Viewer" }, ui.Dialogs);
+            }
+            Assert.Equal(DBNull.Value, oTools.DbScalar("SELECT COUT_BY FROM FILE_INDEX WHERE FILE_ID = @p0", iFile));
+            Assert.Equal("rev 0 edited", File.ReadAllText(sFile));
+            Assert.Equal(new[] { iDoc, iDoc + 1 }, Db.Rows(oTools, "SELECT IDOC_ID FROM PART_DOCUMENTS WHERE PART_ID = @p0 ORDER BY IDOC_ID", iPart).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
+        }
+
+        [Fact]
+        public void PartDetailsMoreBomInfoAndWorkflowLinks_OpenTheirWindows()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID");
+            oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, STATUS) VALUES (@p0, @p1, 'BOM', 0)", iRun, iBom);
+            var lTitles = new List<string>();
+            Action<Form> oSeen = f => { lTitles.Add(f.Text); f.Close(); };
+            using (var ui = new Ui().On<PartMaster.frmPartDetails>(oSeen).On<BOM.frmBOMPropertyValues>(oSeen))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Click(oForm, "nbiPartdetails_LinkClicked");
+                Click(oForm, "lnkMoreBOMInfo_LinkClicked");
+                Click(oForm, "nbiShowWF_LinkClicked");
+                Click(oForm, "nbiRoute_LinkClicked");
+                Click(oForm, "nbiReassignResource_LinkClicked");
+                oForm.Close();
+                Assert.Empty(ui.Messages);
+                Assert.Equal(new[] { "frmPartDetails", "frmBOMPropertyValues", "PickForm", "frmWorkflowView", "frmReassign" }, ui.Dialogs);
+            }
+            Assert.Equal("Part-" + Db.Rows(oTools, "SELECT PM.PART_NO FROM BOM_DTL BD JOIN PART_MASTER PM ON PM.PART_ID = BD.CHILD_PART_ID WHERE BD.ITEM_ID = @p0", iItem).Rows[0][0], lTitles[0]);
+            Assert.StartsWith("BOM " + iBom + " (", lTitles[1]);
+        }
+
+        [Fact]
+        public void AlternateVendorShapeAndCalculatedWeight_GoIntoTheLinesRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            int iSource = Db.NextId(oTools, "SOURCE_MASTER", "SOURCE_ID"), iShape = Db.NextId(oTools, "SHAPE_MASTER", "SHAPE_ID");
+            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, 'Vendor A'), (@p0 + 1, 'Vendor B')", iSource);
+            oTools.DbExecute("INSERT INTO SHAPE_MASTER (SHAPE_ID, SHAPE_CODE, SHAPE_DESC, FORMULA, DIMENSION1, DIMENSION2) VALUES (@p0, @p1, 'Plate', 'L*W*0.5', 'L', 'W')", iShape, "S" + iShape);
+            oTools.DbExecute("INSERT INTO UOM_MSTR (UOM_CODE, UOM) VALUES (2, 'KG') ON CONFLICT DO NOTHING");
+            var qAlternates = new Queue<int>(new[] { iSpare, iSpare - 2, iSpare - 1 });
+            var qVendors = new Queue<int>(new[] { iSource, iSource + 1 });
+            using (var ui = new Ui().On<BOM.frmSubstitutePart>(f => Pick(f, "SUB_PART_ID", qAlternates.Dequeue())).On<Search.frmSerach>(f => Pick(f, "SHAPE_ID", iShape))
+                .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", qVendors.Dequeue()); else Pick(f, "UOM_CODE", 2); }))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<ComboBox>(oForm, "cboItemCategory").SelectedIndex = 1;
+                // two alternates, the second changed for a third part, the first removed again; two vendors
+                Click(oForm, "btnAddAltPart_Click");
+                Click(oForm, "btnAddAltPart_Click");
+                Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare - 2);
+                Click(oForm, "btnEditAltPart_Click");
+                Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare);
+                Click(oForm, "btnRemoveAltPart_Click");
+                Click(oForm, "btnAssign_Click");
+                Click(oForm, "btnAssign_Click");
+                // a shape with its sizes, the weight unit, the quantity, and the weight calculated from them
+                Click(oForm, "btnbrowseShape_Click");
+                DataTable dtSizes = Ctl<DataSet>(oForm, "oDsVariableItems").Tables[0];
+                dtSizes.Rows[0]["COLUMN_VALUE"] = 2; dtSizes.Rows[1]["COLUMN_VALUE"] = 3;
+                Click(oForm, "btnWeightUOM_Click");
+                Ctl<TextBox>(oForm, "txtQty").Text = "4";
+                Click(oForm, "btnCalc_Click");
+                Assert.Equal("12", Ctl<TextBox>(oForm, "txtGrossWeight").Text);
+                Ctl<Button>(oForm, "btnUpdate").PerformClick();
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            DataRow dr = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0];
+            Assert.Equal(new object[] { 1, iShape, 2m, 3m, 3m, 12m, 2 }, new[] { "ITEM_CAT_ID", "SHAPE_ID", "VAR_SIZE1", "VAR_SIZE2", "NET_VOLUME", "GROSS_WEIGHT", "WEIGHT_UOM" }.Select(c => dr[c]));
+            string sChange = Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString();
+            Assert.Contains("Added Substitute Part(s)[P" + (iSpare - 1) + "]", sChange);
+            Assert.Contains("Added Venders and their priority Vendor A[1],Vendor B[2]", sChange);
+        }
+
+        [Fact]
+        public void NewPartOfAGenealogy_GetsANumberFromItsTemplateAndReplacesTheLinesPart()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_MASTER', -1, 'EDIT', 1), (@p0, 'PART_MASTER', -1, 'CHECKOUTFORBOMMODIFICATION', 1), " +
+                "(@p0, 'PART_LIST', -1, 'Create', 1)", oTools.LoginName);
+            // a part genealogy whose new parts take their number from a template made of the genealogy's code and a counter
+            int iGeno = Db.NextId(oTools, "GENEALOGY", "GENO_KEY"), iTemplate = Db.NextId(oTools, "NUMBER_TEMPLATE", "TEMPLATE_ID"), iObject = (int)Shared.Enumerators.Objects.Part;
+            oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, PARENT_GENO_KEY, LEVEL_CODE, LEVEL_NUMBER, OBJECT, GENEALOGY_STRING) VALUES (@p0, 0, @p1, 0, @p2, @p1)", iGeno, "G" + iGeno, iObject);
+            oTools.DbExecute("INSERT INTO LEVEL_MASTER (LEVEL_NUMBER, LEVEL_FIELD_NAME, OBJECT) SELECT 0, 'PART_CLASS', @p0 WHERE NOT EXISTS (SELECT 1 FROM LEVEL_MASTER WHERE OBJECT = @p0)", iObject);
+            oTools.DbExecute("INSERT INTO NUMBER_TEMPLATE (TEMPLATE_ID, TEMPLATE_NAME, FORMAT, NEXT_NO) VALUES (@p0, 'Parts', '{PART_CLASS}-###', 7)", iTemplate);
+            oTools.DbExecute("INSERT INTO GENEALOGY_PART_DEFAULTS (GENO_KEY, PART_NUM_TMPL_ID, PART_DESC, UOM_CODE, PART_TYPE_ID, REV_SERIES_ID) VALUES (@p0, @p1, 'Bracket', 1, 1, 1)", iGeno, iTemplate);
+            oTools.DbExecute("UPDATE SYS_COUNTERS SET NEXT_PART_ID = (SELECT MAX(PART_ID) + 10 FROM PART_MASTER)");
+            string sPartNo = "G" + iGeno + "-007";
+            using (var ui = new Ui().On<Shared.PickListDialog>(f => Pick(f, "GENO_KEY", iGeno)))
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Ctl<RadioButton>(oForm, "rbNewPart").Checked = true;
+                Click(oForm, "btnPartGenealogy_Click");
+                Click(oForm, "btnPartBrowse_Click");
+                Assert.Equal(sPartNo, Ctl<TextBox>(oForm, "txtPartNo").Text);
+                Ctl<Button>(oForm, "btnApply").PerformClick();
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            DataRow drPart = Db.Rows(oTools, "SELECT * FROM PART_MASTER WHERE PART_NO = @p0", sPartNo).Rows[0];
+            Assert.Equal(new object[] { "Bracket", iGeno, 1 }, new[] { "PART_DESC", "GENO_KEY", "UOM_CODE" }.Select(c => drPart[c]));
+            Assert.Equal(Convert.ToInt32(drPart["PART_ID"]) + 1, Convert.ToInt32(oTools.DbScalar("SELECT NEXT_PART_ID FROM SYS_COUNTERS")));
+            Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM OBJECT_PLANT_LINK WHERE OBJECT_ID = @p0 AND PLANT_ID = 1", drPart["PART_ID"])));
+            Assert.Equal(drPart["PART_ID"], Db.Rows(oTools, "SELECT CHILD_PART_ID FROM REDLINE_BOM_DTL WHERE CR_ID = @p0 AND ITEM_MODE = 4", iCr).Rows[0][0]);
+        }
+
+        [Fact]
+        public void NewAlternateLine_OfAnExistingPart_WritesAnAddRedline()
+        {
+            Shared.Tools oTools = Db.NewTools("bomuser");
+            oTools.miPlantID = "1";
+            int iBom, iItem, iSpare;
+            int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
+            oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_LIST', -1, 'Modify', 1), (@p0, 'PART_LIST', -1, 'ModifyBOM', 1)", oTools.LoginName);
+            using (var ui = new Ui())
+            {
+                frmBOMDetails oForm = Open(oTools, iCr, iBom);
+                Click(oForm, "btnClear_Click");
+                Ctl<RadioButton>(oForm, "rbAlternate").Checked = true;
+                Ctl<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
+                Click(oForm, "txtPartNo_Leave");
+                Ctl<TextBox>(oForm, "txtQty").Text = "6";
+                Click(oForm, "btnAddNewItem_Click");
+                oForm.Close();
+                Assert.Equal(new[] { "M_528" }, ui.Messages);
+            }
+            DataRow dr = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr).Rows[0];
+            Assert.Equal(new object[] { 1, iSpare, 1, 6m }, new[] { "ITEM_MODE", "CHILD_PART_ID", "ITEM_INDICATOR", "BASE_QTY" }.Select(c => dr[c]));
+            Assert.Contains("Part No[P" + iSpare + "] Added", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString());
         }
     }
 }
