@@ -355,6 +355,7 @@ namespace ChangeManagement
                     this.oTools.Msg();
                     if (MessageBox.Show(this.oTools.GetMessage(MsgManager.GetMessage("M_258"), 305054, false), this.oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.No)
                     {
+                        this.oTools.GetDate(ref sModifiedDate, ref sErrMsg);
                         sSql = new string[] { "UPDATE CR_MST SET STATUS = " + 3 + ",CANCELLED_BY =  N'" + (oTools.LoginName ?? string.Empty).Replace("'", "''") + "',CANCELLED_ON= N'" + sModifiedDate + "'  WHERE CR_ID = " + this.iDCR_ID.ToString() };
                         this.oTools.Msg("Updating Data.");
                         System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;

@@ -391,7 +391,7 @@ namespace Shared.Enumerators
     }
     public enum YesNo
     {
-        Yes = 0,
+        Yes = 1,   // a CONFIG_CR flag that is on (AUTO_CN 1)
     }
 }
 
@@ -785,7 +785,7 @@ namespace Shared.Enumerators.WorkFLow
 {
     public enum EDCR_WORKFLOW
     {
-        eWatership = 0,
+        eWatership = 3,   // board routing: CR_MST.ROUTING_TYPE 3, as frmAssignWF writes it for a board
     }
 }
 

@@ -236,6 +236,7 @@ namespace Shared
 
         // All entries in one transaction (a savepoint inside an open DBTransaction). rsaResults[i]: the rows that entry i
         // changed, "-1" when it ran no INSERT/UPDATE/DELETE. IF / DECLARE batches run here, their conditions on the server.
+        // An entry with GetData's "*," prefix (a query left in a reused array) runs as a plain statement.
         public int ExecuteSQL(NativeDb eNative, string[] saStatements, ref string[] rsaResults, ref string rsErr)
         {
             string[] saStmts = saStatements ?? new string[0];
@@ -259,7 +260,7 @@ namespace Shared
                                 if (string.IsNullOrWhiteSpace(saStmts[i])) continue;
                                 Dictionary<string, object> dVars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
                                 int iRows = -1;
-                                foreach (SqlRewrite.Node oNode in SqlRewrite.ParseBatch(saStmts[i])) iRows = Sum(iRows, RunNode(c, tx, oNode, dVars));
+                                foreach (SqlRewrite.Node oNode in SqlRewrite.ParseBatch(rxPrefix.Replace(saStmts[i], ""))) iRows = Sum(iRows, RunNode(c, tx, oNode, dVars));
                                 saRes[i] = iRows.ToString();
                             }
                             return 1;
