@@ -189,19 +189,25 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CUSTOM_CHAR_MSTR (CHAR_ID, CHAR_NAME, DATA_TYPE, IS_MANDATORY) VALUES (@p0, @p1, 1, 0)", iChar, sName);
             oTools.DbExecute("INSERT INTO CUSTOM_CLASS_CHAR_MSTR (CLASS_ID, CHAR_ID) VALUES (@p0, @p0)", iChar);
             oTools.DbExecute("INSERT INTO CUSTOM_OBJ_TYPE_CLASS_LINK (CLASS_ID, OBJ_TYPE_ID) VALUES (@p0, @p1)", iChar, iGeno);
-            frmDCR oFrm = Open(oTools, iCr);
-            Click(oFrm, "btnEdit_Click");
-            using (new Answers().On("frmCUstomCharValues", f => f.BeginInvoke(new Action(() =>
+            string sValue;
+            try
             {
-                DataGridView oGrid = All(f).OfType<DataGridView>().First();
-                DataRow oRow = ((DataRowView)oGrid.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem)["CHAR_ID"].ToString() == iChar.ToString()).DataBoundItem).Row;
-                oRow["CHAR_VALUE"] = "Steel";
-                f.DialogResult = DialogResult.OK;
-                f.Close();
-            }))))
-                Click(oFrm, "btnMoreDetials_Click");
-            Assert.Equal("Steel", Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("IS_CUSTOM = '1' AND FIELD_NAME = '" + sName + "'")[0]["VALUE"].ToString());
-            oFrm.Close();
+                frmDCR oFrm = Open(oTools, iCr);
+                Click(oFrm, "btnEdit_Click");
+                using (new Answers().On("frmCUstomCharValues", f => f.BeginInvoke(new Action(() =>
+                {
+                    DataGridView oGrid = All(f).OfType<DataGridView>().First();
+                    DataRow oRow = ((DataRowView)oGrid.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem)["CHAR_ID"].ToString() == iChar.ToString()).DataBoundItem).Row;
+                    oRow["CHAR_VALUE"] = "Steel";
+                    f.DialogResult = DialogResult.OK;
+                    f.Close();
+                }))))
+                    Click(oFrm, "btnMoreDetials_Click");
+                sValue = Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("IS_CUSTOM = '1' AND FIELD_NAME = '" + sName + "'")[0]["VALUE"].ToString();
+                oFrm.Close();
+            }
+            finally { oTools.DbExecute("DELETE FROM CUSTOM_OBJ_TYPE_CLASS_LINK WHERE CLASS_ID = @p0", iChar); }   // other CRs keep no such property
+            Assert.Equal("Steel", sValue);
         }
 
         // Job 64: the admin configures the object menu: the screen keeps a menu of the user (FORM_MENU_MSTR) and opens
