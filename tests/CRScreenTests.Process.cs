@@ -87,6 +87,8 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
+            // the module numbers its CNs by SYS_COUNTERS, past the CNs that tests made
+            oTools.DbExecute("UPDATE SYS_COUNTERS SET NEXT_DCN_ID = GREATEST(COALESCE(NEXT_DCN_ID, 0), (SELECT MAX(DCN_ID) FROM DCN_MST))");
             int iAuto = Config(oTools, "AUTO_CN", 1), iAllow = Config(oTools, "ALLOW_CN_GEN_FRM_CR", 1), iType = Config(oTools, "CN_CREATION_TYPE", 1);
             try
             {
