@@ -69,15 +69,17 @@ namespace ChangeManagement.Tests
         static void Pick(Form oForm, string sColumn, object oValue)
         {
             // after the picker has finished showing and its grid has bound its rows (it selects its first row when it binds)
+            // (a row that never comes cancels the picker after 10 s, so the test fails instead of hanging)
+            DateTime dtUntil = DateTime.Now.AddSeconds(10);
             Action oPick = null;
             oPick = () =>
             {
                 DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
                 DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
-                if (oMatch == null) { oForm.BeginInvoke(oPick); return; }
+                if (oMatch == null && DateTime.Now < dtUntil) { oForm.BeginInvoke(oPick); return; }
                 oGrid.ClearSelection();
-                oMatch.Selected = true;
-                oForm.DialogResult = DialogResult.OK;
+                if (oMatch != null) oMatch.Selected = true;
+                oForm.DialogResult = oMatch != null ? DialogResult.OK : DialogResult.Cancel;
                 oForm.Close();
             };
             oForm.BeginInvoke(oPick);
@@ -357,7 +359,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1 WHERE REQUEST_ID = @p0", iReq);
             oTools.DbExecute("UPDATE CR_MST SET STATUS = 4 WHERE CR_ID = @p0", iCr);
             oTools.DbExecute("INSERT INTO CR_FORWARD_USERS (CR_ID, LOGIN_NAME) VALUES (@p0, @p1)", iCr, oTools.LoginName);
-            int iTeam = Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID"), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
+            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
             oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
             oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
             oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, 1, 'Approve', 1, 1)", iTeam);

@@ -436,7 +436,7 @@ namespace ChangeManagement.Tests
         // A workflow team of one stage whose user is the test's login.
         int NewTeam()
         {
-            int iTeam = Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID"), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
+            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
             oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, 'review')", iWf);
             oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team-" + iTeam);
             oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE) VALUES (@p0, 1, 'check', 0)", iTeam);

@@ -28,7 +28,8 @@ namespace CustomProperties
         {
             iObjType = Norm(iObjType);
             DataTable dt = H8.Q(oTools, "SELECT DISTINCT CM.char_id, CM.char_name, COALESCE(TL.field_name, CM.char_name) AS field_name, CM.data_type, CC.class_id, " +
-                "COALESCE(CM.is_mandatory,0) AS is_mandatory, V.char_value, V.lov_ids AS \"LOV_IDs\" FROM custom_obj_type_class_link L " +
+                "COALESCE(CM.is_mandatory,0) AS is_mandatory, V.char_value, V.lov_ids AS \"LOV_IDs\", " +
+                "CASE WHEN EXISTS (SELECT 1 FROM custom_lov_mstr LM WHERE LM.char_id=CM.char_id) THEN 1 ELSE 0 END AS lov_type FROM custom_obj_type_class_link L " +
                 "JOIN custom_class_char_mstr CC ON CC.class_id=L.class_id JOIN custom_char_mstr CM ON CM.char_id=CC.char_id " +
                 "LEFT JOIN custom_object_type_char_link TL ON TL.char_id=CM.char_id AND TL.object_type=@p2 " +
                 "LEFT JOIN custom_char_values V ON V.char_id=CM.char_id AND V.object_id=@p1 AND V.object_type=@p2 WHERE L.obj_type_id=@p0 ORDER BY CM.char_id", iTypeId, iObjId, iObjType);

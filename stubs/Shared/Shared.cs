@@ -147,7 +147,7 @@ namespace Shared.Enumerators
     }
     public enum CharValue
     {
-        LOV = 0,
+        LOV = 1,   // a characteristic with a list of values (CUSTOM_LOV_MSTR rows); frmDCR.8 filters LOV_TYPE=1
     }
     public enum ConfigureDetail
     {
