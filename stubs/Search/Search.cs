@@ -2,6 +2,7 @@
 // user choose in a plain pick-list dialog; frmSerach and frmSearchDCR are pick-lists of their tables.
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Shared;
 using EDCR_STATUS = Shared.Enumerators.ChangeManagement.EDCR_STATUS;
@@ -144,7 +145,9 @@ namespace Search
         {
             SetRows("", Db7.Q(oTools, "SELECT CM.CR_ID, CM.CR_REF_NO, CO.OBJECT_ID, CO.OBJECT_TYPE, DI.DOC_NO, CM.STATUS, CM.RAISED_BY FROM CR_MST CM " +
                 "JOIN CR_OBJECTS CO ON CO.CR_ID = CM.CR_ID LEFT JOIN DOC_INFO DI ON DI.IDOC_ID = CO.OBJECT_ID AND DI.INT_REV_NO = CO.INT_REV_NO " +
-                "WHERE (@p0 < 0 OR CM.STATUS = @p0) AND (@p1 = '' OR DI.DOC_NO = @p1) ORDER BY CM.CR_ID DESC", Status, WhereCondition ?? ""));
+                "WHERE (@p0 < 0 OR CM.STATUS = @p0) AND (cardinality(@p1) = 0 OR CO.OBJECT_ID = ANY(@p1)) ORDER BY CM.CR_ID DESC", Status,
+                // the caller lists the CN's object ids, quoted (" N'12' , N'13' ")
+                System.Text.RegularExpressions.Regex.Matches(WhereCondition ?? "", @"\d+").Cast<System.Text.RegularExpressions.Match>().Select(m => int.Parse(m.Value)).ToArray()));
             base.OnLoad(e);
         }
     }

@@ -364,10 +364,11 @@ namespace Shared.Enumerators
     {
         Approved = 0,
     }
+    // a request's status in CR_REQUESTS / DCN_REQUEST_DET: 0 pending, 1 accepted, 2 rejected
     public enum StatusOfApproval
     {
-        Approved = 0,
-        Pending = 1,
+        Pending = 0,
+        Approved = 1,
         Rejected = 2,
     }
     public enum SysCounterTbls
@@ -498,7 +499,7 @@ namespace Shared.Enumerators.ChangeManagement
         REJECTED = 3,
         RELEASED = 29,
         Rejected = 3,
-        SUBMITTED = 30,
+        SUBMITTED = 1,   // a submitted CN is in its workflow: DCN_MST.STATUS 1 (CNEnums.DCNStates.WORK_IN_PROGRESS)
         UN_DEFINED = 31,
         Unknown = 32,
         WIP = 1,

@@ -1,0 +1,210 @@
+// Issue 12, the CN's process on the CN screen (frmDCN): import of CR requests (job 91), submit into a workflow and
+// approve (jobs 89, 88), reject (job 89), the workflow actions (job 90) and the CN attachment (jobs 86, 87).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ChangeManagement.Tests
+{
+    public partial class CNScreenTests
+    {
+        #region Process helpers
+        // Answers modal windows by their type's name (some stand-in pickers are internal); message boxes get Yes, the
+        // texts are kept; unnamed dialogs are cancelled.
+        sealed class ByName : IDisposable
+        {
+            public readonly List<string> Messages = new List<string>(), Dialogs = new List<string>();
+            readonly Dictionary<string, Action<Form>> oActions = new Dictionary<string, Action<Form>>();
+            readonly HashSet<Form> oServed = new HashSet<Form>();
+            readonly Timer oTimer = new Timer { Interval = 50 };
+            public ByName() { oTimer.Tick += (s, e) => Serve(); oTimer.Start(); }
+            public ByName On(string sType, Action<Form> oAction) { oActions[sType] = oAction; return this; }
+            void Serve()
+            {
+                foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!oForm.Visible || !oForm.Modal || !oServed.Add(oForm)) continue;
+                    string sType = oForm.GetType().Name;
+                    if (sType == "MessageBoxForm")
+                    {
+                        Messages.Add(oForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(oForm) as string);
+                        oForm.DialogResult = DialogResult.Yes;
+                        oForm.Close();
+                        continue;
+                    }
+                    Dialogs.Add(sType);
+                    if (oActions.TryGetValue(sType, out Action<Form> oAction)) oAction(oForm);
+                    else { oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
+                }
+            }
+            public void Dispose() { oTimer.Stop(); oTimer.Dispose(); }
+        }
+
+        // In a pick list (a DataGridView of rows): the row whose column holds the value, then OK (once its rows are bound).
+        static void PickRow(Form oForm, string sColumn, object oValue)
+        {
+            Action oPick = null;
+            DateTime dtUntil = DateTime.Now.AddSeconds(5);
+            oPick = () =>
+            {
+                DataGridView oGrid = Descendants(oForm).OfType<DataGridView>().First();
+                DataGridViewRow oRow = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
+                if (oRow == null && DateTime.Now < dtUntil) { oForm.BeginInvoke(oPick); return; }
+                if (oRow == null) { oForm.DialogResult = DialogResult.Cancel; oForm.Close(); return; }
+                oGrid.ClearSelection();
+                oRow.Selected = true;
+                oForm.DialogResult = DialogResult.OK;
+                oForm.Close();
+            };
+            oForm.BeginInvoke(oPick);
+        }
+
+        static IEnumerable<Control> Descendants(Control oParent)
+        {
+            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in Descendants(c)) yield return d; }
+        }
+
+        // The user selects the CN's (first) object in the objects pane.
+        static void SelectObject(frmDCN oFrm)
+        {
+            var gvMain = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            gvMain.FocusedRowHandle = 0;
+            gvMain.ClearSelection();
+            gvMain.SelectRow(0);
+            Get<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvMain;
+        }
+
+        // The user selects the request with the given text.
+        static void SelectRequest(frmDCN oFrm, string sChange)
+        {
+            SelectRequest(oFrm);
+            var gvReq = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
+            for (int i = 0; i < gvReq.RowCount; i++)
+                if (gvReq.GetDataRow(i)["DESC_OF_CHANGE_NEEDED"].ToString() == sChange)
+                {
+                    gvReq.ClearSelection();
+                    gvReq.FocusedRowHandle = i;
+                    gvReq.SelectRow(i);
+                    return;
+                }
+            throw new Exception("request '" + sChange + "' not on the screen");
+        }
+
+        // A closed CR on the document with an accepted and a rejected request; returns the CR, the accepted request's id.
+        static int NewClosedCr(Shared.Tools oTools, int iDoc, out int riAccepted)
+        {
+            int iCr = Db.NextId(oTools, "CR_MST", "CR_ID");
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, 5)", iCr, "CR-" + iCr, oTools.LoginName);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", iCr, iDoc);
+            // request ids are shared by CR and CN requests
+            riAccepted = Convert.ToInt32(oTools.DbScalar("SELECT GREATEST((SELECT COALESCE(MAX(REQUEST_ID), 0) FROM CR_REQUESTS), (SELECT COALESCE(MAX(REQUEST_ID), 0) FROM DCN_REQUEST_DET)) + 1"));
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REASON_FOR_CHANGE, REQUEST_STATUS) VALUES " +
+                "(@p0, @p1, 0, @p2, @p3, LOCALTIMESTAMP, 'From the CR', 'CR reason', 1), (@p0, @p1, 0, @p2 + 1, @p3, LOCALTIMESTAMP, 'Rejected in the CR', '', 2)", iCr, iDoc, riAccepted, oTools.LoginName);
+            return iCr;
+        }
+
+        // A workflow team of one approving stage whose resource is the user; returns the team.
+        static int NewTeam(Shared.Tools oTools, string sLogin)
+        {
+            int iTeam = Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID"), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
+            oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
+            oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
+            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, 1, 'Approve', 1, 1)", iTeam);
+            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, 1, @p1, 1)", iTeam, sLogin);
+            return iTeam;
+        }
+
+        // Submit (job 89): frmAssignWF, the team picked, its users confirmed, assigned.
+        static ByName Submit(frmDCN oFrm, int iTeam)
+        {
+            var ui = new ByName().On("frmGrid", f => PickRow(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
+                .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Handler(f, "btnSelectWFT_Click"); Handler(f, "btnAssign_Click"); if (f.Visible) f.Close(); })));
+            using (ui) Call(oFrm, "nbiSubmit_LinkClicked", null, null);
+            return ui;
+        }
+
+        // The CN as the CN workspace opens it for a user with an entry in its workflow (its row of the workspace data).
+        static frmDCN OpenFromWorkspace(Shared.Tools oTools, int iCn)
+        {
+            DataSet dsWs = new DataSet();
+            string sErr = ""; string[] aSql = null;
+            new CChangeManagement(ref oTools).GetCNWorkspaceData(ref dsWs, "", "", 1, ref sErr, ref aSql);
+            dsWs.Tables[0].DefaultView.RowFilter = "OBJECT_ID = " + iCn;
+            DataSet dsWf = new DataSet();
+            dsWf.Tables.Add(dsWs.Tables[0].DefaultView.ToTable());
+            Assert.True(dsWf.Tables[0].Rows.Count > 0, "the CN is not in the workspace of " + oTools.LoginName + " " + sErr);
+            frmDCN oFrm = new frmDCN(ref oTools, iCn);
+            oFrm.WorkFlowData = dsWf;
+            return Open(oFrm);
+        }
+
+        static DataRow Mst(Shared.Tools oTools, int iCn) { return Db.Rows(oTools, "SELECT * FROM DCN_MST WHERE DCN_ID = @p0", iCn).Rows[0]; }
+        #endregion
+
+        // Issue 12's "done when": a CN on a released document; a request added and edited; the accepted requests of a
+        // closed CR imported (job 91); the requests accepted; submitted into a workflow (job 89); approved by the
+        // workflow's user from the workspace (job 88).
+        [Fact]
+        public void CnFromDocument_ImportSubmitApprove()
+        {
+            Shared.Tools oTools = NewUser(), oApprover = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Assert.Equal(0, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));
+            Assert.Equal(iDoc, Convert.ToInt32(oTools.DbScalar("SELECT OBJECT_ID FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn)));
+            Assert.Single(Requests(oTools, iCn).Rows);
+
+            // a request added to the object, then edited
+            SelectObject(oFrm);
+            using (var ui = new Ui().On<frmDCNreq>(f => FillRequest(f, "Second change")))
+                Call(oFrm, "mnuAddChanges_Click");
+            Assert.Equal(new[] { "First change", "Second change" }, Requests(oTools, iCn).Rows.Cast<DataRow>().Select(r => r["DESC_OF_CHANGE_NEEDED"].ToString()));
+            SelectRequest(oFrm, "Second change");
+            using (var ui = new Ui().On<frmDCNreq>(f => FillRequest(f, "Second change, edited")))
+                Call(oFrm, "mnuDCNEditRequest_Click");
+            Assert.Equal("Second change, edited", Requests(oTools, iCn).Rows[1]["DESC_OF_CHANGE_NEEDED"]);
+
+            // the accepted request of the closed CR imported (the rejected one not), pending
+            int iCr = NewClosedCr(oTools, iDoc, out int iCrReq);
+            using (var ui = new ByName().On("frmSearchDCR", f => PickRow(f, "CR_ID", iCr)))
+            {
+                Call(oFrm, "nbiImportCR_LinkClicked", null, null);
+                Assert.Contains("frmSearchDCR", ui.Dialogs);
+            }
+            DataTable dtReq = Requests(oTools, iCn);
+            Assert.Equal(3, dtReq.Rows.Count);
+            DataRow drImported = dtReq.Select("REQUEST_ID = " + iCrReq).Single();
+            Assert.Equal("From the CR", drImported["DESC_OF_CHANGE_NEEDED"]);
+            Assert.Equal("CR reason", drImported["REASON_FOR_CHANGE"]);
+            Assert.Equal(0, Convert.ToInt32(drImported["REQUEST_STATUS"]));
+            Assert.Equal(iDoc, Convert.ToInt32(drImported["OBJECT_ID"]));
+
+            // all requests of the object accepted; submitted into the approver's workflow team
+            SelectObject(oFrm);
+            using (new ByName()) Call(oFrm, "mnuAcceptAll_Click");
+            Assert.Equal(0L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND REQUEST_STATUS <> 1", iCn)));
+            int iTeam = NewTeam(oTools, oApprover.LoginName);
+            ByName uiSubmit = Submit(oFrm, iTeam);
+            oFrm.Close();
+            Assert.Contains("frmAssignWF", uiSubmit.Dialogs);
+            Assert.Equal((int)Shared.Enumerators.ChangeManagement.EDCN_STATUS.SUBMITTED, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));
+            Assert.Equal(iTeam, Convert.ToInt32(oTools.DbScalar("SELECT WF_TEAM_ID FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN' AND STATUS = 0", iCn)));
+
+            // the approver approves it from the workspace
+            oFrm = OpenFromWorkspace(oApprover, iCn);
+            using (var ui = new ByName())
+            {
+                Call(oFrm, "nbiApprove_LinkClicked", null, null);
+                oFrm.Close();
+                DataRow drMst = Mst(oTools, iCn);
+                Assert.True(2 == Convert.ToInt32(drMst["STATUS"]), string.Join("|", ui.Messages));
+                Assert.Equal(oApprover.LoginName, drMst["APPROVED_BY"]);
+            }
+            Assert.Equal(3L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND REQUEST_STATUS = 1", iCn)));
+            Assert.Equal(1L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn)));
+        }
+    }
+}
