@@ -190,7 +190,8 @@ namespace ChangeManagement.Tests
             ByName uiSubmit = Submit(oFrm, iTeam);
             oFrm.Close();
             Assert.Contains("frmAssignWF", uiSubmit.Dialogs);
-            Assert.Equal((int)Shared.Enumerators.ChangeManagement.EDCN_STATUS.SUBMITTED, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));
+            Assert.Equal(1, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));   // in progress (its workflow)
+            Assert.Equal(oTools.LoginName, Mst(oTools, iCn)["SUBMITTED_BY"]);
             Assert.Equal(iTeam, Convert.ToInt32(oTools.DbScalar("SELECT WF_TEAM_ID FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN' AND STATUS = 0", iCn)));
 
             // the approver approves it from the workspace
@@ -205,6 +206,24 @@ namespace ChangeManagement.Tests
             }
             Assert.Equal(3L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND REQUEST_STATUS = 1", iCn)));
             Assert.Equal(1L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn)));
+            Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)));   // workflow completed
+        }
+            // Job 89 (reject): the workflow's user rejects the submitted CN from the workspace; the CN is rejected, its workflow ends.
+        [Fact]
+        public void RejectSubmittedCn()
+        {
+            Shared.Tools oTools = NewUser(), oApprover = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Submit(oFrm, NewTeam(oTools, oApprover.LoginName));
+            oFrm.Close();
+            oFrm = OpenFromWorkspace(oApprover, iCn);
+            using (var ui = new ByName())
+            {
+                Call(oFrm, "nbiReject_LinkClicked", null, null);
+                oFrm.Close();
+                Assert.True(3 == Convert.ToInt32(Mst(oTools, iCn)["STATUS"]), string.Join("|", ui.Messages));
+            }
+            Assert.NotEqual(0, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)));
         }
     }
 }
