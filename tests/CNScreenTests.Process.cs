@@ -107,14 +107,17 @@ namespace ChangeManagement.Tests
             return iCr;
         }
 
-        // A workflow team of one approving stage whose resource is the user; returns the team.
-        static int NewTeam(Shared.Tools oTools, string sLogin)
+        // A workflow team with a stage for each user (the last one approves); returns the team.
+        static int NewTeam(Shared.Tools oTools, params string[] aLogins)
         {
             int iTeam = Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID"), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
             oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
             oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, 1, 'Approve', 1, 1)", iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, 1, @p1, 1)", iTeam, sLogin);
+            for (int i = 1; i <= aLogins.Length; i++)
+            {
+                oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, @p1, @p2, 1, 1)", iTeam, i, "Stage" + i);
+                oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, @p1, @p2, 1)", iTeam, i, aLogins[i - 1]);
+            }
             return iTeam;
         }
 
@@ -140,6 +143,28 @@ namespace ChangeManagement.Tests
             frmDCN oFrm = new frmDCN(ref oTools, iCn);
             oFrm.WorkFlowData = dsWf;
             return Open(oFrm);
+        }
+
+        // In the workflow window: ticks the user (if any), then presses the button.
+        static void WorkflowWindow(Form oForm, string sButton, string sTick)
+        {
+            oForm.BeginInvoke(new Action(() =>
+            {
+                if (sTick != null)
+                {
+                    CheckedListBox clbTo = Descendants(oForm).OfType<CheckedListBox>().First();
+                    clbTo.SetItemChecked(clbTo.Items.IndexOf(sTick), true);
+                }
+                Descendants(oForm).OfType<Button>().First(b => b.Name == sButton).PerformClick();
+                if (oForm.Visible) oForm.Close();
+            }));
+        }
+
+        // Whom the CN's workflow waits for.
+        static string Pending(Shared.Tools oTools, int iCn)
+        {
+            return Convert.ToString(oTools.DbScalar("SELECT STRING_AGG(H.SENT_TO || '@' || H.SENT_TO_STAGE_ID, ',') FROM WF_RUN_ROUTING_HISTORY H JOIN WF_RUN R ON R.RUN_ID = H.RUN_ID " +
+                "WHERE R.OBJECT_ID = @p0 AND R.OBJECT_TYPE = 'DCN' AND R.STATUS = 0 AND H.STATUS = 0 AND H.ROUTE_STATUS = 0", iCn));
         }
 
         static DataRow Mst(Shared.Tools oTools, int iCn) { return Db.Rows(oTools, "SELECT * FROM DCN_MST WHERE DCN_ID = @p0", iCn).Rows[0]; }
@@ -224,6 +249,43 @@ namespace ChangeManagement.Tests
                 Assert.True(3 == Convert.ToInt32(Mst(oTools, iCn)["STATUS"]), string.Join("|", ui.Messages));
             }
             Assert.NotEqual(0, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)));
+        }
+            // Job 90: the submitter views the workflow; the first stage's user sends the CN on, the second stage's user
+        // forwards it back to him, and he closes the route (before the last stage, whose last user approves or rejects).
+        [Fact]
+        public void WorkflowViewSendForwardClose()
+        {
+            Shared.Tools oTools = NewUser(), oFirst = NewUser(), oSecond = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Submit(oFrm, NewTeam(oTools, oFirst.LoginName, oSecond.LoginName, oTools.LoginName));
+            using (var ui = new ByName())
+            {
+                Call(oFrm, "nbiWF_LinkClicked", null, null);
+                oFrm.Close();
+                Assert.Contains("frmWorkflowView", ui.Dialogs);
+            }
+            Assert.Equal(oFirst.LoginName + "@1", Pending(oTools, iCn));
+
+            oFrm = OpenFromWorkspace(oFirst, iCn);
+            using (new ByName().On("frmWorkflowView", f => WorkflowWindow(f, "btnSend", null))) Call(oFrm, "nbiSend_LinkClicked", null, null);
+            oFrm.Close();
+            Assert.Equal(oSecond.LoginName + "@2", Pending(oTools, iCn));
+
+            oFrm = OpenFromWorkspace(oSecond, iCn);
+            using (var ui = new ByName().On("frmWorkflowView", f => WorkflowWindow(f, "btnForward", oFirst.LoginName)))
+            {
+                Call(oFrm, "nbiForward_LinkClicked", null, null);
+                oFrm.Close();
+                Assert.True(oFirst.LoginName + "@2" == Pending(oTools, iCn), string.Join("|", ui.Dialogs.Concat(ui.Messages)));
+            }
+
+            oFrm = OpenFromWorkspace(oFirst, iCn);
+            using (var ui = new ByName())
+            {
+                Call(oFrm, "nbiWfClose_LinkClicked", null, null);
+                oFrm.Close();
+                Assert.True(1 == Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)), string.Join("|", ui.Messages));
+            }
         }
     }
 }
