@@ -167,6 +167,44 @@ namespace ChangeManagement.Tests
                 "WHERE R.OBJECT_ID = @p0 AND R.OBJECT_TYPE = 'DCN' AND R.STATUS = 0 AND H.STATUS = 0 AND H.ROUTE_STATUS = 0", iCn));
         }
 
+        // The stand-ins' file vault (CM_VAULT_FOLDER, else <temp>/cm_vault): a document's file is <id>_<rev><ext>, an association's asso_<id><ext>.
+        static string Vault(string sFile)
+        {
+            string sVault = Environment.GetEnvironmentVariable("CM_VAULT_FOLDER");
+            if (string.IsNullOrEmpty(sVault)) sVault = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cm_vault");
+            System.IO.Directory.CreateDirectory(sVault);
+            return System.IO.Path.Combine(sVault, sFile);
+        }
+
+        // A CN template: a template document with its file in the vault; returns the document.
+        static int NewTemplate(Shared.Tools oTools, string sText)
+        {
+            int iTmpl = Db.NextId(oTools, "DOC_INFO", "IDOC_ID"), iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, '.txt', @p1)", iFile, "cntemplate" + iTmpl + ".txt");
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, FILE_ID, DOC_TYPE) VALUES (@p0, @p1, 'CN template', 1, 0, @p2, 1)", iTmpl, "T" + iTmpl, iFile);
+            System.IO.File.WriteAllText(Vault(iTmpl + "_0.txt"), sText);
+            return iTmpl;
+        }
+
+        // The CN's attachment (DCN_OBJECTS.ASSO_OBJECT_ID) and the text of its file in the vault.
+        static int Attachment(Shared.Tools oTools, int iCn, out string rsText)
+        {
+            object o = oTools.DbScalar("SELECT MAX(ASSO_OBJECT_ID) FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn);
+            int iAsso = o == null || o == DBNull.Value ? -1 : Convert.ToInt32(o);
+            rsText = iAsso < 0 ? null : System.IO.File.ReadAllText(Vault("asso_" + iAsso + ".txt"));
+            return iAsso;
+        }
+
+        // In the file dialog: the file, then Open.
+        static void OpenFile(Form oForm, string sFile)
+        {
+            oForm.BeginInvoke(new Action(() =>
+            {
+                Descendants(oForm).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sFile;
+                Descendants(oForm).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+            }));
+        }
+
         static DataRow Mst(Shared.Tools oTools, int iCn) { return Db.Rows(oTools, "SELECT * FROM DCN_MST WHERE DCN_ID = @p0", iCn).Rows[0]; }
         #endregion
 
@@ -286,6 +324,34 @@ namespace ChangeManagement.Tests
                 oFrm.Close();
                 Assert.True(1 == Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)), string.Join("|", ui.Messages));
             }
+        }
+            // Job 86: the CN template is copied to the CN's object as its attachment; then a file of the user's is attached.
+        [Fact]
+        public void AttachTemplateThenFileToCn()
+        {
+            Shared.Tools oTools = NewUser();
+            int iTmpl = NewTemplate(oTools, "template text");
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            SelectObject(oFrm);
+            using (var ui = new ByName().On("PickListDialog", f => PickRow(f, "IDOC_ID", iTmpl)))
+                Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNDocGetDCNTemplate"), EventArgs.Empty);
+            int iAsso = Attachment(oTools, iCn, out string sText);
+            Assert.Equal("template text", sText);
+            DataRow drAsso = Db.Rows(oTools, "SELECT * FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAsso).Rows[0];
+            Assert.Equal(iCn, Convert.ToInt32(drAsso["LINK_OBJECT_ID"]));
+            Assert.Equal(iDoc, Convert.ToInt32(drAsso["LINK_OBJECT_VER_NO"]));
+
+            string sFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cnattach" + iCn + ".txt");
+            System.IO.File.WriteAllText(sFile, "my change note");
+            SelectObject(oFrm);
+            using (var ui = new ByName().On("DialogForm", f => OpenFile(f, sFile)))
+            {
+                Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNDocAttachDCN"), EventArgs.Empty);
+                oFrm.Close();
+                Assert.True(Attachment(oTools, iCn, out sText) > iAsso, string.Join("|", ui.Dialogs.Concat(ui.Messages)));
+            }
+            Assert.Equal("my change note", sText);
+            System.IO.File.Delete(sFile);
         }
     }
 }

@@ -477,7 +477,7 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDCN_REQ_OBJECT_TYPE
     {
-        Change_Note = 0,
+        Change_Note = 18,   // a CN as the object files link to (Nucleus_Objects.DYNAMIC_CHANGE_REQUEST, as frmDCN attaches them)
         Document = 1,
     }
     public enum EDCN_STATUS

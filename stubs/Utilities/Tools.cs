@@ -134,7 +134,7 @@ namespace Utilities
         {
             try
             {
-                oDsDCNReqDoc = Db7.Ds(Db7.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY FROM DOC_INFO_ASSO A LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID " +
+                oDsDCNReqDoc = Db7.Ds(Db7.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY, FI.COUT_ON FROM DOC_INFO_ASSO A LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID " +
                     "WHERE A.LINK_OBJECT_TYPE = @p0 AND A.LINK_OBJECT_ID = @p1 AND (@p2 < 0 OR A.LINK_OBJECT_INT_REV_NO = @p2) ORDER BY A.DOC_ID_ASSO", iLinkType, iObjectId, iRevNo));
                 return 1;
             }
@@ -155,10 +155,16 @@ namespace Utilities
                 int iFileId = U7.N(oTools, "SELECT COALESCE(MAX(FILE_ID), 0) + 1 FROM FILE_INDEX");
                 int iAssoId = U7.N(oTools, "SELECT COALESCE(MAX(DOC_ID_ASSO), 0) + 1 FROM DOC_INFO_ASSO");
                 oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, @p1, @p2)", iFileId, Path.GetExtension(sFile), Path.GetFileName(sFile));
-                oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE) VALUES (@p0, @p1, @p2, @p3, @p4)",
-                    iAssoId, iFileId, iLinkObjId, IsMarkUpForCr == 1 && iObjRevNo > 0 ? iObjRevNo : iLinkObjVerNo, IsMarkUpForCr); // a CR request attachment: the request id
+                // the link: as the caller's row names it (the CN's attachment), else by the properties (a CR request attachment: the request id)
+                DataRow drLink = oDocDs != null && oDocDs.Tables.Count > 0 && oDocDs.Tables[0].Rows.Count > 0 ? oDocDs.Tables[0].Rows[0] : null;
+                if (drLink != null)
+                    oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE, ASSOCIATION_TYPE, LINK_OBJECT_VER_NO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                        iAssoId, iFileId, Db7.I(drLink["LINK_OBJECT_ID"]), Db7.I(drLink["LINK_OBJECT_INT_REV_NO"]), Db7.I(drLink["LINK_OBJECT_TYPE"]), Db7.I(drLink["ASSOCIATION_TYPE"]), Db7.I(drLink["LINK_OBJECT_VER_NO"]));
+                else
+                    oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                        iAssoId, iFileId, iLinkObjId, IsMarkUpForCr == 1 && iObjRevNo > 0 ? iObjRevNo : iLinkObjVerNo, IsMarkUpForCr);
                 File.Copy(sFile, AssoFile(iAssoId, Path.GetExtension(sFile)), true);
-                oDocDs = Db7.Ds(Db7.Q(oTools, "SELECT * FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAssoId));
+                oDocDs = Db7.Ds(Db7.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY, FI.COUT_ON FROM DOC_INFO_ASSO A JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAssoId));
                 return 1;
             }
             catch (Exception ex) { return U7.Log(oTools, ex, "Add_Associated", "DocumentTools", ref sErr); }
@@ -184,7 +190,7 @@ namespace Utilities
                 if (dr == null) return U7.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
                 if (dr["COUT_BY"].ToString().Trim().Length > 0) return U7.Fail(ref sErr, dr["COUT_BY"].ToString());
                 File.Copy(AssoPath(dr), WorkPath(dr), true);
-                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = @p1 WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]), oTools.LoginName);
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = @p1, COUT_ON = LOCALTIMESTAMP WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]), oTools.LoginName);
                 sOutTime = DateTime.Now.ToString("s");
                 return 1;
             }
@@ -198,7 +204,7 @@ namespace Utilities
                 if (dr == null) return U7.Fail(ref sErrorString, "DOC_INFO_ASSO " + iAssociatedDocId);
                 if (!File.Exists(WorkPath(dr))) return U7.Fail(ref sErrorString, WorkPath(dr));
                 File.Copy(WorkPath(dr), AssoPath(dr), true); File.Delete(WorkPath(dr));
-                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]));
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL, COUT_ON = NULL WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]));
                 sModifiedDate = DateTime.Now.ToString("s");
                 return 1;
             }
@@ -218,7 +224,7 @@ namespace Utilities
                 DataRow dr = Asso(iAssociatedDocId);
                 if (dr == null) return U7.Fail(ref sErrorString, "DOC_INFO_ASSO " + iAssociatedDocId);
                 if (File.Exists(WorkPath(dr))) File.Delete(WorkPath(dr));
-                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]));
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL, COUT_ON = NULL WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]));
                 return 1;
             }
             catch (Exception ex) { return U7.Log(oTools, ex, "UndoCheckout_Assoicated", "DocumentTools", ref sErrorString); }
