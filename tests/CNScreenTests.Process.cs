@@ -195,6 +195,24 @@ namespace ChangeManagement.Tests
             return iAsso;
         }
 
+        // An attachment of the CN (a file of the vault linked to the CN as its attach writes it); returns the association.
+        static int NewCnAttachment(Shared.Tools oTools, int iCn, int iDoc, string sText)
+        {
+            int iAsso = Db.NextId(oTools, "DOC_INFO_ASSO", "DOC_ID_ASSO"), iFile = Db.NextId(oTools, "FILE_INDEX", "FILE_ID");
+            oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, '.txt', @p1)", iFile, "cnnote" + iAsso + ".txt");
+            oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE, ASSOCIATION_TYPE, LINK_OBJECT_VER_NO) VALUES (@p0, @p1, @p2, -1, @p3, 0, @p4)",
+                iAsso, iFile, iCn, (int)Shared.NucleusEnumerators.Nucleus_Objects.DYNAMIC_CHANGE_REQUEST, iDoc);
+            oTools.DbExecute("UPDATE DCN_OBJECTS SET ASSO_OBJECT_ID = @p1 WHERE DCN_ID = @p0", iCn, iAsso);
+            System.IO.File.WriteAllText(Vault("asso_" + iAsso + ".txt"), sText);
+            return iAsso;
+        }
+
+        // The user's work folder of the stand-ins (copies out, check-outs).
+        static string WorkFile(Shared.Tools oTools, string sFile)
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cm_work", oTools.LoginName, sFile);
+        }
+
         // In the file dialog: the file, then Open.
         static void OpenFile(Form oForm, string sFile)
         {
@@ -352,6 +370,41 @@ namespace ChangeManagement.Tests
             }
             Assert.Equal("my change note", sText);
             System.IO.File.Delete(sFile);
+        }
+            // Job 87: the CN's attachment is viewed, copied out, checked out, changed and checked in, then deleted.
+        [Fact]
+        public void WorkWithTheCnAttachment()
+        {
+            Shared.Tools oTools = NewUser();
+            NewCn(oTools, out int iCn, out int iDoc).Close();
+            int iAsso = NewCnAttachment(oTools, iCn, iDoc, "note v1");
+            frmDCN oFrm = Open(new frmDCN(ref oTools, iCn));
+            var xtlDoc = Get<DevExpress.XtraTreeList.TreeList>(oFrm, "xtlDcnDoc");
+            using (var ui = new ByName())
+            {
+                Call(oFrm, "mnuDCNDocViewDCN_Click");
+                Assert.Contains("Viewer", ui.Dialogs);
+
+                Call(oFrm, "mnuDCNDocCopyOutDCN_Click");
+                Assert.Equal("note v1", System.IO.File.ReadAllText(WorkFile(oTools, "cnnote" + iAsso + ".txt")));
+                Assert.Empty(ui.Messages);
+
+                Call(oFrm, "mnuDCNDocCheckOutDCN_Click");
+                Assert.Equal(oTools.LoginName, oTools.DbScalar("SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO_ASSO A ON A.FILE_ID = FI.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAsso));
+                System.IO.File.WriteAllText(WorkFile(oTools, "asso_" + iAsso + ".txt"), "note v2");
+                xtlDoc.FocusedNode = null;   // the user clicks the attachment
+                xtlDoc.FocusedNode = xtlDoc.Nodes[0];
+                Call(oFrm, "mnuDCNDocCheckInDCN_Click");
+                Assert.Equal("note v2", System.IO.File.ReadAllText(Vault("asso_" + iAsso + ".txt")));
+                Assert.Equal(DBNull.Value, oTools.DbScalar("SELECT FI.COUT_BY FROM FILE_INDEX FI JOIN DOC_INFO_ASSO A ON A.FILE_ID = FI.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAsso));
+
+                Call(oFrm, "mnuDCNDocDeleteDCN_Click");
+                oFrm.Close();
+                Assert.True(Attachment(oTools, iCn, out string sText) < 0, string.Join("|", ui.Messages));
+            }
+            Assert.Equal(0L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAsso)));
+            System.IO.File.SetAttributes(WorkFile(oTools, "cnnote" + iAsso + ".txt"), System.IO.FileAttributes.Normal);
+            System.IO.File.Delete(WorkFile(oTools, "cnnote" + iAsso + ".txt"));
         }
     }
 }

@@ -432,7 +432,7 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDCNMNGRIGHT
     {
-        VIEW = 0,
+        VIEW = 1,   // frmDCN.GetDCNManageRight's answer when the user has the right
     }
     public enum EDCN_DTLS
     {

@@ -259,7 +259,6 @@ namespace Utilities
             string sTarget = "";
             int iRet = Copy_Associated(iAssociatedDocId, 1, ref sTarget);
             if (iRet == 1 && iReadOnly == 1) File.SetAttributes(sTarget, FileAttributes.ReadOnly);
-            if (iRet == 1) sErr = sTarget;
             return iRet;
         }
         // The file of FILE_ID (a document's revision file, an association's file, else file_<id>) copied to the given path.
