@@ -110,7 +110,8 @@ namespace ChangeManagement.Tests
         // A workflow team with a stage for each user (the last one approves); returns the team.
         static int NewTeam(Shared.Tools oTools, params string[] aLogins)
         {
-            int iTeam = Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID"), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
+            // team 1 is the manual (unguided) routing
+            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
             oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
             oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
             for (int i = 1; i <= aLogins.Length; i++)
