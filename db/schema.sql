@@ -490,7 +490,8 @@ CREATE TABLE DOC_INFO_ASSO (
     FILE_ID integer,
     LINK_OBJECT_ID integer,
     LINK_OBJECT_INT_REV_NO integer,
-    LINK_OBJECT_TYPE integer
+    LINK_OBJECT_TYPE integer,
+    LINK_OBJECT_VER_NO integer
 );
 CREATE TABLE DOC_INFO_REV (
     DOC_DESCRIPTION varchar,

@@ -32,8 +32,6 @@ CREATE TABLE IF NOT EXISTS CR_NARRATION_MSTR (NARRATION_ID integer PRIMARY KEY, 
 ALTER TABLE DOC_INFO ADD COLUMN IF NOT EXISTS DOC_TYPE integer DEFAULT 0;          -- 1 = template (Enumerators.DocumentType)
 ALTER TABLE FILE_INDEX ADD COLUMN IF NOT EXISTS ORIGINAL_F_NAME varchar;
 ALTER TABLE FILE_INDEX ADD COLUMN IF NOT EXISTS COUT_ON timestamp;                -- check-out time (the CN's attachment list shows it)
--- the kind of an association and the object it is for, as the CN's attachment names them (frmDCN GetDCNTemplate/Attach)
-ALTER TABLE DOC_INFO_ASSO ADD COLUMN IF NOT EXISTS ASSOCIATION_TYPE integer, ADD COLUMN IF NOT EXISTS LINK_OBJECT_VER_NO integer;
 ALTER TABLE TRANSMITTAL_MST ADD COLUMN IF NOT EXISTS RELEASED smallint DEFAULT 0;
 
 -- Workspace read status, personal folders, task progress (Utilities.DocumentTools, WBSPublicTools).

@@ -175,7 +175,8 @@ namespace ChangeManagement.Tests
             Assert.Equal("MOM" + iMom, sShown);
         }
 
-        // Job 62: "more details" shows the CR's custom properties; the value entered there goes into the header rows.
+        // Jobs 62, 63: "more details" shows the CR's custom properties; the value entered there goes into the header rows
+        // and is saved with the header.
         [Fact]
         public void CustomPropertiesMoreDetails()
         {
@@ -206,10 +207,16 @@ namespace ChangeManagement.Tests
                 }))))
                     Click(oFrm, "btnMoreDetials_Click");
                 sValue = Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("IS_CUSTOM = '1' AND FIELD_NAME = '" + sName + "'")[0]["VALUE"].ToString();
+                int iCat = Db.NextId(oTools, "CR_CATEGORY_MSTR", "CATEGORY_ID");
+                oTools.DbExecute("INSERT INTO CR_CATEGORY_MSTR (CATEGORY_ID, CATEGORY_DESCR) VALUES (@p0, @p1)", iCat, "Cat" + iCat);
+                DataRow oCat = Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("FIELD_NAME = 'CATEGORY_DESCR'")[0];
+                oCat["VALUE"] = "Cat" + iCat; oCat["KEY_FIELD"] = iCat;
+                using (new Answers()) Click(oFrm, "btnSave_Click");
                 oFrm.Close();
             }
             finally { oTools.DbExecute("DELETE FROM CUSTOM_OBJ_TYPE_CLASS_LINK WHERE CLASS_ID = @p0", iChar); }   // other CRs keep no such property
             Assert.Equal("Steel", sValue);
+            Assert.Equal("Steel", Scalar(oTools, "SELECT CHAR_VALUE FROM CUSTOM_CHAR_VALUES WHERE CHAR_ID = @p0 AND OBJECT_ID = @p1", iChar, iCr));
         }
 
         // Job 64: the admin configures the object menu: the screen keeps a menu of the user (FORM_MENU_MSTR) and opens
