@@ -88,9 +88,9 @@ namespace ChangeManagement
         private void ClearScreen()
         {
             ClearAllTextBoxes();
-            ClearDocumentList();
+            InitializeDocList();
             xgdDCN.DataSource = null;
-            oDsDcnDoc = oDsDcnRequests = null;
+            oDsDcnRequests = null;
             iDcnId = iAssociatedDocId = -1;
             eDcnStatus = Enumerators.ChangeManagement.EDCN_STATUS.NULL;
             txtDCNRemarks.Text = sEmptyString;

@@ -102,9 +102,10 @@ namespace PartMaster
         private frmPartSearch(Shared.Tools oTools, string sCriteria, bool bMulti)
         {
             Text = "Part Search"; Size = new Size(760, 440); StartPosition = FormStartPosition.CenterParent;
-            // The part's details as CPartMaster.GetPartDetails gives them; the criteria names the table PART_MASTER.
-            DataTable dt = H8.Q(oTools, "SELECT part_master.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name FROM part_master LEFT JOIN uom_mstr UM ON UM.uom_code=part_master.uom_code " +
+            // The part's details as CPartMaster.GetPartDetails gives them, with the user revision (frmDCN.NewCN reads USER_REV_NO); the criteria names the table PART_MASTER.
+            DataTable dt = H8.Q(oTools, "SELECT part_master.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name, RS.external_rev_no AS user_rev_no FROM part_master LEFT JOIN uom_mstr UM ON UM.uom_code=part_master.uom_code " +
                 "LEFT JOIN shape_master SM ON SM.shape_id=part_master.shape_id LEFT JOIN source_master SRC ON SRC.source_id=part_master.source_id" +
+                " LEFT JOIN rev_series_dtl_mstr RS ON RS.rev_series_id=part_master.rev_series_id AND RS.internal_rev_no=part_master.int_rev_no" +
                 (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY part_master.part_no");
             PickForm.Build(this, dt, bMulti, false, g);
             FormClosing += (s, e) =>

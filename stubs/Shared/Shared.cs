@@ -602,11 +602,12 @@ namespace Shared.Enumerators.ChangeManagement
         ALREADY_UNDER_CR = 2,
         AUTHORISED = 3,
         CANCELLED = 4,
-        CANNOT_CREATE_NEW_REVISION = 32,
+        CANNOT_CREATE_NEW_REVISION = CANCELLED,     // frmDCN.NewCN reads under these three names what CanHaveChangeNoteFor* return
+        CREATENEWREVISION = OK,                     // (CANCELLED, OK, ALREADY_EXIST), as CNPublicTools.CreateNewDCN reads them
+        ONLYOPENEXIST = ALREADY_EXIST,
         CAN_SIGNOFF = 5,
         CONFIGURED = 6,
         COPIED = 7,
-        CREATENEWREVISION = 33,
         CanAdd = MODIFY_RIGHT_ABSENTLY,     // CanHaveChangeNoteForDocument returns it, frmDCN_Load creates the CN on it
         CompleteApprove = 1,    // DCN_MST.STATUS work in progress (HasWorkInProgressChangeNote)
         DISABLE = 10,
@@ -623,7 +624,6 @@ namespace Shared.Enumerators.ChangeManagement
         NOT_FOUND = 21,
         NO_CR = 0,
         OK = 23,
-        ONLYOPENEXIST = 34,
         PDMDOCUMENT_WITH_NO_TEMPLATE = 24,
         STATUS_CANNOT_APPROVE = 2,
         TECHNICAL_APPROVAL = 26,
