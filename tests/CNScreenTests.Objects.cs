@@ -30,6 +30,70 @@ namespace ChangeManagement.Tests
             oForm.BeginInvoke(oPick);
         }
 
+        // An open CN on a new released document with one pending request, written as the screen writes it; returns its id.
+        static int SeedCn(Shared.Tools oTools, out int riDoc)
+        {
+            riDoc = NewDoc(oTools);
+            int iCn = Db.NextId(oTools, "DCN_MST", "DCN_ID"), iReq = Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID");
+            oTools.DbExecute("INSERT INTO DCN_MST (DCN_ID, DCN_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, 0)", iCn, "CN-" + iCn, oTools.LoginName);
+            oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 0, 0)", iCn, riDoc);
+            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
+                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Seeded change', 0, 0, 0)", iCn, iReq, riDoc, oTools.LoginName);
+            return iCn;
+        }
+
+        // The CN screen of a user whose caches (the recent list) are in a folder of the test's own.
+        static frmDCN OpenBlank(Shared.Tools oTools)
+        {
+            oTools.LocalUserAppDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cn1-" + oTools.LoginName);
+            using (new Ui()) return Open(new frmDCN(ref oTools));   // its own New (object type) is cancelled
+        }
+
+        // As CChangeManagement.InvokeDCN(iDcnId): the screen on an existing CN.
+        static frmDCN OpenCn(Shared.Tools oTools, int iCn)
+        {
+            using (new Ui()) return Open(new frmDCN(ref oTools, iCn));
+        }
+
+        // A second document object of the CN with its own request; returns the document's id.
+        static int AddObject(Shared.Tools oTools, int iCn)
+        {
+            int iDoc = NewDoc(oTools), iReq = Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID");
+            oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 0, 0)", iCn, iDoc);
+            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
+                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, iReq, iDoc, oTools.LoginName);
+            return iDoc;
+        }
+
+        // The user selects the object row of the CN's objects pane.
+        static void SelectObject(frmDCN oFrm, int iObjectId)
+        {
+            var gvMain = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            for (int i = 0; i < gvMain.RowCount; i++)
+                if (Convert.ToInt32(gvMain.GetDataRow(i)["OBJECT_ID"]) == iObjectId)
+                {
+                    gvMain.ClearSelection();
+                    gvMain.FocusedRowHandle = i;
+                    gvMain.SelectRow(i);
+                    Get<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvMain;
+                    return;
+                }
+            throw new Exception("object " + iObjectId + " not on the screen");
+        }
+
+        // A dialog of a type that the tests cannot name (internal to the stand-ins) handed to an action, as Ui.On does.
+        static Ui On(Ui ui, Type tDialog, Action<Form> oAction)
+        {
+            var oActions = (System.Collections.Generic.Dictionary<Type, Action<Form>>)typeof(Ui).GetField("oActions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui);
+            oActions[tDialog] = oAction;
+            return ui;
+        }
+
+        static DataRow Request(Shared.Tools oTools, int iCn, int iObjectId)
+        {
+            return Db.Rows(oTools, "SELECT * FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND OBJECT_ID = @p1", iCn, iObjectId).Rows[0];
+        }
+
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control oParent)
         {
             foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in Descendants(c)) yield return d; }
@@ -47,8 +111,7 @@ namespace ChangeManagement.Tests
             int iSeries = Db.NextId(oTools, "REV_SERIES_DTL_MSTR", "REV_SERIES_ID");
             oTools.DbExecute("INSERT INTO REV_SERIES_DTL_MSTR (REV_SERIES_ID, INTERNAL_REV_NO, EXTERNAL_REV_NO) VALUES (@p0, 0, 'A')", iSeries);
             oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO, REV_SERIES_ID) VALUES (@p0, @p1, 'Shaft', 1, 1, 1, 0, @p2)", iPart, "P" + iPart, iSeries);
-            frmDCN oFrm;
-            using (new Ui()) oFrm = Open(new frmDCN(ref oTools));   // a blank screen: its own New is cancelled
+            frmDCN oFrm = OpenBlank(oTools);
             using (var ui = new Ui().On<frmCRObjectType>(f => { f.rbPart.Checked = true; f.BeginInvoke((Action)(() => f.btnOK.PerformClick())); })
                                     .On<PartMaster.frmPartSearch>(f => PickRow(f, "PART_ID", iPart))
                                     .On<frmDCNreq>(f => FillRequest(f, "Part change")))
@@ -61,6 +124,202 @@ namespace ChangeManagement.Tests
             Assert.Equal(0, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM DCN_MST WHERE DCN_ID = @p0", iCn)));
             Assert.Equal(1, Db.Rows(oTools, "SELECT * FROM DCN_OBJECTS WHERE DCN_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 2", iCn, iPart).Rows.Count);
             Assert.Equal("Part change", Requests(oTools, iCn).Rows[0]["DESC_OF_CHANGE_NEEDED"]);
+        }
+    
+        // Job 77: Open (the toolbar button and the select button) picks a CN and shows it; each opened CN goes to the
+        // Open button's recent list, whose item shows its CN again.
+        [Fact]
+        public void OpenCN_ShowsThePickedCNAndKeepsTheRecentList()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCnA = SeedCn(oTools, out int iDocA), iCnB = SeedCn(oTools, out int iDocB);
+            frmDCN oFrm = OpenBlank(oTools);
+            using (new Ui().On<Shared.PickListDialog>(f => PickRow(f, "DCN_ID", iCnA))) Call(oFrm, "btnOpen_ButtonClick");
+            Assert.Equal(iCnA, Get<int>(oFrm, "iDcnId"));
+            Assert.Equal("CN-" + iCnA, Get<TextBox>(oFrm, "txtDCNRefNo").Text);
+            using (new Ui().On<Shared.PickListDialog>(f => PickRow(f, "DCN_ID", iCnB))) Call(oFrm, "btnSelDCN_Click");
+            Assert.Equal("CN-" + iCnB, Get<TextBox>(oFrm, "txtDCNRefNo").Text);
+
+            var oRecent = Get<ToolStripSplitButton>(oFrm, "btnOpen").DropDownItems.Cast<ToolStripItem>().ToList();
+            Assert.Equal(new[] { "CN-" + iCnA, "CN-" + iCnB }, oRecent.Select(i => i.Text).OrderBy(t => t).ToArray());
+            oRecent.First(i => i.Text == "CN-" + iCnA).PerformClick();
+            Assert.Equal(iCnA, Get<int>(oFrm, "iDcnId"));
+            Assert.Equal("CN-" + iCnA, Get<TextBox>(oFrm, "txtDCNRefNo").Text);
+            oFrm.Close();
+            Assert.Equal(2, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM RECENT_ITEMS WHERE LOGIN_NAME = @p0 AND OBJECT_ID IN (@p1, @p2)", oTools.LoginName, iCnA, iCnB)));
+        }
+
+        // Job 79: View shows the selected request in the request dialog, read-only and without Save; nothing is written.
+        [Fact]
+        public void ViewRequest_ShowsTheRequestReadOnly()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            frmDCN oFrm = OpenCn(oTools, iCn);
+            SelectRequest(oFrm);
+            string sShown = null;
+            bool bReadOnly = false, bCanSave = true;
+            using (var ui = new Ui().On<frmDCNreq>(f =>
+            {
+                sShown = f.txtChange.Text;
+                bReadOnly = f.txtChange.ReadOnly;
+                bCanSave = Field<Button>(f, "btnSave").Enabled;
+                f.BeginInvoke((Action)(() => Field<Button>(f, "btnExit").PerformClick()));
+            }))
+            {
+                Call(oFrm, "mnuDCNViewRequest_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNViewRequest"), EventArgs.Empty);
+                Assert.Contains("frmDCNreq", ui.Dialogs);
+            }
+            oFrm.Close();
+            Assert.Equal("Seeded change", sShown);
+            Assert.True(bReadOnly);
+            Assert.False(bCanSave);
+            DataRow drReq = Request(oTools, iCn, iDoc);
+            Assert.Equal("Seeded change", drReq["DESC_OF_CHANGE_NEEDED"]);
+            Assert.Equal(DBNull.Value, drReq["LAST_EDITED_BY"]);
+        }
+
+        // Job 81: accepting the selected request of a released document (confirmed) marks it accepted by the user.
+        [Fact]
+        public void AcceptRequest_MarksItAccepted()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            frmDCN oFrm = OpenCn(oTools, iCn);
+            SelectRequest(oFrm);
+            using (var ui = new Ui())
+            {
+                Call(oFrm, "mnuDCNAcceptRequest_Click");
+                Assert.Equal(2, ui.Messages.Count);   // the confirmation, then "Request accepted."
+            }
+            oFrm.Close();
+            DataRow drReq = Request(oTools, iCn, iDoc);
+            Assert.Equal(1, Convert.ToInt32(drReq["REQUEST_STATUS"]));
+            Assert.Equal(oTools.LoginName, drReq["ACCEPTED_BY"]);
+            Assert.NotEqual(DBNull.Value, drReq["ACCEPTED_ON"]);
+        }
+
+        // Job 84: in edit mode, removing the selected one of two objects deletes it and its requests; the other stays.
+        [Fact]
+        public void RemoveObject_DeletesItAndItsRequests()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            int iDoc2 = AddObject(oTools, iCn);
+            frmDCN oFrm = OpenCn(oTools, iCn);
+            Call(oFrm, "btnEdit_Click");
+            SelectObject(oFrm, iDoc2);
+            using (var ui = new Ui())
+            {
+                Call(oFrm, "mnuDeleteDoc_Click");
+                Assert.Equal(new[] { "Item(s) deleted successfully." }, ui.Messages.ToArray());
+            }
+            oFrm.Close();
+            Assert.Equal(new[] { iDoc }, Db.Rows(oTools, "SELECT OBJECT_ID FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray());
+            Assert.Equal(new[] { iDoc }, Requests(oTools, iCn).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["OBJECT_ID"])).ToArray());
+        }
+
+        // Job 85: the object menu's Properties and the screen's document-details link show the document's details.
+        [Fact]
+        public void ObjectProperties_ShowTheDocumentDetails()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            frmDCN oFrm;
+            using (var ui = new Ui())   // as the host opens the CN of a document
+            {
+                oFrm = Open(new frmDCN(ref oTools, Shared.Enumerators.ChangeManagement.EDCN_ORIGINS.FROM_DOC, iDoc, -1));
+                Assert.True(iCn == Get<int>(oFrm, "iDcnId"), string.Join("|", ui.Dialogs.Concat(ui.Messages)));
+            }
+            SelectObject(oFrm, iDoc);
+            using (var ui = new Ui())
+            {
+                Call(oFrm, "mnuDocSheetsProperties_Click");
+                Call(oFrm, "lnklblViewDocProperties_LinkClicked", null, null);
+                oFrm.Close();
+                Assert.Equal(new[] { "frmDocDetails", "frmDocDetails" }, ui.Dialogs.ToArray());
+                Assert.Empty(ui.Messages);
+            }
+        }
+
+        // Job 92: the minutes of meeting of the CN's CR, the legend, and sending the CN to a personal folder.
+        [Fact]
+        public void MomLegendsAndPersonalFolder()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            int iCr = Db.NextId(oTools, "CR_MST", "CR_ID"), iMom = Db.NextId(oTools, "MOM_MASTER", "MOM_ID");
+            int iBrd = Db.NextId(oTools, "CR_BOARD_ROUTING_DETAILS", "CR_BRD_RD_ID"), iFolder = Db.NextId(oTools, "PERSONAL_FOLDERS", "FOLDER_ID");
+            oTools.DbExecute("INSERT INTO CR_MST (CR_ID, CR_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, 0)", iCr, "CR-" + iCr, oTools.LoginName);
+            oTools.DbExecute("UPDATE DCN_MST SET CR_ID = @p0 WHERE DCN_ID = @p1", iCr, iCn);
+            oTools.DbExecute("INSERT INTO MOM_MASTER (MOM_ID, MOM_REF_NO, MEETING_DATE) VALUES (@p0, @p1, LOCALTIMESTAMP)", iMom, "MOM-" + iMom);
+            oTools.DbExecute("INSERT INTO CR_BOARD_ROUTING_DETAILS (CR_BRD_RD_ID, CR_ID, BOARD_CODE, ESCAL_CYCLE, MOM_ID) VALUES (@p0, @p1, 'B1', 1, @p2)", iBrd, iCr, iMom);
+            oTools.DbExecute("INSERT INTO PERSONAL_FOLDERS (FOLDER_ID, FOLDER_NAME, LOGIN_NAME, FOLDER_TYPE) VALUES (@p0, 'Mine', @p1, @p2)", iFolder, oTools.LoginName, (int)WConstants.enumPersonalFolder.CHANGE_MANAGEMENT);
+            frmDCN oFrm = OpenCn(oTools, iCn);
+            string sMoms = null;
+            Type tGrid = typeof(Workflow.cWorkFlow).Assembly.GetType("Workflow.frmGrid");
+            using (var ui = On(new Ui(), tGrid, f =>
+            {
+                sMoms = string.Join("|", Descendants(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                f.BeginInvoke((Action)f.Close);
+            }).On<Utilities.frmPersonalFolderList>(f => PickRow(f, "FOLDER_ID", iFolder)))
+            {
+                Call(oFrm, "tsmViewMOM_Click");
+                Call(oFrm, "nbiLegends_LinkClicked", null, null);
+                Call(oFrm, "tsmSendToPFolder_Click");
+                oFrm.Close();
+                Assert.Equal(new[] { "frmGrid", "frmDCNLegends", "frmPersonalFolderList" }, ui.Dialogs.ToArray());
+            }
+            Assert.Equal("MOM-" + iMom, sMoms);
+            Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM PERSONAL_FOLDER_ITEMS WHERE FOLDER_ID = @p0 AND OBJECT_ID = @p1", iFolder, iCn)));
+        }
+
+        // The harmless mistakes of these jobs give the module's message (or nothing, with nothing selected) and change
+        // no row: accept / properties / remove with nothing selected, accepting on a document not released, accepting
+        // without the approve right on the object, removing the only object, sending to a personal folder with none.
+        [Fact]
+        public void HarmlessMistakes_ChangeNothing()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            frmDCN oFrm = OpenBlank(oTools);   // nothing selected: the menus of a screen with no CN
+            using (var ui = new Ui())
+            {
+                Call(oFrm, "mnuDCNAcceptRequest_Click");
+                Call(oFrm, "mnuDocSheetsProperties_Click");
+                Call(oFrm, "mnuDeleteDoc_Click");
+                oFrm.Close();
+                Assert.Empty(ui.Dialogs.Concat(ui.Messages));
+            }
+            oFrm = OpenCn(oTools, iCn);
+            using (var ui = new Ui())
+            {
+                oTools.DbExecute("UPDATE DOC_INFO SET DOC_STATUS = 0 WHERE IDOC_ID = @p0", iDoc);
+                SelectRequest(oFrm);
+                Call(oFrm, "mnuDCNAcceptRequest_Click");
+                Assert.Equal("Selected object is not in released status. You cannot accept this request.", ui.Messages.Last());
+
+                oTools.DbExecute("UPDATE DOC_INFO SET DOC_STATUS = 1 WHERE IDOC_ID = @p0", iDoc);
+                oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, '*', @p1, 'CHANGE_ORDER_APPROVE', 0)", oTools.LoginName, iDoc);
+                int iBefore = ui.Messages.Count;
+                Call(oFrm, "mnuDCNAcceptRequest_Click");
+                Assert.Equal(iBefore + 1, ui.Messages.Count);   // the host's security message, before any confirmation
+                Assert.Contains("CHANGE_ORDER_APPROVE", ui.Messages.Last());
+
+                Call(oFrm, "btnEdit_Click");
+                SelectObject(oFrm, iDoc);
+                Call(oFrm, "mnuDeleteDoc_Click");
+                Assert.Equal("You cannot delete this object.", ui.Messages.Last());
+
+                Call(oFrm, "nbiSendToPFolder_LinkClicked", null, null);
+                Assert.Equal(WMsg.MsgManager.GetMessage("M_4022"), ui.Messages.Last());
+                oFrm.Close();
+            }
+            DataRow drReq = Request(oTools, iCn, iDoc);
+            Assert.Equal(0, Convert.ToInt32(drReq["REQUEST_STATUS"]));
+            Assert.Equal(DBNull.Value, drReq["ACCEPTED_BY"]);
+            Assert.Equal(1, Db.Rows(oTools, "SELECT * FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn).Rows.Count);
+            Assert.Equal(0, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM PERSONAL_FOLDER_ITEMS WHERE OBJECT_ID = @p0", iCn)));
         }
     }
 }

@@ -477,7 +477,7 @@ namespace Shared.Enumerators.ChangeManagement
     public enum EDCN_REQ_OBJECT_TYPE
     {
         Change_Note = 0,
-        Document = 1,
+        Document = 0,   // DCN_OBJECTS.OBJECT_TYPE of a document (frmDCN.CanHaveChangeNoteForDocument), as CNEnums.DCNObjectTypes.DOCUMENT
     }
     public enum EDCN_STATUS
     {
