@@ -100,32 +100,42 @@ namespace ChangeManagement.Tests
         }
         #endregion
 
-        // Job 75 and issue 10: New asks the object type (frmCRObjectType), the user chooses Part, picks the part and enters
-        // the first request; the CN is made on that part.
-        [Fact]
-        public void NewCN_AsksTheObjectTypeAndCreatesTheCNOnTheChosenPart()
+        // Job 75 and issue 10: New asks the object type (frmCRObjectType); the user chooses Part (or BOM), picks the object
+        // in its picker and enters the first request; the CN is made on that object.
+        [Theory]
+        [InlineData("Part")]
+        [InlineData("BOM")]
+        public void NewCN_AsksTheObjectTypeAndCreatesTheCNOnTheChosenObject(string sType)
         {
             Shared.Tools oTools = NewUser();
-            oTools.IntegratePart = 1;
-            int iPart = Db.NextId(oTools, "PART_MASTER", "PART_ID");
-            int iSeries = Db.NextId(oTools, "REV_SERIES_DTL_MSTR", "REV_SERIES_ID");
+            oTools.IntegratePart = oTools.IntegrateBOM = 1;
+            int iPart = Db.NextId(oTools, "PART_MASTER", "PART_ID"), iBom = Db.NextId(oTools, "BOM_HDR", "BOM_ID");
+            int iSeries = Db.NextId(oTools, "REV_SERIES_DTL_MSTR", "REV_SERIES_ID"), iUsage = Db.NextId(oTools, "BOM_USAGE_MASTER", "BOM_USAGE_ID");
             oTools.DbExecute("INSERT INTO REV_SERIES_DTL_MSTR (REV_SERIES_ID, INTERNAL_REV_NO, EXTERNAL_REV_NO) VALUES (@p0, 0, 'A')", iSeries);
+            oTools.DbExecute("INSERT INTO BOM_USAGE_MASTER (BOM_USAGE_ID, BOM_USAGE) VALUES (@p0, 'Production')", iUsage);
             oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO, REV_SERIES_ID) VALUES (@p0, @p1, 'Shaft', 1, 1, 1, 0, @p2)", iPart, "P" + iPart, iSeries);
+            oTools.DbExecute("INSERT INTO BOM_HDR (BOM_ID, PARENT_PART_ID, BOM_STATUS, BOM_CATEGORY_ID, BOM_ALT, QTY, IS_UNDER_REV, IS_VARIANT, INT_REV_NO, REV_SERIES_ID, BOM_USAGE_ID) VALUES (@p0, @p1, 2, 1, 1, 1, 0, 0, 0, @p2, @p3)", iBom, iPart, iSeries, iUsage);
+            // the host's genealogy of custom BOMs (BOM_CATEGORY_ID 1), which a CN on a BOM reads
+            oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, LEVEL_CODE) SELECT COALESCE(MAX(GENO_KEY), 0) + 1, 'CUSTOM' FROM GENEALOGY HAVING COUNT(*) FILTER (WHERE LEVEL_CODE = 'CUSTOM') = 0");
+            bool bBom = sType == "BOM";
             frmDCN oFrm = OpenBlank(oTools);
-            using (var ui = new Ui().On<frmCRObjectType>(f => { f.rbPart.Checked = true; f.BeginInvoke((Action)(() => f.btnOK.PerformClick())); })
+            using (var ui = new Ui().On<frmCRObjectType>(f => { (bBom ? f.rbBOM : f.rbPart).Checked = true; f.BeginInvoke((Action)(() => f.btnOK.PerformClick())); })
                                     .On<PartMaster.frmPartSearch>(f => PickRow(f, "PART_ID", iPart))
-                                    .On<frmDCNreq>(f => FillRequest(f, "Part change")))
+                                    .On<HostStubs8.PickForm>(f => PickRow(f, "BOM_ID", iBom))
+                                    .On<frmDCNreq>(f => FillRequest(f, sType + " change")))
             {
                 Call(oFrm, "btnNew_Click");
-                Assert.True(ui.Dialogs.Take(3).SequenceEqual(new[] { "frmCRObjectType", "frmPartSearch", "frmDCNreq" }), string.Join("|", ui.Dialogs.Concat(ui.Messages)));
+                string sSeen = string.Join("|", ui.Dialogs.Concat(ui.Messages));
+                Assert.True(ui.Dialogs.Take(3).SequenceEqual(new[] { "frmCRObjectType", bBom ? "PickForm" : "frmPartSearch", "frmDCNreq" }), sSeen);
+                Assert.True(Get<int>(oFrm, "iDcnId") > 0, sSeen);
             }
             int iCn = Get<int>(oFrm, "iDcnId");
             oFrm.Close();
-            Assert.Equal(0, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM DCN_MST WHERE DCN_ID = @p0", iCn)));
-            Assert.Equal(1, Db.Rows(oTools, "SELECT * FROM DCN_OBJECTS WHERE DCN_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 2", iCn, iPart).Rows.Count);
-            Assert.Equal("Part change", Requests(oTools, iCn).Rows[0]["DESC_OF_CHANGE_NEEDED"]);
+            Assert.Equal(0, Convert.ToInt32(Db.Rows(oTools, "SELECT STATUS FROM DCN_MST WHERE DCN_ID = @p0", iCn).Rows[0]["STATUS"]));
+            Assert.Equal(1, Db.Rows(oTools, "SELECT * FROM DCN_OBJECTS WHERE DCN_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = @p2", iCn, bBom ? iBom : iPart, bBom ? 8 : 2).Rows.Count);
+            Assert.Equal(sType + " change", Requests(oTools, iCn).Rows[0]["DESC_OF_CHANGE_NEEDED"]);
         }
-    
+
         // Job 77: Open (the toolbar button and the select button) picks a CN and shows it; each opened CN goes to the
         // Open button's recent list, whose item shows its CN again.
         [Fact]

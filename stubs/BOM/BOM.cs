@@ -23,13 +23,15 @@ namespace BOM
             try { iRetVal = H8.N(oTools, "SELECT COALESCE(MAX(dm.dcn_id),0) FROM dcn_objects do2 JOIN dcn_mst dm ON dm.dcn_id=do2.dcn_id WHERE do2.object_type=@p0 AND do2.object_id=@p1 AND dm.status IN (0,1)", p0, p1); }
             catch (Exception ex) { string s = ""; iRetVal = H8.Log(oTools, ex, "FindAutoCreatedCN", "BOMUtilities", ref s); }
         }
-        // Lets the user pick a BOM (BOM_HDR with its parent part); the chosen row comes back in the first table.
+        // Lets the user pick a BOM (BOM_HDR with its parent part, usage and user revision, as frmDCN.NewCN reads them); the chosen row comes back in the first table.
         public int Get_BOM(WBizLogics.CEnum.BOMCategory eCategory, ref DataSet roDs, ref string rsErr, string ChangeRequest)
         {
             try
             {
-                DataTable dt = H8.Q(oTools, "SELECT BH.bom_id, PM.part_no, PM.part_desc, BH.int_rev_no, BH.bom_status, BH.bom_category_id, BH.is_variant, BH.bom_alt " +
-                    "FROM bom_hdr BH JOIN part_master PM ON PM.part_id=BH.parent_part_id ORDER BY PM.part_no");
+                DataTable dt = H8.Q(oTools, "SELECT BH.bom_id, PM.part_no, PM.part_desc, BH.int_rev_no, BH.bom_status, BH.bom_category_id, BH.is_variant, BH.bom_alt, " +
+                    "BH.bom_usage_id, BU.bom_usage, RS.external_rev_no FROM bom_hdr BH JOIN part_master PM ON PM.part_id=BH.parent_part_id " +
+                    "LEFT JOIN bom_usage_master BU ON BU.bom_usage_id=BH.bom_usage_id " +
+                    "LEFT JOIN rev_series_dtl_mstr RS ON RS.rev_series_id=BH.rev_series_id AND RS.internal_rev_no=BH.int_rev_no ORDER BY PM.part_no");
                 DataTable dtOut = dt.Clone();
                 foreach (DataRow dr in PickForm.Pick("BOMs (" + ChangeRequest + ")", dt, false)) dtOut.ImportRow(dr);
                 roDs = H8.Ds(dtOut);
