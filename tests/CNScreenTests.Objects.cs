@@ -229,25 +229,33 @@ namespace ChangeManagement.Tests
             Assert.Equal(new[] { iDoc }, Requests(oTools, iCn).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["OBJECT_ID"])).ToArray());
         }
 
-        // Job 85: the object menu's Properties and the screen's document-details link show the document's details.
+        // Job 85: the object menu's Properties shows the details of a document object and of a part object; the screen's
+        // document-details link shows the document's.
         [Fact]
-        public void ObjectProperties_ShowTheDocumentDetails()
+        public void ObjectProperties_ShowTheObjectsDetails()
         {
             Shared.Tools oTools = NewUser();
             int iCn = SeedCn(oTools, out int iDoc);
+            int iPart = Db.NextId(oTools, "PART_MASTER", "PART_ID"), iReq = Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID");
+            oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO, REV_SERIES_ID) VALUES (@p0, @p1, 'Shaft', 1, 1, 1, 0, 0)", iPart, "P" + iPart);
+            oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 2, 0)", iCn, iPart);
+            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
+                "VALUES (@p0, @p1, @p2, 2, @p3, LOCALTIMESTAMP, 'Part change', 0, 0, 0)", iCn, iReq, iPart, oTools.LoginName);
             frmDCN oFrm;
             using (var ui = new Ui())   // as the host opens the CN of a document
             {
                 oFrm = Open(new frmDCN(ref oTools, Shared.Enumerators.ChangeManagement.EDCN_ORIGINS.FROM_DOC, iDoc, -1));
                 Assert.True(iCn == Get<int>(oFrm, "iDcnId"), string.Join("|", ui.Dialogs.Concat(ui.Messages)));
             }
-            SelectObject(oFrm, iDoc);
             using (var ui = new Ui())
             {
+                SelectObject(oFrm, iDoc);
+                Call(oFrm, "mnuDocSheetsProperties_Click");
+                SelectObject(oFrm, iPart);
                 Call(oFrm, "mnuDocSheetsProperties_Click");
                 Call(oFrm, "lnklblViewDocProperties_LinkClicked", null, null);
                 oFrm.Close();
-                Assert.Equal(new[] { "frmDocDetails", "frmDocDetails" }, ui.Dialogs.ToArray());
+                Assert.Equal(new[] { "frmDocDetails", "frmPartDetails", "frmDocDetails" }, ui.Dialogs.ToArray());
                 Assert.Empty(ui.Messages);
             }
         }
