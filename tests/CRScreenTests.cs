@@ -25,7 +25,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO BOM_USAGE_MASTER (BOM_USAGE_ID, BOM_USAGE) VALUES (@p0, 'Production')", iUsage);
             riPart = Db.NextId(oTools, "PART_MASTER", "PART_ID");
             oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO, REV_SERIES_ID) VALUES (@p0, @p1, 'Shaft', 1, 1, 1, 0, @p3), (@p0 + 1, @p2, 'Assembly', 1, 1, 1, 0, @p3)", riPart, "P" + riPart, "A" + riPart, iSeries);
-            riBom = Db.NextId(oTools, "BOM_HDR", "BOM_ID");
+            riBom = Math.Max(2, Db.NextId(oTools, "BOM_HDR", "BOM_ID"));   // the screen adds no BOM of id 1 (AddBOMtoCRLink_Clicked)
             oTools.DbExecute("INSERT INTO BOM_HDR (BOM_ID, PARENT_PART_ID, BOM_STATUS, BOM_CATEGORY_ID, BOM_ALT, QTY, IS_UNDER_REV, IS_VARIANT, INT_REV_NO, REV_SERIES_ID, BOM_USAGE_ID) VALUES (@p0, @p1, 1, 1, 1, 1, 0, 0, 0, @p2, @p3)", riBom, riPart + 1, iSeries, iUsage);
             return oTools;
         }
