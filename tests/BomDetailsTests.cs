@@ -93,29 +93,6 @@ namespace ChangeManagement.Tests
             oView.FocusedRowHandle = iRow; oView.ClearSelection(); oView.SelectRow(iRow);
         }
 
-        // Answers the windows that open while the CR screen's handler runs: the editor gets oAction once, message boxes are
-        // recorded and closed. (Ui marks the windows it serves through their Tag, which holds the editor's CR id.)
-        static Timer Answer(System.Collections.Generic.List<string> lMessages, Action<frmBOMDetails> oAction)
-        {
-            bool bDone = false;
-            Timer oTimer = new Timer { Interval = 50 };
-            oTimer.Tick += (s, e) =>
-            {
-                foreach (Form f in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-                {
-                    if (f.GetType().FullName.EndsWith("MessageBoxForm") && f.Visible)
-                    {
-                        lMessages.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string);
-                        f.DialogResult = DialogResult.OK;
-                        f.Close();
-                    }
-                    else if (f is frmBOMDetails && f.Visible && !bDone) { bDone = true; f.BeginInvoke((Action)(() => oAction((frmBOMDetails)f))); }
-                }
-            };
-            oTimer.Start();
-            return oTimer;
-        }
-
         [Fact]
         public void RedlineItemOfTheCRScreen_UpdateOfAQuantity_WritesRequestAndRedline()
         {
@@ -127,13 +104,12 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE BOM_HDR SET BOM_USAGE_ID = 1 WHERE BOM_ID = @p0", iBom);
             oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 8, @p3, 0, 'Change')",
                 iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), iBom, oTools.LoginName);
-            var lMessages = new System.Collections.Generic.List<string>();
-            using (Timer oTimer = Answer(lMessages, f =>
+            using (Ui oUi = new Ui().On<frmBOMDetails>(f => f.BeginInvoke((Action)(() =>
             {
                 Ctl<TextBox>(f, "txtQty").Text = "5";
                 Ctl<Button>(f, "btnUpdate").PerformClick();
                 f.Close();
-            }))
+            }))))
             {
                 frmDCR oDcr = new frmDCR(ref oTools, iCr);
                 oDcr.Show();
@@ -142,8 +118,8 @@ namespace ChangeManagement.Tests
                 oView.FocusedRowHandle = 0; oView.ClearSelection(); oView.SelectRow(0);
                 Click(oDcr, "tsmBomRedline_Click");
                 oDcr.Close();
+                Assert.Equal(new[] { "M_528" }, oUi.Messages);
             }
-            Assert.Equal(new[] { "M_528" }, lMessages);
             Assert.Contains("Quantity change", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_TYPE = 8 AND OBJECT_ID = @p1 ORDER BY REQUEST_ID DESC", iCr, iBom).Rows[0][0].ToString());
             DataTable dt = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
             Assert.Single(dt.Rows);
@@ -333,10 +309,9 @@ namespace ChangeManagement.Tests
             string sFile = Path.Combine(sVault, iDoc + "_0.txt"), sWork = Path.Combine(Path.GetTempPath(), "cm_work", oTools.LoginName, iDoc + "_0.txt");
             File.WriteAllText(sFile, "rev 0");
             if (File.Exists(sWork)) File.Delete(sWork);
-            Type tFolder = typeof(Form).Assembly.GetType("System.Windows.Forms.CommonDialog+DialogForm");
-            using (var ui = new Ui().On<PartMaster.frmRelateObject>(f => Pick(f, "IDOC_ID", iDoc + 1)))
+            // Mono's folder dialog (CommonDialog+DialogForm) is answered OK
+            using (var ui = new Ui().On<PartMaster.frmRelateObject>(f => Pick(f, "IDOC_ID", iDoc + 1)).On("DialogForm", f => { f.DialogResult = DialogResult.OK; f.Close(); }))
             {
-                typeof(Ui).GetMethod("On").MakeGenericMethod(tFolder).Invoke(ui, new object[] { (Action<Form>)(f => { f.DialogResult = DialogResult.OK; f.Close(); }) });
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
                 Ctl<TabControl>(oForm, "tbGeneral").SelectedTab = Ctl<TabPage>(oForm, "tpDocuments");
                 Application.DoEvents();

@@ -63,14 +63,6 @@ namespace ChangeManagement.Tests
             throw new Exception("object " + iObjectId + " not on the screen");
         }
 
-        // A dialog of a type that the tests cannot name (internal to the stand-ins) handed to an action, as Ui.On does.
-        static Ui On(Ui ui, Type tDialog, Action<Form> oAction)
-        {
-            var oActions = (System.Collections.Generic.Dictionary<Type, Action<Form>>)typeof(Ui).GetField("oActions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui);
-            oActions[tDialog] = oAction;
-            return ui;
-        }
-
         static DataRow Request(Shared.Tools oTools, int iCn, int iObjectId)
         {
             return Db.Rows(oTools, "SELECT * FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND OBJECT_ID = @p1", iCn, iObjectId).Rows[0];
@@ -253,8 +245,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO PERSONAL_FOLDERS (FOLDER_ID, FOLDER_NAME, LOGIN_NAME, FOLDER_TYPE) VALUES (@p0, 'Mine', @p1, @p2)", iFolder, oTools.LoginName, (int)WConstants.enumPersonalFolder.CHANGE_MANAGEMENT);
             frmDCN oFrm = OpenCn(oTools, iCn);
             string sMoms = null;
-            Type tGrid = typeof(Workflow.cWorkFlow).Assembly.GetType("Workflow.frmGrid");
-            using (var ui = On(new Ui(), tGrid, f =>
+            using (var ui = new Ui().On("frmGrid", f =>
             {
                 sMoms = string.Join("|", Descendants(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
                 f.BeginInvoke((Action)f.Close);

@@ -13,37 +13,6 @@ namespace ChangeManagement.Tests
     public partial class CNScreenTests
     {
         #region Process helpers
-        // Answers modal windows by their type's name (some stand-in pickers are internal); message boxes get Yes, the
-        // texts are kept; unnamed dialogs are cancelled.
-        sealed class ByName : IDisposable
-        {
-            public readonly List<string> Messages = new List<string>(), Dialogs = new List<string>();
-            readonly Dictionary<string, Action<Form>> oActions = new Dictionary<string, Action<Form>>();
-            readonly HashSet<Form> oServed = new HashSet<Form>();
-            readonly Timer oTimer = new Timer { Interval = 50 };
-            public ByName() { oTimer.Tick += (s, e) => Serve(); oTimer.Start(); }
-            public ByName On(string sType, Action<Form> oAction) { oActions[sType] = oAction; return this; }
-            void Serve()
-            {
-                foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!oForm.Visible || !oForm.Modal || !oServed.Add(oForm)) continue;
-                    string sType = oForm.GetType().Name;
-                    if (sType == "MessageBoxForm")
-                    {
-                        Messages.Add(oForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(oForm) as string);
-                        oForm.DialogResult = DialogResult.Yes;
-                        oForm.Close();
-                        continue;
-                    }
-                    Dialogs.Add(sType);
-                    if (oActions.TryGetValue(sType, out Action<Form> oAction)) oAction(oForm);
-                    else { oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
-                }
-            }
-            public void Dispose() { oTimer.Stop(); oTimer.Dispose(); }
-        }
-
         // In a pick list (a DataGridView of rows): the row whose column holds the value, then OK (once its rows are bound).
         static void PickRow(Form oForm, string sColumn, object oValue)
         {
@@ -123,9 +92,9 @@ namespace ChangeManagement.Tests
         }
 
         // Submit (job 89): frmAssignWF, the team picked, its users confirmed, assigned.
-        static ByName Submit(frmDCN oFrm, int iTeam)
+        static Ui Submit(frmDCN oFrm, int iTeam)
         {
-            var ui = new ByName().On("frmGrid", f => PickRow(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
+            var ui = new Ui().On("frmGrid", f => PickRow(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
                 .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Handler(f, "btnSelectWFT_Click"); Handler(f, "btnAssign_Click"); if (f.Visible) f.Close(); })));
             using (ui) Call(oFrm, "nbiSubmit_LinkClicked", null, null);
             return ui;
@@ -251,7 +220,7 @@ namespace ChangeManagement.Tests
 
             // the accepted request of the closed CR imported (the rejected one not), pending
             int iCr = NewClosedCr(oTools, iDoc, out int iCrReq);
-            using (var ui = new ByName().On("frmSearchDCR", f => PickRow(f, "CR_ID", iCr)))
+            using (var ui = new Ui().On("frmSearchDCR", f => PickRow(f, "CR_ID", iCr)))
             {
                 Call(oFrm, "nbiImportCR_LinkClicked", null, null);
                 Assert.Contains("frmSearchDCR", ui.Dialogs);
@@ -266,10 +235,10 @@ namespace ChangeManagement.Tests
 
             // all requests of the object accepted; submitted into the approver's workflow team
             SelectObject(oFrm);
-            using (new ByName()) Call(oFrm, "mnuAcceptAll_Click");
+            using (new Ui()) Call(oFrm, "mnuAcceptAll_Click");
             Assert.Equal(0L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND REQUEST_STATUS <> 1", iCn)));
             int iTeam = NewTeam(oTools, oApprover.LoginName);
-            ByName uiSubmit = Submit(oFrm, iTeam);
+            Ui uiSubmit = Submit(oFrm, iTeam);
             oFrm.Close();
             Assert.Contains("frmAssignWF", uiSubmit.Dialogs);
             Assert.Equal(1, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));   // in progress (its workflow)
@@ -278,7 +247,7 @@ namespace ChangeManagement.Tests
 
             // the approver approves it from the workspace
             oFrm = OpenFromWorkspace(oApprover, iCn);
-            using (var ui = new ByName())
+            using (var ui = new Ui())
             {
                 Call(oFrm, "nbiApprove_LinkClicked", null, null);
                 oFrm.Close();
@@ -299,7 +268,7 @@ namespace ChangeManagement.Tests
             Submit(oFrm, NewTeam(oTools, oApprover.LoginName));
             oFrm.Close();
             oFrm = OpenFromWorkspace(oApprover, iCn);
-            using (var ui = new ByName())
+            using (var ui = new Ui())
             {
                 Call(oFrm, "nbiReject_LinkClicked", null, null);
                 oFrm.Close();
@@ -315,7 +284,7 @@ namespace ChangeManagement.Tests
             Shared.Tools oTools = NewUser(), oFirst = NewUser(), oSecond = NewUser();
             frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
             Submit(oFrm, NewTeam(oTools, oFirst.LoginName, oSecond.LoginName, oTools.LoginName));
-            using (var ui = new ByName())
+            using (var ui = new Ui())
             {
                 Call(oFrm, "nbiWF_LinkClicked", null, null);
                 oFrm.Close();
@@ -324,12 +293,12 @@ namespace ChangeManagement.Tests
             Assert.Equal(oFirst.LoginName + "@1", Pending(oTools, iCn));
 
             oFrm = OpenFromWorkspace(oFirst, iCn);
-            using (new ByName().On("frmWorkflowView", f => WorkflowWindow(f, "btnSend", null))) Call(oFrm, "nbiSend_LinkClicked", null, null);
+            using (new Ui().On("frmWorkflowView", f => WorkflowWindow(f, "btnSend", null))) Call(oFrm, "nbiSend_LinkClicked", null, null);
             oFrm.Close();
             Assert.Equal(oSecond.LoginName + "@2", Pending(oTools, iCn));
 
             oFrm = OpenFromWorkspace(oSecond, iCn);
-            using (var ui = new ByName().On("frmWorkflowView", f => WorkflowWindow(f, "btnForward", oFirst.LoginName)))
+            using (var ui = new Ui().On("frmWorkflowView", f => WorkflowWindow(f, "btnForward", oFirst.LoginName)))
             {
                 Call(oFrm, "nbiForward_LinkClicked", null, null);
                 oFrm.Close();
@@ -337,7 +306,7 @@ namespace ChangeManagement.Tests
             }
 
             oFrm = OpenFromWorkspace(oFirst, iCn);
-            using (var ui = new ByName())
+            using (var ui = new Ui())
             {
                 Call(oFrm, "nbiWfClose_LinkClicked", null, null);
                 oFrm.Close();
@@ -352,7 +321,7 @@ namespace ChangeManagement.Tests
             int iTmpl = NewTemplate(oTools, "template text");
             frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
             SelectObject(oFrm);
-            using (var ui = new ByName().On("PickListDialog", f => PickRow(f, "IDOC_ID", iTmpl)))
+            using (var ui = new Ui().On("PickListDialog", f => PickRow(f, "IDOC_ID", iTmpl)))
                 Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNDocGetDCNTemplate"), EventArgs.Empty);
             int iAsso = Attachment(oTools, iCn, out string sText);
             Assert.Equal("template text", sText);
@@ -363,7 +332,7 @@ namespace ChangeManagement.Tests
             string sFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cnattach" + iCn + ".txt");
             System.IO.File.WriteAllText(sFile, "my change note");
             SelectObject(oFrm);
-            using (var ui = new ByName().On("DialogForm", f => OpenFile(f, sFile)))
+            using (var ui = new Ui().On("DialogForm", f => OpenFile(f, sFile)))
             {
                 Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNDocAttachDCN"), EventArgs.Empty);
                 oFrm.Close();
@@ -381,7 +350,7 @@ namespace ChangeManagement.Tests
             int iAsso = NewCnAttachment(oTools, iCn, iDoc, "note v1");
             frmDCN oFrm = Open(new frmDCN(ref oTools, iCn));
             var xtlDoc = Get<DevExpress.XtraTreeList.TreeList>(oFrm, "xtlDcnDoc");
-            using (var ui = new ByName())
+            using (var ui = new Ui())
             {
                 Call(oFrm, "mnuDCNDocViewDCN_Click");
                 Assert.Contains("Viewer", ui.Dialogs);

@@ -56,7 +56,7 @@ namespace ChangeManagement.Tests
         }
 
         // Opens the request's attachment window (mnuDCRAttachments) and, in it, selects the attachment and runs the action.
-        static void InAttachments(Answers oAnswers, frmDCR oFrm, int iReq, int iAsso, Action<GridView> oInside)
+        static void InAttachments(Ui oAnswers, frmDCR oFrm, int iReq, int iAsso, Action<GridView> oInside)
         {
             SelectRequest(oFrm, iReq);
             oAnswers.On("frmDCRAttachments", f => f.BeginInvoke(new Action(() =>
@@ -137,7 +137,7 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = Open(oTools, iCr);
             var lViewed = new System.Collections.Generic.List<string>();
             var lListed = new System.Collections.Generic.List<int>();
-            using (Answers oAnswers = new Answers().On("Viewer", Viewed(lViewed)))
+            using (Ui oAnswers = new Ui().On("Viewer", Viewed(lViewed)))
                 InAttachments(oAnswers, oFrm, iReq, iAsso, v =>
                 {
                     for (int i = 0; i < v.RowCount; i++) lListed.Add(Convert.ToInt32(v.GetDataRow(i)["DOC_ID_ASSO"]));
@@ -163,7 +163,7 @@ namespace ChangeManagement.Tests
             string sWork = WorkFile(oTools, "asso_" + iAsso + ".txt");
             frmDCR oFrm = Open(oTools, iCr);
             string sOutBy = null, sAfterCancel = null;
-            using (Answers oAnswers = new Answers())
+            using (Ui oAnswers = new Ui())
                 InAttachments(oAnswers, oFrm, iReq, iAsso, v =>
                 {
                     Click(oFrm, "mnuAttachmentsCommentsCheckOut_Click");
@@ -191,7 +191,7 @@ namespace ChangeManagement.Tests
             int iAsso = SeedAttachment(oTools, iCr, iReq, "comment");
             frmDCR oFrm = Open(oTools, iCr);
             var lViewed = new System.Collections.Generic.List<string>();
-            using (Answers oAnswers = new Answers().On("Viewer", Viewed(lViewed)))
+            using (Ui oAnswers = new Ui().On("Viewer", Viewed(lViewed)))
                 InAttachments(oAnswers, oFrm, iReq, iAsso, v =>
                 {
                     Click(oFrm, "mnuCreateMarkUp_Click");
@@ -215,7 +215,7 @@ namespace ChangeManagement.Tests
             string sFile = Path.Combine(Path.GetTempPath(), "ref" + iCr + ".txt");
             File.WriteAllText(sFile, "standard " + iCr);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmAddDocument", f => f.BeginInvoke(new Action(() =>
+            using (new Ui().On("frmAddDocument", f => f.BeginInvoke(new Action(() =>
             {
                 Field<TextBox>(f, "txtDocNo").Text = "REF-" + iCr;
                 Field<TextBox>(f, "txtFile").Text = sFile;
@@ -255,7 +255,7 @@ namespace ChangeManagement.Tests
             var lViewed = new System.Collections.Generic.List<string>();
             int iDetails = -1;
             string sCopied = null, sOutBy = null;
-            using (new Answers().On("Viewer", Viewed(lViewed))
+            using (new Ui().On("Viewer", Viewed(lViewed))
                 .On("frmDocDetails", f => { iDetails = ((Document.frmDocDetails)f).DocumentID; f.Close(); })
                 .On("DialogForm", f => { FileDialog(null)(f); }))
             {
@@ -287,7 +287,7 @@ namespace ChangeManagement.Tests
             string sNew = Path.Combine(Path.GetTempPath(), "new" + iRef + ".txt");
             File.WriteAllText(sNew, "replacement " + iRef);
             string sReplaced = null;
-            using (new Answers().On("DialogForm", FileDialog(sNew)))
+            using (new Ui().On("DialogForm", FileDialog(sNew)))
             {
                 Click(oFrm, "tsmiReplace_Click");
                 sReplaced = File.ReadAllText(sVaultFile);
@@ -309,7 +309,7 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = OpenWithReference(out Shared.Tools oTools, out int iCr, out int iReq, out int iRef, out string sVaultFile, 1);
             int iAsso = Convert.ToInt32(Scalar(oTools, "SELECT MAX(DOC_ID_ASSO) FROM DOC_INFO_ASSO WHERE LINK_OBJECT_ID = @p0 AND LINK_OBJECT_TYPE = 1", iCr));
             string sWork = WorkFile(oTools, iRef + "_0.txt");
-            Answers oAnswers = new Answers();
+            Ui oAnswers = new Ui();
             using (oAnswers)
             {
                 InAttachments(oAnswers, oFrm, iReq, iAsso, v => Click(oFrm, "mnuAttachmentsCommentsCheckIn_Click"));

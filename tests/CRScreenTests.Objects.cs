@@ -69,7 +69,7 @@ namespace ChangeManagement.Tests
             oTools.IntegrateBOM = 1;   // the host has BOM integration: the Add-BOM items show
             frmDCR oFrm = Open(oTools, iCr);
             ToolStripSplitButton oBtn = Field<ToolStripSplitButton>(oFrm, "tSSplitBtnNew");
-            using (new Answers().On("PickForm", f => Pick(f, "BOM_ID", iBom)).On("frmDCRreq", f => Request((frmDCRreq)f, "Again a BOM")))
+            using (new Ui().On("PickForm", f => Pick(f, "BOM_ID", iBom)).On("frmDCRreq", f => Request((frmDCRreq)f, "Again a BOM")))
             {
                 // a mouse click on the button part of the split button
                 ToolStrip oStrip = oBtn.Owner;
@@ -92,7 +92,7 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
             string sShown = null;
-            using (new Answers().On("Viewer", f => { sShown = All(f).OfType<TextBox>().First().Text; CloseWith(f, DialogResult.OK); }))
+            using (new Ui().On("Viewer", f => { sShown = All(f).OfType<TextBox>().First().Text; CloseWith(f, DialogResult.OK); }))
                 Click(oFrm, "mnuDocSheetsView_Click");
             Assert.Equal("sheet " + iDoc, sShown);
             oFrm.Close();
@@ -109,7 +109,7 @@ namespace ChangeManagement.Tests
             Directory.CreateDirectory(sTarget);
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
-            using (new Answers().On("DialogForm", f => { Chooser<FolderBrowserDialog>(f).SelectedPath = sTarget; CloseWith(f, DialogResult.OK); }))
+            using (new Ui().On("DialogForm", f => { Chooser<FolderBrowserDialog>(f).SelectedPath = sTarget; CloseWith(f, DialogResult.OK); }))
                 Click(oFrm, "mnuDocSheetscopyOut_Click");
             Assert.Equal("copy " + iDoc, File.ReadAllText(Path.Combine(sTarget, iDoc + "_0.dat")));
             oFrm.Close();
@@ -126,7 +126,7 @@ namespace ChangeManagement.Tests
                 iCr, iBom, iPart, iReq + 1, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
             System.Collections.Generic.List<string> lShown = new System.Collections.Generic.List<string>();
-            using (new Answers().On("frmDocDetails", f => { lShown.Add("doc " + ((Document.frmDocDetails)f).DocumentID); CloseWith(f, DialogResult.OK); })
+            using (new Ui().On("frmDocDetails", f => { lShown.Add("doc " + ((Document.frmDocDetails)f).DocumentID); CloseWith(f, DialogResult.OK); })
                 .On("frmPartDetails", f =>
                 {
                     DataTable oValues = (DataTable)All(f).OfType<DataGridView>().First().DataSource;
@@ -159,7 +159,7 @@ namespace ChangeManagement.Tests
                 iCr, iDoc, iReq + 1, iPart, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
-            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Not now")))
+            using (new Ui().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Not now")))
                 Click(oFrm, "mnuRejectAll_Click");
             Assert.Equal("0:2:Not now,0:2:Not now,2:0:", Scalar(oTools, "SELECT STRING_AGG(OBJECT_TYPE || ':' || REQUEST_STATUS || ':' || COALESCE(ACC_REJ_REVOKE_RES, ''), ',' ORDER BY REQUEST_ID) FROM CR_REQUESTS WHERE CR_ID = @p0", iCr));
             oFrm.Close();
@@ -177,7 +177,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'From the CN', 0)", iDcn, iDcnReq, iDoc, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
-            using (Answers oAnswers = new Answers().On("PickListDialog", f => Pick(f, "DCN_ID", iDcn)))
+            using (Ui oAnswers = new Ui().On("PickListDialog", f => Pick(f, "DCN_ID", iDcn)))
             {
                 Click(oFrm, "btnCreateFromDCN_Click");
                 Assert.StartsWith("M_1839", oAnswers.Messages.Single());
@@ -198,7 +198,7 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = Open(oTools, iCr);
             Click(oFrm, "btnEdit_Click");   // requests are added in edit mode (GetAddRequestSecurity)
             SelectObject(oFrm, iDoc, 0);
-            using (new Answers().On("frmImportCRRequests", f => f.BeginInvoke(new Action(() =>
+            using (new Ui().On("frmImportCRRequests", f => f.BeginInvoke(new Action(() =>
             {
                 // the box as a click sets it (Mono's Checked setter raises no CheckStateChanged)
                 All(f).OfType<CheckBox>().First(c => c.Name == "chkSelAll").CheckState = CheckState.Checked;
@@ -221,7 +221,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
-            using (new Answers().On("frmRevisionDetails", f => f.BeginInvoke(new Action(() =>
+            using (new Ui().On("frmRevisionDetails", f => f.BeginInvoke(new Action(() =>
             {
                 All(f).OfType<TextBox>().First(c => !c.ReadOnly).Text = "LCS2";
                 All(f).OfType<Button>().First(c => c.Text == "OK").PerformClick();
@@ -244,7 +244,7 @@ namespace ChangeManagement.Tests
             SelectObject(oFrm, iDoc, 0);
             string sAsked = null;
             oTools.ShowObject += (s, e) => sAsked = e.ObjectType + ":" + e.ObjectId + ":" + e.RevNo;
-            using (new Answers()) Click(oFrm, "mnuShowAutoCN_Click");
+            using (new Ui()) Click(oFrm, "mnuShowAutoCN_Click");
             Assert.Equal("0:" + iDoc + ":0", sAsked);
             oFrm.Close();
         }
@@ -258,7 +258,7 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
             string sNo = "T" + iDoc;
-            using (new Answers().On("frmAddDocument", f => f.BeginInvoke(new Action(() =>
+            using (new Ui().On("frmAddDocument", f => f.BeginInvoke(new Action(() =>
             {
                 All(f).OfType<TextBox>().First().Text = sNo;
                 All(f).OfType<Button>().First(c => c.Text == "OK").PerformClick();
@@ -268,11 +268,11 @@ namespace ChangeManagement.Tests
             Assert.Equal(iTmplt, Convert.ToInt32(Scalar(oTools, "SELECT REFERED_TEMPLATE_IDOC_ID FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc)));
             int iShown = -1;
             SelectObject(oFrm, iDoc, 0);
-            using (new Answers().On("frmDocDetails", f => { iShown = ((Document.frmDocDetails)f).DocumentID; CloseWith(f, DialogResult.OK); }))
+            using (new Ui().On("frmDocDetails", f => { iShown = ((Document.frmDocDetails)f).DocumentID; CloseWith(f, DialogResult.OK); }))
                 Click(oFrm, "tsmShowTmpltDtails_Click");
             Assert.Equal(iTmplt, iShown);
             SelectObject(oFrm, iDoc, 0);
-            using (new Answers()) Click(oFrm, "tsmDetachTmplt_Click");
+            using (new Ui()) Click(oFrm, "tsmDetachTmplt_Click");
             Assert.Equal(DBNull.Value, Scalar(oTools, "SELECT REFERED_TEMPLATE_IDOC_ID FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc));
             oFrm.Close();
         }
@@ -289,8 +289,8 @@ namespace ChangeManagement.Tests
             bool bAsked = false;
             oTools.ShowObject += (s, e) => bAsked = true;
             frmDCR oFrm;
-            using (new Answers()) oFrm = Open(oTools, -1);   // a blank screen: the new CR's object picker cancelled
-            using (Answers oAnswers = new Answers())
+            using (new Ui()) oFrm = Open(oTools, -1);   // a blank screen: the new CR's object picker cancelled
+            using (Ui oAnswers = new Ui())
             {
                 Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
                 foreach (string sJob in new[] { "mnuDocSheetsView_Click", "mnuDocSheetscopyOut_Click", "mnuDocSheetsProperties_Click", "mnuRejectAll_Click",

@@ -57,7 +57,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CR_FORWARD_USERS (CR_ID, LOGIN_NAME) VALUES (@p0, @p1)", iCr, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
             Assert.Equal("Flush", Field<Button>(oFrm, "btnSubmit").Text);
-            using (new Answers()) Click(oFrm, "btnSubmit_Click");
+            using (new Ui()) Click(oFrm, "btnSubmit_Click");
             Assert.Equal(4, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             Assert.Equal(2, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM WF_RUN WHERE RUN_ID = @p0", iRun)));
             Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_FORWARD_USERS WHERE CR_ID = @p0", iCr)));
@@ -72,7 +72,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             int iRun = SeedRun(oTools, iCr);
             frmDCR oFrm = OpenFromWorkspace(oTools, iCr);
-            using (new Answers()) Click(oFrm, "btnReject_Click");
+            using (new Ui()) Click(oFrm, "btnReject_Click");
             DataRow oRow = Db.Rows(oTools, "SELECT STATUS, CANCELLED_BY, CANCELLED_ON FROM CR_MST WHERE CR_ID = @p0", iCr).Rows[0];
             Assert.Equal(3, Convert.ToInt32(oRow[0]));
             Assert.Equal(oTools.LoginName, oRow[1].ToString());
@@ -93,7 +93,7 @@ namespace ChangeManagement.Tests
             try
             {
                 frmDCR oFrm = Open(oTools, iCr);
-                using (new Answers()) Click(oFrm, "nbiGenerateCNRefNo_LinkClicked");
+                using (new Ui()) Click(oFrm, "nbiGenerateCNRefNo_LinkClicked");
                 oFrm.Close();
             }
             finally { Config(oTools, "AUTO_CN", iAuto); Config(oTools, "ALLOW_CN_GEN_FRM_CR", iAllow); Config(oTools, "CN_CREATION_TYPE", iType); }
@@ -124,7 +124,7 @@ namespace ChangeManagement.Tests
             // the module numbers its rows by SYS_COUNTERS, past the rows that tests made
             oTools.DbExecute("UPDATE SYS_COUNTERS SET NEXT_CR_BRD_ID = GREATEST(COALESCE(NEXT_CR_BRD_ID, 0), (SELECT MAX(CR_BRD_RD_ID) FROM CR_BOARD_ROUTING_DETAILS))");
             frmDCR oFrm = Open(oTools, iCr);
-            Answers oAnswers = new Answers()
+            Ui oAnswers = new Ui()
                 .On("frmBoardSearch", f => f.BeginInvoke(new Action(() =>
                 {
                     CheckedListBox oList = All(f).OfType<CheckedListBox>().First();
@@ -169,7 +169,7 @@ namespace ChangeManagement.Tests
                 Db.NextId(oTools, "CR_BOARD_ROUTING_DETAILS", "CR_BRD_RD_ID"), iCr, oTools.LoginName, iMom);
             frmDCR oFrm = Open(oTools, iCr);
             string sShown = null;
-            using (new Answers().On("frmGrid", f => { sShown = string.Join(",", All(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value)); f.Close(); }))
+            using (new Ui().On("frmGrid", f => { sShown = string.Join(",", All(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value)); f.Close(); }))
                 Click(oFrm, "btnViewMOM_Click");
             oFrm.Close();
             Assert.Equal("MOM" + iMom, sShown);
@@ -197,7 +197,7 @@ namespace ChangeManagement.Tests
             {
                 frmDCR oFrm = Open(oTools, iCr);
                 Click(oFrm, "btnEdit_Click");
-                using (new Answers().On("frmCUstomCharValues", f => f.BeginInvoke(new Action(() =>
+                using (new Ui().On("frmCUstomCharValues", f => f.BeginInvoke(new Action(() =>
                 {
                     DataGridView oGrid = All(f).OfType<DataGridView>().First();
                     DataRow oRow = ((DataRowView)oGrid.Rows.Cast<DataGridViewRow>().First(r => ((DataRowView)r.DataBoundItem)["CHAR_ID"].ToString() == iChar.ToString()).DataBoundItem).Row;
@@ -211,7 +211,7 @@ namespace ChangeManagement.Tests
                 oTools.DbExecute("INSERT INTO CR_CATEGORY_MSTR (CATEGORY_ID, CATEGORY_DESCR) VALUES (@p0, @p1)", iCat, "Cat" + iCat);
                 DataRow oCat = Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("FIELD_NAME = 'CATEGORY_DESCR'")[0];
                 oCat["VALUE"] = "Cat" + iCat; oCat["KEY_FIELD"] = iCat;
-                using (new Answers()) Click(oFrm, "btnSave_Click");
+                using (new Ui()) Click(oFrm, "btnSave_Click");
                 oFrm.Close();
             }
             finally { oTools.DbExecute("DELETE FROM CUSTOM_OBJ_TYPE_CLASS_LINK WHERE CLASS_ID = @p0", iChar); }   // other CRs keep no such property
@@ -229,7 +229,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("DELETE FROM MENU_ITEM_DETAILS WHERE MENU_ID IN (SELECT MENU_ID FROM FORM_MENU_MSTR WHERE LOGIN_NAME = @p0 AND FORM_NAME = 'frmDCR')", oTools.LoginName);
             oTools.DbExecute("DELETE FROM FORM_MENU_MSTR WHERE LOGIN_NAME = @p0 AND FORM_NAME = 'frmDCR'", oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmConfigureDetails", f => { f.DialogResult = DialogResult.OK; f.Close(); }))
+            using (new Ui().On("frmConfigureDetails", f => { f.DialogResult = DialogResult.OK; f.Close(); }))
                 Click(oFrm, "tsmConfigure_Click");
             oFrm.Close();
             int iMenu = Convert.ToInt32(Scalar(oTools, "SELECT MENU_ID FROM FORM_MENU_MSTR WHERE LOGIN_NAME = @p0 AND FORM_NAME = 'frmDCR'", oTools.LoginName));
@@ -245,11 +245,11 @@ namespace ChangeManagement.Tests
             int iCrA = SeedCr(oTools, iDoc, out int iReqA), iCrB = SeedCr(oTools, iDoc, out int iReqB);
             oTools.DbExecute("DELETE FROM OBJECT_VIEWS_CACHE WHERE LOGIN_NAME = @p0", oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCrB);
-            using (new Answers().On("PickListDialog", f => Pick(f, "CR_ID", iCrA))) Click(oFrm, "btnOpen_ButtonClick");
-            using (new Answers().On("PickListDialog", f => Pick(f, "CR_ID", iCrB))) Click(oFrm, "btnOpen_ButtonClick");
+            using (new Ui().On("PickListDialog", f => Pick(f, "CR_ID", iCrA))) Click(oFrm, "btnOpen_ButtonClick");
+            using (new Ui().On("PickListDialog", f => Pick(f, "CR_ID", iCrB))) Click(oFrm, "btnOpen_ButtonClick");
             Assert.Equal(iCrB, Field<int>(oFrm, "iDCR_ID"));
             ToolStripItem oItem = Field<ToolStripSplitButton>(oFrm, "btnOpen").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "CR-" + iCrA);
-            using (new Answers()) oItem.PerformClick();
+            using (new Ui()) oItem.PerformClick();
             Application.DoEvents();
             Assert.Equal(iCrA, Field<int>(oFrm, "iDCR_ID"));
             Assert.Equal("CR-CR-" + iCrA, oFrm.Text);
@@ -267,7 +267,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             oTools.DbExecute("UPDATE CR_MST SET STATUS = 3 WHERE CR_ID = @p0", iCr);
             int iAuto = Config(oTools, "AUTO_CN", 1), iAllow = Config(oTools, "ALLOW_CN_GEN_FRM_CR", 1);
-            Answers oAnswers = new Answers();
+            Ui oAnswers = new Ui();
             try
             {
                 frmDCR oFrm = Open(oTools, iCr);
@@ -292,7 +292,7 @@ namespace ChangeManagement.Tests
             oPlain.DbExecute("INSERT INTO CR_BOARD_ROUTING_DETAILS (CR_BRD_RD_ID, CR_ID, LOGIN_NAME, ESCAL_CYCLE, ESCAL_STATUS, USER_TYPE, BOARD_CODE) VALUES (@p0, @p1, @p2, 1, 0, 0, 'B1')",
                 Db.NextId(oPlain, "CR_BOARD_ROUTING_DETAILS", "CR_BRD_RD_ID"), iCr2, oPlain.LoginName);
             frmDCR oFrm2 = Open(oPlain, iCr2);
-            oAnswers = new Answers();
+            oAnswers = new Ui();
             using (oAnswers)
             {
                 Click(oFrm2, "tsmConfigure_Click");

@@ -34,7 +34,7 @@ namespace ChangeManagement.Tests
             if (Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM GENEALOGY WHERE OBJECT = 4 AND LEVEL_NUMBER = -1")) == 0)
                 oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 4, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
+            using (new Ui().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
                 .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Click(f, "btnSelectWFT_Click"); Click(f, "btnAssign_Click"); if (f.Visible) f.Close(); }))))
                 Click(oFrm, "btnSubmit_Click");
             oFrm.Close();
@@ -92,7 +92,7 @@ namespace ChangeManagement.Tests
             Assert.Contains(iCr, Workspace(oOne));
 
             frmDCR oFrm = Open(oOne, iCr);
-            using (new Answers().On("frmWorkflowView", f => Act(f, "btnSend")))
+            using (new Ui().On("frmWorkflowView", f => Act(f, "btnSend")))
                 Click(oFrm, "nbiSend_LinkClicked");
             oFrm.Close();
             Assert.Equal("2:" + oTwo.LoginName, PendingAt(oOne, iCr));
@@ -101,7 +101,7 @@ namespace ChangeManagement.Tests
 
             oFrm = Open(oTwo, iCr);
             string sStages = null;
-            using (new Answers().On("frmWorkflowView", f => f.BeginInvoke(new Action(() =>
+            using (new Ui().On("frmWorkflowView", f => f.BeginInvoke(new Action(() =>
             {
                 sStages = string.Join(",", All(f).OfType<Lassalle.Flow.AddFlow>().First().Items.Cast<Lassalle.Flow.Item>().OfType<Lassalle.Flow.Node>().Select(n => n.Url));
                 f.Close();
@@ -118,13 +118,13 @@ namespace ChangeManagement.Tests
         {
             int iCr = ForwardIntoTwoStages(out Shared.Tools oOne, out Shared.Tools oTwo);
             frmDCR oFrm = Open(oOne, iCr);
-            using (new Answers().On("frmWorkflowView", f => Act(f, "btnForward", oTwo.LoginName)))
+            using (new Ui().On("frmWorkflowView", f => Act(f, "btnForward", oTwo.LoginName)))
                 Click(oFrm, "nbiForward_LinkClicked");
             oFrm.Close();
             Assert.Equal("1:" + oTwo.LoginName, PendingAt(oOne, iCr));
 
             oFrm = Open(oTwo, iCr);
-            using (new Answers()) Click(oFrm, "nbiWFClose_LinkClicked");
+            using (new Ui()) Click(oFrm, "nbiWFClose_LinkClicked");
             oFrm.Close();
             Assert.Equal("", PendingAt(oOne, iCr));
             Assert.Equal(1, Convert.ToInt32(Scalar(oOne, "SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCR'", iCr)));

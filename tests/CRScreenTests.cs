@@ -123,41 +123,6 @@ namespace ChangeManagement.Tests
             return oTools.DbScalar(sSql, aArgs);
         }
 
-        // Answers the dialogs by their type name (the stand-ins' pickers are not all public) and message boxes with Yes.
-        sealed class Answers : IDisposable
-        {
-            public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
-            readonly System.Collections.Generic.Dictionary<string, Action<Form>> oActions = new System.Collections.Generic.Dictionary<string, Action<Form>>();
-            readonly Timer oTimer = new Timer { Interval = 50 };
-            public Answers() { oTimer.Tick += (s, e) => Serve(); oTimer.Start(); }
-            public Answers On(string sType, Action<Form> oAction) { oActions[sType] = oAction; return this; }
-            void Serve()
-            {
-                foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!oForm.Visible || !oForm.Modal || oForm.Tag as string == "served") continue;
-                    oForm.Tag = "served";
-                    string sType = oForm.GetType().Name;
-                    if (sType == "MessageBoxForm")
-                    {
-                        Messages.Add(oForm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(oForm) as string);
-                        Trace(sType + " MSG: " + Messages.Last() + "\n");
-                        oForm.DialogResult = DialogResult.Yes;
-                        oForm.Close();
-                    }
-                    else if (oActions.TryGetValue(sType, out Action<Form> oAction)) { Trace("DLG " + sType + "\n"); oAction(oForm); }
-                    else { Trace("CANCEL " + sType + "\n"); oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
-                }
-            }
-            public void Dispose() { oTimer.Stop(); oTimer.Dispose(); }
-            // CRSCREEN_TRACE names a file that gets the dialogs and messages seen (to follow a failing test).
-            static void Trace(string sLine)
-            {
-                string sFile = Environment.GetEnvironmentVariable("CRSCREEN_TRACE");
-                if (!string.IsNullOrEmpty(sFile)) System.IO.File.AppendAllText(sFile, sLine);
-            }
-        }
-
         #endregion
 
         // The navigation bar's Legends link runs the screen's handler, which shows the CR legend (frmDCRLegends).
@@ -190,7 +155,7 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             frmDCR oFrm;
-            using (new Answers().On("PickForm", f => Pick(f, "IDOC_ID", iDoc)).On("frmDCRreq", f => Request((frmDCRreq)f, "New hole")))
+            using (new Ui().On("PickForm", f => Pick(f, "IDOC_ID", iDoc)).On("frmDCRreq", f => Request((frmDCRreq)f, "New hole")))
                 oFrm = Open(oTools, -1);
             int iCr = Convert.ToInt32(Scalar(oTools, "SELECT MAX(CR_ID) FROM CR_OBJECTS WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 0", iDoc));
             Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
@@ -205,7 +170,7 @@ namespace ChangeManagement.Tests
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("PickForm", f => Pick(f, "BOM_ID", iBom)).On("frmDCRreq", f => Request((frmDCRreq)f, "New BOM line")))
+            using (new Ui().On("PickForm", f => Pick(f, "BOM_ID", iBom)).On("frmDCRreq", f => Request((frmDCRreq)f, "New BOM line")))
                 Click(oFrm, "nbiAddBOM_LinkClicked");
             Assert.Equal(1L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 8", iCr, iBom)));
             Assert.Equal("New BOM line", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 8", iCr, iBom));
@@ -220,7 +185,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE CONFIG_CR SET IS_CR_REQ_PART = 1");
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmPartSearch", f => Pick(f, "PART_ID", iPart)).On("frmDCRreq", f => Request((frmDCRreq)f, "Longer shaft")))
+            using (new Ui().On("frmPartSearch", f => Pick(f, "PART_ID", iPart)).On("frmDCRreq", f => Request((frmDCRreq)f, "Longer shaft")))
                 Click(oFrm, "nbiAddPart_LinkClicked");
             Assert.Equal(1L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 2", iCr, iPart)));
             Assert.Equal("Longer shaft", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 2", iCr, iPart));
@@ -235,7 +200,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq);
-            using (new Answers().On("frmDCRreq", f => Request((frmDCRreq)f, "Changed text")))
+            using (new Ui().On("frmDCRreq", f => Request((frmDCRreq)f, "Changed text")))
                 Click(oFrm, "mnuDCREditRequest_Click");
             Assert.Equal("Changed text", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq));
             oFrm.Close();
@@ -256,7 +221,7 @@ namespace ChangeManagement.Tests
             oCat["VALUE"] = "Cat" + iCat; oCat["KEY_FIELD"] = iCat;
             oDt.Select("FIELD_NAME = 'REMARKS'")[0]["VALUE"] = "Urgent";
             Field<Button>(oFrm, "btnSave").Tag = 1;
-            using (new Answers()) Click(oFrm, "btnSave_Click");
+            using (new Ui()) Click(oFrm, "btnSave_Click");
             oFrm.Close();
             Assert.Equal("Urgent", Scalar(oTools, "SELECT REMARKS FROM CR_MST WHERE CR_ID = @p0", iCr));
             Assert.Equal(iCat, Convert.ToInt32(Scalar(oTools, "SELECT CR_CATEGORY FROM CR_MST WHERE CR_ID = @p0", iCr)));
@@ -275,7 +240,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq);
-            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Fine")))
+            using (new Ui().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Fine")))
                 Click(oFrm, "mnuDCRAcceptRequest_Click");
             Assert.Equal(1, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
             oFrm.Close();
@@ -289,7 +254,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq);
-            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Not needed")))
+            using (new Ui().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Not needed")))
                 Click(oFrm, "mnuDCRRejectRequest_Click");
             DataRow oRow = Db.Rows(oTools, "SELECT REQUEST_STATUS, ACC_REJ_REVOKE_RES FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq).Rows[0];
             Assert.Equal(2, Convert.ToInt32(oRow[0]));
@@ -306,7 +271,7 @@ namespace ChangeManagement.Tests
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq);
             bool bStayed = false;
-            using (new Answers().On("frmReqRejRes", f =>
+            using (new Ui().On("frmReqRejRes", f =>
             {
                 Reason((frmReqRejRes)f, "   ");
                 bStayed = f.Visible && f.DialogResult != DialogResult.OK;
@@ -328,7 +293,7 @@ namespace ChangeManagement.Tests
             var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
             oSheets.ClearSelection();
             Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oSheets;
-            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "x")))
+            using (new Ui().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "x")))
                 Click(oFrm, "mnuDCRRejectRequest_Click");
             Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
             oFrm.Close();
@@ -343,7 +308,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1 WHERE REQUEST_ID = @p0", iReq);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("PickListDialog", f => Pick(f, "LOGIN_NAME", "crboard")))
+            using (new Ui().On("PickListDialog", f => Pick(f, "LOGIN_NAME", "crboard")))
                 Click(oFrm, "btnSubmit_Click");
             Assert.Equal(4, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             Assert.Equal("crboard", Scalar(oTools, "SELECT LOGIN_NAME FROM CR_FORWARD_USERS WHERE CR_ID = @p0", iCr));
@@ -368,14 +333,14 @@ namespace ChangeManagement.Tests
             if (Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM GENEALOGY WHERE OBJECT = 4 AND LEVEL_NUMBER = -1")) == 0)
                 oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 4, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
+            using (new Ui().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
                 .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Click(f, "btnSelectWFT_Click"); Click(f, "btnAssign_Click"); if (f.Visible) f.Close(); }))))
                 Click(oFrm, "btnSubmit_Click");
             Assert.Equal(1, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             Assert.Equal(iTeam, Convert.ToInt32(Scalar(oTools, "SELECT WF_TEAM_ID FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCR' AND STATUS = 0", iCr)));
             oFrm.Close();
             oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmChangeObjWF", f => f.BeginInvoke(new Action(() => Click(f, "btnOK_Click")))))
+            using (new Ui().On("frmChangeObjWF", f => f.BeginInvoke(new Action(() => Click(f, "btnOK_Click")))))
                 Click(oFrm, "btnApprove_Click");
             Assert.Equal(2, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             oFrm.Close();
@@ -390,7 +355,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 2, ACC_REJ_BY = @p1 WHERE REQUEST_ID = @p0", iReq, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq);
-            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Needed after all")))
+            using (new Ui().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "Needed after all")))
                 Click(oFrm, "mnuDCRCancelRejection_Click");
             Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT REQUEST_STATUS FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq)));
             oFrm.Close();
@@ -407,7 +372,7 @@ namespace ChangeManagement.Tests
             var oSheets = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
             oSheets.FocusedRowHandle = 0; oSheets.SelectRow(0);
             Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oSheets;
-            using (new Answers().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "All fine")))
+            using (new Ui().On("frmReqRejRes", f => Reason((frmReqRejRes)f, "All fine")))
                 Click(oFrm, "mnuAcceptAll_Click");
             Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_REQUESTS WHERE CR_ID = @p0 AND REQUEST_STATUS <> 1", iCr)));
             oFrm.Close();
@@ -421,7 +386,7 @@ namespace ChangeManagement.Tests
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             oTools.DbExecute("UPDATE CR_MST SET STATUS = 2 WHERE CR_ID = @p0", iCr);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers()) Click(oFrm, "nbiClose_LinkClicked");
+            using (new Ui()) Click(oFrm, "nbiClose_LinkClicked");
             Assert.Equal(5, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             oFrm.Close();
         }
@@ -435,7 +400,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CR_BOARD_ROUTING_DETAILS (CR_BRD_RD_ID, CR_ID, LOGIN_NAME, ESCAL_CYCLE, ESCAL_STATUS, USER_TYPE, BOARD_CODE) VALUES (@p0, @p1, @p2, 1, 0, 0, 'B1')",
                 Db.NextId(oTools, "CR_BOARD_ROUTING_DETAILS", "CR_BRD_RD_ID"), iCr, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
-            using (new Answers().On("frmBoardUsersComment", f => f.BeginInvoke(new Action(() =>
+            using (new Ui().On("frmBoardUsersComment", f => f.BeginInvoke(new Action(() =>
             {
                 All(f).OfType<TextBox>().First(c => c.Name == "txtComment").Text = "Agreed";
                 All(f).OfType<Button>().First(c => c.Name == "btnOK").PerformClick();
@@ -454,7 +419,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 0, @p2, @p3, LOCALTIMESTAMP, 'Second', 0)", iCr, iDoc, iReq + 1, oTools.LoginName);
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq + 1);
-            using (new Answers()) Click(oFrm, "mnuDCRDeleteRequest_Click");
+            using (new Ui()) Click(oFrm, "mnuDCRDeleteRequest_Click");
             Assert.Equal(iReq, Convert.ToInt32(Scalar(oTools, "SELECT STRING_AGG(REQUEST_ID::text, ',') FROM CR_REQUESTS WHERE CR_ID = @p0", iCr)));
             oFrm.Close();
         }
@@ -472,7 +437,7 @@ namespace ChangeManagement.Tests
             for (int i = 0; i < oSheets.RowCount; i++)
                 if (Convert.ToInt32(oSheets.GetDataRow(i)["OBJECT_TYPE"]) == 2) { oSheets.FocusedRowHandle = i; oSheets.ClearSelection(); oSheets.SelectRow(i); }
             Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCR").FocusedView = oSheets;
-            using (new Answers()) Click(oFrm, "mnuDeleteDoc_Click");
+            using (new Ui()) Click(oFrm, "mnuDeleteDoc_Click");
             Assert.Equal("0", Scalar(oTools, "SELECT STRING_AGG(OBJECT_TYPE::text, ',') FROM CR_OBJECTS WHERE CR_ID = @p0", iCr));
             Assert.Equal(iReq, Convert.ToInt32(Scalar(oTools, "SELECT STRING_AGG(REQUEST_ID::text, ',') FROM CR_REQUESTS WHERE CR_ID = @p0", iCr)));
             oFrm.Close();

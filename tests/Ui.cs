@@ -1,5 +1,6 @@
 // Answers the module's modal windows while a test runs: each message box is recorded (its text) and answered, and
-// a dialog that the test names is handed to the test's action, as a user would fill it in; other dialogs are cancelled.
+// a dialog that the test names (by its type, or by its type's name where the type is internal to a stand-in) is handed
+// to the test's action, as a user would fill it in; other dialogs are cancelled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,7 @@ namespace ChangeManagement.Tests
     {
         public readonly List<string> Messages = new List<string>();
         public readonly List<string> Dialogs = new List<string>();
-        readonly Dictionary<Type, Action<Form>> oActions = new Dictionary<Type, Action<Form>>();
+        readonly Dictionary<string, Action<Form>> oActions = new Dictionary<string, Action<Form>>();
         readonly Timer oTimer = new Timer { Interval = 50 };
         readonly HashSet<Form> oServed = new HashSet<Form>();
         public DialogResult Answer = DialogResult.Yes;
@@ -24,7 +25,13 @@ namespace ChangeManagement.Tests
 
         public Ui On<T>(Action<T> oAction) where T : Form
         {
-            oActions[typeof(T)] = f => oAction((T)f);
+            oActions[typeof(T).Name] = f => oAction((T)f);
+            return this;
+        }
+
+        public Ui On(string sType, Action<Form> oAction)
+        {
+            oActions[sType] = oAction;
             return this;
         }
 
@@ -41,7 +48,7 @@ namespace ChangeManagement.Tests
                     continue;
                 }
                 Dialogs.Add(oForm.GetType().Name);
-                if (oActions.TryGetValue(oForm.GetType(), out Action<Form> oAction)) oAction(oForm);
+                if (oActions.TryGetValue(oForm.GetType().Name, out Action<Form> oAction)) oAction(oForm);
                 else { oForm.DialogResult = DialogResult.Cancel; oForm.Close(); }
             }
         }
