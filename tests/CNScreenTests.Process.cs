@@ -76,21 +76,6 @@ namespace ChangeManagement.Tests
             return iCr;
         }
 
-        // A workflow team with a stage for each user (the last one approves); returns the team.
-        static int NewTeam(Shared.Tools oTools, params string[] aLogins)
-        {
-            // team 1 is the manual (unguided) routing
-            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
-            oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
-            oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
-            for (int i = 1; i <= aLogins.Length; i++)
-            {
-                oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, @p1, @p2, 1, 1)", iTeam, i, "Stage" + i);
-                oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, @p1, @p2, 1)", iTeam, i, aLogins[i - 1]);
-            }
-            return iTeam;
-        }
-
         // Submit (job 89): frmAssignWF, the team picked, its users confirmed, assigned.
         static Ui Submit(frmDCN oFrm, int iTeam)
         {
@@ -237,7 +222,7 @@ namespace ChangeManagement.Tests
             SelectObject(oFrm);
             using (new Ui()) Call(oFrm, "mnuAcceptAll_Click");
             Assert.Equal(0L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_REQUEST_DET WHERE DCN_ID = @p0 AND REQUEST_STATUS <> 1", iCn)));
-            int iTeam = NewTeam(oTools, oApprover.LoginName);
+            int iTeam = Db.NewTeam(oTools, oApprover.LoginName);
             Ui uiSubmit = Submit(oFrm, iTeam);
             oFrm.Close();
             Assert.Contains("frmAssignWF", uiSubmit.Dialogs);
@@ -265,7 +250,7 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = NewUser(), oApprover = NewUser();
             frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
-            Submit(oFrm, NewTeam(oTools, oApprover.LoginName));
+            Submit(oFrm, Db.NewTeam(oTools, oApprover.LoginName));
             oFrm.Close();
             oFrm = OpenFromWorkspace(oApprover, iCn);
             using (var ui = new Ui())
@@ -283,7 +268,7 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = NewUser(), oFirst = NewUser(), oSecond = NewUser();
             frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
-            Submit(oFrm, NewTeam(oTools, oFirst.LoginName, oSecond.LoginName, oTools.LoginName));
+            Submit(oFrm, Db.NewTeam(oTools, oFirst.LoginName, oSecond.LoginName, oTools.LoginName));
             using (var ui = new Ui())
             {
                 Call(oFrm, "nbiWF_LinkClicked", null, null);

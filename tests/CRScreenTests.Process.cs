@@ -13,11 +13,7 @@ namespace ChangeManagement.Tests
         // The CR in work: a one-stage workflow team of the user, started on the CR by the workflow engine.
         static int SeedRun(Shared.Tools oTools, int iCr)
         {
-            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
-            oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
-            oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, 1, 'Approve', 1, 1)", iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, 1, @p1, 1)", iTeam, oTools.LoginName);
+            int iTeam = Db.NewTeam(oTools, oTools.LoginName);
             string sErr = "";
             Assert.Equal(1, new Workflow.cWorkFlow(ref oTools).Assign(iCr, "DCR", iTeam, 0, 0, 0, 0, 2, 1, null, "", 0, ref sErr, false));
             oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1 WHERE CR_ID = @p0", iCr);

@@ -324,11 +324,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1 WHERE REQUEST_ID = @p0", iReq);
             oTools.DbExecute("UPDATE CR_MST SET STATUS = 4 WHERE CR_ID = @p0", iCr);
             oTools.DbExecute("INSERT INTO CR_FORWARD_USERS (CR_ID, LOGIN_NAME) VALUES (@p0, @p1)", iCr, oTools.LoginName);
-            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
-            oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, @p1)", iWf, "WF" + iWf);
-            oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team" + iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE, TIME_ALLOT) VALUES (@p0, 1, 'Approve', 1, 1)", iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, 1, @p1, 1)", iTeam, oTools.LoginName);
+            int iTeam = Db.NewTeam(oTools, oTools.LoginName);
             // the CR type's root in the genealogy (its custom properties are checked before forwarding)
             if (Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM GENEALOGY WHERE OBJECT = 4 AND LEVEL_NUMBER = -1")) == 0)
                 oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 4, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));

@@ -433,23 +433,12 @@ namespace ChangeManagement.Tests
             Assert.Single(ds.Tables["DCR_REQUESTS"].Select("OBJECT_ID = " + iDoc));
         }
 
-        // A workflow team of one stage whose user is the test's login.
-        int NewTeam()
-        {
-            int iTeam = Math.Max(2, Db.NextId(oTools, "WF_TEAM_MST", "WF_TEAM_ID")), iWf = Db.NextId(oTools, "WF_MST", "WF_ID");
-            oTools.DbExecute("INSERT INTO WF_MST (WF_ID, WF_NAME) VALUES (@p0, 'review')", iWf);
-            oTools.DbExecute("INSERT INTO WF_TEAM_MST (WF_TEAM_ID, WF_ID, WF_TEAM_NAME, STATUS) VALUES (@p0, @p1, @p2, 1)", iTeam, iWf, "Team-" + iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_DET (WF_TEAM_ID, STAGE_ID, STAGE_NAME, STAGE_TYPE) VALUES (@p0, 1, 'check', 0)", iTeam);
-            oTools.DbExecute("INSERT INTO WF_TEAM_STAGE_RES (WF_TEAM_ID, STAGE_ID, LOGIN_NAME, SEQUENCE) VALUES (@p0, 1, 'api', 1)", iTeam);
-            return iTeam;
-        }
-
         [Fact]
         public void WorkflowRouting_StartsTheTeamsWorkflowOnTheObject()
         {
             int iDoc = NewDoc(), iCr = NewCR(iDoc, 0, 2, 1);
             string sErr = "";
-            Assert.True(new CChangeManagement(ref oTools).WorkflowRouting(iCr, iDoc, 0, 0, NewTeam(), ref sErr) == 1, sErr);
+            Assert.True(new CChangeManagement(ref oTools).WorkflowRouting(iCr, iDoc, 0, 0, Db.NewTeam(oTools, oTools.LoginName), ref sErr) == 1, sErr);
             Assert.Single(Db.Rows(oTools, "SELECT 1 FROM WF_RUN WHERE OBJECT_TYPE = 'DOC' AND OBJECT_ID = @p0", iDoc).Rows);
         }
 
@@ -482,7 +471,7 @@ namespace ChangeManagement.Tests
         [Fact]
         public void RoutingSettingsforCRApprove_SetsTheChosenTeamOnTheObjectRow()
         {
-            int iDoc = NewDoc(), iCr = NewCR(iDoc, 0, 1, 1), iTeam = NewTeam();
+            int iDoc = NewDoc(), iCr = NewCR(iDoc, 0, 1, 1), iTeam = Db.NewTeam(oTools, oTools.LoginName);
             DataTable dt = new DataTable();
             foreach (string sCol in new[] { "OBJECT_ID", "INT_REV_NO", "OBJECT_TYPE", "RESOURCES", "WF_TEAM_ID", "WF_NAME", "WF_TEAM_NAME" }) dt.Columns.Add(sCol);
             dt.Rows.Add(iDoc, 0, 0, "", null, "", "");
