@@ -159,6 +159,43 @@ namespace ChangeManagement.Tests
             Assert.Equal(DBNull.Value, drReq["LAST_EDITED_BY"]);
         }
 
+        // Job 80: of an object's two requests, the selected one is deleted; the other stays.
+        [Fact]
+        public void DeleteRequest_OfTwo_DeletesTheSelectedOne()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
+                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID"), iDoc, oTools.LoginName);
+            frmDCN oFrm = OpenCn(oTools, iCn);
+            SelectRequest(oFrm);
+            var gvReq = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
+            object oDeleted = gvReq.GetDataRow(gvReq.GetSelectedRows()[0])["REQUEST_ID"];
+            using (new Ui()) Call(oFrm, "mnuDCNDeleteRequest_Click");
+            oFrm.Close();
+            DataTable dtReq = Requests(oTools, iCn);
+            Assert.Single(dtReq.Rows);
+            Assert.NotEqual(oDeleted.ToString(), dtReq.Rows[0]["REQUEST_ID"].ToString());
+        }
+
+        // Job 82 (all): every pending request of the selected object is rejected with the reason; the other object's stays.
+        [Fact]
+        public void RejectAll_RejectsThePendingRequestsOfTheObject()
+        {
+            Shared.Tools oTools = NewUser();
+            int iCn = SeedCn(oTools, out int iDoc);
+            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
+                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID"), iDoc, oTools.LoginName);
+            int iOther = AddObject(oTools, iCn);
+            frmDCN oFrm = OpenCn(oTools, iCn);
+            SelectObject(oFrm, iDoc);
+            using (new Ui().On<frmReqRejRes>(f => { f.txtReason.Text = "Not now"; Handler(f, "btnOK_Click"); }))
+                Call(oFrm, "mnuRejectAll_Click");
+            oFrm.Close();
+            Assert.Equal("0:,2:Not now,2:Not now", Db.Rows(oTools, "SELECT STRING_AGG(REQUEST_STATUS || ':' || COALESCE(REJECTION_REASON, ''), ',' ORDER BY REQUEST_STATUS) FROM DCN_REQUEST_DET WHERE DCN_ID = @p0", iCn).Rows[0][0]);
+            Assert.Equal(0, Convert.ToInt32(Request(oTools, iCn, iOther)["REQUEST_STATUS"]));
+        }
+
         // Job 81: accepting the selected request of a released document (confirmed) marks it accepted by the user.
         [Fact]
         public void AcceptRequest_MarksItAccepted()

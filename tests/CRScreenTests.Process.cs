@@ -153,6 +153,40 @@ namespace ChangeManagement.Tests
             Assert.Equal("crboard", Scalar(oTools, "SELECT h.SENT_TO FROM WF_RUN_ROUTING_HISTORY h JOIN WF_RUN r ON r.RUN_ID = h.RUN_ID WHERE r.OBJECT_ID = @p0 AND r.OBJECT_TYPE = 'DCR' AND r.STATUS = 0 AND h.STATUS = 0", iCr).ToString().Trim());
         }
 
+        // Job 60 (history, reassign): the board's comments are listed; the CR's pending workflow entry is handed to another user.
+        [Fact]
+        public void BoardHistoryAndReassignResource()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            oTools.DbExecute("INSERT INTO CR_BOARD_ROUTING_DETAILS (CR_BRD_RD_ID, CR_ID, LOGIN_NAME, ESCAL_CYCLE, ESCAL_STATUS, USER_TYPE, BOARD_CODE, COMMENTS) VALUES (@p0, @p1, @p2, 1, 0, 0, 'B1', 'Looks right')",
+                Db.NextId(oTools, "CR_BOARD_ROUTING_DETAILS", "CR_BRD_RD_ID"), iCr, oTools.LoginName);
+            int iRun = SeedRun(oTools, iCr);
+            string sOther = "crother" + iCr, sListed = null;
+            oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME) VALUES (@p0, @p0) ON CONFLICT DO NOTHING", sOther);
+            frmDCR oFrm = Open(oTools, iCr);
+            using (new Ui().On("frmBoardUsersComment", f => f.BeginInvoke(new Action(() =>
+                {
+                    sListed = string.Join("|", All(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Comments"].Value));
+                    f.Close();
+                })))
+                .On("frmReassign", f => f.BeginInvoke(new Action(() =>
+                {
+                    DataGridView oGrid = All(f).OfType<DataGridView>().First();
+                    oGrid.ClearSelection(); oGrid.Rows[0].Selected = true;
+                    All(f).OfType<ComboBox>().First(c => c.Name == "cboUser").SelectedItem = sOther;
+                    All(f).OfType<Button>().First(c => c.Name == "btnReassign").PerformClick();
+                    f.Close();
+                }))))
+            {
+                Click(oFrm, "nbiShowPreBrd_LinkClicked");
+                Click(oFrm, "nbiReassignResource_LinkClicked");
+            }
+            oFrm.Close();
+            Assert.Equal("Looks right", sListed);
+            Assert.Equal(sOther, Scalar(oTools, "SELECT SENT_TO FROM WF_RUN_ROUTING_HISTORY WHERE RUN_ID = @p0 AND STATUS = 0", iRun));
+        }
+
         // Job 61: the minutes of meeting of the CR's board routing are shown.
         [Fact]
         public void ViewMinutesOfMeeting()
