@@ -205,8 +205,8 @@ namespace ChangeManagement.Tests
             Assert.Equal("MOM" + iMom, sShown);
         }
 
-        // Jobs 62, 63: "more details" shows the CR's custom properties; the value entered there goes into the header rows
-        // and is saved with the header.
+        // Jobs 62, 63: "more details" shows the CR's custom properties; the value entered there goes into the header rows,
+        // is saved with the header and shows again when the CR is reopened.
         [Fact]
         public void CustomPropertiesMoreDetails()
         {
@@ -222,7 +222,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CUSTOM_CHAR_MSTR (CHAR_ID, CHAR_NAME, DATA_TYPE, IS_MANDATORY) VALUES (@p0, @p1, 1, 0)", iChar, sName);
             oTools.DbExecute("INSERT INTO CUSTOM_CLASS_CHAR_MSTR (CLASS_ID, CHAR_ID) VALUES (@p0, @p0)", iChar);
             oTools.DbExecute("INSERT INTO CUSTOM_OBJ_TYPE_CLASS_LINK (CLASS_ID, OBJ_TYPE_ID) VALUES (@p0, @p1)", iChar, iGeno);
-            string sValue;
+            string sValue, sReopened;
             try
             {
                 frmDCR oFrm = Open(oTools, iCr);
@@ -243,10 +243,14 @@ namespace ChangeManagement.Tests
                 oCat["VALUE"] = "Cat" + iCat; oCat["KEY_FIELD"] = iCat;
                 using (new Ui()) Click(oFrm, "btnSave_Click");
                 oFrm.Close();
+                oFrm = Open(oTools, iCr);
+                sReopened = Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("IS_CUSTOM = '1' AND FIELD_NAME = '" + sName + "'")[0]["VALUE"].ToString();
+                oFrm.Close();
             }
             finally { oTools.DbExecute("DELETE FROM CUSTOM_OBJ_TYPE_CLASS_LINK WHERE CLASS_ID = @p0", iChar); }   // other CRs keep no such property
             Assert.Equal("Steel", sValue);
             Assert.Equal("Steel", Scalar(oTools, "SELECT CHAR_VALUE FROM CUSTOM_CHAR_VALUES WHERE CHAR_ID = @p0 AND OBJECT_ID = @p1", iChar, iCr));
+            Assert.Equal("Steel", sReopened);
         }
 
         // Job 64: the admin configures the object menu: the screen keeps a menu of the user (FORM_MENU_MSTR) and opens

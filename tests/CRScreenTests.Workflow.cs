@@ -27,8 +27,8 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE CR_MST SET STATUS = 4 WHERE CR_ID = @p0", iCr);
             oTools.DbExecute("INSERT INTO CR_FORWARD_USERS (CR_ID, LOGIN_NAME) VALUES (@p0, @p1)", iCr, oTools.LoginName);
             int iTeam = Db.NewTeam(oTools, roOne.LoginName, roTwo.LoginName);
-            if (Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM GENEALOGY WHERE OBJECT = 4 AND LEVEL_NUMBER = -1")) == 0)
-                oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 4, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));
+            if (Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM GENEALOGY WHERE OBJECT = 3 AND LEVEL_NUMBER = -1")) == 0)
+                oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, OBJECT, LEVEL_NUMBER, PARENT_GENO_KEY, GENEALOGY_STRING) VALUES (@p0, 3, -1, 0, 'CR')", Db.NextId(oTools, "GENEALOGY", "GENO_KEY"));
             frmDCR oFrm = Open(oTools, iCr);
             using (new Ui().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
                 .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Click(f, "btnSelectWFT_Click"); Click(f, "btnAssign_Click"); if (f.Visible) f.Close(); }))))

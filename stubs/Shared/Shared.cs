@@ -224,7 +224,7 @@ namespace Shared.Enumerators
         BOM = 8,
         CHANGE_NOTE = 1,
         CR = 3,
-        CRType = 4,
+        CRType = 3,   // the CR root of GENEALOGY (OBJECT = 3), as frmDCR.16 reads it
         Document = 0,
     }
     public enum Objects
