@@ -27,7 +27,7 @@ namespace ChangeManagement.Tests
         // The CN screen of a user whose caches (the recent list) are in a folder of the test's own.
         static frmDCN OpenBlank(Shared.Tools oTools)
         {
-            oTools.LocalUserAppDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cn1-" + oTools.LoginName);
+            oTools.LocalUserAppDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cnscreen-" + oTools.LoginName);
             using (new Ui()) return Open(new frmDCN(ref oTools));   // its own New (object type) is cancelled
         }
 

@@ -105,7 +105,7 @@ namespace ChangeManagement.Tests
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             File.WriteAllText(VaultFile(iDoc), "copy " + iDoc);
-            string sTarget = Path.Combine(Path.GetTempPath(), "cra_copy_" + iDoc);
+            string sTarget = Path.Combine(Path.GetTempPath(), "crscreen_copy_" + iDoc);
             Directory.CreateDirectory(sTarget);
             frmDCR oFrm = Open(oTools, iCr);
             SelectObject(oFrm, iDoc, 0);
