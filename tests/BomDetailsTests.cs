@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -57,28 +58,7 @@ namespace ChangeManagement.Tests
             MethodInfo oMethod = oForm.GetType().GetMethod(sHandler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
             oMethod.Invoke(oForm, new object[] { null, oMethod.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
         }
-        static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
 
-        // Picks the row whose sColumn is oValue in a picker (once its grid has bound its rows) and presses OK.
-        static void Pick(Form oForm, string sColumn, object oValue)
-        {
-            Action oPick = null;
-            oPick = () =>
-            {
-                DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
-                DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
-                if (oMatch == null) { oForm.BeginInvoke(oPick); return; }
-                oGrid.ClearSelection();
-                oMatch.Selected = true;
-                oForm.DialogResult = DialogResult.OK;
-                oForm.Close();
-            };
-            oForm.BeginInvoke(oPick);
-        }
-        static IEnumerable<Control> All(Control oParent)
-        {
-            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
-        }
         // Focuses (and so selects) the node of a tree list whose sColumn is iValue.
         static void Focus(DevExpress.XtraTreeList.TreeList oTree, string sColumn, int iValue)
         {
@@ -88,7 +68,7 @@ namespace ChangeManagement.Tests
         // Selects the document's row in the editor's documents grid (the part's documents).
         static void SelectDoc(frmBOMDetails oForm, int iDoc)
         {
-            DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
+            DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Field<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
             int iRow = Enumerable.Range(0, oView.RowCount).First(i => Convert.ToInt32(oView.GetDataRow(i)["IDOC_ID"]) == iDoc);
             oView.FocusedRowHandle = iRow; oView.ClearSelection(); oView.SelectRow(iRow);
         }
@@ -106,15 +86,15 @@ namespace ChangeManagement.Tests
                 iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), iBom, oTools.LoginName);
             using (Ui oUi = new Ui().On<frmBOMDetails>(f => f.BeginInvoke((Action)(() =>
             {
-                Ctl<TextBox>(f, "txtQty").Text = "5";
-                Ctl<Button>(f, "btnUpdate").PerformClick();
+                Field<TextBox>(f, "txtQty").Text = "5";
+                Field<Button>(f, "btnUpdate").PerformClick();
                 f.Close();
             }))))
             {
                 frmDCR oDcr = new frmDCR(ref oTools, iCr);
                 oDcr.Show();
                 Assert.Equal(1, oDcr.FillDcrDetails(iCr));
-                DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oDcr, "xgdDCR").FocusedView;
+                DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Field<DevExpress.XtraGrid.GridControl>(oDcr, "xgdDCR").FocusedView;
                 oView.FocusedRowHandle = 0; oView.ClearSelection(); oView.SelectRow(0);
                 Click(oDcr, "tsmBomRedline_Click");
                 oDcr.Close();
@@ -136,7 +116,7 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui())
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<Button>(oForm, "btnRemove").PerformClick();
+                Field<Button>(oForm, "btnRemove").PerformClick();
                 oForm.Close();
                 Assert.Equal(new[] { "M_209" }, ui.Messages);
             }
@@ -158,9 +138,9 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui())
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
+                Field<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
                 Click(oForm, "txtPartNo_Leave");
-                Ctl<Button>(oForm, "btnApply").PerformClick();
+                Field<Button>(oForm, "btnApply").PerformClick();
                 oForm.Close();
                 Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
@@ -181,7 +161,7 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui())
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<TextBox>(oForm, "txtQty").Text = "5";
+                Field<TextBox>(oForm, "txtQty").Text = "5";
                 Click(oForm, "btnUpdate_Click");
                 oForm.Close();
                 Assert.Contains("M_2299", ui.Messages);
@@ -206,10 +186,10 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui())
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                TabControl tbGeneral = Ctl<TabControl>(oForm, "tbGeneral");
-                tbGeneral.SelectedTab = Ctl<TabPage>(oForm, "tpDocuments");
+                TabControl tbGeneral = Field<TabControl>(oForm, "tbGeneral");
+                tbGeneral.SelectedTab = Field<TabPage>(oForm, "tpDocuments");
                 Application.DoEvents();
-                DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Ctl<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
+                DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Field<DevExpress.XtraGrid.GridControl>(oForm, "gdcDoc").FocusedView;
                 Assert.Equal(iDoc, Convert.ToInt32(oView.GetDataRow(0)["IDOC_ID"]));
                 oView.FocusedRowHandle = 0; oView.ClearSelection(); oView.SelectRow(0);
                 Click(oForm, "cmnuidetach_Click");
@@ -251,15 +231,15 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO USER_RIGHTS (LOGIN_NAME, OBJECT_TYPE, OBJECT_ID, RIGHT_ID, ALLOWED) VALUES (@p0, 'BOM_MASTER', -1, 'EDIT', 1), (@p0, 'PART_MASTER', -1, 'CHECKOUTFORBOMMODIFICATION', 1)", oTools.LoginName);
             using (var ui = new Ui().On<PartMaster.frmPartSearch>(f =>
             {
-                DataGridView g = Ctl<DataGridView>(f, "g");
+                DataGridView g = Field<DataGridView>(f, "g");
                 foreach (DataGridViewRow r in g.Rows) r.Selected = ((DataRowView)r.DataBoundItem)["PART_ID"].ToString() == iSpare.ToString();
                 f.DialogResult = DialogResult.OK;
             }))
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<Button>(oForm, "btnPartBrowse").PerformClick();
-                Assert.Equal("P" + iSpare, Ctl<TextBox>(oForm, "txtPartNo").Text);
-                Ctl<Button>(oForm, "btnApply").PerformClick();
+                Field<Button>(oForm, "btnPartBrowse").PerformClick();
+                Assert.Equal("P" + iSpare, Field<TextBox>(oForm, "txtPartNo").Text);
+                Field<Button>(oForm, "btnApply").PerformClick();
                 oForm.Close();
                 Assert.Equal(new[] { "frmPartSearch" }, ui.Dialogs);
             }
@@ -279,9 +259,9 @@ namespace ChangeManagement.Tests
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
                 Click(oForm, "btnBrowseSourse_Click");
-                Assert.Equal("Source " + iSource, Ctl<TextBox>(oForm, "txtSource").Text);
-                Ctl<TextBox>(oForm, "txtQty").Text = "3";
-                Ctl<Button>(oForm, "btnUpdate").PerformClick();
+                Assert.Equal("Source " + iSource, Field<TextBox>(oForm, "txtSource").Text);
+                Field<TextBox>(oForm, "txtQty").Text = "3";
+                Field<Button>(oForm, "btnUpdate").PerformClick();
                 oForm.Close();
                 Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
@@ -313,7 +293,7 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui().On<PartMaster.frmRelateObject>(f => Pick(f, "IDOC_ID", iDoc + 1)).On("DialogForm", f => { f.DialogResult = DialogResult.OK; f.Close(); }))
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<TabControl>(oForm, "tbGeneral").SelectedTab = Ctl<TabPage>(oForm, "tpDocuments");
+                Field<TabControl>(oForm, "tbGeneral").SelectedTab = Field<TabPage>(oForm, "tpDocuments");
                 Application.DoEvents();
                 Click(oForm, "cmnuiaddLinked_Click");
                 foreach (string sItem in new[] { "cmnuishowDetails_Click", "cmnuiAttachments_Click", "cmnuicopyOut_Click" }) { SelectDoc(oForm, iDoc); Click(oForm, sItem); }
@@ -377,25 +357,25 @@ namespace ChangeManagement.Tests
                 .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", qVendors.Dequeue()); else Pick(f, "UOM_CODE", 2); }))
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<ComboBox>(oForm, "cboItemCategory").SelectedIndex = 1;
+                Field<ComboBox>(oForm, "cboItemCategory").SelectedIndex = 1;
                 // two alternates, the second changed for a third part, the first removed again; two vendors
                 Click(oForm, "btnAddAltPart_Click");
                 Click(oForm, "btnAddAltPart_Click");
-                Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare - 2);
+                Focus(Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare - 2);
                 Click(oForm, "btnEditAltPart_Click");
-                Focus(Ctl<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare);
+                Focus(Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare);
                 Click(oForm, "btnRemoveAltPart_Click");
                 Click(oForm, "btnAssign_Click");
                 Click(oForm, "btnAssign_Click");
                 // a shape with its sizes, the weight unit, the quantity, and the weight calculated from them
                 Click(oForm, "btnbrowseShape_Click");
-                DataTable dtSizes = Ctl<DataSet>(oForm, "oDsVariableItems").Tables[0];
+                DataTable dtSizes = Field<DataSet>(oForm, "oDsVariableItems").Tables[0];
                 dtSizes.Rows[0]["COLUMN_VALUE"] = 2; dtSizes.Rows[1]["COLUMN_VALUE"] = 3;
                 Click(oForm, "btnWeightUOM_Click");
-                Ctl<TextBox>(oForm, "txtQty").Text = "4";
+                Field<TextBox>(oForm, "txtQty").Text = "4";
                 Click(oForm, "btnCalc_Click");
-                Assert.Equal("12", Ctl<TextBox>(oForm, "txtGrossWeight").Text);
-                Ctl<Button>(oForm, "btnUpdate").PerformClick();
+                Assert.Equal("12", Field<TextBox>(oForm, "txtGrossWeight").Text);
+                Field<Button>(oForm, "btnUpdate").PerformClick();
                 oForm.Close();
                 Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
@@ -426,11 +406,11 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui().On<Shared.PickListDialog>(f => Pick(f, "GENO_KEY", iGeno)))
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
-                Ctl<RadioButton>(oForm, "rbNewPart").Checked = true;
+                Field<RadioButton>(oForm, "rbNewPart").Checked = true;
                 Click(oForm, "btnPartGenealogy_Click");
                 Click(oForm, "btnPartBrowse_Click");
-                Assert.Equal(sPartNo, Ctl<TextBox>(oForm, "txtPartNo").Text);
-                Ctl<Button>(oForm, "btnApply").PerformClick();
+                Assert.Equal(sPartNo, Field<TextBox>(oForm, "txtPartNo").Text);
+                Field<Button>(oForm, "btnApply").PerformClick();
                 oForm.Close();
                 Assert.Equal(new[] { "M_528" }, ui.Messages);
             }
@@ -453,10 +433,10 @@ namespace ChangeManagement.Tests
             {
                 frmBOMDetails oForm = Open(oTools, iCr, iBom);
                 Click(oForm, "btnClear_Click");
-                Ctl<RadioButton>(oForm, "rbAlternate").Checked = true;
-                Ctl<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
+                Field<RadioButton>(oForm, "rbAlternate").Checked = true;
+                Field<TextBox>(oForm, "txtPartNo").Text = "P" + iSpare;
                 Click(oForm, "txtPartNo_Leave");
-                Ctl<TextBox>(oForm, "txtQty").Text = "6";
+                Field<TextBox>(oForm, "txtQty").Text = "6";
                 Click(oForm, "btnAddNewItem_Click");
                 oForm.Close();
                 Assert.Equal(new[] { "M_528" }, ui.Messages);

@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -50,14 +51,14 @@ namespace ChangeManagement.Tests
         // The user selects the object row of the CN's objects pane.
         static void SelectObject(frmDCN oFrm, int iObjectId)
         {
-            var gvMain = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            var gvMain = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
             for (int i = 0; i < gvMain.RowCount; i++)
                 if (Convert.ToInt32(gvMain.GetDataRow(i)["OBJECT_ID"]) == iObjectId)
                 {
                     gvMain.ClearSelection();
                     gvMain.FocusedRowHandle = i;
                     gvMain.SelectRow(i);
-                    Get<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvMain;
+                    Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvMain;
                     return;
                 }
             throw new Exception("object " + iObjectId + " not on the screen");
@@ -90,16 +91,16 @@ namespace ChangeManagement.Tests
             bool bBom = sType == "BOM";
             frmDCN oFrm = OpenBlank(oTools);
             using (var ui = new Ui().On<frmCRObjectType>(f => { (bBom ? f.rbBOM : f.rbPart).Checked = true; f.BeginInvoke((Action)(() => f.btnOK.PerformClick())); })
-                                    .On<PartMaster.frmPartSearch>(f => PickRow(f, "PART_ID", iPart))
-                                    .On<HostStubs8.PickForm>(f => PickRow(f, "BOM_ID", iBom))
+                                    .On<PartMaster.frmPartSearch>(f => Pick(f, "PART_ID", iPart))
+                                    .On<HostStubs8.PickForm>(f => Pick(f, "BOM_ID", iBom))
                                     .On<frmDCNreq>(f => FillRequest(f, sType + " change")))
             {
                 Call(oFrm, "btnNew_Click");
                 string sSeen = string.Join("|", ui.Dialogs.Concat(ui.Messages));
                 Assert.True(ui.Dialogs.Take(3).SequenceEqual(new[] { "frmCRObjectType", bBom ? "PickForm" : "frmPartSearch", "frmDCNreq" }), sSeen);
-                Assert.True(Get<int>(oFrm, "iDcnId") > 0, sSeen);
+                Assert.True(Field<int>(oFrm, "iDcnId") > 0, sSeen);
             }
-            int iCn = Get<int>(oFrm, "iDcnId");
+            int iCn = Field<int>(oFrm, "iDcnId");
             oFrm.Close();
             Assert.Equal(0, Convert.ToInt32(Db.Rows(oTools, "SELECT STATUS FROM DCN_MST WHERE DCN_ID = @p0", iCn).Rows[0]["STATUS"]));
             Assert.Equal(1, Db.Rows(oTools, "SELECT * FROM DCN_OBJECTS WHERE DCN_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = @p2", iCn, bBom ? iBom : iPart, bBom ? 8 : 2).Rows.Count);
@@ -114,17 +115,17 @@ namespace ChangeManagement.Tests
             Shared.Tools oTools = NewUser();
             int iCnA = SeedCn(oTools, out int iDocA), iCnB = SeedCn(oTools, out int iDocB);
             frmDCN oFrm = OpenBlank(oTools);
-            using (new Ui().On<Shared.PickListDialog>(f => PickRow(f, "DCN_ID", iCnA))) Call(oFrm, "btnOpen_ButtonClick");
-            Assert.Equal(iCnA, Get<int>(oFrm, "iDcnId"));
-            Assert.Equal("CN-" + iCnA, Get<TextBox>(oFrm, "txtDCNRefNo").Text);
-            using (new Ui().On<Shared.PickListDialog>(f => PickRow(f, "DCN_ID", iCnB))) Call(oFrm, "btnSelDCN_Click");
-            Assert.Equal("CN-" + iCnB, Get<TextBox>(oFrm, "txtDCNRefNo").Text);
+            using (new Ui().On<Shared.PickListDialog>(f => Pick(f, "DCN_ID", iCnA))) Call(oFrm, "btnOpen_ButtonClick");
+            Assert.Equal(iCnA, Field<int>(oFrm, "iDcnId"));
+            Assert.Equal("CN-" + iCnA, Field<TextBox>(oFrm, "txtDCNRefNo").Text);
+            using (new Ui().On<Shared.PickListDialog>(f => Pick(f, "DCN_ID", iCnB))) Call(oFrm, "btnSelDCN_Click");
+            Assert.Equal("CN-" + iCnB, Field<TextBox>(oFrm, "txtDCNRefNo").Text);
 
-            var oRecent = Get<ToolStripSplitButton>(oFrm, "btnOpen").DropDownItems.Cast<ToolStripItem>().ToList();
+            var oRecent = Field<ToolStripSplitButton>(oFrm, "btnOpen").DropDownItems.Cast<ToolStripItem>().ToList();
             Assert.Equal(new[] { "CN-" + iCnA, "CN-" + iCnB }, oRecent.Select(i => i.Text).OrderBy(t => t).ToArray());
             oRecent.First(i => i.Text == "CN-" + iCnA).PerformClick();
-            Assert.Equal(iCnA, Get<int>(oFrm, "iDcnId"));
-            Assert.Equal("CN-" + iCnA, Get<TextBox>(oFrm, "txtDCNRefNo").Text);
+            Assert.Equal(iCnA, Field<int>(oFrm, "iDcnId"));
+            Assert.Equal("CN-" + iCnA, Field<TextBox>(oFrm, "txtDCNRefNo").Text);
             oFrm.Close();
             Assert.Equal(2, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM RECENT_ITEMS WHERE LOGIN_NAME = @p0 AND OBJECT_ID IN (@p1, @p2)", oTools.LoginName, iCnA, iCnB)));
         }
@@ -147,7 +148,7 @@ namespace ChangeManagement.Tests
                 f.BeginInvoke((Action)(() => Field<Button>(f, "btnExit").PerformClick()));
             }))
             {
-                Call(oFrm, "mnuDCNViewRequest_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNViewRequest"), EventArgs.Empty);
+                Call(oFrm, "mnuDCNViewRequest_Click", Field<ToolStripMenuItem>(oFrm, "mnuDCNViewRequest"), EventArgs.Empty);
                 Assert.Contains("frmDCNreq", ui.Dialogs);
             }
             oFrm.Close();
@@ -169,7 +170,7 @@ namespace ChangeManagement.Tests
                 "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID"), iDoc, oTools.LoginName);
             frmDCN oFrm = OpenCn(oTools, iCn);
             SelectRequest(oFrm);
-            var gvReq = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
+            var gvReq = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
             object oDeleted = gvReq.GetDataRow(gvReq.GetSelectedRows()[0])["REQUEST_ID"];
             using (new Ui()) Call(oFrm, "mnuDCNDeleteRequest_Click");
             oFrm.Close();
@@ -252,7 +253,7 @@ namespace ChangeManagement.Tests
             using (var ui = new Ui())   // as the host opens the CN of a document
             {
                 oFrm = Open(new frmDCN(ref oTools, Shared.Enumerators.ChangeManagement.EDCN_ORIGINS.FROM_DOC, iDoc, -1));
-                Assert.True(iCn == Get<int>(oFrm, "iDcnId"), string.Join("|", ui.Dialogs.Concat(ui.Messages)));
+                Assert.True(iCn == Field<int>(oFrm, "iDcnId"), string.Join("|", ui.Dialogs.Concat(ui.Messages)));
             }
             using (var ui = new Ui())
             {
@@ -284,9 +285,9 @@ namespace ChangeManagement.Tests
             string sMoms = null;
             using (var ui = new Ui().On("frmGrid", f =>
             {
-                sMoms = string.Join("|", Descendants(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                sMoms = string.Join("|", All(f).OfType<DataGridView>().First().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
                 f.BeginInvoke((Action)f.Close);
-            }).On<Utilities.frmPersonalFolderList>(f => PickRow(f, "FOLDER_ID", iFolder)))
+            }).On<Utilities.frmPersonalFolderList>(f => Pick(f, "FOLDER_ID", iFolder)))
             {
                 Call(oFrm, "tsmViewMOM_Click");
                 Call(oFrm, "nbiLegends_LinkClicked", null, null);

@@ -7,51 +7,29 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
     public partial class CNScreenTests
     {
         #region Process helpers
-        // In a pick list (a DataGridView of rows): the row whose column holds the value, then OK (once its rows are bound).
-        static void PickRow(Form oForm, string sColumn, object oValue)
-        {
-            Action oPick = null;
-            DateTime dtUntil = DateTime.Now.AddSeconds(5);
-            oPick = () =>
-            {
-                DataGridView oGrid = Descendants(oForm).OfType<DataGridView>().First();
-                DataGridViewRow oRow = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
-                if (oRow == null && DateTime.Now < dtUntil) { oForm.BeginInvoke(oPick); return; }
-                if (oRow == null) { oForm.DialogResult = DialogResult.Cancel; oForm.Close(); return; }
-                oGrid.ClearSelection();
-                oRow.Selected = true;
-                oForm.DialogResult = DialogResult.OK;
-                oForm.Close();
-            };
-            oForm.BeginInvoke(oPick);
-        }
-
-        static IEnumerable<Control> Descendants(Control oParent)
-        {
-            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in Descendants(c)) yield return d; }
-        }
 
         // The user selects the CN's (first) object in the objects pane.
         static void SelectObject(frmDCN oFrm)
         {
-            var gvMain = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            var gvMain = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
             gvMain.FocusedRowHandle = 0;
             gvMain.ClearSelection();
             gvMain.SelectRow(0);
-            Get<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvMain;
+            Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvMain;
         }
 
         // The user selects the request with the given text.
         static void SelectRequest(frmDCN oFrm, string sChange)
         {
             SelectRequest(oFrm);
-            var gvReq = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
+            var gvReq = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
             for (int i = 0; i < gvReq.RowCount; i++)
                 if (gvReq.GetDataRow(i)["DESC_OF_CHANGE_NEEDED"].ToString() == sChange)
                 {
@@ -79,7 +57,7 @@ namespace ChangeManagement.Tests
         // Submit (job 89): frmAssignWF, the team picked, its users confirmed, assigned.
         static Ui Submit(frmDCN oFrm, int iTeam)
         {
-            var ui = new Ui().On("frmGrid", f => PickRow(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
+            var ui = new Ui().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
                 .On("frmAssignWF", f => f.BeginInvoke(new Action(() => { Handler(f, "btnSelectWFT_Click"); Handler(f, "btnAssign_Click"); if (f.Visible) f.Close(); })));
             using (ui) Call(oFrm, "nbiSubmit_LinkClicked", null, null);
             return ui;
@@ -107,10 +85,10 @@ namespace ChangeManagement.Tests
             {
                 if (sTick != null)
                 {
-                    CheckedListBox clbTo = Descendants(oForm).OfType<CheckedListBox>().First();
+                    CheckedListBox clbTo = All(oForm).OfType<CheckedListBox>().First();
                     clbTo.SetItemChecked(clbTo.Items.IndexOf(sTick), true);
                 }
-                Descendants(oForm).OfType<Button>().First(b => b.Name == sButton).PerformClick();
+                All(oForm).OfType<Button>().First(b => b.Name == sButton).PerformClick();
                 if (oForm.Visible) oForm.Close();
             }));
         }
@@ -173,8 +151,8 @@ namespace ChangeManagement.Tests
         {
             oForm.BeginInvoke(new Action(() =>
             {
-                Descendants(oForm).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sFile;
-                Descendants(oForm).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                All(oForm).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sFile;
+                All(oForm).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
             }));
         }
 
@@ -205,7 +183,7 @@ namespace ChangeManagement.Tests
 
             // the accepted request of the closed CR imported (the rejected one not), pending
             int iCr = NewClosedCr(oTools, iDoc, out int iCrReq);
-            using (var ui = new Ui().On("frmSearchDCR", f => PickRow(f, "CR_ID", iCr)))
+            using (var ui = new Ui().On("frmSearchDCR", f => Pick(f, "CR_ID", iCr)))
             {
                 Call(oFrm, "nbiImportCR_LinkClicked", null, null);
                 Assert.Contains("frmSearchDCR", ui.Dialogs);
@@ -306,8 +284,8 @@ namespace ChangeManagement.Tests
             int iTmpl = NewTemplate(oTools, "template text");
             frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
             SelectObject(oFrm);
-            using (var ui = new Ui().On("PickListDialog", f => PickRow(f, "IDOC_ID", iTmpl)))
-                Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNDocGetDCNTemplate"), EventArgs.Empty);
+            using (var ui = new Ui().On("PickListDialog", f => Pick(f, "IDOC_ID", iTmpl)))
+                Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Field<ToolStripMenuItem>(oFrm, "mnuDCNDocGetDCNTemplate"), EventArgs.Empty);
             int iAsso = Attachment(oTools, iCn, out string sText);
             Assert.Equal("template text", sText);
             DataRow drAsso = Db.Rows(oTools, "SELECT * FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAsso).Rows[0];
@@ -319,7 +297,7 @@ namespace ChangeManagement.Tests
             SelectObject(oFrm);
             using (var ui = new Ui().On("DialogForm", f => OpenFile(f, sFile)))
             {
-                Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Get<ToolStripMenuItem>(oFrm, "mnuDCNDocAttachDCN"), EventArgs.Empty);
+                Call(oFrm, "mnuDCNDocGetDCNTemplate_Click", Field<ToolStripMenuItem>(oFrm, "mnuDCNDocAttachDCN"), EventArgs.Empty);
                 oFrm.Close();
                 Assert.True(Attachment(oTools, iCn, out sText) > iAsso, string.Join("|", ui.Dialogs.Concat(ui.Messages)));
             }
@@ -334,7 +312,7 @@ namespace ChangeManagement.Tests
             NewCn(oTools, out int iCn, out int iDoc).Close();
             int iAsso = NewCnAttachment(oTools, iCn, iDoc, "note v1");
             frmDCN oFrm = Open(new frmDCN(ref oTools, iCn));
-            var xtlDoc = Get<DevExpress.XtraTreeList.TreeList>(oFrm, "xtlDcnDoc");
+            var xtlDoc = Field<DevExpress.XtraTreeList.TreeList>(oFrm, "xtlDcnDoc");
             using (var ui = new Ui())
             {
                 Call(oFrm, "mnuDCNDocViewDCN_Click");

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -50,8 +51,6 @@ namespace ChangeManagement.Tests
             catch (TargetInvocationException ex) { throw ex.InnerException; }
         }
 
-        static T Get<T>(Form oForm, string sName) { return (T)typeof(frmDCN).GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(oForm); }
-
         // The user fills the request dialog and saves it (posted, so that the dialog's own message boxes are answered too).
         static void FillRequest(frmDCNreq f, string sChange)
         {
@@ -59,8 +58,6 @@ namespace ChangeManagement.Tests
             Field<Control>(f, "txtReason").Text = "Reason " + sChange;
             f.BeginInvoke((Action)(() => Handler(f, "btnSave_Click")));
         }
-
-        static T Field<T>(object o, string sName) { return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o); }
 
         static void Handler(object o, string sName)
         {
@@ -84,7 +81,7 @@ namespace ChangeManagement.Tests
                 oFrm = Open(new frmDCN(ref oTools, Shared.Enumerators.ChangeManagement.EDCN_ORIGINS.FROM_DOC, iDoc, -1));
                 Assert.True(ui.Dialogs.Contains("frmDCNreq"), string.Join("|", ui.Messages));
             }
-            iCn = Get<int>(oFrm, "iDcnId");
+            iCn = Field<int>(oFrm, "iDcnId");
             return oFrm;
         }
         #endregion
@@ -109,11 +106,11 @@ namespace ChangeManagement.Tests
         // The user selects the first request of the CN's object in the requests pane.
         static void SelectRequest(frmDCN oFrm)
         {
-            var gvMain = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
-            var gvReq = Get<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
+            var gvMain = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
+            var gvReq = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
             gvMain.FocusedRowHandle = 0;
             gvMain.ExpandMasterRow(0);
-            Get<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvReq;
+            Field<DevExpress.XtraGrid.GridControl>(oFrm, "xgdDCN").FocusedView = gvReq;
             gvReq.ClearSelection();
             gvReq.FocusedRowHandle = 0;
             gvReq.SelectRow(0);

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {

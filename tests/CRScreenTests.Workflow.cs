@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {

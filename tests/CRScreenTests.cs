@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -50,11 +51,6 @@ namespace ChangeManagement.Tests
             return oFrm;
         }
 
-        static T Field<T>(object o, string sName)
-        {
-            return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
-        }
-
         // Invokes a private handler as its control would: (sender, args) with empty args.
         static void Click(object o, string sHandler)
         {
@@ -63,31 +59,6 @@ namespace ChangeManagement.Tests
                 : new object[] { o, oMethod.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null };
             oMethod.Invoke(o, aArgs);
             Application.DoEvents();
-        }
-
-        // In a picker: the row whose column holds the value, then OK.
-        static void Pick(Form oForm, string sColumn, object oValue)
-        {
-            // after the picker has finished showing and its grid has bound its rows (it selects its first row when it binds)
-            // (a row that never comes cancels the picker after 10 s, so the test fails instead of hanging)
-            DateTime dtUntil = DateTime.Now.AddSeconds(10);
-            Action oPick = null;
-            oPick = () =>
-            {
-                DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
-                DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
-                if (oMatch == null && DateTime.Now < dtUntil) { oForm.BeginInvoke(oPick); return; }
-                oGrid.ClearSelection();
-                if (oMatch != null) oMatch.Selected = true;
-                oForm.DialogResult = oMatch != null ? DialogResult.OK : DialogResult.Cancel;
-                oForm.Close();
-            };
-            oForm.BeginInvoke(oPick);
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> All(Control oParent)
-        {
-            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
         }
 
         // In the request dialog: the change text, then Save.
@@ -133,19 +104,10 @@ namespace ChangeManagement.Tests
             using (Ui oUi = new Ui())
             {
                 frmDCR oFrm = Open(oTools, 0);
-                LinkLabel oLink = Controls(oFrm).OfType<LinkLabel>().First(l => ((DevExpress.XtraNavBar.NavBarItemLink)l.Tag).Item.Name == "nbiLegends");
+                LinkLabel oLink = All(oFrm).OfType<LinkLabel>().First(l => ((DevExpress.XtraNavBar.NavBarItemLink)l.Tag).Item.Name == "nbiLegends");
                 typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oLink, new object[] { new LinkLabelLinkClickedEventArgs(oLink.Links[0]) });
                 oFrm.Close();
                 Assert.Contains("frmDCRLegends", oUi.Dialogs);
-            }
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> Controls(Control oParent)
-        {
-            foreach (Control c in oParent.Controls)
-            {
-                yield return c;
-                foreach (Control d in Controls(c)) yield return d;
             }
         }
 

@@ -5,12 +5,12 @@ using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
     public class DialogTests
     {
-        static T Get<T>(object o, string sName) => (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
         static void Click(object o, string sHandler) => o.GetType().GetMethod(sHandler, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(o, new object[] { o, EventArgs.Empty });
 
         // Runs a user's steps from the form's message queue, so that the message boxes they raise are answered too.
@@ -48,13 +48,13 @@ namespace ChangeManagement.Tests
                                    .On<frmDCRreq>(f => Later(f, () =>
                                    {
                                        Click(f, "rpiNextRevDetails_Click");
-                                       Get<TextBox>(f, "txtChange").Text = "";
-                                       Get<Button>(f, "btnSave").PerformClick();
-                                       Get<Button>(f, "btnSelectCauseCode").PerformClick();
-                                       Get<Button>(f, "btnSelectChange").PerformClick();
-                                       Get<Button>(f, "btnSelectReason").PerformClick();
-                                       Get<ComboBox>(f, "cboPriority").SelectedIndex = 1;
-                                       Get<Button>(f, "btnSave").PerformClick();
+                                       Field<TextBox>(f, "txtChange").Text = "";
+                                       Field<Button>(f, "btnSave").PerformClick();
+                                       Field<Button>(f, "btnSelectCauseCode").PerformClick();
+                                       Field<Button>(f, "btnSelectChange").PerformClick();
+                                       Field<Button>(f, "btnSelectReason").PerformClick();
+                                       Field<ComboBox>(f, "cboPriority").SelectedIndex = 1;
+                                       Field<Button>(f, "btnSave").PerformClick();
                                    })))
             {
                 eResult = oForm.ShowDialog();
@@ -87,10 +87,10 @@ namespace ChangeManagement.Tests
             using (new Ui().On<Utilities.frmHelpwithExport>(f => { dtShown = f.Rows; f.Close(); })
                            .On<frmRequestCreationModel>(f => Later(f, () =>
                            {
-                               Get<Button>(f, "btnShowDtls").PerformClick();
-                               Get<RadioButton>(f, "rdbNewCR4RemainingDocs").Checked = true;
-                               Get<CheckBox>(f, "chkDontShow").Checked = true;
-                               Get<Button>(f, "btnOK").PerformClick();
+                               Field<Button>(f, "btnShowDtls").PerformClick();
+                               Field<RadioButton>(f, "rdbNewCR4RemainingDocs").Checked = true;
+                               Field<CheckBox>(f, "chkDontShow").Checked = true;
+                               Field<Button>(f, "btnOK").PerformClick();
                            })))
                 oForm.ShowDialog();
 
@@ -114,9 +114,9 @@ namespace ChangeManagement.Tests
             frmImportCRRequests oForm = new frmImportCRRequests(ref oTools, iCr, iDoc, 0);
             Ui ui = new Ui().On<frmImportCRRequests>(f => Later(f, () =>
             {
-                Get<Button>(f, "btnImport").PerformClick();
-                Get<CheckBox>(f, "chkSelAll").CheckState = CheckState.Checked;
-                Get<Button>(f, "btnImport").PerformClick();
+                Field<Button>(f, "btnImport").PerformClick();
+                Field<CheckBox>(f, "chkSelAll").CheckState = CheckState.Checked;
+                Field<Button>(f, "btnImport").PerformClick();
             }));
             using (ui) oForm.ShowDialog();
 
@@ -156,8 +156,8 @@ namespace ChangeManagement.Tests
             int iShown = -1;
             using (new Ui().On<frmDCRAttachments>(f => Later(f, () =>
             {
-                iShown = ((DevExpress.XtraGrid.Views.Base.ColumnView)Get<DevExpress.XtraGrid.GridControl>(f, "grdAttachments").MainView).RowCount;
-                Get<Button>(f, "btnExit").PerformClick();
+                iShown = ((DevExpress.XtraGrid.Views.Base.ColumnView)Field<DevExpress.XtraGrid.GridControl>(f, "grdAttachments").MainView).RowCount;
+                Field<Button>(f, "btnExit").PerformClick();
             })))
                 oForm.ShowDialog();
 
@@ -183,12 +183,12 @@ namespace ChangeManagement.Tests
             Ui ui = new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => r["CAUSE_CODE"].ToString() == iCause.ToString()); f.DialogResult = DialogResult.OK; })
                             .On<frmDCNreq>(f => Later(f, () =>
                             {
-                                Get<Button>(f, "btnSave").PerformClick();
-                                Get<Button>(f, "btnSelectCauseCode").PerformClick();
-                                Get<TextBox>(f, "txtChange").Text = "Harden the seat";
-                                Get<TextBox>(f, "txtReason").Text = "Wear after 1000 cycles";
-                                Get<ComboBox>(f, "cboPriority").SelectedIndex = 2;
-                                Get<Button>(f, "btnSave").PerformClick();
+                                Field<Button>(f, "btnSave").PerformClick();
+                                Field<Button>(f, "btnSelectCauseCode").PerformClick();
+                                Field<TextBox>(f, "txtChange").Text = "Harden the seat";
+                                Field<TextBox>(f, "txtReason").Text = "Wear after 1000 cycles";
+                                Field<ComboBox>(f, "cboPriority").SelectedIndex = 2;
+                                Field<Button>(f, "btnSave").PerformClick();
                             }));
             using (ui) eResult = oForm.ShowDialog();
 
@@ -219,10 +219,10 @@ namespace ChangeManagement.Tests
             Ui ui = new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => r["LOGIN_NAME"].ToString() == sUser); f.DialogResult = DialogResult.OK; })
                             .On<frmAssignWF>(f => Later(f, () =>
                             {
-                                Get<Button>(f, "btnAssign").PerformClick();
-                                Get<Button>(f, "btnAddUser").PerformClick();
-                                Get<TextBox>(f, "txtMFMessage").Text = "Please review";
-                                Get<Button>(f, "btnAssign").PerformClick();
+                                Field<Button>(f, "btnAssign").PerformClick();
+                                Field<Button>(f, "btnAddUser").PerformClick();
+                                Field<TextBox>(f, "txtMFMessage").Text = "Please review";
+                                Field<Button>(f, "btnAssign").PerformClick();
                             }));
             using (ui) eResult = oForm.ShowDialog();
 
@@ -255,9 +255,9 @@ namespace ChangeManagement.Tests
                             .On<Workflow.frmRunAssignUsers>(f => Later(f, () => ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick()))
                             .On<frmChangeObjWF>(f => Later(f, () =>
                             {
-                                Get<Button>(f, "btnOK").PerformClick();
-                                Get<Button>(f, "btnAssign").PerformClick();
-                                Get<Button>(f, "btnOK").PerformClick();
+                                Field<Button>(f, "btnOK").PerformClick();
+                                Field<Button>(f, "btnAssign").PerformClick();
+                                Field<Button>(f, "btnOK").PerformClick();
                                 if (f.Visible) f.Close();
                             }));
             using (ui) oForm.ShowDialog();

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -30,8 +31,6 @@ namespace ChangeManagement.Tests
                 riCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), riDoc, oTools.LoginName);
             return oTools;
         }
-
-        static T Field<T>(object oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
 
         // The CR screen on the CR, as CChangeManagement.InvokeDCR shows it.
         static frmDCR Open(Shared.Tools oTools, int iCr)

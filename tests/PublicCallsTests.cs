@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Shared.Enumerators.ChangeManagement;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -80,9 +81,6 @@ namespace ChangeManagement.Tests
                 iReq, iCr, iObjId, iObjType, iReqStatus);
             return iCr;
         }
-
-
-        static T Field<T>(object o, string sName) { return (T)o.GetType().GetField(sName, Any).GetValue(o); }
 
         // Clicks the button once the Ui has handed the form over, so that the message boxes it raises are answered too.
         static void Click(Form f, string sButton)

@@ -3,7 +3,9 @@
 // to the test's action, as a user would fill it in; other dialogs are cancelled.
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace ChangeManagement.Tests
@@ -57,6 +59,38 @@ namespace ChangeManagement.Tests
         {
             oTimer.Stop();
             oTimer.Dispose();
+        }
+
+        // A field of a form (its controls, its state), public or not.
+        public static T Field<T>(object o, string sName)
+        {
+            return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
+        }
+
+        // The control and all the controls inside it.
+        public static IEnumerable<Control> All(Control oParent)
+        {
+            foreach (Control c in oParent.Controls) { yield return c; foreach (Control d in All(c)) yield return d; }
+        }
+
+        // In a picker: the row whose column holds the value, then OK, once the picker has shown and its grid has bound
+        // its rows (it selects its first row when it binds); a row that never comes cancels the picker after 10 s, so
+        // the test fails instead of hanging.
+        public static void Pick(Form oForm, string sColumn, object oValue)
+        {
+            DateTime dtUntil = DateTime.Now.AddSeconds(10);
+            Action oPick = null;
+            oPick = () =>
+            {
+                DataGridView oGrid = All(oForm).OfType<DataGridView>().First();
+                DataGridViewRow oMatch = oGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((DataRowView)r.DataBoundItem)[sColumn].ToString() == oValue.ToString());
+                if (oMatch == null && DateTime.Now < dtUntil) { oForm.BeginInvoke(oPick); return; }
+                oGrid.ClearSelection();
+                if (oMatch != null) oMatch.Selected = true;
+                oForm.DialogResult = oMatch != null ? DialogResult.OK : DialogResult.Cancel;
+                oForm.Close();
+            };
+            oForm.BeginInvoke(oPick);
         }
     }
 }

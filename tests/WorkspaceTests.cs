@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraNavBar;
 using Xunit;
+using static ChangeManagement.Tests.Ui;
 
 namespace ChangeManagement.Tests
 {
@@ -97,9 +98,7 @@ namespace ChangeManagement.Tests
             return oMethod.Invoke(oForm, aArgs.Length == 0 && oMethod.GetParameters().Length == 2 ? new object[] { null, EventArgs.Empty } : aArgs);
         }
 
-        static T Ctl<T>(Form oForm, string sName) { return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm); }
-
-        static GridView Grid(Form oWs) { return Ctl<GridView>(oWs, "gridView1"); }
+        static GridView Grid(Form oWs) { return Field<GridView>(oWs, "gridView1"); }
 
         // The grid's data rows, as listed.
         static List<DataRow> Rows(Form oWs)
@@ -155,7 +154,7 @@ namespace ChangeManagement.Tests
             int iCr3 = RouteCr(oTools, oTools.LoginName);
             oWs.AutoRefresh();                                   // what the timer's tick does
             List<int> lAuto = Ids(oWs, "DCR_ID");
-            int iInterval = Ctl<Timer>(oWs, "oCRTimer").Interval;
+            int iInterval = Field<Timer>(oWs, "oCRTimer").Interval;
             Close(oWs);
 
             Assert.Equal(new[] { iCr1, iCr2 }, lIds.OrderBy(i => i));
@@ -172,7 +171,7 @@ namespace ChangeManagement.Tests
             frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
             Select(oWs, "DCR_ID", iCr);
             string sShown = null;
-            using (var ui = new Ui().On<frmDCR>(f => { sShown = Ctl<DataSet>(f, "oDsDcrRequests").Tables.Cast<DataTable>().Where(t => t.Columns.Contains("CR_REF_NO") && t.Rows.Count > 0).Select(t => t.Rows[0]["CR_REF_NO"].ToString()).FirstOrDefault(); f.Close(); }))
+            using (var ui = new Ui().On<frmDCR>(f => { sShown = Field<DataSet>(f, "oDsDcrRequests").Tables.Cast<DataTable>().Where(t => t.Columns.Contains("CR_REF_NO") && t.Rows.Count > 0).Select(t => t.Rows[0]["CR_REF_NO"].ToString()).FirstOrDefault(); f.Close(); }))
             {
                 Call(oWs, "gridView1_DoubleClick", Grid(oWs), EventArgs.Empty);
                 Assert.True(ui.Dialogs.Contains("frmDCR"), string.Join("|", ui.Messages));
@@ -239,12 +238,12 @@ namespace ChangeManagement.Tests
 
             Call(oWs, "tsmAdvancedView_Click");
             bool bDocNoShown = Grid(oWs).Columns["OBJECT_NUMBER"].Visible;
-            using (new Ui().On<Utilities.frmSaveView>(f => { Ctl<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
+            using (new Ui().On<Utilities.frmSaveView>(f => { Field<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
                 Call(oWs, "tsmCustomViews_Click");
-            ToolStripItem oItem = Ctl<ToolStripDropDownButton>(oWs, "tsmView").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Mine");
+            ToolStripItem oItem = Field<ToolStripDropDownButton>(oWs, "tsmView").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Mine");
             Call(oWs, "tsmNormal_Click");
             bool bDocNoNormal = Grid(oWs).Columns["OBJECT_NUMBER"].Visible;
-            string sView = Ctl<Label>(oWs, "lblSelectedView").Text;
+            string sView = Field<Label>(oWs, "lblSelectedView").Text;
             Close(oWs);
 
             Assert.True(bDocNoShown);
@@ -266,8 +265,8 @@ namespace ChangeManagement.Tests
             Select(oWs, "DCR_ID", iCr);
 
             Call(oWs, "tsmPreviewOnOff_Click");
-            if (Ctl<Panel>(oWs, "pnlWF").Controls.OfType<Workflow.frmWorkspacePreview>().Count() == 0) Call(oWs, "tsmPreviewOnOff_Click");
-            int iPreviews = Ctl<Panel>(oWs, "pnlWF").Controls.OfType<Workflow.frmWorkspacePreview>().Count();
+            if (Field<Panel>(oWs, "pnlWF").Controls.OfType<Workflow.frmWorkspacePreview>().Count() == 0) Call(oWs, "tsmPreviewOnOff_Click");
+            int iPreviews = Field<Panel>(oWs, "pnlWF").Controls.OfType<Workflow.frmWorkspacePreview>().Count();
             using (new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => true); f.DialogResult = DialogResult.OK; }))
                 Call(oWs, "tsmSendToPFolder_Click");
             Call(oWs, "tsmCollapseAll_Click");
@@ -326,7 +325,7 @@ namespace ChangeManagement.Tests
             frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
             Select(oWs, "OBJECT_ID", iCn);
             string sShown = null;
-            using (var ui = new Ui().On<frmDCN>(f => { sShown = Ctl<Control>(f, "txtDCNRefNo").Text; f.Close(); }))
+            using (var ui = new Ui().On<frmDCN>(f => { sShown = Field<Control>(f, "txtDCNRefNo").Text; f.Close(); }))
             {
                 Call(oWs, "gridView1_DoubleClick", Grid(oWs), EventArgs.Empty);
                 Assert.True(ui.Dialogs.Contains("frmDCN"), string.Join("|", ui.Messages));
@@ -367,9 +366,9 @@ namespace ChangeManagement.Tests
             frmCNWorkspace oWs = Open<frmCNWorkspace>(oTools);
             Select(oWs, "OBJECT_ID", iCn);
 
-            using (new Ui().On<Utilities.frmSaveView>(f => { Ctl<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
+            using (new Ui().On<Utilities.frmSaveView>(f => { Field<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
                 Call(oWs, "tsmCustomViews_Click");
-            ToolStripItem oItem = Ctl<ToolStripDropDownButton>(oWs, "tsmView").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Mine");
+            ToolStripItem oItem = Field<ToolStripDropDownButton>(oWs, "tsmView").DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == "Mine");
             using (new Ui().On<Shared.PickListDialog>(f => { f.SelectRows(r => true); f.DialogResult = DialogResult.OK; }))
                 Call(oWs, "tsmSendToPFolder_Click");
             Call(oWs, "tsmCollapseAll_Click");
