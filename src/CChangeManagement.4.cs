@@ -432,7 +432,7 @@ namespace ChangeManagement
                     oTools.ErrorLog(ex.ToString(), ex.Message, "ReviseBOM", "CChangeManagement", "ChangeManagement");
                 }
                 catch { }
-                return iResult;
+                return -1;
             }
         }
 

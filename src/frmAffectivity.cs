@@ -283,6 +283,7 @@ namespace ChangeManagement
             this.Name = "frmAffectivity";
             this.ShowInTaskbar = false;
             this.Text = "Affectivity";
+            this.Load += new System.EventHandler(this.frmAffectivity_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
@@ -308,6 +309,11 @@ namespace ChangeManagement
             iDcrId = iDCR_ID;
             iDOCID = iDOC_ID;
             iREVNO = iREV_NO;
+        }
+
+        private void frmAffectivity_Load(object sender, EventArgs e)
+        {
+            Display_ExternalLinks();
         }
 
         void Display_ExternalLinks()

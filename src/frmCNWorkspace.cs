@@ -448,7 +448,7 @@ namespace ChangeManagement
                     {
                         iTotalCN = oDSCNWorkspace.Tables[0].Rows.Count;
                         if (lblCNCount != null)
-                            lblCNCount.Text = "List of parts Pending: " + iTotalCN;
+                            lblCNCount.Text = "Total CN Pending: " + iTotalCN;
                         grdDCN.DataSource = oDSCNWorkspace.Tables[0].DefaultView;
                         lblCNDetails.Enabled = true;
                         lblCNDetails.Visible = true;
@@ -472,7 +472,7 @@ namespace ChangeManagement
                         lblCNDetails.Visible = false;
 
                         if (lblCNCount != null)
-                            lblCNCount.Text = "List of parts Pending: " + iTotalCN;
+                            lblCNCount.Text = "Total CN Pending: " + iTotalCN;
 
                         grdDCN.DataSource = oDSCNWorkspace.Tables[0].DefaultView;
                         if (gridView1 != null && gridView1.RowCount > 0)

@@ -313,7 +313,7 @@ namespace ChangeManagement
             nbiGenerateCNRefNo.Enabled = bLoaded && !bApproved;
             nbiCRObjectAffectivity.Enabled = bLoaded;
             btnMoreDetials.Enabled = nbiMoreDetails.Enabled = bLoaded;
-            if (tsmBomRedline.Visible) tsmBomRedline.Enabled = bOpen;
+            if (tsmBomRedline.Available) tsmBomRedline.Enabled = bOpen;
             if (!bLoaded) return;
 
             EnableDisableMenuItems();
@@ -750,26 +750,40 @@ namespace ChangeManagement
             return oRow != null && oRow.Table.TableName == "DCR_REQUESTS" ? oRow : null;
         }
 
+        // The request dialog's data (frmDCRreq): the CR and the object as table 0, the request row (if any) as table 1.
+        private DataSet GetRequestDataSet(DataRow oSheet, DataRow oReqRow)
+        {
+            string sErr = sEmptyString;
+            string sDate = sEmptyString;
+            oTools.GetDate(ref sDate, ref sErr);
+            DataSet oDs = new DataSet();
+            DataTable oDt = oDs.Tables.Add();
+            string[] aCols = { "CR_ID", "CR_REF_NO", "CR_RAISED_BY", "OBJECT_ID", "OBJECT_TYPE", "OBJECT", "OBJECT_NO", "SHEET_NO", "CR_RAISED_ON", "DESCRIPTION", "USER_REV_NO", "REVISION_NO", "USER_REV_NO_VALUE", "LCS_CODE" };
+            foreach (string sCol in aCols) oDt.Columns.Add(sCol);
+            oDt.Rows.Add(iDCR_ID.ToString(), sCR_Ref_No, sDcrRaisedBy, oSheet["OBJECT_ID"].ToString(), oSheet["OBJECT_TYPE"].ToString(), oSheet["S_OBJECT_TYPE"].ToString(),
+                oSheet["OBJECT_NO"].ToString(), oSheet["SHEET_NO"].ToString(), sDate, oSheet["DESCRIPTION"].ToString(), oSheet["REV_NO_VALUE"].ToString(),
+                oSheet["INT_REV_NO"].ToString(), oSheet["USER_REV_NO_VALUE"].ToString(), oSheet["LCS_CODE"].ToString());
+            if (oReqRow != null)
+            {
+                DataTable oDtReq = oReqRow.Table.Clone();
+                oDtReq.ImportRow(oReqRow);
+                oDs.Tables.Add(oDtReq);
+            }
+            oDs.AcceptChanges();
+            return oDs;
+        }
+
         // Adds a request to the selected object (frmDCRreq, then CreateNewDCR on this CR).
         private void mnuDocSheetsAddRequests_Click(object sender, EventArgs e)
         {
             string sErr = sEmptyString;
-            string sDate = sEmptyString;
             try
             {
                 DataRow oSheet = GetSelectedSheetRow();
                 if (oSheet == null) return;
                 int iObjType = Convert.ToInt32(oSheet["OBJECT_TYPE"]);
                 if (GetAddRequestSecurity(oSheet["OBJECT_ID"], iObjType) == -1) return;
-                oTools.GetDate(ref sDate, ref sErr);
-                DataSet oDs = new DataSet();
-                DataTable oDt = oDs.Tables.Add();
-                string[] aCols = { "CR_ID", "CR_REF_NO", "CR_RAISED_BY", "OBJECT_ID", "OBJECT_TYPE", "OBJECT", "OBJECT_NO", "SHEET_NO", "CR_RAISED_ON", "DESCRIPTION", "USER_REV_NO", "REVISION_NO", "USER_REV_NO_VALUE", "LCS_CODE" };
-                foreach (string sCol in aCols) oDt.Columns.Add(sCol);
-                oDt.Rows.Add(iDCR_ID.ToString(), sCR_Ref_No, sDcrRaisedBy, oSheet["OBJECT_ID"].ToString(), iObjType.ToString(), oSheet["S_OBJECT_TYPE"].ToString(),
-                    oSheet["OBJECT_NO"].ToString(), oSheet["SHEET_NO"].ToString(), sDate, oSheet["DESCRIPTION"].ToString(), oSheet["REV_NO_VALUE"].ToString(),
-                    oSheet["INT_REV_NO"].ToString(), oSheet["USER_REV_NO_VALUE"].ToString(), oSheet["LCS_CODE"].ToString());
-                oDs.AcceptChanges();
+                DataSet oDs = GetRequestDataSet(oSheet, null);
                 frmDCRreq oReq = new frmDCRreq(ref oTools, ref oDs, iObjType);
                 oReq.iObjectId = Convert.ToInt32(oSheet["OBJECT_ID"]);
                 if (oReq.ShowDialog(this) == DialogResult.Cancel || (oDs = oReq.GetDataSet) == null) return;
@@ -799,15 +813,10 @@ namespace ChangeManagement
                 DataRow oSheet = oReqRow.GetParentRow("SHEET_REQUESTS");
                 int iObjType = Convert.ToInt32(oSheet["OBJECT_TYPE"]);
                 if (!bView && GetEditRequestSecurity(oSheet["OBJECT_ID"], iObjType, ref oReqRow, true) == -1) return;
-                DataSet oDs = new DataSet();
-                DataTable oDtSheet = oSheet.Table.Clone();
-                oDtSheet.ImportRow(oSheet);
-                DataTable oDtReq = oReqRow.Table.Clone();
-                oDtReq.ImportRow(oReqRow);
-                oDs.Tables.Add(oDtSheet);
-                oDs.Tables.Add(oDtReq);
+                DataSet oDs = GetRequestDataSet(oSheet, oReqRow);
                 frmDCRreq oReq = new frmDCRreq(ref oTools, ref oDs, iObjType);
                 oReq.iObjectId = Convert.ToInt32(oSheet["OBJECT_ID"]);
+                oReq.Editable = !bView;
                 if (oReq.ShowDialog(this) == DialogResult.Cancel || bView) return;
                 DataSet oDsOut = oReq.GetDataSet;
                 if (oDsOut == null || oDsOut.Tables.Count == 0 || oDsOut.Tables[0].Rows.Count == 0) return;
@@ -976,6 +985,8 @@ namespace ChangeManagement
                     if (sErr.Length > 0) MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
+                if (bMarkup)
+                    oTools.DbExecute("UPDATE DOC_INFO_ASSO SET ASSOCIATION_TYPE = @p0 WHERE DOC_ID_ASSO = @p1", (int)Shared.NucleusEnumerators.Document.AssociationType.MARKUP, Convert.ToInt32(oDsAsso.Tables[0].Rows[0]["DOC_ID_ASSO"]));
                 FillDcrDetails(iDCR_ID);
             }
             catch (Exception ex)
@@ -1007,7 +1018,8 @@ namespace ChangeManagement
                 if (oSrc.Columns.Contains("COUT_ON")) oNew["C_OUT_ON"] = oDr["COUT_ON"].ToString();
                 oNew["IN_OUT"] = sOutBy.Trim().Length > 0 ? 1 : 0;
                 if (oNew["ATTACHMENT_TYPE"] == DBNull.Value)
-                    oNew["ATTACHMENT_TYPE"] = oSrc.Columns.Contains("MARKUP_ID") || (oSrc.Columns.Contains("FILE_TYPE") && oDr["FILE_TYPE"].ToString().ToUpper().Contains("MARKUP")) ? "MARKUP" : "COMMENTS";
+                    oNew["ATTACHMENT_TYPE"] = oSrc.Columns.Contains("MARKUP_ID") || (oSrc.Columns.Contains("FILE_TYPE") && oDr["FILE_TYPE"].ToString().ToUpper().Contains("MARKUP"))
+                        || (oSrc.Columns.Contains("ASSOCIATION_TYPE") && oDr["ASSOCIATION_TYPE"].ToString() == ((int)Shared.NucleusEnumerators.Document.AssociationType.MARKUP).ToString()) ? "MARKUP" : "COMMENTS";
                 oDt.Rows.Add(oNew);
             }
             oDt.AcceptChanges();

@@ -84,6 +84,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("UPDATE BOM_HDR SET BOM_USAGE_ID = 1 WHERE BOM_ID = @p0", iBom);
             oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 8, @p3, 0, 'Change')",
                 iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), iBom, oTools.LoginName);
+            oTools.DbExecute("UPDATE CONFIG_CR SET IS_BOM_REDLINE_ENABLED = 1");
             using (Ui oUi = new Ui().On<frmBOMDetails>(f => f.BeginInvoke((Action)(() =>
             {
                 Field<TextBox>(f, "txtQty").Text = "5";
@@ -96,8 +97,11 @@ namespace ChangeManagement.Tests
                 Assert.Equal(1, oDcr.FillDcrDetails(iCr));
                 DevExpress.XtraGrid.Views.Grid.GridView oView = (DevExpress.XtraGrid.Views.Grid.GridView)Field<DevExpress.XtraGrid.GridControl>(oDcr, "xgdDCR").FocusedView;
                 oView.FocusedRowHandle = 0; oView.ClearSelection(); oView.SelectRow(0);
-                Click(oDcr, "tsmBomRedline_Click");
+                ToolStripMenuItem tsmBomRedline = Field<ToolStripMenuItem>(oDcr, "tsmBomRedline");
+                Assert.True(tsmBomRedline.Enabled);
+                tsmBomRedline.PerformClick();
                 oDcr.Close();
+                oTools.DbExecute("UPDATE CONFIG_CR SET IS_BOM_REDLINE_ENABLED = 0");
                 Assert.Equal(new[] { "M_528" }, oUi.Messages);
             }
             Assert.Contains("Quantity change", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_TYPE = 8 AND OBJECT_ID = @p1 ORDER BY REQUEST_ID DESC", iCr, iBom).Rows[0][0].ToString());

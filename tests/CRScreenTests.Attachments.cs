@@ -207,6 +207,27 @@ namespace ChangeManagement.Tests
             Assert.Equal(new[] { "drawing " + iDoc }, lViewed);
         }
 
+        // Attach comments / attach markup from the request menu: each file is stored and listed as the user chose it.
+        [Fact]
+        public void AttachCommentsAndMarkup()
+        {
+            Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
+            int iCr = SeedCr(oTools, iDoc, out int iReq);
+            string sFile = Path.Combine(Path.GetTempPath(), "redline" + iReq + ".pdf");
+            File.WriteAllText(sFile, "redline");
+            frmDCR oFrm = Open(oTools, iCr);
+            foreach (string sItem in new[] { "mnuDCRAttachComments", "mnuDCRAttachMarkup" })
+            {
+                SelectRequest(oFrm, iReq);
+                using (new Ui().On("DialogForm", FileDialog(sFile)))
+                    Field<ToolStripMenuItem>(oFrm, sItem).PerformClick();
+            }
+            DataTable dt = Field<DataSet>(oFrm, "oDsDcrRequests").Tables["DCR_DOCUMENTS"];
+            oFrm.Close();
+            File.Delete(sFile);
+            Assert.Equal(new[] { "COMMENTS", "MARKUP" }, dt.Rows.Cast<DataRow>().OrderBy(r => Convert.ToInt32(r["DOC_ID_ASSO"])).Select(r => r["ATTACHMENT_TYPE"].ToString()));
+        }
+
         // Job 46: a new reference document is added to the CR (frmAddDocument with a file) and listed.
         [Fact]
         public void AddReferenceDocument()

@@ -154,16 +154,25 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 30 (edit): the selected request's text is changed in the request dialog.
+        // Job 30: the selected request is shown read-only (view), then shown and its text changed (edit).
         [Fact]
-        public void EditRequest()
+        public void ViewAndEditRequest()
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
             SelectRequest(oFrm, iReq);
-            using (new Ui().On("frmDCRreq", f => Request((frmDCRreq)f, "Changed text")))
-                Click(oFrm, "mnuDCREditRequest_Click");
+            var lShown = new System.Collections.Generic.List<string>();
+            Action<Form> oShown = f => lShown.Add(Field<TextBox>(f, "txtChange").Text + (Field<TextBox>(f, "txtChange").ReadOnly ? " (read-only)" : ""));
+            using (Ui oUi = new Ui().On("frmDCRreq", f => { oShown(f); f.Close(); }))
+            {
+                Field<ToolStripMenuItem>(oFrm, "mnuDCRViewRequest").PerformClick();
+                oUi.On("frmDCRreq", f => { oShown(f); Request((frmDCRreq)f, "Changed text"); });
+                Field<ToolStripMenuItem>(oFrm, "mnuDCREditRequest").PerformClick();
+                Application.DoEvents();
+                Assert.Empty(oUi.Messages);
+            }
+            Assert.Equal(new[] { "Change (read-only)", "Change" }, lShown);
             Assert.Equal("Changed text", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iReq));
             oFrm.Close();
         }

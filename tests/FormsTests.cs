@@ -1,8 +1,7 @@
 // Issue 17: the CR screen's related-object forms (frmAddDependancy, frmAddXRefDocs, frmDCRExternalList), each opened from
 // its item on the CR screen (frmDCR's handler, on the selected document) as a user would, listing from the database and
 // doing its action; the rows of CR_OBJECTS and DCR_EXTERNAL_LINKS tell the result. The legend (frmDCRLegends, from the
-// navigation bar's Legends link) is CRScreenTests.NavBarLegendsLinkShowsTheLegend; frmAffectivity opens from its items but
-// its loader has no caller, so it has no job to test (README).
+// navigation bar's Legends link) is CRScreenTests.NavBarLegendsLinkShowsTheLegend.
 using System;
 using System.Data;
 using System.Linq;
@@ -130,6 +129,20 @@ namespace ChangeManagement.Tests
                 });
             }
             Assert.Equal(iDoc + 2, Convert.ToInt32(Assert.Single(Db.Rows(oTools, "SELECT IDOC_ID FROM DCR_EXTERNAL_LINKS WHERE DCR_ID = @p0", iCr).Rows.Cast<DataRow>())[0]));
+        }
+
+        // The effectivity item lists the CR's documents.
+        [Fact]
+        public void Affectivity_FromScreen_ListsTheCRsDocuments()
+        {
+            Shared.Tools oTools = Seed(out int iCr, out int iDoc);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1 + 1, 0, 0)", iCr, iDoc);
+            using (frmDCR oScreen = Open(oTools, iCr))
+                Run<frmAffectivity>(oScreen, iDoc, "nbiCRObjectAffectivity_LinkClicked", f =>
+                {
+                    var gv = Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMainview");
+                    Assert.Equal(new[] { "D" + iDoc, "D" + (iDoc + 1) }, Enumerable.Range(0, gv.DataRowCount).Select(i => gv.GetDataRow(i)["DOC_NO"].ToString()));
+                });
         }
     }
 }

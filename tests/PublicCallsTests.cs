@@ -317,6 +317,14 @@ namespace ChangeManagement.Tests
         }
 
         [Fact]
+        public void ReviseBOM_Direct_OfNoBOM_Fails()
+        {
+            string sErr = "";
+            Assert.Equal(-1, new CChangeManagement(ref oTools).ReviseBOM(-5, ref sErr));
+            Assert.Contains("M_6145", sErr);
+        }
+
+        [Fact]
         public void FastTrackDCR_OfATable_ApprovesTheCRAndRevisesTheDocuments()
         {
             int iDoc1 = NewDoc(), iDoc2 = NewDoc();

@@ -311,9 +311,11 @@ namespace ChangeManagement.Tests
             int iCn3 = RouteCn(oTools, oTools.LoginName);
             oWs.AutoRefresh();                                   // what the timer's tick does
             List<int> lAuto = Ids(oWs, "OBJECT_ID");
+            string sCount = Field<Label>(oWs, "lblCNCount").Text;
             Close(oWs);
 
             Assert.Equal(new[] { iCn1, iCn2 }, lIds.OrderBy(i => i));
+            Assert.Equal("Total CN Pending: 3", sCount);
             Assert.Equal(new[] { iCn1, iCn2, iCn3 }, lAuto.OrderBy(i => i));
         }
 

@@ -537,9 +537,9 @@ namespace Shared.Enumerators.ChangeManagement
     }
     public enum EDCR_PRIORITY
     {
-        HIGH = 0,
+        NORMAL = 0,
         LOW = 1,
-        NORMAL = 2,
+        HIGH = 2,
     }
     public enum EDCR_REQUEST_STATUS
     {
@@ -884,6 +884,7 @@ namespace Shared.NucleusEnumerators.Document
     public enum AssociationType
     {
         CNS = 0,
+        MARKUP = 1,
     }
 }
 
