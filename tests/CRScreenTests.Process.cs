@@ -84,19 +84,33 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
+            // a second document with a pending request on the CR
+            Seed(out int iDoc2, out iPart, out iBom);
+            oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1, 0, 0)", iCr, iDoc2);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS) VALUES (@p0, @p1, 0, @p2, @p3, LOCALTIMESTAMP, 'Change', 0)",
+                iCr, iDoc2, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), oTools.LoginName);
             // the module numbers its CNs by SYS_COUNTERS, past the CNs that tests made
             oTools.DbExecute("UPDATE SYS_COUNTERS SET NEXT_DCN_ID = GREATEST(COALESCE(NEXT_DCN_ID, 0), (SELECT MAX(DCN_ID) FROM DCN_MST))");
-            int iAuto = Config(oTools, "AUTO_CN", 1), iAllow = Config(oTools, "ALLOW_CN_GEN_FRM_CR", 1), iType = Config(oTools, "CN_CREATION_TYPE", 1);
+            int iAuto = Config(oTools, "AUTO_CN", 1), iAllow = Config(oTools, "ALLOW_CN_GEN_FRM_CR", 1), iType = Config(oTools, "CN_CREATION_TYPE", 0);
+            Ui oAnswers = new Ui();
             try
             {
                 frmDCR oFrm = Open(oTools, iCr);
+                // with CN_CREATION_TYPE 0 (as settings.sql ships it) the module numbers nothing and its SQL lacks the CN id (README)
+                using (oAnswers) Click(oFrm, "nbiGenerateCNRefNo_LinkClicked");
+                Assert.Equal(0L, Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM CR_OBJECTS WHERE CR_ID = @p0 AND DCN_ID > 0", iCr)));
+                Config(oTools, "CN_CREATION_TYPE", 2);
                 using (new Ui()) Click(oFrm, "nbiGenerateCNRefNo_LinkClicked");
                 oFrm.Close();
             }
             finally { Config(oTools, "AUTO_CN", iAuto); Config(oTools, "ALLOW_CN_GEN_FRM_CR", iAllow); Config(oTools, "CN_CREATION_TYPE", iType); }
-            int iDcn = Convert.ToInt32(Scalar(oTools, "SELECT COALESCE(DCN_ID, 0) FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc));
-            Assert.True(iDcn > 0);
-            Assert.Equal(iCr, Convert.ToInt32(Scalar(oTools, "SELECT CR_ID FROM DCN_MST WHERE DCN_ID = @p0", iDcn)));
+            Assert.StartsWith("M_5941", oAnswers.Messages.Single());
+            foreach (int iObj in new[] { iDoc, iDoc2 })
+            {
+                int iDcn = Convert.ToInt32(Scalar(oTools, "SELECT COALESCE(DCN_ID, 0) FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iObj));
+                Assert.True(iDcn > 0);
+                Assert.Equal(iCr, Convert.ToInt32(Scalar(oTools, "SELECT CR_ID FROM DCN_MST WHERE DCN_ID = @p0", iDcn)));
+            }
         }
 
         // Job 59: the chairperson of a board-routed CR escalates it to another board: the old board's rows close, the new
