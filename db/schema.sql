@@ -3,15 +3,18 @@
 -- T-SQL run unchanged (isnull, len, isnumeric, replicate, ltrim/rtrim of numbers, text + text, GENEALOGY_DOCS).
 -- Names are unquoted (lower case in the catalog). Flags are smallint 0/1, dates timestamp.
 
+-- The host's SQL Server compares text without regard to case: the columns that hold a login name take this collation.
+CREATE COLLATION ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false);
+
 CREATE TABLE BOARD_DEFAULT_USERS (
     BOARD_CODE varchar,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     USER_TYPE integer
 );
 CREATE TABLE BOARD_MSTR (
     BOARD_CODE varchar,
-    CHAIRMAN varchar,
-    CONVENOR varchar,
+    CHAIRMAN varchar COLLATE ci,
+    CONVENOR varchar COLLATE ci,
     PRIMARY KEY (BOARD_CODE)
 );
 CREATE TABLE BOM_DTL (
@@ -117,7 +120,7 @@ CREATE TABLE BOM_DTL_REV (
     WEIGHT_UOM integer
 );
 CREATE TABLE BOM_HDR (
-    APPROVED_BY varchar,
+    APPROVED_BY varchar COLLATE ci,
     APPROVED_ON timestamp,
     BOM_ALT integer,
     BOM_CATEGORY_ID integer,
@@ -126,22 +129,22 @@ CREATE TABLE BOM_HDR (
     BOM_STATUS integer,
     BOM_USAGE_ID integer,
     COMMENT_ON_REVISE varchar,
-    CREATED_BY varchar,
+    CREATED_BY varchar COLLATE ci,
     CREATED_ON timestamp,
     INT_REV_NO integer,
     INT_REV_NO_INDEX integer,
     IS_UNDER_REV smallint DEFAULT 0,
     IS_VARIANT smallint DEFAULT 0,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     ORDER_ID integer,
     PARENT_PART_ID integer,
     PLANT_ID integer,
     QTY numeric,
-    RELEASED_BY varchar,
+    RELEASED_BY varchar COLLATE ci,
     RELEASED_ON timestamp,
     REMARKS varchar,
-    REVISED_BY varchar,
+    REVISED_BY varchar COLLATE ci,
     REVISED_ON timestamp,
     REV_SERIES_ID integer,
     STD_BOM_ID integer,
@@ -149,7 +152,7 @@ CREATE TABLE BOM_HDR (
     PRIMARY KEY (BOM_ID)
 );
 CREATE TABLE BOM_HDR_REV (
-    APPROVED_BY varchar,
+    APPROVED_BY varchar COLLATE ci,
     APPROVED_ON timestamp,
     BOM_ALT integer,
     BOM_CATEGORY_ID integer,
@@ -158,21 +161,21 @@ CREATE TABLE BOM_HDR_REV (
     BOM_STATUS integer,
     BOM_USAGE_ID integer,
     COMMENT_ON_REVISE varchar,
-    CREATED_BY varchar,
+    CREATED_BY varchar COLLATE ci,
     CREATED_ON timestamp,
     INT_REV_NO integer,
     INT_REV_NO_INDEX integer,
     IS_VARIANT smallint DEFAULT 0,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     PARENT_PART_ID integer,
     PART_REV_NO integer,
     PLANT_ID integer,
     QTY numeric,
-    RELEASED_BY varchar,
+    RELEASED_BY varchar COLLATE ci,
     RELEASED_ON timestamp,
     REMARKS varchar,
-    REVISED_BY varchar,
+    REVISED_BY varchar COLLATE ci,
     REVISED_ON timestamp,
     REV_SERIES_ID integer,
     STD_BOM_ID integer,
@@ -241,7 +244,7 @@ CREATE TABLE CR_BOARD_ROUTING_DETAILS (
     CR_ID integer,
     ESCAL_CYCLE integer,
     ESCAL_STATUS integer,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     MOM_ID integer,
     USER_TYPE integer,
     PRIMARY KEY (CR_BRD_RD_ID)
@@ -254,30 +257,30 @@ CREATE TABLE CR_CATEGORY_MSTR (
 );
 CREATE TABLE CR_FORWARD_USERS (
     CR_ID integer,
-    LOGIN_NAME varchar
+    LOGIN_NAME varchar COLLATE ci
 );
 CREATE TABLE CR_MST (
-    APPROVED_BY varchar,
+    APPROVED_BY varchar COLLATE ci,
     APPROVED_ON timestamp,
-    CANCELLED_BY varchar,
+    CANCELLED_BY varchar COLLATE ci,
     CANCELLED_ON timestamp,
     CHECKLIST_ID integer,
     CR_CATEGORY integer,
     CR_ID integer,
     CR_REF_NO varchar,
     EXPECT_COMP_DATE timestamp,
-    FORWARDED_BY varchar,
+    FORWARDED_BY varchar COLLATE ci,
     FORWARDED_ON timestamp,
     IDOC_ID integer,
     IS_OBJ_REVISED smallint DEFAULT 0,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
-    RAISED_BY varchar,
+    RAISED_BY varchar COLLATE ci,
     RAISED_ON timestamp,
     REMARKS varchar,
     ROUTING_TYPE integer,
     STATUS integer,
-    SUBMITTED_BY varchar,
+    SUBMITTED_BY varchar COLLATE ci,
     SUBMITTED_ON timestamp,
     PRIMARY KEY (CR_ID)
 );
@@ -304,10 +307,10 @@ CREATE TABLE CR_OBJECTS (
     WF_TEAM_ID integer
 );
 CREATE TABLE CR_REQUESTS (
-    ACC_REJ_BY varchar,
+    ACC_REJ_BY varchar COLLATE ci,
     ACC_REJ_ON timestamp,
     ACC_REJ_REVOKE_RES varchar,
-    CANCEL_REJECTION_BY varchar,
+    CANCEL_REJECTION_BY varchar COLLATE ci,
     CANCEL_REJECTION_ON timestamp,
     CAUSE_CODE integer,
     CR_ID integer,
@@ -317,13 +320,13 @@ CREATE TABLE CR_REQUESTS (
     IMPORTED_TO integer,
     IMP_REQUEST_ID integer,
     IS_GENERATED smallint DEFAULT 0,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     OBJECT_ID integer,
     OBJECT_TYPE integer,
     PRIORITY integer,
     REASON_FOR_CHANGE varchar,
-    REQUEST_BY varchar,
+    REQUEST_BY varchar COLLATE ci,
     REQUEST_ID integer,
     REQUEST_ON timestamp,
     REQUEST_REMARKS varchar,
@@ -334,7 +337,7 @@ CREATE TABLE CR_REQUESTS (
 CREATE TABLE CR_ROUTING_USERS (
     APPROVE_TYPE integer,
     CR_ID integer,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     OBJECT_ID integer,
     OBJECT_TYPE integer,
     SEQUENCE integer
@@ -403,9 +406,9 @@ CREATE TABLE CUSTOM_OBJ_TYPE_CLASS_LINK (
 );
 CREATE TABLE DCN_MST (
     ADDED_FROM integer,
-    APPROVED_BY varchar,
+    APPROVED_BY varchar COLLATE ci,
     APPROVED_ON timestamp,
-    CANCELLED_BY varchar,
+    CANCELLED_BY varchar COLLATE ci,
     CANCELLED_ON timestamp,
     CHECKLIST_ID integer,
     CR_ID integer,
@@ -413,14 +416,14 @@ CREATE TABLE DCN_MST (
     DCN_REF_NO varchar,
     DOC_REV_NO integer,
     IDOC_ID integer,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
-    RAISED_BY varchar,
+    RAISED_BY varchar COLLATE ci,
     RAISED_ON timestamp,
     REMARKS varchar,
     SERVER_ID integer,
     STATUS integer,
-    SUBMITTED_BY varchar,
+    SUBMITTED_BY varchar COLLATE ci,
     SUBMITTED_ON timestamp,
     TASK_ID integer,
     PRIMARY KEY (DCN_ID)
@@ -434,24 +437,24 @@ CREATE TABLE DCN_OBJECTS (
     REVISION_NO integer
 );
 CREATE TABLE DCN_REQUEST_DET (
-    ACCEPTED_BY varchar,
+    ACCEPTED_BY varchar COLLATE ci,
     ACCEPTED_ON timestamp,
     AUTOCREATE smallint DEFAULT 0,
-    CANCEL_REJECTION_BY varchar,
+    CANCEL_REJECTION_BY varchar COLLATE ci,
     CANCEL_REJECTION_ON timestamp,
     CAUSE_CODE integer,
     DCN_ID integer,
     DESC_OF_CHANGE_NEEDED varchar,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     OBJECT_ID integer,
     OBJECT_TYPE integer,
     PRIORITY integer,
     REASON_FOR_CHANGE varchar,
-    REJECTED_BY varchar,
+    REJECTED_BY varchar COLLATE ci,
     REJECTED_ON timestamp,
     REJECTION_REASON varchar,
-    REQUEST_BY varchar,
+    REQUEST_BY varchar COLLATE ci,
     REQUEST_ID integer,
     REQUEST_ON timestamp,
     REQUEST_REMARKS varchar,
@@ -509,7 +512,7 @@ CREATE TABLE DOC_INFO_REV (
 CREATE TABLE DOC_REF_DOC (
     DOC_INT_REV_NO integer,
     IDOC_ID integer,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     REF_IDOC_ID integer,
     REF_INT_REV_NO integer
@@ -527,14 +530,14 @@ CREATE TABLE DP_LEVEL_BOM (
     ITEM_INCR_BY varchar
 );
 CREATE TABLE FILE_INDEX (
-    COUT_BY varchar,
+    COUT_BY varchar COLLATE ci,
     FILE_ID integer,
     FILE_TYPE varchar,
     PRIMARY KEY (FILE_ID)
 );
 CREATE TABLE FORM_MENU_MSTR (
     FORM_NAME varchar,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     MENU_ID integer,
     MENU_NAME varchar,
     OBJECT integer,
@@ -556,7 +559,7 @@ CREATE TABLE LEVEL_MASTER (
     OBJECT integer
 );
 CREATE TABLE MAIL_SETTINGS_USR (
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     OPERATION_ID integer
 );
 CREATE TABLE MAIL_SUB_OBJECTS (
@@ -682,7 +685,7 @@ CREATE TABLE OBJECT_VIEWS_CACHE (
     CUSTOMIZE_OBJECT integer,
     GENO_KEY integer,
     IS_PERSONALIZE smallint DEFAULT 0,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     VIEW_ID integer
 );
 CREATE TABLE ORDER_MASTER (
@@ -707,12 +710,12 @@ CREATE TABLE PART_DOCUMENTS_REV (
     PART_ID integer
 );
 CREATE TABLE PART_MASTER (
-    APPROVED_BY varchar,
+    APPROVED_BY varchar COLLATE ci,
     APPROVED_ON timestamp,
     CLBTR_PART_NO varchar,
     COMMENT_ON_CURRENT_STATUS varchar,
     COST numeric,
-    CREATED_BY varchar,
+    CREATED_BY varchar COLLATE ci,
     CREATED_ON timestamp,
     DIM_VALUE_1 numeric,
     DIM_VALUE_2 numeric,
@@ -737,10 +740,10 @@ CREATE TABLE PART_MASTER (
     IS_CONFIGURABLE smallint DEFAULT 0,
     IS_DESIGN_DRIVEN smallint DEFAULT 0,
     IS_WF_REQD smallint DEFAULT 0,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     MANUFACTURER_PART_NO varchar,
-    OBSOLETED_BY varchar,
+    OBSOLETED_BY varchar COLLATE ci,
     OBSOLETED_ON timestamp,
     OLD_PART_NO varchar,
     PART_DESC varchar,
@@ -749,11 +752,11 @@ CREATE TABLE PART_MASTER (
     PART_NO varchar,
     PART_STATUS integer,
     PART_TYPE_ID integer,
-    REJECTED_BY varchar,
+    REJECTED_BY varchar COLLATE ci,
     REJECTED_ON timestamp,
-    RELEASED_BY varchar,
+    RELEASED_BY varchar COLLATE ci,
     RELEASED_ON timestamp,
-    REVOKED_BY varchar,
+    REVOKED_BY varchar COLLATE ci,
     REVOKED_ON timestamp,
     REV_SERIES_ID integer,
     SHAPE_ID integer,
@@ -764,12 +767,12 @@ CREATE TABLE PART_MASTER (
     PRIMARY KEY (PART_ID)
 );
 CREATE TABLE PART_MASTER_REV (
-    APPROVED_BY varchar,
+    APPROVED_BY varchar COLLATE ci,
     APPROVED_ON timestamp,
     CLBTR_PART_NO varchar,
     COMMENT_ON_CURRENT_STATUS varchar,
     COST numeric,
-    CREATED_BY varchar,
+    CREATED_BY varchar COLLATE ci,
     CREATED_ON timestamp,
     DIM_VALUE_1 numeric,
     DIM_VALUE_2 numeric,
@@ -792,10 +795,10 @@ CREATE TABLE PART_MASTER_REV (
     IS_CONFIGURABLE smallint DEFAULT 0,
     IS_DESIGN_DRIVEN smallint DEFAULT 0,
     IS_WF_REQD smallint DEFAULT 0,
-    LAST_EDITED_BY varchar,
+    LAST_EDITED_BY varchar COLLATE ci,
     LAST_EDITED_ON timestamp,
     MANUFACTURER_PART_NO varchar,
-    OBSOLETED_BY varchar,
+    OBSOLETED_BY varchar COLLATE ci,
     OBSOLETED_ON timestamp,
     OLD_PART_NO varchar,
     PART_DESC varchar,
@@ -804,13 +807,13 @@ CREATE TABLE PART_MASTER_REV (
     PART_NO varchar,
     PART_STATUS integer,
     PART_TYPE_ID integer,
-    REJECTED_BY varchar,
+    REJECTED_BY varchar COLLATE ci,
     REJECTED_ON timestamp,
-    RELEASED_BY varchar,
+    RELEASED_BY varchar COLLATE ci,
     RELEASED_ON timestamp,
-    REVISED_BY varchar,
+    REVISED_BY varchar COLLATE ci,
     REVISED_ON timestamp,
-    REVOKED_BY varchar,
+    REVOKED_BY varchar COLLATE ci,
     REVOKED_ON timestamp,
     REV_SERIES_ID integer,
     SHAPE_ID integer,
@@ -821,13 +824,13 @@ CREATE TABLE PART_MASTER_REV (
     PRIMARY KEY (PART_ID, INT_REV_NO)
 );
 CREATE TABLE REASSIGN_SCHEDULE_DTL (
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     REASSIGN_SCH_ID integer
 );
 CREATE TABLE REASSIGN_SCHEDULE_MSTR (
     COMMENTS varchar,
     FROM_DATE timestamp,
-    FROM_USER varchar,
+    FROM_USER varchar COLLATE ci,
     OBJECT_TYPE integer,
     ORDER_ID integer,
     REASSIGN_SCH_ID integer,
@@ -906,7 +909,7 @@ CREATE TABLE REV_SERIES_HDR_MST (
 CREATE TABLE SEC_MODULE_USER (
     CAN_COMPLETE smallint DEFAULT 0,
     CAN_EDIT smallint DEFAULT 0,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     MODULE_ID integer
 );
 CREATE TABLE SHAPE_MASTER (
@@ -934,7 +937,7 @@ CREATE TABLE SYS_COUNTERS (
     NEXT_PART_ID integer
 );
 CREATE TABLE TEMP_WF_START_RES (
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     OBJECT_ID integer,
     OBJECT_TYPE varchar,
     STAGE_ID integer
@@ -951,7 +954,7 @@ CREATE TABLE TRANS_DOC_DET (
 CREATE TABLE TRANS_TO_CC_DL_DET (
     TO_CC_DL integer,
     TRANS_ID integer,
-    USER_ID varchar
+    USER_ID varchar COLLATE ci
 );
 CREATE TABLE UOM_MSTR (
     UOM varchar,
@@ -960,13 +963,13 @@ CREATE TABLE UOM_MSTR (
 );
 CREATE TABLE USER_CACHE (
     CR_REQ_CREATION_MODEL integer,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     PRIMARY KEY (LOGIN_NAME)
 );
 CREATE TABLE USER_MSTR (
     AUTO_REFRESH_WS integer,
     EXT_MAIL_ID varchar,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     PRT_GENO_KEY integer,
     USERDISABLED smallint DEFAULT 0,
     USER_NAME varchar,
@@ -1034,9 +1037,9 @@ CREATE TABLE WF_RUN_ROUTING_HISTORY (
     ROUTING_SUB_ID integer,
     RUN_ID integer,
     SEND_MAIL smallint DEFAULT 0,
-    SENT_BY varchar,
+    SENT_BY varchar COLLATE ci,
     SENT_DATE timestamp,
-    SENT_TO varchar,
+    SENT_TO varchar COLLATE ci,
     SENT_TO_STAGE_ID integer,
     SEQUENCE integer,
     STATUS integer,
@@ -1047,10 +1050,10 @@ CREATE TABLE WF_RUN_ROUTING_HISTORY_REV (
     CYCLE integer,
     OBJECT_ID integer,
     OBJECT_TYPE varchar,
-    SENT_TO varchar
+    SENT_TO varchar COLLATE ci
 );
 CREATE TABLE WF_RUN_STAGE_RES_LIST (
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     RUN_ID integer
 );
 CREATE TABLE WF_RUN_STAGE_RES_LIST_PRES (
@@ -1092,13 +1095,13 @@ CREATE TABLE WF_TEAM_STAGE_DET (
 CREATE TABLE WS_USER_DEFAULT_VIEWS (
     FILE_ID integer,
     IS_WF_PANE integer DEFAULT 0,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     TYPE integer
 );
 CREATE TABLE WS_VIEWS (
     FILE_ID integer,
     IS_PUBLIC smallint DEFAULT 0,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     TYPE integer,
     VIEW_NAME varchar,
     VIEW_TYPE integer

@@ -4,7 +4,7 @@
 CREATE TABLE IF NOT EXISTS WF_TEAM_STAGE_RES (
     WF_TEAM_ID integer,
     STAGE_ID integer,
-    LOGIN_NAME varchar,
+    LOGIN_NAME varchar COLLATE ci,
     SEQUENCE integer
 );
 -- the stage a run's user belongs to

@@ -119,8 +119,8 @@ namespace ChangeManagement.Tests
         public void EscalateBoardRoutedCr()
         {
             Seed(out int iDoc, out int iPart, out int iBom);
-            // the chairperson (the board's escalation reads the login upper-cased, as the host keeps logins)
-            Shared.Tools oTools = Db.NewTools("CRCHAIR");
+            // the chairperson, a lower-case login (the board's escalation compares it upper-cased, as the host's database does without case)
+            Shared.Tools oTools = Db.NewTools("crchair");
             oTools.DbExecute("INSERT INTO USER_MSTR (LOGIN_NAME, USER_NAME, IS_ADMIN) VALUES (@p0, @p0, 1) ON CONFLICT DO NOTHING", oTools.LoginName);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             SeedRun(oTools, iCr);
