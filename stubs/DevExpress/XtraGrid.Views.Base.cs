@@ -126,7 +126,9 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void SetSource(object source, DataTable table)
         {
             DataSource = source;
+            if (oTable != null) oTable.ColumnChanged -= OnColumnChanged;
             oTable = table ?? TableOf(source);
+            if (oTable != null) oTable.ColumnChanged += OnColumnChanged;   // values set in code show, as DevExpress follows its source
             if (Columns.Count == 0 && oTable != null)   // like DevExpress: columns made from the data when none are declared
             {
                 int i = 0;
@@ -139,6 +141,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (MultiSelectOn && IsValidRowHandle(iFocused)) { lSelected.Add(iFocused); oPane?.ShowSelection(lSelected); }
             if (prev != iFocused) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, iFocused));
         }
+        void OnColumnChanged(object sender, DataColumnChangeEventArgs e) { oPane?.Invalidate(); }
         static DataTable TableOf(object src)
         {
             switch (src)
