@@ -187,29 +187,63 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 36: the accepted requests of an approved CR on the same document are imported (frmImportCRRequests, select all).
+        // Job 36: the accepted requests of an approved CR on the same document are imported (frmImportCRRequests): one ticked
+        // in the grid (Space on its Sel cell), then the rest with Select all, whose ticks the grid shows on screen.
         [Fact]
         public void ImportRequestsFromOtherCr()
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
             int iOld = SeedCr(oTools, iDoc, out int iOldReq);
             oTools.DbExecute("UPDATE CR_MST SET STATUS = 2, IS_OBJ_REVISED = 0 WHERE CR_ID = @p0", iOld);
-            oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1, DESC_OF_CHANGE_NEEDED = 'Old change' WHERE REQUEST_ID = @p0", iOldReq);
+            oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_ID, REQUEST_BY) VALUES (@p0, @p1, 0, @p2 + 1, 'x')", iOld, iDoc, iOldReq);
+            oTools.DbExecute("UPDATE CR_REQUESTS SET REQUEST_STATUS = 1, DESC_OF_CHANGE_NEEDED = 'Old change' WHERE CR_ID = @p0", iOld);
             int iCr = SeedCr(oTools, iDoc, out int iReq);
             frmDCR oFrm = Open(oTools, iCr);
-            Click(oFrm, "btnEdit_Click");   // requests are added in edit mode (GetAddRequestSecurity)
-            SelectObject(oFrm, iDoc, 0);
-            using (new Ui().On("frmImportCRRequests", f => f.BeginInvoke(new Action(() =>
+            int[] aDark = new int[2];
+            foreach (bool bAll in new[] { false, true })
             {
-                // the box as a click sets it (Mono's Checked setter raises no CheckStateChanged)
-                All(f).OfType<CheckBox>().First(c => c.Name == "chkSelAll").CheckState = CheckState.Checked;
-                All(f).OfType<Button>().First(c => c.Name == "btnImport").PerformClick();
-                if (f.Visible) f.Close();
-            }))))
-                Click(oFrm, "mnuImportCRRequest_Click");
-            Assert.Equal(iOld, Convert.ToInt32(Scalar(oTools, "SELECT IMPORTED_FROM FROM CR_REQUESTS WHERE CR_ID = @p0 AND IMP_REQUEST_ID = @p1 AND DESC_OF_CHANGE_NEEDED = 'Old change'", iCr, iOldReq)));
-            Assert.Equal(iCr, Convert.ToInt32(Scalar(oTools, "SELECT IMPORTED_TO FROM CR_REQUESTS WHERE REQUEST_ID = @p0", iOldReq)));
+                Click(oFrm, "btnEdit_Click");   // requests are added in edit mode (GetAddRequestSecurity); an import ends it
+                SelectObject(oFrm, iDoc, 0);
+                using (new Ui().On("frmImportCRRequests", f => f.BeginInvoke(new Action(() =>
+                {
+                    DataGridView oGrid = All(f).OfType<DataGridView>().First(g => g.Columns.Contains("grcSel"));
+                    if (bAll)
+                    {
+                        aDark[0] = Dark(oGrid);
+                        // the box as a click sets it (Mono's Checked setter raises no CheckStateChanged)
+                        All(f).OfType<CheckBox>().First(c => c.Name == "chkSelAll").CheckState = CheckState.Checked;
+                        aDark[1] = Dark(oGrid);
+                    }
+                    else
+                    {
+                        oGrid.Focus();
+                        oGrid.CurrentCell = oGrid[oGrid.Columns["grcSel"].Index, 0];
+                        foreach (string sKey in new[] { "OnKeyDown", "OnKeyUp" })
+                            typeof(DataGridView).GetMethod(sKey, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oGrid, new object[] { new KeyEventArgs(Keys.Space) });
+                    }
+                    All(f).OfType<Button>().First(c => c.Name == "btnImport").PerformClick();
+                    if (f.Visible) f.Close();
+                }))))
+                    Click(oFrm, "mnuImportCRRequest_Click");
+                Assert.Equal(bAll ? 2L : 1L, Scalar(oTools, "SELECT COUNT(*) FROM CR_REQUESTS WHERE CR_ID = @p0 AND IMPORTED_FROM = @p1 AND DESC_OF_CHANGE_NEEDED = 'Old change'", iCr, iOld));
+            }
+            Assert.True(aDark[1] > aDark[0], "the ticks of Select all are drawn");
+            Assert.Equal(2L, Scalar(oTools, "SELECT COUNT(*) FROM CR_REQUESTS WHERE CR_ID = @p0 AND IMPORTED_TO = @p1", iOld, iCr));
             oFrm.Close();
+        }
+
+        // The dark pixels of the first row's Sel cell as the screen shows it, once the dialog has painted.
+        static int Dark(DataGridView oGrid)
+        {
+            for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(30); }
+            System.Drawing.Rectangle rc = oGrid.RectangleToScreen(oGrid.GetCellDisplayRectangle(oGrid.Columns["grcSel"].Index, 0, false));
+            int iDark = 0;
+            using (System.Drawing.Bitmap oBmp = new System.Drawing.Bitmap(rc.Width, rc.Height))
+            {
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(oBmp)) g.CopyFromScreen(rc.Location, System.Drawing.Point.Empty, rc.Size);
+                for (int x = 0; x < rc.Width; x++) for (int y = 0; y < rc.Height; y++) if (oBmp.GetPixel(x, y).GetBrightness() < 0.3) iDark++;
+            }
+            return iDark;
         }
 
         // Job 37: the document's next revision is overridden in the revision details dialog.
