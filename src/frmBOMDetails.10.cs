@@ -574,7 +574,8 @@ namespace ChangeManagement
                     DR.Delete();
                     oDsVendors.AcceptChanges();
 
-                    foreach (DataRow DataRow in oDsVendors.Tables[0].Rows)
+                    // renumbered in the order of their priority (Up/Down swap priorities, not rows)
+                    foreach (DataRow DataRow in oDsVendors.Tables[0].Select("", "PRIORITY"))
                     {
                         DataRow["PRIORITY"] = i;
                         i = i + 1;

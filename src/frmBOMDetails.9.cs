@@ -604,6 +604,9 @@ namespace ChangeManagement
                                 MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 return;
                             }
+                            // the list shows the new table, as FillVendors binds it
+                            xtlVendors.KeyFieldName = "VENDOR_CODE";
+                            xtlVendors.DataSource = oDsVendors.Tables[0].DefaultView;
                         }
                         if (oDsVendors != null && oDsVendors.Tables.Count > 0)
                         {

@@ -348,11 +348,11 @@ namespace ChangeManagement.Tests
             int iBom, iItem, iSpare;
             int iCr = Seed(oTools, 0, out iBom, out iItem, out iSpare);
             int iSource = Db.NextId(oTools, "SOURCE_MASTER", "SOURCE_ID"), iShape = Db.NextId(oTools, "SHAPE_MASTER", "SHAPE_ID");
-            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, 'Vendor A'), (@p0 + 1, 'Vendor B')", iSource);
+            oTools.DbExecute("INSERT INTO SOURCE_MASTER (SOURCE_ID, SOURCE_NAME) VALUES (@p0, 'Vendor A'), (@p0 + 1, 'Vendor B'), (@p0 + 2, 'Vendor C')", iSource);
             oTools.DbExecute("INSERT INTO SHAPE_MASTER (SHAPE_ID, SHAPE_CODE, SHAPE_DESC, FORMULA, DIMENSION1, DIMENSION2) VALUES (@p0, @p1, 'Plate', 'L*W*0.5', 'L', 'W')", iShape, "S" + iShape);
             oTools.DbExecute("INSERT INTO UOM_MSTR (UOM_CODE, UOM) VALUES (2, 'KG') ON CONFLICT DO NOTHING");
             var qAlternates = new Queue<int>(new[] { iSpare, iSpare - 2, iSpare - 1 });
-            var qVendors = new Queue<int>(new[] { iSource, iSource + 1 });
+            var qVendors = new Queue<int>(new[] { iSource, iSource + 1, iSource + 2 });
             using (var ui = new Ui().On<BOM.frmSubstitutePart>(f => Pick(f, "SUB_PART_ID", qAlternates.Dequeue())).On<Search.frmSerach>(f => Pick(f, "SHAPE_ID", iShape))
                 .On<Shared.PickListDialog>(f => { if (f.Text == "Vendors") Pick(f, "VENDOR_CODE", qVendors.Dequeue()); else Pick(f, "UOM_CODE", 2); }))
             {
@@ -365,8 +365,19 @@ namespace ChangeManagement.Tests
                 Click(oForm, "btnEditAltPart_Click");
                 Focus(Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlSubstitutePart"), "SUB_PART_ID", iSpare);
                 Click(oForm, "btnRemoveAltPart_Click");
-                Click(oForm, "btnAssign_Click");
-                Click(oForm, "btnAssign_Click");
+                // three vendors, listed as assigned; C moved up twice, A down, B removed
+                var xtlVendors = Field<DevExpress.XtraTreeList.TreeList>(oForm, "xtlVendors");
+                Func<string> Listed = () => string.Join(",", xtlVendors.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(n => n["VENDOR_NAME"] + "[" + n["PRIORITY"] + "]"));
+                for (int i = 0; i < 3; i++) Click(oForm, "btnAssign_Click");
+                Assert.Equal("Vendor A[1],Vendor B[2],Vendor C[3]", Listed());
+                Focus(xtlVendors, "VENDOR_CODE", iSource + 2);
+                Click(oForm, "btnUp_Click"); Click(oForm, "btnUp_Click");
+                Focus(xtlVendors, "VENDOR_CODE", iSource);
+                Click(oForm, "btnDown_Click");
+                Assert.Equal("Vendor C[1],Vendor B[2],Vendor A[3]", Listed());
+                Focus(xtlVendors, "VENDOR_CODE", iSource + 1);
+                Click(oForm, "btnRemoveVendor_Click");
+                Assert.Equal("Vendor C[1],Vendor A[2]", Listed());
                 // a shape with its sizes, the weight unit, the quantity, and the weight calculated from them
                 Click(oForm, "btnbrowseShape_Click");
                 DataTable dtSizes = Field<DataSet>(oForm, "oDsVariableItems").Tables[0];
@@ -383,7 +394,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(new object[] { 1, iShape, 2m, 3m, 3m, 12m, 2 }, new[] { "ITEM_CAT_ID", "SHAPE_ID", "VAR_SIZE1", "VAR_SIZE2", "NET_VOLUME", "GROSS_WEIGHT", "WEIGHT_UOM" }.Select(c => dr[c]));
             string sChange = Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString();
             Assert.Contains("Added Substitute Part(s)[P" + (iSpare - 1) + "]", sChange);
-            Assert.Contains("Added Venders and their priority Vendor A[1],Vendor B[2]", sChange);
+            Assert.Contains("Added Venders and their priority Vendor A[2],Vendor C[1]", sChange);
         }
 
         [Fact]
