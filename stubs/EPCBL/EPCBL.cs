@@ -13,7 +13,7 @@ namespace EPCBL
         {
             try
             {
-                oDataSet = H8.Ds(H8.Q(oTools, "SELECT CO.object_id AS idoc_id, CO.int_rev_no AS revision_no, DI.doc_no, DI.sheet_no, DI.doc_description, DI.int_rev_no AS current_rev_no " +
+                oDataSet = H8.Ds(H8.Q(oTools, "SELECT CO.object_id AS idoc_id, CO.int_rev_no AS revision_no, DI.doc_no, DI.sheet_no, DI.doc_description, DI.user_rev_no_value AS user_rev_no, DI.int_rev_no AS current_rev_no " +
                     "FROM cr_objects CO JOIN doc_info DI ON DI.idoc_id=CO.object_id WHERE CO.cr_id=@p0 AND CO.object_type=0 ORDER BY DI.doc_no", iDcrId));
                 return 1;
             }
