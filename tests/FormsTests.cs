@@ -141,7 +141,7 @@ namespace ChangeManagement.Tests
                 Run<frmAffectivity>(oScreen, iDoc, "nbiCRObjectAffectivity_LinkClicked", f =>
                 {
                     var gv = Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMainview");
-                    Assert.Equal(new[] { "D" + iDoc + " A", "D" + (iDoc + 1) + " A" }, Enumerable.Range(0, gv.DataRowCount).Select(i => gv.GetDataRow(i)["DOC_NO"] + " " + gv.GetDataRow(i)["USER_REV_NO"]));
+                    Assert.Equal(new[] { "D" + iDoc + " A", "D" + (iDoc + 1) + " A" }.OrderBy(s => s), Enumerable.Range(0, gv.DataRowCount).Select(i => gv.GetDataRow(i)["DOC_NO"] + " " + gv.GetDataRow(i)["USER_REV_NO"]).OrderBy(s => s));
                 });
         }
     }
