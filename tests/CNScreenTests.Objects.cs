@@ -17,11 +17,10 @@ namespace ChangeManagement.Tests
         static int SeedCn(Shared.Tools oTools, out int riDoc)
         {
             riDoc = NewDoc(oTools);
-            int iCn = Db.NextId(oTools, "DCN_MST", "DCN_ID"), iReq = Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID");
+            int iCn = Db.NextId(oTools, "DCN_MST", "DCN_ID");
             oTools.DbExecute("INSERT INTO DCN_MST (DCN_ID, DCN_REF_NO, RAISED_BY, RAISED_ON, STATUS) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP, 0)", iCn, "CN-" + iCn, oTools.LoginName);
             oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 0, 0)", iCn, riDoc);
-            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
-                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Seeded change', 0, 0, 0)", iCn, iReq, riDoc, oTools.LoginName);
+            AddRequest(oTools, iCn, riDoc, 0, "Seeded change");
             return iCn;
         }
 
@@ -41,11 +40,17 @@ namespace ChangeManagement.Tests
         // A second document object of the CN with its own request; returns the document's id.
         static int AddObject(Shared.Tools oTools, int iCn)
         {
-            int iDoc = NewDoc(oTools), iReq = Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID");
+            int iDoc = NewDoc(oTools);
             oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 0, 0)", iCn, iDoc);
-            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
-                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, iReq, iDoc, oTools.LoginName);
+            AddRequest(oTools, iCn, iDoc, 0, "Second change");
             return iDoc;
+        }
+
+        // A pending request on an object of the CN, written as the screen writes it.
+        static void AddRequest(Shared.Tools oTools, int iCn, int iObjectId, int iObjectType, string sChange)
+        {
+            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
+                "VALUES (@p0, @p1, @p2, @p3, @p4, LOCALTIMESTAMP, @p5, 0, 0, 0)", iCn, Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID"), iObjectId, iObjectType, oTools.LoginName, sChange);
         }
 
         // The user selects the object row of the CN's objects pane.
@@ -166,8 +171,7 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = NewUser();
             int iCn = SeedCn(oTools, out int iDoc);
-            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
-                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID"), iDoc, oTools.LoginName);
+            AddRequest(oTools, iCn, iDoc, 0, "Second change");
             frmDCN oFrm = OpenCn(oTools, iCn);
             SelectRequest(oFrm);
             var gvReq = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdChildViewRequests");
@@ -185,8 +189,7 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = NewUser();
             int iCn = SeedCn(oTools, out int iDoc);
-            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
-                "VALUES (@p0, @p1, @p2, 0, @p3, LOCALTIMESTAMP, 'Second change', 0, 0, 0)", iCn, Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID"), iDoc, oTools.LoginName);
+            AddRequest(oTools, iCn, iDoc, 0, "Second change");
             int iOther = AddObject(oTools, iCn);
             frmDCN oFrm = OpenCn(oTools, iCn);
             SelectObject(oFrm, iDoc);
@@ -244,11 +247,10 @@ namespace ChangeManagement.Tests
         {
             Shared.Tools oTools = NewUser();
             int iCn = SeedCn(oTools, out int iDoc);
-            int iPart = Db.NextId(oTools, "PART_MASTER", "PART_ID"), iReq = Db.NextId(oTools, "DCN_REQUEST_DET", "REQUEST_ID");
+            int iPart = Db.NextId(oTools, "PART_MASTER", "PART_ID");
             oTools.DbExecute("INSERT INTO PART_MASTER (PART_ID, PART_NO, PART_DESC, PART_STATUS, UOM_CODE, GENO_KEY, INT_REV_NO, REV_SERIES_ID) VALUES (@p0, @p1, 'Shaft', 1, 1, 1, 0, 0)", iPart, "P" + iPart);
             oTools.DbExecute("INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO) VALUES (@p0, @p1, 2, 0)", iCn, iPart);
-            oTools.DbExecute("INSERT INTO DCN_REQUEST_DET (DCN_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_ON, DESC_OF_CHANGE_NEEDED, REQUEST_STATUS, CAUSE_CODE, PRIORITY) " +
-                "VALUES (@p0, @p1, @p2, 2, @p3, LOCALTIMESTAMP, 'Part change', 0, 0, 0)", iCn, iReq, iPart, oTools.LoginName);
+            AddRequest(oTools, iCn, iPart, 2, "Part change");
             frmDCN oFrm;
             using (var ui = new Ui())   // as the host opens the CN of a document
             {
