@@ -280,6 +280,7 @@ namespace ChangeManagement
 
 					foreach(DataRow dataRowNew in oDistincedDataTable.Select("SELECTED = 1"))
 					{
+						iWFTeamID = 0;
 						// Gets the distinct users named in guided routing history for this
 						// document; an empty result means no such routing exists.
 						sSQL[0] = " *, " +

@@ -85,10 +85,17 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 8, @p3, 0, 'Change')",
                 iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), iBom, oTools.LoginName);
             oTools.DbExecute("UPDATE CONFIG_CR SET IS_BOM_REDLINE_ENABLED = 1");
+            // the item-number increment of the plant-wide BOMs' level (issue 24)
+            oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, LEVEL_CODE) SELECT COALESCE(MAX(GENO_KEY), 0) + 1, 'PLANT_WIDE' FROM GENEALOGY HAVING COUNT(*) FILTER (WHERE LEVEL_CODE = 'PLANT_WIDE') = 0");
+            oTools.DbExecute("INSERT INTO DP_LEVEL_BOM (GENO_KEY, ITEM_INCR_BY) SELECT MIN(GENO_KEY), '5' FROM GENEALOGY WHERE LEVEL_CODE = 'PLANT_WIDE'");
+            string sIncrement = null, sNextItem = null;
             using (Ui oUi = new Ui().On<frmBOMDetails>(f => f.BeginInvoke((Action)(() =>
             {
+                sIncrement = Field<TextBox>(f, "txtIncrement").Text;
                 Field<TextBox>(f, "txtQty").Text = "5";
                 Field<Button>(f, "btnUpdate").PerformClick();
+                Field<Button>(f, "btnClear").PerformClick();
+                sNextItem = Field<TextBox>(f, "txtItemNumber").Text;
                 f.Close();
             }))))
             {
@@ -104,6 +111,8 @@ namespace ChangeManagement.Tests
                 oTools.DbExecute("UPDATE CONFIG_CR SET IS_BOM_REDLINE_ENABLED = 0");
                 Assert.Equal(new[] { "M_528" }, oUi.Messages);
             }
+            Assert.Equal("5", sIncrement);
+            Assert.Equal("0035", sNextItem);
             Assert.Contains("Quantity change", Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_TYPE = 8 AND OBJECT_ID = @p1 ORDER BY REQUEST_ID DESC", iCr, iBom).Rows[0][0].ToString());
             DataTable dt = Db.Rows(oTools, "SELECT * FROM REDLINE_BOM_DTL WHERE CR_ID = @p0", iCr);
             Assert.Single(dt.Rows);

@@ -65,7 +65,8 @@ namespace ChangeManagement.Tests
         }
 
         // Job 109: "Add Task Objects" lists the documents sharing the document's planning task; Add stays off on an open
-        // CR and, on a CR in work, attaches the ticked document under it.
+        // CR and, on a CR in work, attaches the ticked documents under it: the first with its run's team, the second,
+        // with guided-routing history, with team 0 and its routed user (issue 24).
         [Fact]
         public void AddDependancy_FromScreen_AttachesTheTickedTaskDocument()
         {
@@ -74,7 +75,10 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO ORDER_MASTER (ORDER_ID, ORDER_NO) VALUES (@p0, 'ORD')", iOrder);
             oTools.DbExecute("INSERT INTO WBS_HEADER (WBS_ID, ORDER_ID, STATUS) VALUES (@p0, @p1, 1)", iWbs, iOrder);
             oTools.DbExecute("INSERT INTO WBS_DETAILS (WBS_ID, TASK_ID, TASK_REVNO, TASK_NAME) VALUES (@p0, @p1, 0, 'Task')", iWbs, iTask);
-            oTools.DbExecute("INSERT INTO WBS_OBJECTS (TASK_ID, TASK_REV_NO, OBJECT_ID, OBJECT_TYPE) VALUES (@p0, 0, @p1, 0), (@p0, 0, @p1 + 1, 0)", iTask, iDoc);
+            oTools.DbExecute("INSERT INTO WBS_OBJECTS (TASK_ID, TASK_REV_NO, OBJECT_ID, OBJECT_TYPE) VALUES (@p0, 0, @p1, 0), (@p0, 0, @p1 + 1, 0), (@p0, 0, @p1 + 2, 0)", iTask, iDoc);
+            int iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID");
+            oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, WF_TEAM_ID) VALUES (@p0, @p1 + 1, 'DOC', 92), (@p0 + 1, @p1 + 2, 'DOC', NULL)", iRun, iDoc);
+            oTools.DbExecute("INSERT INTO WF_RUN_ROUTING_HISTORY (RUN_ID, SENT_TO) VALUES (@p0 + 1, 'ROUTED')", iRun);
             using (frmDCR oScreen = Open(oTools, iCr))
             {
                 Run<frmAddDependancy>(oScreen, iDoc, "mnuAddTaskDocs_Click", f => Assert.False(Field<Button>(f, "cmdAdd").Enabled));
@@ -82,12 +86,14 @@ namespace ChangeManagement.Tests
                 Run<frmAddDependancy>(oScreen, iDoc, "mnuAddTaskDocs_Click", f =>
                 {
                     DataTable dtListed = Field<DataSet>(f, "oDsDependancy").Tables[0];
-                    Assert.Equal(iDoc + 1, Convert.ToInt32(Assert.Single(dtListed.Rows.Cast<DataRow>())["OBJECT_ID"]));
-                    Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMainview").SetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(f, "gcSelected"), 1);
+                    Assert.Equal(new[] { iDoc + 1, iDoc + 2 }, dtListed.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["OBJECT_ID"])).OrderBy(i => i));
+                    var gv = Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMainview");
+                    for (int i = 0; i < gv.DataRowCount; i++) gv.SetRowCellValue(i, Field<DevExpress.XtraGrid.Columns.GridColumn>(f, "gcSelected"), 1);
                     Field<Button>(f, "cmdAdd").PerformClick();
                 });
             }
-            Assert.Single(Db.Rows(oTools, "SELECT * FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1 AND PARENT_OBJECT_ID = @p2", iCr, iDoc + 1, iDoc).Rows);
+            Assert.Equal(new[] { "92", "0" }, Db.Rows(oTools, "SELECT WF_TEAM_ID FROM CR_OBJECTS WHERE CR_ID = @p0 AND PARENT_OBJECT_ID = @p1 ORDER BY OBJECT_ID", iCr, iDoc).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+            Assert.Equal(iDoc + 2, Convert.ToInt32(Assert.Single(Db.Rows(oTools, "SELECT OBJECT_ID FROM CR_ROUTING_USERS WHERE CR_ID = @p0 AND LOGIN_NAME = 'ROUTED'", iCr).Rows.Cast<DataRow>())[0]));
         }
 
         // Job 110: "Referenced Documents" lists the document's child and parent references and attaches the ticked child.
@@ -131,12 +137,14 @@ namespace ChangeManagement.Tests
             Assert.Equal(iDoc + 2, Convert.ToInt32(Assert.Single(Db.Rows(oTools, "SELECT IDOC_ID FROM DCR_EXTERNAL_LINKS WHERE DCR_ID = @p0", iCr).Rows.Cast<DataRow>())[0]));
         }
 
-        // The effectivity item lists the CR's documents.
+        // The effectivity item lists the CR's documents at the revision the CR holds: D+1 has since moved on to B.
         [Fact]
         public void Affectivity_FromScreen_ListsTheCRsDocuments()
         {
             Shared.Tools oTools = Seed(out int iCr, out int iDoc);
             oTools.DbExecute("INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO) VALUES (@p0, @p1 + 1, 0, 0)", iCr, iDoc);
+            oTools.DbExecute("INSERT INTO DOC_INFO_REV (IDOC_ID, INT_REV_NO, DOC_NO, USER_REV_NO_VALUE) SELECT IDOC_ID, 0, DOC_NO, 'A' FROM DOC_INFO WHERE IDOC_ID = @p0", iDoc + 1);
+            oTools.DbExecute("UPDATE DOC_INFO SET INT_REV_NO = 1, USER_REV_NO_VALUE = 'B' WHERE IDOC_ID = @p0", iDoc + 1);
             using (frmDCR oScreen = Open(oTools, iCr))
                 Run<frmAffectivity>(oScreen, iDoc, "nbiCRObjectAffectivity_LinkClicked", f =>
                 {
