@@ -534,7 +534,7 @@ namespace ChangeManagement
 			// gcRevision_No
 			// 
 			resources.ApplyResources(this.gcRevision_No, "gcRevision_No");
-			this.gcRevision_No.FieldName = "REVISION_NO";
+			this.gcRevision_No.FieldName = "INT_REV_NO";
 			this.gcRevision_No.Name = "gcRevision_No";
 			this.gcRevision_No.OptionsColumn.AllowEdit = false;
 			this.gcRevision_No.OptionsColumn.ShowInCustomizationForm = false;
@@ -542,20 +542,20 @@ namespace ChangeManagement
 			// gcUserRevNo
 			// 
 			resources.ApplyResources(this.gcUserRevNo, "gcUserRevNo");
-			this.gcUserRevNo.FieldName = "USER_REV_NO";
+			this.gcUserRevNo.FieldName = "REV_NO_VALUE";
 			this.gcUserRevNo.Name = "gcUserRevNo";
 			this.gcUserRevNo.OptionsColumn.AllowEdit = false;
 			// 
 			// gcLCSRevNo
 			// 
 			resources.ApplyResources(this.gcLCSRevNo, "gcLCSRevNo");
-			this.gcLCSRevNo.FieldName = "LCS_USER_REV_NO";
+			this.gcLCSRevNo.FieldName = "USER_REV_NO_VALUE";
 			this.gcLCSRevNo.Name = "gcLCSRevNo";
 			// 
 			// gcDocID
 			// 
 			resources.ApplyResources(this.gcDocID, "gcDocID");
-			this.gcDocID.FieldName = "IDOC_ID";
+			this.gcDocID.FieldName = "OBJECT_ID";
 			this.gcDocID.Name = "gcDocID";
 			this.gcDocID.OptionsColumn.AllowEdit = false;
 			this.gcDocID.OptionsColumn.ShowInCustomizationForm = false;

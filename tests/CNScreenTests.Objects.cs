@@ -54,11 +54,11 @@ namespace ChangeManagement.Tests
         }
 
         // The user selects the object row of the CN's objects pane.
-        static void SelectObject(frmDCN oFrm, int iObjectId)
+        static void SelectObject(frmDCN oFrm, int iObjectId, int iObjectType)
         {
             var gvMain = Field<DevExpress.XtraGrid.Views.Grid.GridView>(oFrm, "grdMainViewSheets");
             for (int i = 0; i < gvMain.RowCount; i++)
-                if (Convert.ToInt32(gvMain.GetDataRow(i)["OBJECT_ID"]) == iObjectId)
+                if (Convert.ToInt32(gvMain.GetDataRow(i)["OBJECT_ID"]) == iObjectId && Convert.ToInt32(gvMain.GetDataRow(i)["OBJECT_TYPE"]) == iObjectType)
                 {
                     gvMain.ClearSelection();
                     gvMain.FocusedRowHandle = i;
@@ -192,7 +192,7 @@ namespace ChangeManagement.Tests
             AddRequest(oTools, iCn, iDoc, 0, "Second change");
             int iOther = AddObject(oTools, iCn);
             frmDCN oFrm = OpenCn(oTools, iCn);
-            SelectObject(oFrm, iDoc);
+            SelectObject(oFrm, iDoc, 0);
             using (new Ui().On<frmReqRejRes>(f => { f.txtReason.Text = "Not now"; Handler(f, "btnOK_Click"); }))
                 Call(oFrm, "mnuRejectAll_Click");
             oFrm.Close();
@@ -229,7 +229,7 @@ namespace ChangeManagement.Tests
             int iDoc2 = AddObject(oTools, iCn);
             frmDCN oFrm = OpenCn(oTools, iCn);
             Call(oFrm, "btnEdit_Click");
-            SelectObject(oFrm, iDoc2);
+            SelectObject(oFrm, iDoc2, 0);
             using (var ui = new Ui())
             {
                 Call(oFrm, "mnuDeleteDoc_Click");
@@ -259,9 +259,9 @@ namespace ChangeManagement.Tests
             }
             using (var ui = new Ui())
             {
-                SelectObject(oFrm, iDoc);
+                SelectObject(oFrm, iDoc, 0);
                 Call(oFrm, "mnuDocSheetsProperties_Click");
-                SelectObject(oFrm, iPart);
+                SelectObject(oFrm, iPart, 2);
                 Call(oFrm, "mnuDocSheetsProperties_Click");
                 Call(oFrm, "lnklblViewDocProperties_LinkClicked", null, null);
                 oFrm.Close();
@@ -334,7 +334,7 @@ namespace ChangeManagement.Tests
                 Assert.Contains("CHANGE_ORDER_APPROVE", ui.Messages.Last());
 
                 Call(oFrm, "btnEdit_Click");
-                SelectObject(oFrm, iDoc);
+                SelectObject(oFrm, iDoc, 0);
                 Call(oFrm, "mnuDeleteDoc_Click");
                 Assert.Equal("You cannot delete this object.", ui.Messages.Last());
 

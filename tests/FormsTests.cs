@@ -64,9 +64,10 @@ namespace ChangeManagement.Tests
             }
         }
 
-        // Job 109: "Add Task Objects" lists the documents sharing the document's planning task; Add stays off on an open
-        // CR and, on a CR in work, attaches the ticked documents under it: the first with its run's team, the second,
-        // with guided-routing history, with team 0 and its routed user (issue 24).
+        // Job 109: "Add Task Objects" lists the documents sharing the document's planning task, with their ids and
+        // revisions (issue 27); Add stays off on an open CR and, on a CR in work, attaches the ticked documents under
+        // it: the first with its run's team, the second, with guided-routing history, with team 0 and its routed user
+        // (issue 24).
         [Fact]
         public void AddDependancy_FromScreen_AttachesTheTickedTaskDocument()
         {
@@ -79,6 +80,7 @@ namespace ChangeManagement.Tests
             int iRun = Db.NextId(oTools, "WF_RUN", "RUN_ID");
             oTools.DbExecute("INSERT INTO WF_RUN (RUN_ID, OBJECT_ID, OBJECT_TYPE, WF_TEAM_ID) VALUES (@p0, @p1 + 1, 'DOC', 92), (@p0 + 1, @p1 + 2, 'DOC', NULL)", iRun, iDoc);
             oTools.DbExecute("INSERT INTO WF_RUN_ROUTING_HISTORY (RUN_ID, SENT_TO) VALUES (@p0 + 1, 'ROUTED')", iRun);
+            oTools.DbExecute("UPDATE DOC_INFO SET INT_REV_NO = 1, REV_NO_VALUE = 'B', USER_REV_NO_VALUE = 'B1' WHERE IDOC_ID = @p0 + 1", iDoc);
             using (frmDCR oScreen = Open(oTools, iCr))
             {
                 Run<frmAddDependancy>(oScreen, iDoc, "mnuAddTaskDocs_Click", f => Assert.False(Field<Button>(f, "cmdAdd").Enabled));
@@ -88,6 +90,9 @@ namespace ChangeManagement.Tests
                     DataTable dtListed = Field<DataSet>(f, "oDsDependancy").Tables[0];
                     Assert.Equal(new[] { iDoc + 1, iDoc + 2 }, dtListed.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["OBJECT_ID"])).OrderBy(i => i));
                     var gv = Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMainview");
+                    string[] aCells = Enumerable.Range(0, gv.DataRowCount).OrderBy(i => Convert.ToInt32(gv.GetDataRow(i)["OBJECT_ID"])).Select(i => string.Join(" ", new[] { "gcDocID", "gcRevision_No", "gcUserRevNo", "gcLCSRevNo" }
+                        .Select(c => gv.GetRowCellDisplayText(i, Field<DevExpress.XtraGrid.Columns.GridColumn>(f, c))))).ToArray();
+                    Assert.Equal(new[] { (iDoc + 1) + " 1 B B1", (iDoc + 2) + " 0 A A" }, aCells);
                     for (int i = 0; i < gv.DataRowCount; i++) gv.SetRowCellValue(i, Field<DevExpress.XtraGrid.Columns.GridColumn>(f, "gcSelected"), 1);
                     Field<Button>(f, "cmdAdd").PerformClick();
                 });
