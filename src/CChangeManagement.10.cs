@@ -284,8 +284,9 @@ namespace ChangeManagement
 
                 frmDCRreq oDialog = new frmDCRreq(ref oTools, ref oDsResult, 0);
                 
-                if (oDialog.ShowDialog() == DialogResult.Cancel) return;
+                if (oDialog.ShowDialog() == DialogResult.Cancel) { oDialog.Dispose(); return; }
                 oDsResult = oDialog.GetDataSet;
+                oDialog.Dispose();
 
                 if (oDsResult == null) return;
 
@@ -439,6 +440,7 @@ namespace ChangeManagement
                     {
                         MessageBox.Show(MsgManager.GetMessage("M_1115") + sErrorDescription, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         iSuccess = -1;
+                        return;
                     }
                 }
 
@@ -451,8 +453,6 @@ namespace ChangeManagement
                         iExtID = iCRID;
                     else
                         int.TryParse(drSelectedRows[0]["EXT_DCR_ID"].ToString(), out iExtID);
-
-                    int.TryParse(drSelectedRows[0]["EXT_DCR_ID"].ToString(), out iExtID);
 
                     for (int i = 0; i < drSelectedRows.Length; i++)
                     {
@@ -478,7 +478,6 @@ namespace ChangeManagement
                         {
                         drSelectedRows = dtDcrTemp.Select("DCR_STATUS <> " + (int)Enumerators.ChangeManagement.EDCR_STATUS.NONE );
                         }
-                        drSelectedRows = dtDcrTemp.Select("DCR_STATUS <> " + (int)Enumerators.ChangeManagement.EDCR_STATUS.NONE);
                         bIsWFExists = true;
                     }
                     else
@@ -637,7 +636,7 @@ namespace ChangeManagement
                 iExtID = iCRID;
 
                 if (CheckCRCreationRights(ref dtDcrTemp, 0, false, false,iExtID, ref sErrorDescription)
-                                                            == Enumerators.ChangeManagement.EDOC_STATUS.CONFIGURED)
+                                                            == Enumerators.ChangeManagement.EDOC_STATUS.DISABLE)
                 {
                     return;
                 }
@@ -742,7 +741,7 @@ namespace ChangeManagement
                 dtDcrTemp.Columns.Add("CR_REF_NO", typeof(string)
                                                             , "'" + oTools.CompileSQL(sCRSFXMsg.ToString().Trim()) + "'");
                 dtDcrTemp.Columns.Add("CR_RAISED_BY", typeof(string)
-                                                             , "'" + strCRRaisedBy + "'");
+                                                             , "'" + strCRRaisedBy.Replace("'", "''") + "'");
                 dtDcrTemp.Columns.Add("CR_RAISED_ON", typeof(string)
                                                              , "'" + strCRRaisedOn + "'");
 
@@ -754,9 +753,10 @@ namespace ChangeManagement
 
                 frmDCRreq oDialog = new frmDCRreq(ref oTools, ref ds, 0);
 
-                if (oDialog.ShowDialog() == DialogResult.Cancel) return;
+                if (oDialog.ShowDialog() == DialogResult.Cancel) { oDialog.Dispose(); return; }
 
                 ds = oDialog.GetDataSet;
+                oDialog.Dispose();
 
                 oCRPublicTools.FolderID = this.iFolderId;
                 iSuccess = oCRPublicTools.CreateNewDCR(Enumerators.ChangeManagement.EDCR_ORIGINS.PART_MASTER, ref iExtID, ds, iSource, false, oDsUpdateFlag, ref sErrorDescription);
@@ -778,6 +778,7 @@ namespace ChangeManagement
                     oFrmDcr.Minimise = 1;
                     oFrmDcr.IsModalWindow = true;
                     oFrmDcr.ShowDialog();
+                    oFrmDcr.Dispose();
                 }
             }
             catch (Exception ex)

@@ -307,6 +307,19 @@ namespace ChangeManagement.Tests
         }
 
         [Fact]
+        public void ReviseDocument_IntoTheCROfALoginWithAnApostrophe_AddsTheDocument()
+        {
+            int iDoc = NewDoc(), iCr = NewCR(NewDoc(), 0, 0, 0);
+            oTools.DbExecute("UPDATE CR_MST SET RAISED_BY = 'o''brien' WHERE CR_ID = @p0", iCr);
+            DataTable dt = new DataTable();
+            dt.Columns.Add("IDOC_ID", typeof(int)); dt.Columns.Add("OBJECT_ID", typeof(int)); dt.Columns.Add("CR_ID", typeof(int));
+            dt.Rows.Add(iDoc, iDoc, iCr);
+            using (Request("into that CR"))
+                new CChangeManagement(ref oTools).ReviseDocument(dt);
+            Assert.Equal(iCr, Convert.ToInt32(CRsOn(iDoc, 0).Rows[0]["CR_ID"]));
+        }
+
+        [Fact]
         public void ReviseBOM_Direct_MovesTheBOMToItsNextRevision()
         {
             int iBom = NewBom();
