@@ -169,6 +169,14 @@ namespace ChangeManagement
             }
             catch (Exception e)
             {
+                try
+                {
+                    oTools.ErrorLog(e.ToString(), e.Message, "ShowError", "CChangemanagement", "Changemanagement");
+                }
+                catch
+                {
+
+                }
                 return 0;
             }
         }
@@ -242,7 +250,8 @@ namespace ChangeManagement
                       
                             }
                         }
-                        FilterObjects(ref dtPartInfo, ref oDtObjStatus, dtPart, true, bForFastTrack, bForHeadSheet);
+                        if (FilterObjects(ref dtPartInfo, ref oDtObjStatus, dtPart, true, bForFastTrack, bForHeadSheet) != 1)
+                            return -1;
                         if (CheckCRCreationRights(ref dtPartInfo, (int)Enumerators.ChangeManagement.CR_OBJECT_TYPES.OBJECT_MASTER_PART, bForFastTrack, bForHeadSheet, iDCR_ID, ref sErr) == Enumerators.ChangeManagement.EDOC_STATUS.DISABLE)
                             return -1;
                         FilterObjects(ref dtPartInfo, ref oDtObjStatus, dtPart, false, bForFastTrack, bForHeadSheet);
@@ -380,7 +389,7 @@ namespace ChangeManagement
                 {
                     sObjType = "Document";
                     iRetVal = CheckObjectRights(NucleusEnumerators.Nucleus_Objects.OBJECT_MASTER_DOCUMENT, CSecurity.SecurityAccess.APPROVE, ref oDtObjects,ref sErr);
-                    if (iRetVal == 0)
+                    if (iRetVal != 1)
                     {
                         sErr = MsgManager.GetMessage("M_5857");
                         return Enumerators.ChangeManagement.EDOC_STATUS.DISABLE;
@@ -388,7 +397,7 @@ namespace ChangeManagement
                     if (bForFastTrack | bForHeaderSheet)
                     {
                         iRetVal = CheckObjectRights(NucleusEnumerators.Nucleus_Objects.OBJECT_MASTER_DOCUMENT, CSecurity.SecurityAccess.ENFORCE_CHECKIN, ref oDtObjects,ref sErr);
-                        if (iRetVal == 0)
+                        if (iRetVal != 1)
                         {
                             sErr = MsgManager.GetMessage("M_5857");
                             MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -402,7 +411,7 @@ namespace ChangeManagement
                     if (bForFastTrack)
                     {
                         iRetVal = CheckObjectRights(NucleusEnumerators.Nucleus_Objects.OBJECT_MASTER_PART, CSecurity.SecurityAccess.ENABLE_REVISE, ref oDtObjects,ref sErr);
-                        if (iRetVal == 0)
+                        if (iRetVal != 1)
                         {
                             sErr = MsgManager.GetMessage("M_5857");
                             MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -680,7 +689,7 @@ namespace ChangeManagement
                         }
                         catch (Exception)
                         {
-
+                            throw;
                         }
                         if (oSQLList.Count > 0)
                         {
