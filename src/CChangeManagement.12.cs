@@ -51,6 +51,11 @@ namespace ChangeManagement
                         return 0;
                     }
 
+                    if (sDocInfoId.Length == 0)
+                    {
+                        return 0;
+                    }
+
                     sSQL[1] = "*, SELECT IDOC_ID,DOC_NO,SHEET_NO FROM DOC_INFO DI1 WHERE "
                                + " SHEET_NO='1' AND  "
                                + " EXISTS (SELECT IDOC_ID,DOC_NO,SHEET_NO FROM DOC_INFO DI2 WHERE "
@@ -101,7 +106,7 @@ namespace ChangeManagement
                         if (oTools.ConvertToInt(oDt.Rows[j]["DCR_STATUS"].ToString()) !=
                             (int)Shared.Enumerators.ChangeManagement.EDCR_STATUS.E_CAN_DCR)
                         {
-                            oDr = oDtObj.Select("OBJECT_NO= '" + oTools.CompileSQL(oDt.Rows[j]["DCR_STATUS"].ToString()) + "'");
+                            oDr = oDtObj.Select("OBJECT_NO= '" + oTools.CompileSQL(oDt.Rows[j]["OBJECT_NO"].ToString()) + "'");
                             if (oDr.Length != 0)
                             {
                                 for (int l = 0; l < oDr.Length; l++)
@@ -307,7 +312,7 @@ namespace ChangeManagement
                 if (oDsAccess.Rows.Count == 0) return;
                 //add DR --double check restriction for move to DCR
                 if (CheckCRCreationRights(ref oDsAccess, 0, true, false, iCr_ID, ref sErrorMSg) ==
-                                              Shared.Enumerators.ChangeManagement.EDOC_STATUS.E_DOC_NO_ACCESS) return;
+                                              Shared.Enumerators.ChangeManagement.EDOC_STATUS.DISABLE) return;
 
                 //add DR for adding linked parts
                 if (GetLinkedPartDtls(ref oDsAccess, true, false, iCr_ID, ref sErrorMSg) != 1) return;
@@ -337,8 +342,8 @@ namespace ChangeManagement
                     throw new Exception("Unable to revise document(s).");
 
                 oDsAccess.Columns.Add("CR_ID", System.Type.GetType("System.Int32"), "'" + iCr_ID.ToString().Trim() + "'");
-                oDsAccess.Columns.Add("CR_REF_NO", System.Type.GetType("System.String"), "'" + sDCRRefNo.ToString().Trim() + "'");
-                oDsAccess.Columns.Add("CR_RAISED_BY", System.Type.GetType("System.String"), "'" + oTools.LoginName + "'");
+                oDsAccess.Columns.Add("CR_REF_NO", System.Type.GetType("System.String"), "'" + sDCRRefNo.ToString().Trim().Replace("'", "''") + "'");
+                oDsAccess.Columns.Add("CR_RAISED_BY", System.Type.GetType("System.String"), "'" + oTools.LoginName.Replace("'", "''") + "'");
                 oDsAccess.Columns.Add("CR_RAISED_ON", System.Type.GetType("System.String"), "'" + sDate + "'");
 
 
@@ -350,13 +355,17 @@ namespace ChangeManagement
                 iReturn = 1;
                 frmDCRreq oFrmDCRreq = new frmDCRreq(ref oTools, ref oDsNR, 0);
                 if (oFrmDCRreq.ShowDialog() == DialogResult.Cancel)
+                {
+                    oFrmDCRreq.Dispose();
                     return;
+                }
 
                 oDsNR = oFrmDCRreq.GetDataSet;
+                oFrmDCRreq.Dispose();
                 if (oDsNR == null)
                     return;
 
-                oDsNR.Tables[0].Columns.Add("ACC_REJ_BY", System.Type.GetType("System.String"), "'" + oTools.LoginName + "'");
+                oDsNR.Tables[0].Columns.Add("ACC_REJ_BY", System.Type.GetType("System.String"), "'" + oTools.LoginName.Replace("'", "''") + "'");
                 oDsNR.Tables[0].Columns.Add("ACC_REJ_ON", System.Type.GetType("System.String"), "'" + sDate + "'");
 
                 if (oDsNR.Tables[0].Columns.Contains("REQUEST_STATUS"))
@@ -377,7 +386,6 @@ namespace ChangeManagement
                                                          ref sErrorMSg);
                 if (iReturn != 1) throw new Exception(sErrorMSg);
                 sErr = "Selected Object(s) revised successfully in fast track mode.";
-                MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                 iDCRCreated = 1;
                 oDsDocRev1.Tables[1].TableName = "DCR_DETAILS";
@@ -389,7 +397,9 @@ namespace ChangeManagement
 
                 iReturn = ApproveDCR(iCr_ID, oDsDocRev1, false, oDsData, true, ref sErr, ref sErrorMSg);
                 NumberGenerator.NumberGen oNumObj = new NumberGenerator.NumberGen(ref oTools);
-                iReturn = oNumObj.Update_Status(oDsUpdateFlag);
+                oNumObj.Update_Status(oDsUpdateFlag);
+                if (iReturn != 1) throw new Exception(sErrorMSg);
+                MessageBox.Show("Selected Object(s) revised successfully in fast track mode.", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception Exp)
             {
@@ -498,6 +508,7 @@ namespace ChangeManagement
             }
             catch (Exception Exp)
             {
+                iReturn = -1;
                 try
                 {
                     oTools.ErrorLog(Exp.ToString(), Exp.Message, " ScheduleAndStartWFofRelatedTask", "CChangeManagement", "ChangeManagement");
