@@ -239,6 +239,7 @@ namespace ChangeManagement
                                 oDrTemp["RUN_ID"] = iRunID;
                                 oDsTemp.Tables["INPUT_MAIN"].Rows.Add(oDrTemp);
                                 oDsTemp.AcceptChanges();
+                                iTempPID++;
                             }
                         }
 
