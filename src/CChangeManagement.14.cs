@@ -344,8 +344,8 @@ AND RSM.STATUS =0 AND RSM.FROM_DATE <= "
                             else if (dc.Caption == "SEC_MESSAGE") dc.Caption = "Error Description";
                         }
                         sMessage = "Please see the 'Error Description' column of the following tasks for more information.";
-                        Utilities.frmHelpGrid CheckOutHelpGrid = new Utilities.frmHelpGrid(sMessage, oDsGenkeys, "TASK_ID");
-                        CheckOutHelpGrid.ShowDialog();
+                        using (Utilities.frmHelpGrid CheckOutHelpGrid = new Utilities.frmHelpGrid(sMessage, oDsGenkeys, "TASK_ID"))
+                            CheckOutHelpGrid.ShowDialog();
                         return;
                     }
                 }
