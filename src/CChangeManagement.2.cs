@@ -815,11 +815,11 @@ namespace ChangeManagement
                                     if (oNewSecurity == null)
                                         oNewSecurity = new WSecurity.CSecurity(ref oTools);
 
-                                    bRight = oNewSecurity.SM_CheckSecurity((Shared.NucleusEnumerators.Nucleus_Objects)(int)Shared.Enumerators.Objects.EDRAWING,
+                                    bRight = oNewSecurity.SM_CheckSecurity((Shared.NucleusEnumerators.Nucleus_Objects)int.Parse(drDocInfo["OBJECT_TYPE"].ToString()),
                                         int.Parse(drDocInfo["OBJECT_ID"].ToString()), oTools.LoginName,
                                         WSecurity.CSecurity.SecurityAccess.EDIT, ref sErr);
 
-                                    if (oTools.ConvertToInt(drDocInfo["WF_TEAM_ID"].ToString()) > 0 && bRight)
+                                    if (int.Parse(drDocInfo["OBJECT_TYPE"].ToString()) == (int)CAD_OBJECTS.EDRAWING && oTools.ConvertToInt(drDocInfo["WF_TEAM_ID"].ToString()) > 0 && bRight)
                                     {
                                         drRowInput = dsGenDocuments.Tables["INPUT_MAIN"].NewRow();
                                         drRowInput["PROCESS_ID"] = int.Parse(drDocInfo["OBJECT_ID"].ToString());
