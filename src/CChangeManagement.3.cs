@@ -56,7 +56,10 @@ namespace ChangeManagement
                 iRetVal = oTools.GetData(oTools.Native, saSql, ref roDsAutoCNDetails, ref sErr);
 
                 if (iRetVal != 1)
+                {
+                    rsErr = sErr;
                     return iRetVal;
+                }
 
                 #endregion GetDetails
 
@@ -590,7 +593,7 @@ namespace ChangeManagement
                         foreach (DataRow odr in oDsTemp.Tables[1].Rows)
                         {
                             iRev_No = 0;
-                            int.TryParse(odr["REVISION_NO"].ToString(), out iRev_No);
+                            int.TryParse(odr["INT_REV_NO"].ToString(), out iRev_No);
                             iRev_No++;
                             sbSql = new StringBuilder();
                             sbSql.Append(" INSERT INTO DCN_OBJECTS (DCN_ID, OBJECT_ID, OBJECT_TYPE, REVISION_NO)");
@@ -623,7 +626,22 @@ namespace ChangeManagement
                     }
                     if (iRetVal == 1)
                     {
-                        oTools.WriteLog(Shared.Enumerators.LogOperations.ADD, Shared.Enumerators.Objects.DCN, iDCN_ID, 0, 0, "New Change Note created", ref sErr);
+                        if (iConsolidatedDCN_ID > 0)
+                        {
+                            oTools.WriteLog(Shared.Enumerators.LogOperations.ADD, Shared.Enumerators.Objects.DCN, iConsolidatedDCN_ID, 0, 0, "New Change Note created", ref sErr);
+                        }
+                        else if (iCNType == (int)Shared.Enumerators.CNCreationType.BasedOnObjects)
+                        {
+                            foreach (DataRow odr in oDsTemp.Tables[1].Rows)
+                            {
+                                int.TryParse(odr["DCN_ID"].ToString(), out iDCN_ID);
+                                oTools.WriteLog(Shared.Enumerators.LogOperations.ADD, Shared.Enumerators.Objects.DCN, iDCN_ID, 0, 0, "New Change Note created", ref sErr);
+                            }
+                        }
+                        else
+                        {
+                            oTools.WriteLog(Shared.Enumerators.LogOperations.ADD, Shared.Enumerators.Objects.DCN, iDCN_ID, 0, 0, "New Change Note created", ref sErr);
+                        }
                     }
                     try
                     {
