@@ -89,14 +89,14 @@ namespace ChangeManagement
                             "NUMBER_1,NUMBER_2,NUMBER_3,NUMBER_4,NUMBER_5,NUMBER_6,NUMBER_7,NUMBER_8,NUMBER_9,NUMBER_10,NUMBER_11,NUMBER_12,NUMBER_13,NUMBER_14,NUMBER_15,NUMBER_16,NUMBER_17," +
                             "NUMBER_18,NUMBER_19,NUMBER_20,NUMBER_21,NUMBER_22,NUMBER_23,NUMBER_24,NUMBER_25,NUMBER_26,NUMBER_27,NUMBER_28,NUMBER_29,NUMBER_30,DATE_1,DATE_2,DATE_3,DATE_4,DATE_5,"+
                             "DATE_6,DATE_7,DATE_8,DATE_9,DATE_10,DATE_11,DATE_12,DATE_13,DATE_14,DATE_15,DATE_16,DATE_17,DATE_18,DATE_19,DATE_20,DATE_21,DATE_22,DATE_23,DATE_24,DATE_25,DATE_26," +
-                            "DATE_27,DATE_28,DATE_29,DATE_30)  (SELECT OAV.OBJECT_TYPE,OAV.OBJECT_ID,"+iPartRevNo+"+1, OAV.PLANT_ID,OAV.TEXT_1,OAV.TEXT_2,OAV.TEXT_3,OAV.TEXT_4,OAV.TEXT_5,OAV.TEXT_6,OAV.TEXT_7," +
+                            "DATE_27,DATE_28,DATE_29,DATE_30)  (SELECT OAV.OBJECT_TYPE,OAV.OBJECT_ID,"+iPartRevNo+", OAV.PLANT_ID,OAV.TEXT_1,OAV.TEXT_2,OAV.TEXT_3,OAV.TEXT_4,OAV.TEXT_5,OAV.TEXT_6,OAV.TEXT_7," +
                             "OAV.TEXT_8,OAV.TEXT_9,OAV.TEXT_10,OAV.TEXT_11,OAV.TEXT_12,OAV.TEXT_13,OAV.TEXT_14,OAV.TEXT_15,OAV.TEXT_16,OAV.TEXT_17,OAV.TEXT_18,OAV.TEXT_19,OAV.TEXT_20,OAV.TEXT_21," +
                             "OAV.TEXT_22,OAV.TEXT_23,OAV.TEXT_24,OAV.TEXT_25,OAV.TEXT_26,OAV.TEXT_27,OAV.TEXT_28,OAV.TEXT_29,OAV.TEXT_30,OAV.NUMBER_1,OAV.NUMBER_2,OAV.NUMBER_3,OAV.NUMBER_4,OAV.NUMBER_5," +
                             "OAV.NUMBER_6,OAV.NUMBER_7,OAV.NUMBER_8,OAV.NUMBER_9,OAV.NUMBER_10,OAV.NUMBER_11,OAV.NUMBER_12,OAV.NUMBER_13,OAV.NUMBER_14,OAV.NUMBER_15,OAV.NUMBER_16,OAV.NUMBER_17,OAV.NUMBER_18," +
                             "OAV.NUMBER_19,OAV.NUMBER_20,OAV.NUMBER_21,OAV.NUMBER_22,OAV.NUMBER_23,OAV.NUMBER_24,OAV.NUMBER_25,OAV.NUMBER_26,OAV.NUMBER_27,OAV.NUMBER_28,OAV.NUMBER_29,OAV.NUMBER_30,OAV.DATE_1," +
                             "OAV.DATE_2,OAV.DATE_3,OAV.DATE_4,OAV.DATE_5,OAV.DATE_6,OAV.DATE_7,OAV.DATE_8,OAV.DATE_9,OAV.DATE_10,OAV.DATE_11,OAV.DATE_12,OAV.DATE_13,OAV.DATE_14,OAV.DATE_15,OAV.DATE_16,OAV.DATE_17," +
                             "OAV.DATE_18,OAV.DATE_19,OAV.DATE_20,OAV.DATE_21,OAV.DATE_22,OAV.DATE_23,OAV.DATE_24,OAV.DATE_25,OAV.DATE_26,OAV.DATE_27,OAV.DATE_28,OAV.DATE_29,OAV.DATE_30 FROM OBJECT_ATTRIBUTE_VALUES OAV " +
-                            " WHERE OBJECT_TYPE =" + (int)Shared.Enumerators.Objects.PRT + "AND OBJECT_ID=" + iPartId + "AND OBJECT_REV_NO =" + iPartRevNo + ")";
+                            " WHERE OBJECT_TYPE =" + (int)Shared.Enumerators.Objects.PRT + "AND OBJECT_ID=" + iPartId + "AND OBJECT_REV_NO =" + (iPartRevNo - 1) + ")";
                         iRetValue = oTools.ExecuteSQL(oTools.Native, saSql, ref saSqlResultSets, ref rsErr);
                         if (iRetValue != 1)
                         {
@@ -111,8 +111,14 @@ namespace ChangeManagement
                 }
                 return 1;
             }
-            catch
+            catch (Exception e)
             {
+                rsErr = e.Message;
+                try
+                {
+                    oTools.ErrorLog(e.ToString(), e.Message, " UpdatePartRevision", "CChangeManagement", "ChangeManagement");
+                }
+                catch (Exception) { }
                 return -1;
             }
         }
@@ -134,7 +140,7 @@ namespace ChangeManagement
                 sSQL[0] = @"*, SELECT CRU.LOGIN_NAME,USER_NAME,SEQUENCE,APPROVE_TYPE,'O' as ROW_STATUS FROM CR_ROUTING_USERS CRU  inner join USER_MSTR UM ON CRU.LOGIN_NAME= UM.LOGIN_NAME  WHERE CR_ID = " + iDCR_ID + " AND OBJECT_ID =" + iObj_Id + " AND OBJECT_TYPE = " + iObjType;
                 sSQL[1] = @"*, SELECT ORDER_ID FROM DOC_INFO WHERE IDOC_ID = " + iObj_Id;
                 iRetVal = oTools.GetData(oTools.Native, sSQL, ref dsFetchData, ref sErr);
-                if (dsFetchData != null || dsFetchData.Tables.Count > 0)
+                if (dsFetchData != null && dsFetchData.Tables.Count > 1)
                 {
                     DataSet dsLineEnteredData = new DataSet();
                     dsLineEnteredData.Tables.Add(dsFetchData.Tables[0].Copy());
@@ -172,7 +178,7 @@ namespace ChangeManagement
                     }
                     return 1;
                 }
-                return 1;
+                return -1;
             }
             catch (Exception e)
             {
@@ -264,7 +270,8 @@ namespace ChangeManagement
                 else if (Convert.ToInt32(oDtSelected.Rows[0]["OBJECT_TYPE"].ToString()) == (int)Shared.Enumerators.Objects.PRT)
                 { iObj_Type = Shared.Enumerators.Objects.PRT; }
 
-                frmWF_Resources objShared = new frmWF_Resources(ref oTools, iDCR_ID, iObject_Id, iObj_Type , iInt_Rev_No);
+                using (frmWF_Resources objShared = new frmWF_Resources(ref oTools, iDCR_ID, iObject_Id, iObj_Type , iInt_Rev_No))
+                {
 
                 objShared.ShowDialog();
 
@@ -291,6 +298,7 @@ namespace ChangeManagement
                 }
                 else {
                     return -1;
+                }
                 }
             }
 
