@@ -140,7 +140,7 @@ namespace ChangeManagement
 
                 if (iRetVal == -1) throw new Exception(sErr);
                 if (!(oDsDcrRequests.Tables[1].Rows.Count > 0)) throw new Exception(oTools.GetMessage("Collecting CR details failed", 305102, true));
-                if (!(oDsDcrRequests.Tables[3].Rows.Count > 0)) throw new Exception(oTools.GetMessage("Failed to get CR Object details. Object for which CR raised is deleted from Wrench", 305102, true));
+                if (!(oDsDcrRequests.Tables[2].Rows.Count > 0)) throw new Exception(oTools.GetMessage("Failed to get CR Object details. Object for which CR raised is deleted from Wrench", 305102, true));
 
                 #region 'SET PRIMARY KEY OF OBJECT TABLE
 
