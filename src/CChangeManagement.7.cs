@@ -328,7 +328,7 @@ namespace ChangeManagement
                             if (oNewSecurity == null)
                                 oNewSecurity = new WSecurity.CSecurity(ref oTools);
                             this.bRight = oNewSecurity.SM_CheckSecurity(Shared.NucleusEnumerators.Nucleus_Objects.CR, -1, oTools.LoginName,
-                                CSecurity.SecurityAccess.VIEW, ref strORASerror);
+                                CSecurity.SecurityAccess.INSERT, ref strORASerror);
 
                             if (!bRight)
                             {
@@ -421,10 +421,10 @@ namespace ChangeManagement
 
                 frmDCRreq oDcr = new frmDCRreq(ref oTools, ref dtsNextDCRReqNo, 2);
 
-                if (oDcr.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
-                    return;
+                if (oDcr.ShowDialog() == System.Windows.Forms.DialogResult.Cancel) { oDcr.Dispose(); return; }
 
                 dtsNextDCRReqNo = oDcr.GetDataSet;
+                oDcr.Dispose();
 
                 #region Revise part.
 
@@ -470,6 +470,7 @@ namespace ChangeManagement
                         frmDCRform.IsModalWindow = true;
 
                         frmDCRform.ShowDialog();
+                        frmDCRform.Dispose();
                     }
 
                 }
@@ -678,7 +679,7 @@ namespace ChangeManagement
                     oTools.CompileSQL(oTools.LoginName) + "' AND ISNUMERIC(REPLACE(CR_REF_NO, N'" + oTools.CompileSQL(oTools.LoginName) + "_','' ))=1";
 
                 strSQLQuery[2] = "*" + "," +
-                    " select PART_NO,PART_DESC,PM.INT_REV_NO,EXTERNAL_REV_NO from PART_MASTER PM, REV_SERIES_DTL_MSTR RS WHERE   PM.REV_SERIES_ID=RS.REV_SERIES_ID  AND  PM.INT_REV_NO=RS.INTERNAL_REV_NO AND PART_ID=" + iPart_ID;
+                    " select PART_NO,PART_DESC,PM.INT_REV_NO,EXTERNAL_REV_NO from PART_MASTER PM, REV_SERIES_DTL_MSTR RS WHERE   PM.REV_SERIES_ID=RS.REV_SERIES_ID  AND  PM.INT_REV_NO_INDEX=RS.INTERNAL_REV_NO AND PART_ID=" + iPart_ID;
 
 
                 iRetVal = oTools.GetData(oTools.Native, strSQLQuery, ref dtsDcrReqNbr, ref strORASerror);
@@ -741,10 +742,10 @@ namespace ChangeManagement
                 iRetVal = (int)Shared.ErrorReturn.SUCCESS;
                 frmDCRreq oDcr = new frmDCRreq(ref oTools, ref dtsNextDCRReqNo, 2);
 
-                if (oDcr.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
-                    return;
+                if (oDcr.ShowDialog() == System.Windows.Forms.DialogResult.Cancel) { oDcr.Dispose(); return; }
 
                 dtsNextDCRReqNo = oDcr.GetDataSet;
+                oDcr.Dispose();
 
                 if (dtsNextDCRReqNo == null)
                     return;
