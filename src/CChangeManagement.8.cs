@@ -94,6 +94,9 @@ namespace ChangeManagement
                 if (eDocStatus == Shared.Enumerators.ChangeManagement.EDOC_STATUS.PDMDOCUMENT_WITH_NO_TEMPLATE)     return; 
 
 
+                if (oDSDocuments == null || oDSDocuments.Tables.Count == 0 || oDSDocuments.Tables[0].Rows.Count == 0)
+                    throw new System.Exception(sMessage);
+
                 iDCRSerNo = Convert.ToInt32( oDSDocuments.Tables[0].Rows[0]["REV_NO_INDEX"].ToString());
                 iCRSeriesID = Convert.ToInt32(oDSDocuments.Tables[0].Rows[0]["REV_SERIES_ID"].ToString());
 
@@ -335,11 +338,13 @@ namespace ChangeManagement
                     //Opens Dcr for Editing
                     if (iDCRId > 0)
                     {
-                        frmDCR oDcr = new frmDCR(ref oTools);
-                        oDcr.FillDcrDetails( iDCRId);
-                        oDcr.eDcrOrigin = eDcrOrigin;
-                        oDcr.iIsOpenedAfterCreation = 1;
-                        oDcr.ShowDialog();
+                        using (frmDCR oDcr = new frmDCR(ref oTools))
+                        {
+                            oDcr.FillDcrDetails( iDCRId);
+                            oDcr.eDcrOrigin = eDcrOrigin;
+                            oDcr.iIsOpenedAfterCreation = 1;
+                            oDcr.ShowDialog();
+                        }
                     }
                     
                    
