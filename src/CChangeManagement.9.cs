@@ -314,7 +314,7 @@ namespace ChangeManagement
                             bRight = false;
                             if ((object)oNewSecurity == null)
                                 oNewSecurity = new CSecurity(ref oTools);
-                            bRight = oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.DCR, -1, oTools.LoginName, CSecurity.SecurityAccess.VIEW, ref sDBMessage);
+                            bRight = oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.DCR, -1, oTools.LoginName, CSecurity.SecurityAccess.CREATE, ref sDBMessage);
                             if (!bRight)
                             {
                                 if (sDBMessage.Length > 0)
@@ -325,13 +325,13 @@ namespace ChangeManagement
                             iResult = 1;
                             DataSet odsCRMax = null;
                             sSelectQuery[0] = "*,SELECT   ISNULL( MAX( CAST(REPLACE(CR_REF_NO, N'" + oTools.CompileSQL(oTools.LoginName) + "_','' ) AS INT)),0)+1 AS  NEXT_DCR_REN_NO   FROM CR_MST WHERE RAISED_BY =  N'" + oTools.CompileSQL(oTools.LoginName) + "' AND ISNUMERIC(REPLACE(CR_REF_NO, N'" + oTools.CompileSQL(oTools.LoginName) + "_','' ))=1";
-                            sSelectQuery[1] = "*, select PART_NO,PART_DESC,BH.INT_REV_NO,EXTERNAL_REV_NO,IS_VARIANT,BOM_ALT,BOM_USAGE,BH.BOM_USAGE_ID,BH.BOM_CATEGORY_ID from BOM_HDR BH,PART_MASTER PM, BOM_USAGE_MASTER BU,REV_SERIES_DTL_MSTR RS WHERE BH.PARENT_PART_ID=PM.PART_ID  AND BH.REV_SERIES_ID=RS.REV_SERIES_ID AND BH.BOM_USAGE_ID=BU.BOM_USAGE_ID AND  BH.INT_REV_NO=RS.INTERNAL_REV_NO AND BOM_ID=" + iBOMID;
+                            sSelectQuery[1] = "*, select PART_NO,PART_DESC,BH.INT_REV_NO,EXTERNAL_REV_NO,IS_VARIANT,BOM_ALT,BOM_USAGE,BH.BOM_USAGE_ID,BH.BOM_CATEGORY_ID from BOM_HDR BH,PART_MASTER PM, BOM_USAGE_MASTER BU,REV_SERIES_DTL_MSTR RS WHERE BH.PARENT_PART_ID=PM.PART_ID  AND BH.REV_SERIES_ID=RS.REV_SERIES_ID AND BH.BOM_USAGE_ID=BU.BOM_USAGE_ID AND  BH.INT_REV_NO_INDEX=RS.INTERNAL_REV_NO AND BOM_ID=" + iBOMID;
                             iResult = oTools.GetData(oTools.Native, sSelectQuery, ref odsCRMax, ref sDBMessage);
                             if (iResult == -1 || odsCRMax == null)     //failed to generate the serial number
                             {
                                 throw (new Exception(oTools.GetMessage("Generating CR serial number failed.\n\n", 305113, true)));
                             }
-                            if (odsCRMax.Tables[0].Rows.Count != 1 || odsCRMax.Tables[0].Rows.Count <= 0)     //failed to get the requried details
+                            if (odsCRMax.Tables[0].Rows.Count != 1 || odsCRMax.Tables[0].Rows.Count <= 0 || odsCRMax.Tables.Count < 2 || odsCRMax.Tables[1].Rows.Count <= 0)     //failed to get the requried details
                             {
                                 throw (new Exception(oTools.GetMessage("Getting CR details failed.\n\n", 305114, true)));
                             }
@@ -398,8 +398,12 @@ namespace ChangeManagement
                     }
                 frmDCRreq ofrmCR_EntryForm = new frmDCRreq(ref oTools, ref odsDetails, 8);
                 if (ofrmCR_EntryForm.ShowDialog() == DialogResult.Cancel)
+                {
+                    ofrmCR_EntryForm.Dispose();
                     return;
+                }
                 odsDetails = ofrmCR_EntryForm.GetDataSet;
+                ofrmCR_EntryForm.Dispose();
                 if (odsDetails == null)
                     return;
 
@@ -441,6 +445,7 @@ namespace ChangeManagement
                         dcr.Minimise = 1;
                         dcr.IsModalWindow = true;
                         dcr.ShowDialog();
+                        dcr.Dispose();
                     }
                 }
                 #endregion
