@@ -66,6 +66,7 @@ namespace ChangeManagement
                 {
                     oFrm.StartPosition = FormStartPosition.CenterScreen;
                     oFrm.ShowDialog(voWndParent);
+                    oFrm.Dispose();
                 }
                 else
                 {
@@ -112,6 +113,7 @@ namespace ChangeManagement
                 {
                     oFrm.StartPosition = FormStartPosition.CenterScreen;
                     oFrm.ShowDialog(voWndParent);
+                    oFrm.Dispose();
                 }
                 else
                 {
@@ -152,6 +154,7 @@ namespace ChangeManagement
                 {
                     oFrm.StartPosition = FormStartPosition.CenterScreen;
                     oFrm.ShowDialog(voWndParent);
+                    oFrm.Dispose();
                 }
                 else
                 {
@@ -198,6 +201,7 @@ namespace ChangeManagement
                 {
                     oFrm.StartPosition = FormStartPosition.CenterScreen;
                     oFrm.ShowDialog(voWndParent);
+                    oFrm.Dispose();
                 }
                 else
                 {
@@ -239,6 +243,7 @@ namespace ChangeManagement
                 {
                     oFrm.StartPosition = FormStartPosition.CenterScreen;
                     oFrm.ShowDialog(voWndParent);
+                    oFrm.Dispose();
                 }
                 else
                 {
@@ -468,7 +473,7 @@ namespace ChangeManagement
             {
                 if (ds.Tables[0].Rows.Count == 0)
                 {
-                    string sError = "Selected DCR's objects are connected to a task /n'";
+                    string sError = "Selected DCR's objects are connected to a task\n";
                     foreach (DataRow dr in ds.Tables[1].Rows)
                     {
                         sError = sError + dr["WBS_NAME"].ToString() + "->" + dr["TASK_NAME"].ToString() + "\n";
@@ -502,16 +507,19 @@ namespace ChangeManagement
 
             if(ds.Tables[0].Rows.Count == 0)
                 return;
-            if (ds.Tables[0].Rows[0]["STATUS"] == DBNull.Value)
-                return;
+            foreach (DataRow dr in ds.Tables[0].Rows)
+            {
+            if (dr["STATUS"] == DBNull.Value)
+                continue;
             
-            int iWBSStatus = Convert.ToInt32(ds.Tables[0].Rows[0]["STATUS"].ToString());
+            int iWBSStatus = Convert.ToInt32(dr["STATUS"].ToString());
 
             if (iWBSStatus == 2)
             {
-                string sError = Convert.ToString("Selected document(s) is connected to a task '" + ds.Tables[0].Rows[0]["TASK_NAME"].ToString() + "' and this task is in Work breakdown structure '" + ds.Tables[0].Rows[0]["WBS_NAME"].ToString() + "' and this WBS is closed");
+                string sError = Convert.ToString("Selected document(s) is connected to a task '" + dr["TASK_NAME"].ToString() + "' and this task is in Work breakdown structure '" + dr["WBS_NAME"].ToString() + "' and this WBS is closed");
 
                 throw new Exception(sError);
+            }
             }
         }
     }
