@@ -621,7 +621,7 @@ namespace ChangeManagement
                     for (int iY = 0; iY < ilRowCount; iY++)
                     {
                         sChange = odsPropoDsUsers.Tables[0].Rows[iY]["_W_SEARCH_RESULT_ID"].ToString();
-                        sLoginName = odsPropoDsUsers.Tables[0].Rows[iY]["LOGIN_NAME"].ToString();
+                        sLoginName = odsPropoDsUsers.Tables[0].Rows[iY]["LOGIN_NAME"].ToString().Replace("'", "''");
 
                         DataRow[] drMultipleRights = odsTemp.Tables[0].Select("LOGIN_NAME = '" + sLoginName + "' AND   _W_SEARCH_RESULT_ID <> '" + sChange + "' and  CHECKED is null");
                         DataRow[] dr = odsTemp.Tables[0].Select("LOGIN_NAME = '" + sLoginName + "' AND   _W_SEARCH_RESULT_ID = '" + sChange + "'");
@@ -1172,13 +1172,13 @@ namespace ChangeManagement
                         }
                         else
                         {
-                            iRetVal = 1;
+                            iRetVal = iGenoKey < 1 ? -1 : 1;
                         }
                     }
                     else
                         iRetVal = -2;
 
-                    if (iRetVal <= 0)
+                    if (iRetVal <= 0 && iRetVal != -2)
                     {
                         if (vbShowMessage)
                             MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_4888"), 305169, true), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1229,7 +1229,12 @@ namespace ChangeManagement
                                     bRight = false;
                                     if (oNewSecurity == null)
                                         oNewSecurity = new CSecurity(ref oTools);
-                                    bRight = oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.PART, oTools.ConvertToInt(voObjID.ToString()), oTools.LoginName, CSecurity.SecurityAccess.FORNEXTLEVEL_ACCESS, ref sMessages);
+                                    int iBomPartId = 0;
+                                    DataSet oDsBomPart = new DataSet();
+                                    sQuery = new string[] { "*,Select PARENT_PART_ID from BOM_HDR where BOM_ID=" + Convert.ToInt32(dr["OBJECT_ID"].ToString()) };
+                                    if (oTools.GetData(oTools.Native, sQuery, ref oDsBomPart, ref sMessages) == (int)CNEnums.CNReturnCodes.SUCCESS && oDsBomPart != null && oDsBomPart.Tables.Count > 0 && oDsBomPart.Tables[0].Rows.Count > 0)
+                                        int.TryParse(oDsBomPart.Tables[0].Rows[0]["PARENT_PART_ID"].ToString(), out iBomPartId);
+                                    bRight = oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.PART, iBomPartId, oTools.LoginName, CSecurity.SecurityAccess.FORNEXTLEVEL_ACCESS, ref sMessages);
                                     if (!bRight)
                                     {
                                         iRetVal = -1;
@@ -1277,7 +1282,7 @@ namespace ChangeManagement
                                 }
                                 else
                                 {
-                                    iRetVal = 1;
+                                    iRetVal = iGenoKey < 1 ? -1 : 1;
                                 }
                             }
                         }
