@@ -91,7 +91,8 @@ namespace ChangeManagement
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmDCRLegends));
-			this.imgDoc = new System.Windows.Forms.ImageList();
+			this.components = new System.ComponentModel.Container();
+			this.imgDoc = new System.Windows.Forms.ImageList(this.components);
 			this.lblMarkUp = new System.Windows.Forms.Label();
 			this.lblRejected = new System.Windows.Forms.Label();
 			this.lblDCNCheckedIn = new System.Windows.Forms.Label();
