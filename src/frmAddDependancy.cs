@@ -114,9 +114,8 @@ namespace ChangeManagement
 		{
 			try
 			{
-				// Stays -1 unless oDsDocs holds at least one DOC row. In that case the query
-				// filters both object types on -1.
-				int iObjectType = -1;
+				// Only documents are listed, so the query filters both object types on DOC.
+				int iObjectType = (int)Shared.Enumerators.ChangeManagement.EOBJECT_TYPE.DOC;
 				string [] sSQL = new string[1];
 
 				// Base clause that each already-attached document extends. For example, DOC rows
@@ -330,11 +329,6 @@ namespace ChangeManagement
 							oRows["WF_TEAM_ID"] = "0" ;
 						}
 
-						this.oDsDocs.Tables[0].Rows.Add(oRows);
-						// Committing makes the new row unchanged, so the caller sees it as an
-						// existing row, not a pending insert.
-						this.oDsDocs.AcceptChanges();
-
 						// Records the document against the change request with its internal
 						// revision, the chosen team id and this form's document as parent.
 						sSQL[0] = " INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO,WF_TEAM_ID,PARENT_OBJECT_ID) " +
@@ -345,6 +339,11 @@ namespace ChangeManagement
 
 						if(iRet != 1)
 							throw new System.Exception(sErr);
+
+						this.oDsDocs.Tables[0].Rows.Add(oRows);
+						// Committing makes the new row unchanged, so the caller sees it as an
+						// existing row, not a pending insert.
+						this.oDsDocs.AcceptChanges();
 
 						// Team id 0 marks manual routing; each SENT_TO user then gets a
 						// CR_ROUTING_USERS row.
