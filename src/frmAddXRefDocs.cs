@@ -350,8 +350,8 @@ namespace ChangeManagement
                             // routing-user inserts below.
                             iReturn = oTools.GetData(oTools.Native, strHsql, ref dsCount, ref sErrMsg);
                             if (iReturn != 1) throw (new System.Exception(sErrMsg));
-                            // The row is added to the caller's table before the database insert,
-                            // so a failed insert still leaves it in memory.
+                            // The row is built here and added to the caller's table only once the
+                            // database insert succeeds.
                             DataRow ndr = oDsDCRDocs.Tables[0].NewRow();
                             ndr["OBJECT_ID"] = oNode["IDOC_ID"];
                             ndr["DOC_NO"] = oNode["DOC_NO"].ToString();
@@ -384,7 +384,6 @@ namespace ChangeManagement
                                 ndr["WF_TEAM_ID"] = "0";
                             }
                             ndr["PARENT_OBJECT_ID"] = this.iDocId;
-                            oDsDCRDocs.Tables[0].Rows.Add(ndr);
 
                             // Insert into CR_OBJECTS
                             strSQL[0] = " INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO,WF_TEAM_ID, PARENT_OBJECT_ID) "
@@ -395,6 +394,7 @@ namespace ChangeManagement
                             iReturn = oTools.ExecuteSQL(oTools.Native, strSQL, ref sFailedSQL, ref sErrMsg);
 
                             if (iReturn != 1) throw (new System.Exception(sErrMsg));
+                            oDsDCRDocs.Tables[0].Rows.Add(ndr);
 
                             // Adds one routing-user insert per SENT_TO login, doubling quotes so a
                             // login such as O'Neil becomes O''Neil inside the N'...' literal. Here
@@ -416,9 +416,9 @@ namespace ChangeManagement
                         if (oNode.HasChildren)
                         {
                             // Writes the ticked descendants. A failure there shows its own message
-                            // and ends that subtree, and this loop carries on with the next
-                            // top-level node.
-                            GetSubTasks(oNode, true);
+                            // and ends this pass with -1.
+                            if (GetSubTasks(oNode, true) != 1)
+                                return -1;
                         }
                     }
 
@@ -539,7 +539,6 @@ namespace ChangeManagement
                             // Nested rows also point to the dialog's document, not to the tree
                             // node they sit under.
                             ndr["PARENT_OBJECT_ID"] = this.iDocId;
-                            oDsDCRDocs.Tables[0].Rows.Add(ndr);
 
                             // Insert into CR_OBJECTS
                             sSQL[0] = " INSERT INTO CR_OBJECTS (CR_ID, OBJECT_ID, OBJECT_TYPE, INT_REV_NO, WF_TEAM_ID, PARENT_OBJECT_ID) "
@@ -549,6 +548,7 @@ namespace ChangeManagement
                             iReturn = oTools.ExecuteSQL(oTools.Native, sSQL, ref sFailedSQL, ref sErrMsg);
 
                             if (iReturn != 1) throw (new System.Exception(sErrMsg));
+                            oDsDCRDocs.Tables[0].Rows.Add(ndr);
 
                             if (dsCount != null && dsCount.Tables.Count > 0 && dsCount.Tables[0].Rows.Count > 0)
                             {
