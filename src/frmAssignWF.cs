@@ -1091,7 +1091,7 @@ namespace ChangeManagement
                     else { btnAddUsers.Enabled = false; }
                 }
 
-                if (txtBoard.Tag.ToString().Trim() == "") { btnAddUsers.Enabled = false; }
+                if (txtBoard.Text.Trim() == "") { btnAddUsers.Enabled = false; }
                 else
                 {
                     btnAddUsers.Visible = true;
@@ -1241,6 +1241,7 @@ namespace ChangeManagement
                             Object info = hi.HitTest.ToString();
                             r = "Shift + Double click to view user details.";
                             ToolTipControlInfo ctlinfo = new ToolTipControlInfo(info, r);
+                            e.Info = ctlinfo;
                         }
                     }
                 }
@@ -1401,8 +1402,8 @@ namespace ChangeManagement
                         }
 
                         drFilter = null;
-                        drFilter = oDs.Tables[0].Select("SEQUENCE=" + oDr["SEQUENCE"].ToString() + " AND LOGIN_NAME<>'" + oTools.CompileSQL(oDr["LOGIN_NAME"].ToString()) + "'");
-                        if (drFilter.Length > 1)
+                        drFilter = oDs.Tables[0].Select("SEQUENCE=" + oDr["SEQUENCE"].ToString() + " AND LOGIN_NAME<>'" + oTools.CompileSQL(oDr["LOGIN_NAME"].ToString()) + "' AND ISNULL(ROW_STATUS,'')<>'D'");
+                        if (drFilter.Length > 0)
                         {
                             MessageBox.Show(MsgManager.GetMessage("M_2519"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return 0;
