@@ -306,6 +306,7 @@ namespace ChangeManagement
                 }
                 oDsVariableItemsCopy = oDsVariableItems.Copy();
                 
+                grvVariableItems.CustomRowCellEdit -= new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.CustomRowCellEdit);
                 grvVariableItems.CustomRowCellEdit += new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.CustomRowCellEdit);
             }
             catch (Exception e)
@@ -337,10 +338,12 @@ namespace ChangeManagement
                     MessageBox.Show(MsgManager.GetMessage("M_2612"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
-                frmSerach oFrmSearch = new frmSerach(ref oTools, Enumerators.SearchIds.Source, Enumerators.SearchSelection.Single, "");
-                oFrmSearch.ShowDialog();
-                oDS = new DataSet();
-                oDS = oFrmSearch.PropDsSearchResult;
+                using (frmSerach oFrmSearch = new frmSerach(ref oTools, Enumerators.SearchIds.Source, Enumerators.SearchSelection.Single, ""))
+                {
+                    oFrmSearch.ShowDialog();
+                    oDS = new DataSet();
+                    oDS = oFrmSearch.PropDsSearchResult;
+                }
                 if (oDS != null && oDS.Tables.Count > 0 && oDS.Tables[0].Rows.Count > 0)
                 {
                     if (oDsVendors != null && oDsVendors.Tables.Count > 0)
