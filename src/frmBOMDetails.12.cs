@@ -79,9 +79,9 @@ namespace ChangeManagement
                     oDtSelectedItemsInfo.ImportRow(((DataView)oTreeListNode.TreeList.DataSource).ToTable().Rows[oTreeListNode.Id]);
                 }
 
-                if (oDtSelectedItemsInfo.Rows.Count > 0)
+                foreach (DataRow drSel in oDtSelectedItemsInfo.Rows)
                 {
-                    iReturn = checkDuplicationInBOMRedline(int.Parse(oDtSelectedItemsInfo.Rows[0]["ITEM_ID"].ToString()), ref sReturnStatus);
+                    iReturn = checkDuplicationInBOMRedline(int.Parse(drSel["ITEM_ID"].ToString()), ref sReturnStatus);
 
                     if (iReturn == -1)
                     {
@@ -92,7 +92,7 @@ namespace ChangeManagement
                     }
 
                     //check if in this BOM it is already rejected 
-                    iReturn = ChkForAlreadyRejectedRequest(int.Parse(oDtSelectedItemsInfo.Rows[0]["ITEM_ID"].ToString()), ref sReturnStatus);
+                    iReturn = ChkForAlreadyRejectedRequest(int.Parse(drSel["ITEM_ID"].ToString()), ref sReturnStatus);
 
                     if (iReturn == -1)
                     {
@@ -164,6 +164,7 @@ namespace ChangeManagement
                                     if (iRowCount != 1)
                                     {
                                         MessageBox.Show(WMsg.MsgManager.GetMessage("M_1332"), this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                        continue;
                                     }
                                 }
 
@@ -248,6 +249,9 @@ namespace ChangeManagement
                                 if ((int)this.oCBOM.CreateRedLine_BOMDtl(ref iOriginalItemid, ref this.oDsItemInfo, ref this.sErr) == -1)
                                 {
                                     MessageBox.Show(WMsg.MsgManager.GetMessage("M_1332"), this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                    sSQl[0] = "DELETE FROM CR_REQUESTS WHERE CR_ID=" + this.Tag + " AND REQUEST_ID=" + iRequestId;
+                                    this.oTools.ExecuteSQL(this.oTools.Native, sSQl, ref srAff, ref sReturnStatus);
+                                    continue;
                                 }
                                 iOriginalItemid = int.Parse(this.oDsItemInfo.Tables[0].Rows[0]["ITEM_ID"].ToString());
 
@@ -348,7 +352,11 @@ namespace ChangeManagement
                     return 1;
                 }
             }
-            else return -1;
+            else
+            {
+                sReturnStatus = "Failed to check for rejected requests. " + this.sErr;
+                return -1;
+            }
         }
 
         /// <summary>
@@ -730,8 +738,10 @@ namespace ChangeManagement
                             {
                                 if (MessageBox.Show(WMsg.MsgManager.GetMessage("M_3534"), this.oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                                 {
-                                    Utilities.frmHelpGrid objfrmhelp = new Utilities.frmHelpGrid("PART: DOCUMENT DETACH ERROR", oDsDocs, "IDOC_ID");
-                                    objfrmhelp.ShowDialog();
+                                    using (Utilities.frmHelpGrid objfrmhelp = new Utilities.frmHelpGrid("PART: DOCUMENT DETACH ERROR", oDsDocs, "IDOC_ID"))
+                                    {
+                                        objfrmhelp.ShowDialog();
+                                    }
                                 }
                             }
                             else if (iReturn != 1)
