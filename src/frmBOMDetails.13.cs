@@ -63,6 +63,7 @@ namespace ChangeManagement
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 try
                 {
                     oTools.ErrorLog(ex.ToString(), ex.Message, "DocumentView", this.Name, "BOM");
@@ -273,6 +274,7 @@ namespace ChangeManagement
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 try
                 {
                     oTools.ErrorLog(ex.ToString(), ex.Message, "DocumentView", this.Name, "BOM");
@@ -380,6 +382,8 @@ namespace ChangeManagement
                 iSelectedRows = null;
                 dsTableDetails = null;
                 oDocument = null;
+                if (frmMltplDocCheckin != null)
+                    frmMltplDocCheckin.Dispose();
                 frmMltplDocCheckin = null;
                 oDocIDs = null;
             }
@@ -555,6 +559,8 @@ namespace ChangeManagement
                 iSelectedRows = null;
                 dsTableDetails = null;
                 oDocument = null;
+                if (frmMltplDocCheckin != null)
+                    frmMltplDocCheckin.Dispose();
                 frmMltplDocCheckin = null;
                 oDocIDs = null;
             }
@@ -685,6 +691,8 @@ namespace ChangeManagement
             {
                 iSelectedRows = null;
                 oDocument = null;
+                if (frmDocument != null)
+                    frmDocument.Dispose();
                 frmDocument = null;
                 iDocIDList = null;
             }
