@@ -156,7 +156,8 @@ namespace ChangeManagement
                         eRetCode = CAccessGateway.GetData(saPartConfig, ref oDsPartConfig, ref sErr);
                         if (oDsPartConfig != null && oDsPartConfig.Tables.Count > 0 && oDsPartConfig.Tables[0].Rows.Count > 0)
                         {
-                            if (MessageBox.Show(MsgManager.GetMessage("M_140"), oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                            int.TryParse(oDsPartConfig.Tables[0].Rows[0]["REL_PART_ON_DOC_REL"].ToString(), out iReleaseOnDocRelease);
+                            if (iReleaseOnDocRelease == 1 && MessageBox.Show(MsgManager.GetMessage("M_140"), oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
                                 CSecurity oCSecurity = new CSecurity(ref oTools);
                                 if (!oCSecurity.SM_CheckSecurity(Shared.NucleusEnumerators.Nucleus_Objects.PART_LIST, iPartId, oTools.LoginName, CSecurity.SecurityAccess.Release, ref sErr))
@@ -183,6 +184,7 @@ namespace ChangeManagement
                                                 {
                                                     Utilities.frmHelpGrid frmRelease = new Utilities.frmHelpGrid(sMandatoryPropertiesEightiee, dsGetMandatorySEiee, "PART_ID");
                                                     frmRelease.ShowDialog();
+                                                    frmRelease.Dispose();
                                                 }
                                             }
                                             else
@@ -493,7 +495,7 @@ namespace ChangeManagement
                             xtlGenealogy.Nodes[0].Tag = resultTable.Select("GENO_KEY=" + SelectedGenNo)[0]["GENEALOGY_STRING"].ToString();
 
                 eRetCode = objCPartMaster.GetDefaultProperties(SelectedGenNo, ref oDsDefaultProperties, ref errString);
-                if (oDsDefaultProperties != null && oDsDefaultProperties.Tables.Count > 0)
+                if (oDsDefaultProperties != null && oDsDefaultProperties.Tables.Count > 0 && oDsDefaultProperties.Tables[0].Rows.Count > 0)
                 {
                         oDsDefaultProperties.Tables.Add(resultTable );
                         txtPartDesc.Text = oDsDefaultProperties.Tables[0].Rows[0]["PART_DESC"].ToString();
@@ -600,7 +602,11 @@ namespace ChangeManagement
             try
             {
                 sSaSQL[0] = "*,SELECT BOM_REDLINE_ID, REQUEST_ID,ITEM_ID,ITEM_MODE FROM REDLINE_BOM_DTL WHERE  IS_DELETED = 0 AND ITEM_ID =" + iItemID + " AND  CR_ID=" + iChangeRequestID + "";
-                oTools.GetData(oTools.Native, sSaSQL, ref oDsNew, ref sErr);
+                if (oTools.GetData(oTools.Native, sSaSQL, ref oDsNew, ref sErr) != 1)
+                {
+                    sReturnStatus = "Failed to check for duplicate requests. " + sErr;
+                    return -1;
+                }
                 if (oDsNew != null && oDsNew.Tables.Count > 0 && oDsNew.Tables[0].Rows.Count > 0)
                 {
                     sReturnStatus = "BOM change is already added for the selected Item No and Sub Item No. So the requested change cannot be added";
