@@ -487,16 +487,20 @@ namespace ChangeManagement
                     }
                 }
 
+                if (imgFileIcons != null)
+                    imgFileIcons.Dispose();
                 imgFileIcons = new ImageList();
                 objIconArray = oTools.objIconArray;
                 objAListIcon = oTools.objAListIcon;
                 imgFileIcons.ImageSize = new Size(16, 16);
+                riImgCmbo.Items.Clear();
                 for (int iLoopCount = 0; iLoopCount < objAListIcon.Count; iLoopCount++)
                 {
                     imgFileIcons.Images.Add((Icon)objIconArray[0, iLoopCount, 2]);
                     riImgCmbo.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem("", objIconArray[0, iLoopCount, 1].ToString().ToUpper(), iLoopCount));
                 }
-                this.gdcDoc.RepositoryItems.Add(this.rpiImages);
+                if (!this.gdcDoc.RepositoryItems.Contains(this.rpiImages))
+                    this.gdcDoc.RepositoryItems.Add(this.rpiImages);
                 riImgCmbo.SmallImages = imgFileIcons;
 
                 if (oDsPartDocumentDetails != null && oDsPartDocumentDetails.Tables.Count > 0)

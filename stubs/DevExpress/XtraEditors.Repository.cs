@@ -93,5 +93,6 @@ namespace DevExpress.XtraEditors.Repository
         internal readonly List<RepositoryItem> lItems = new List<RepositoryItem>();
         public void AddRange(RepositoryItem[] items) { lItems.AddRange(items); }
         public int Add(RepositoryItem item) { lItems.Add(item); return lItems.Count - 1; }
+        public bool Contains(RepositoryItem item) { return lItems.Contains(item); }
     }
 }

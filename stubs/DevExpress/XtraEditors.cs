@@ -72,6 +72,7 @@ namespace DevExpress.XtraEditors.Controls
         internal readonly List<ImageComboBoxItem> lItems = new List<ImageComboBoxItem>();
         public void AddRange(ImageComboBoxItem[] items) { lItems.AddRange(items); }
         public int Add(ImageComboBoxItem item) { lItems.Add(item); return lItems.Count - 1; }
+        public void Clear() { lItems.Clear(); }
         // Values compare as text, so 1 (int) finds an item declared with 1L or "1".
         internal ImageComboBoxItem Find(object value) =>
             lItems.Find(i => Equals(i.Value, value) || string.Equals(Convert.ToString(i.Value), Convert.ToString(value), StringComparison.OrdinalIgnoreCase));
