@@ -200,7 +200,7 @@ namespace ChangeManagement
                     if (sCriteria != "")
                         sCriteria = sCriteria + " AND PM.PART_DESC= N'" + oTools.CompileSQL(sPartDesc) + "'";
                     else
-                        sCriteria = " PM.PART_DESC= N'" + oTools.CompileSQL(sPartDesc) + "'";
+                        sCriteria = " PM.PART_ID != " + iParent_PartID + " AND PM.PART_DESC= N'" + oTools.CompileSQL(sPartDesc) + "'";
                 }
                 if (cboItemCategory.SelectedIndex != 2)
                 {
@@ -452,18 +452,21 @@ namespace ChangeManagement
 
                 if ((int)oCBOM.GetCircuitReference(sCriteria, ref oDsCircuitRef, ref sErr) != -1)
                 {
-                    if ((oDsCircuitRef != null && oDsCircuitRef.Tables.Count > 0 ) || (oCC.Tables[0].Rows.Count > 0 && oCC != null))
+                    if ((oDsCircuitRef != null && oDsCircuitRef.Tables.Count > 0 ) || (oCC != null && oCC.Tables.Count > 0 && oCC.Tables[0].Rows.Count > 0))
                     {
 
                         oDsCircuitRef.Tables[0].Columns.Add("SLNO", typeof(int));
                         oDsCircuitRef.AcceptChanges();
                         oDsCircuitRef.Tables[0].Columns["CIRCUIT_REF_ID"].ColumnName = "BCRID";
 
-                        foreach (DataRow sRow in oCC.Tables[0].Rows)
+                        if (oCC.Tables.Count > 0)
                         {
-                            sRow["SLNO"] = iSlno;
-                            oCC.AcceptChanges();
-                            iSlno = iSlno + 1;
+                            foreach (DataRow sRow in oCC.Tables[0].Rows)
+                            {
+                                sRow["SLNO"] = iSlno;
+                                oCC.AcceptChanges();
+                                iSlno = iSlno + 1;
+                            }
                         }
 
                         iSlno = 1;
@@ -474,7 +477,8 @@ namespace ChangeManagement
                             iSlno = iSlno + 1;
                         }
 
-                        oDsCircuitRef.Tables[0].Merge(oCC.Tables[0], true, MissingSchemaAction.Ignore);
+                        if (oCC.Tables.Count > 0)
+                            oDsCircuitRef.Tables[0].Merge(oCC.Tables[0], true, MissingSchemaAction.Ignore);
 
 
                         oDsDisplayCircuitRefCopy = oDsCircuitRef.Copy();
