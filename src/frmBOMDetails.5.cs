@@ -177,6 +177,7 @@ namespace ChangeManagement
                         oDsVariableItems.Tables[0].Rows.Add(oDr);
                         oDsVariableItems.Tables[0].AcceptChanges();
                     }
+                    grvVariableItems.CustomRowCellEdit -= new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(CustomRowCellEdit);
                     grvVariableItems.CustomRowCellEdit += new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(CustomRowCellEdit);
                 }
             }
