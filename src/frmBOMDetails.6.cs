@@ -246,7 +246,7 @@ namespace ChangeManagement
 
                             if (oTools.GetDate(ref sDateFormat, ref sErr) == -1)
                             {
-                                throw new Exception("Failed to get current date from the server. " + rsErr);
+                                throw new Exception("Failed to get current date from the server. " + sErr);
                             }
                             sDescOfChange = "Item No[" + txtItemNumber.Text + "]"
                                 + " Sub Item No[" + txtSubItemNo.Text + "] "
@@ -286,6 +286,9 @@ namespace ChangeManagement
 
                             if (oCBOM.CreateRedLine_BOMDtl(ref iItem_id, ref oDsItemInfo, ref rsErr) == -1)
                             {
+                                string sDelErr = string.Empty;
+                                strValue[0] = "DELETE FROM CR_REQUESTS WHERE CR_ID=" + this.Tag + " AND REQUEST_ID=" + iMaxInnerId;
+                                oTools.ExecuteSQL(oTools.Native, strValue, ref s_strvalue, ref sDelErr);
                                 throw new Exception("Failed to create BOM item. " + rsErr);
                             }
                             xtlBOM.Refresh();
@@ -313,14 +316,16 @@ namespace ChangeManagement
                             + " WHERE BD.BOM_ID = " + iParentBOMId + " AND ITEM_ID = " + iItem_id + " AND BD.CR_ID = " + this.Tag;
                             status = oTools.GetData(oTools.Native, strValue, ref ds, ref sErr);
 
-                            oDsBomChildDetails.Tables[0].Merge(ds.Tables[0]);
+                            if (status == 1 && ds != null && ds.Tables.Count > 0)
+                                oDsBomChildDetails.Tables[0].Merge(ds.Tables[0]);
 
                             MessageBox.Show(WMsg.MsgManager.GetMessage(WMsg.MessageCodes.M_528), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             status = -1;
                             sErr = string.Empty;
                             /* To select Parts in part master if same parts are going to mapped */
                             strValue[0] = "UPDATE USER_MSTR SET PRT_GENO_KEY =" + iPartGenKey + " WHERE LOGIN_NAME =  N'" + oTools.CompileSQL(oTools.LoginName) + "'";
-                            status = oTools.ExecuteSQL(oTools.Native, strValue, ref s_strvalue, ref sErr);
+                            oTools.ExecuteSQL(oTools.Native, strValue, ref s_strvalue, ref sErr);
+                            status = 1;
 
                             sPreviousItemNo = txtItemNumber.Text;
                             ClearValues();
@@ -448,7 +453,7 @@ namespace ChangeManagement
                             iMaxInnerId = oCR.GetMaxInnerID();
                             if (oTools.GetDate(ref sDateFormat, ref sErr) == -1)
                             {
-                                throw new Exception("Failed to get current date from the server." + rsErr);
+                                throw new Exception("Failed to get current date from the server." + sErr);
                             }
                             strValue[0] = "INSERT INTO CR_REQUESTS(CR_ID,REQUEST_ID,REQUEST_BY,REQUEST_ON,"
                                 + "LAST_EDITED_BY,LAST_EDITED_ON,DESC_OF_CHANGE_NEEDED,REASON_FOR_CHANGE,REQUEST_STATUS,PRIORITY,REQUEST_REMARKS,OBJECT_ID,OBJECT_TYPE) VALUES("
@@ -521,6 +526,9 @@ namespace ChangeManagement
                             }
                             if (oCBOM.CreateRedLine_BOMDtl(ref iItem_id, ref oDsItemInfo, ref rsErr) == -1)
                             {
+                                string sDelErr = string.Empty;
+                                strValue[0] = "DELETE FROM CR_REQUESTS WHERE CR_ID=" + this.Tag + " AND REQUEST_ID=" + iMaxInnerId;
+                                oTools.ExecuteSQL(oTools.Native, strValue, ref s_strvalue, ref sDelErr);
                                 throw new Exception("Failed to update BOM red line item. " + rsErr);
                             }
                             iItem_id = int.Parse(oDsItemInfo.Tables[0].Rows[0]["ITEM_ID"].ToString());
@@ -585,6 +593,7 @@ namespace ChangeManagement
             }
             catch (Exception ex)
             {
+                status = -1;
                 rsErr = ex.Message;
                 try
                 {
@@ -646,8 +655,9 @@ namespace ChangeManagement
                 }
                 return 1;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                rsErr = ex.Message;
                 return -1;
             }
             finally
