@@ -168,7 +168,6 @@ namespace ChangeManagement
                     if (!long.TryParse(sValue, out lId))
                         sValue = "0";
                     sarrSpParams[1] = "*,SELECT SHAPE_ID,SHAPE_DESC FROM SHAPE_MASTER WHERE SHAPE_ID =" + sValue;
-                    iPlanId = 1;
                 }
                 else
                     sarrSpParams[1] = "*,SELECT SHAPE_ID,SHAPE_DESC,FORMULA FROM SHAPE_MASTER WHERE SHAPE_ID=-1";
@@ -188,15 +187,20 @@ namespace ChangeManagement
                             }
                         }
 
-                        if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[1].Rows.Count > 0)
+                        if (oDs != null && oDs.Tables.Count > 0)
                         {
-                            if (oDrSelectCopy["SHAPE_ID"].ToString().Trim() != drFind["SHAPE_ID"].ToString().Trim())
+                            if (oDs.Tables[1].Rows.Count > 0 && oDrSelectCopy["SHAPE_ID"].ToString().Trim() != drFind["SHAPE_ID"].ToString().Trim())
                             {
                                 sChanges = sChanges + "-Shape[" + oDs.Tables[1].Rows[0]["SHAPE_DESC"].ToString() + "] to [" + txtShape.Text.Trim()+ "]";
                                 CaptureVariableItemChanges(ref sChanges, "SHAPE_CHANGED");
                             }
-                            else if (drFind["SHAPE_ID"].ToString().Trim() != String.Empty)
+                            else if (oDrSelectCopy["SHAPE_ID"].ToString().Trim() == drFind["SHAPE_ID"].ToString().Trim())
                             {
+                                CaptureVariableItemChanges(ref sChanges, "");
+                            }
+                            else if (oDrSelectCopy["SHAPE_ID"].ToString().Trim() == String.Empty)
+                            {
+                                sChanges = sChanges + "- New Shape[" + txtShape.Text.Trim() + "] added";
                                 CaptureVariableItemChanges(ref sChanges, "");
                             }
                         }

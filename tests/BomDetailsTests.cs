@@ -408,6 +408,7 @@ namespace ChangeManagement.Tests
             string sChange = Db.Rows(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0", iCr).Rows[0][0].ToString();
             Assert.Contains("Added Substitute Part(s)[P" + (iSpare - 1) + "]", sChange);
             Assert.Contains("Added Venders and their priority Vendor A[2],Vendor C[1]", sChange);
+            Assert.Contains("New Shape[", sChange);
         }
 
         [Fact]
