@@ -33,6 +33,7 @@ namespace ChangeManagement
             {
                 lblBaseQty.Text = "Quantity: *";
                 grbVariableItems.Enabled = false;
+                grbTextItems.Enabled = false;
                 grbCircuitRef.Enabled = false;
                 pnlSubstitutePanel.Enabled = false;
                 pnlConversionType.Enabled = false;
@@ -215,6 +216,7 @@ namespace ChangeManagement
                             }
                            
                         }
+                        oFrmPartMaster.Dispose();
                     }
                     else
                     {
@@ -516,6 +518,7 @@ namespace ChangeManagement
                                         EnableDisableBtns(eBOMOperation);
                                     }
                                 }
+                                oFrmPartMaster.Dispose();
                             }
                         }
                         else
@@ -674,6 +677,7 @@ namespace ChangeManagement
                 ofrmShape.ShowDialog();
                 dsShape = new DataSet();
                 dsShape = (DataSet)ofrmShape.PropDsSearchResult;
+                ofrmShape.Dispose();
                 if (dsShape != null && dsShape.Tables.Count > 0 && dsShape.Tables[0].Rows.Count > 0)
                 {
                     txtShape.Tag = dsShape.Tables[0].Rows[0]["SHAPE_ID"].ToString();
