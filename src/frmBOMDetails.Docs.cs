@@ -76,6 +76,7 @@ namespace ChangeManagement
 
                         frmBulkAttachSpector oAddComment = new frmBulkAttachSpector(false, ref oTools, (int)CallingModule.ChangeManagement, (int)AttType.Comment, oDsOperOut.Tables[0]);
                         oAddComment.ShowDialog();
+                        oAddComment.Dispose();
                     }
                     else
                     {
@@ -237,6 +238,7 @@ namespace ChangeManagement
 
                         frmBulkAttachSpector oAddSpector = new frmBulkAttachSpector(false, ref oTools, (int)CallingModule.ChangeManagement, (int)AttType.Spector, oDsOperOut.Tables[0]);
                         oAddSpector.ShowDialog();
+                        oAddSpector.Dispose();
                     }
                     else
                     {
@@ -322,6 +324,7 @@ namespace ChangeManagement
             }
             catch (Exception exp)
             {
+                MessageBox.Show(exp.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 try
                 {
                     oTools.ErrorLog(exp.ToString(), exp.Message, "DocumentView", this.Name, "BOM");
@@ -410,6 +413,7 @@ namespace ChangeManagement
                     }
                     else if (iRetVal == Constants.SQL_FAILURE)
                     {
+                        MessageBox.Show(sMessage, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
 
@@ -436,6 +440,7 @@ namespace ChangeManagement
             }
             catch (Exception exp)
             {
+                MessageBox.Show(exp.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 try
                 {
                     oTools.ErrorLog(exp.ToString(), exp.Message, "DocumentView", this.Name, "BOM");
