@@ -442,10 +442,12 @@ namespace ChangeManagement
                 if (iAsyncCallCount == oTools.iCNAsyncCallCount)
                 {
                     iAsyncCallCount++;
-                    oDSCNWorkspace = oDsContent.Copy();
+                    oDSCNWorkspace = oDsContent != null ? oDsContent.Copy() : new DataSet();
                     if (oDsContent == null || oDsContent.Tables.Count < 1 ||
                         oDsContent.Tables[0].Rows.Count < 1)
                     {
+                        if (oDSCNWorkspace.Tables.Count < 1)
+                            oDSCNWorkspace.Tables.Add();
                         iTotalCN = oDSCNWorkspace.Tables[0].Rows.Count;
                         if (lblCNCount != null)
                             lblCNCount.Text = "Total CN Pending: " + iTotalCN;
@@ -460,6 +462,7 @@ namespace ChangeManagement
                             pnlWF.Controls.Clear();
                         }
                         Enable_CN_MenuNavBarOptions(false, ref sMessage);
+                        bIsASncCallCompleted = true;
                         return;
                     }
 
@@ -498,8 +501,14 @@ namespace ChangeManagement
                 bIsASncCallCompleted = true;
                 SplitGrid.Panel1Collapsed = true;
             }
-            catch
+            catch (Exception exp)
             {
+                bIsASncCallCompleted = true;
+                try
+                {
+                    oTools.ErrorLog(exp.ToString(), exp.Message, "FillCNWorkSpace", this.Name, " CN");
+                }
+                catch { }
             }
         }
         /// <summary>
@@ -581,7 +590,7 @@ namespace ChangeManagement
                         gridView1.SelectionChanged -= new DevExpress.Data.SelectionChangedEventHandler(gridView1_SelectionChanged);
                         gridView1.ClearSelection();
                         gridView1.SelectRow(0);
-                        oDocTools.CachePrviewPage(ref sMainPage, ref sSubPage, ref sSpliterDis, ref iWFZoom, ref sNavBarStatus
+                        oDocTools.CachePrviewPage(ref sMainPage, ref sSubPage, ref sSpliterDis, ref sNavBarStatus, ref iWFZoom
                             , Shared.Enumerators.ObjectType.CHANGE_NOTE, DocumentTools.PreviewCacheOperation.Get, ref sInternalSpliterDistance, ref r);
 
                         int.TryParse(sSpliterDis, out iSpltDistance);
@@ -888,6 +897,7 @@ namespace ChangeManagement
             catch (Exception exp)
             {
                 err = exp.Message;
+                MessageBox.Show(err, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 
 
@@ -920,6 +930,7 @@ namespace ChangeManagement
             catch (Exception exp)
             {
                 err = exp.Message;
+                MessageBox.Show(err, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 
 
@@ -993,6 +1004,7 @@ namespace ChangeManagement
                     monbiShowDetails.LinkClicked -= new DevExpress.XtraNavBar.NavBarLinkEventHandler(monbiShowDetails_LinkClicked);
                     monbiExplandAll.LinkClicked -= new NavBarLinkEventHandler(monbiExplandAll_LinkClicked);
                     monbiCollapseAll.LinkClicked -= new NavBarLinkEventHandler(monbiCollapseAll_LinkClicked);
+                    monbiSendToPFolder.LinkClicked -= new NavBarLinkEventHandler(monbiSendToPFolder_LinkClicked);
                     monbgDetail.Dispose();
                     monbgDetail = null;
                 }
@@ -1200,6 +1212,9 @@ namespace ChangeManagement
             }
         }
 
+        private Font oBoldRowFont = null;
+        private Font oRegularRowFont = null;
+
         private void gridView1_RowStyle(object sender, DevExpress.XtraGrid.Views.Grid.RowStyleEventArgs e)
         {
             try
@@ -1222,12 +1237,16 @@ namespace ChangeManagement
                     Font rowFont = null;
                     if (sReadStatus == string.Empty || sReadStatus == "0")
                     {
-                        rowFont = new Font(gridView1.Appearance.Row.Font, FontStyle.Bold);
+                        if (oBoldRowFont == null)
+                            oBoldRowFont = new Font(gridView1.Appearance.Row.Font, FontStyle.Bold);
+                        rowFont = oBoldRowFont;
                         e.Appearance.Font = rowFont;
                     }
                     else if (sReadStatus == "1")
                     {
-                        rowFont = new Font(gridView1.Appearance.Row.Font, FontStyle.Regular);
+                        if (oRegularRowFont == null)
+                            oRegularRowFont = new Font(gridView1.Appearance.Row.Font, FontStyle.Regular);
+                        rowFont = oRegularRowFont;
                         e.Appearance.Font = rowFont;
                     }
                 }
@@ -1667,6 +1686,7 @@ namespace ChangeManagement
                 {
                     if (sErrMessage.Contains(MsgManager.GetMessage("M_17283")))
                         throw new Exception("Unable to load the selected view. Specified file does not exist in the vault.");
+                    throw new Exception(sErrMessage);
                 }
                 for (int icounter = 0; icounter < tsmView.DropDownItems.Count; icounter++)
                 {
@@ -2685,7 +2705,7 @@ namespace ChangeManagement
 
         private void gridView1_MouseDown(object sender, MouseEventArgs e)
         {
-
+            oMEA = e;
         }
 
 
