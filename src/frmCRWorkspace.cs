@@ -50,6 +50,9 @@ namespace ChangeManagement
 		# region "Variables.."
 
 		bool bShift = false;
+		private bool bNormalLayoutSaved = false;
+		private Font fntBoldRow = null;
+		private Font fntRegularRow = null;
 
 		private MouseEventArgs oMEA;
 
@@ -362,7 +365,7 @@ namespace ChangeManagement
                         sSql[0] = sSql[0].Replace("'0'", "'1'");
                         if (sSql.Length > 1)
                             sSql[1] = null;
-                        oTools.iPartAsyncCallCount = iAsyncCallCount;
+                        oTools.iCRAsyncCallCount = iAsyncCallCount;
                         AsynchronousCalling(sSql);
                     }
                     #endregion
@@ -960,6 +963,10 @@ namespace ChangeManagement
              catch
              {
              }
+             finally
+             {
+                 bIsASncCallCompleted = true;
+             }
         }
         private void AsynchronousCalling(string[] sTsql)
         {
@@ -1368,6 +1375,7 @@ namespace ChangeManagement
                 if (monbgDetail != null)
                 {
                     monbiShowDetails.LinkClicked -= new DevExpress.XtraNavBar.NavBarLinkEventHandler(monbiShowDetails_LinkClicked);
+                    monbiSendToPFolder.LinkClicked -= new DevExpress.XtraNavBar.NavBarLinkEventHandler(monbiSendToPFolder_LinkClicked);
                     monbiExplandAll.LinkClicked -= new DevExpress.XtraNavBar.NavBarLinkEventHandler(monbiExplandAll_LinkClicked);
                     monbiCollapseAll.LinkClicked -= new DevExpress.XtraNavBar.NavBarLinkEventHandler(monbiCollapseAll_LinkClicked);
                     monbgDetail.Dispose();
@@ -1422,7 +1430,7 @@ namespace ChangeManagement
                     GridView view = grdDCR.GetViewAt(e.ControlMousePosition) as GridView;
                     if (view == null) return;
                     GridHitInfo hitInfo = view.CalcHitInfo(e.ControlMousePosition);
-                    if (hitInfo.HitTest == GridHitTest.Column)
+                    if (hitInfo.HitTest == GridHitTest.RowCell)
                     {
                         if (hitInfo.Column == gcUserName || hitInfo.Column == grdcolDCRsendBy)
                         {
@@ -1472,7 +1480,11 @@ namespace ChangeManagement
             {
                 WSecurity.Tools oSecurity = new WSecurity.Tools(ref oTools);
                 sKey = oTools.LocalUserAppDataPath + "\\Cache\\NormalCRWorkspaceView.xml";
-                this.gridView1.SaveLayoutToXml(sKey);
+                if (!bNormalLayoutSaved)
+                {
+                    this.gridView1.SaveLayoutToXml(sKey);
+                    bNormalLayoutSaved = true;
+                }
                 if (gridView1.RowCount > 0)
                 {
                     gridView1.ClearSelection();
@@ -1730,6 +1742,7 @@ namespace ChangeManagement
                     {
                         throw new Exception("Unable to load the selected view. Specified file does not exist in the vault.");
                     }
+                    throw new Exception(sErr);
                 }
                 for (int i = 0; i < tsmView.DropDownItems.Count; i++)
                 {
@@ -1922,7 +1935,7 @@ namespace ChangeManagement
                     dtData = ((DataView)grdDCR.DataSource).ToTable();
                     foreach (DataRow dr in dtData.Rows)
                     {
-                        if (dr != null && Convert.ToInt32(dr["IS_READ"].ToString()) == 0)
+                        if (dr != null && dr["IS_READ"].ToString() == "0")
                         {
                             iCRunread = iCRunread + 1;
                         }
@@ -2664,12 +2677,14 @@ namespace ChangeManagement
                 Font fntRow;
                 if (sValue == string.Empty || sValue == "0")
                 {
-                    fntRow = new Font(gridView1.Appearance.Row.Font, FontStyle.Bold);
+                    if (fntBoldRow == null) fntBoldRow = new Font(gridView1.Appearance.Row.Font, FontStyle.Bold);
+                    fntRow = fntBoldRow;
                     e.Appearance.Font = fntRow;
                 }
                 else if (sValue == "1")
                 {
-                    fntRow = new Font(gridView1.Appearance.Row.Font, FontStyle.Regular);
+                    if (fntRegularRow == null) fntRegularRow = new Font(gridView1.Appearance.Row.Font, FontStyle.Regular);
+                    fntRow = fntRegularRow;
                     e.Appearance.Font = fntRow;
                 }
             }
@@ -2828,6 +2843,7 @@ namespace ChangeManagement
 
         private void gridView1_MouseDown(object sender, MouseEventArgs e)
         {
+            oMEA = e;
         }
 
         /// <summary>
@@ -3444,6 +3460,11 @@ namespace ChangeManagement
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (fntBoldRow != null) fntBoldRow.Dispose();
+                if (fntRegularRow != null) fntRegularRow.Dispose();
             }
             base.Dispose(disposing);
         }
