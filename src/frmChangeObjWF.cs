@@ -804,7 +804,13 @@ namespace ChangeManagement
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                try
+                {
+                    oTools.ErrorLog(ex.ToString(), ex.Message, "btnAssign_Click", this.Name, "ChangeManagement");
+                }
+                catch
+                { }
             }
         }
 
@@ -1174,7 +1180,13 @@ namespace ChangeManagement
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                try
+                {
+                    oTools.ErrorLog(ex.ToString(), ex.Message, "btnResources_Click", this.Name, "ChangeManagement");
+                }
+                catch
+                { }
             }
         }
 
