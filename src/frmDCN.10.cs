@@ -196,7 +196,7 @@ namespace ChangeManagement
                 asSqlArr[0] = "*, SELECT DCN_ID, DCN_REF_NO FROM DCN_MST WHERE DCN_ID = -999 ";
 
                 System.Collections.ArrayList oAl = new System.Collections.ArrayList(0);
-                foreach (DataRow oDr in oDSBootStrapRecentList.Tables[0].Select("LOGIN_NAME = '" + oTools.CompileSQL(oTools.LoginName) + "'", "OPENED_ON DESC"))
+                foreach (DataRow oDr in oDSBootStrapRecentList.Tables[0].Select("LOGIN_NAME = '" + oTools.CompileSQL(oTools.CompileSQL(oTools.LoginName)) + "'", "OPENED_ON DESC"))
                 {
                     if (i >= iNoOfEntries)
                     {
@@ -253,8 +253,16 @@ namespace ChangeManagement
                 Refresh(iDCNID);
                 SaveAndUpdate_RecentList(iDCNID);
             }
-            catch
+            catch (System.Exception Ex)
             {
+                System.Windows.Forms.MessageBox.Show(Ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                try
+                {
+                    oTools.ErrorLog(Ex.ToString(), Ex.Message, "", this.Name, "ChangeManagement");
+                }
+                catch
+                {
+                }
             }
         }
 
@@ -320,6 +328,7 @@ namespace ChangeManagement
             {
                 PartMaster.frmPartDetails oPartDetails = new PartMaster.frmPartDetails(iPartID, ref oTools);
                 oPartDetails.ShowDialog();
+                oPartDetails.Dispose();
             }
             catch (System.Exception Ex)
             {
