@@ -94,9 +94,13 @@ namespace ChangeManagement
                 //Ask for reason to Reject all at a time
                 reqRejResp = new frmReqRejRes(ref oTools);
                 if (reqRejResp.ShowDialog(this) != DialogResult.OK)
+                {
+                    reqRejResp.Dispose();
                     return;
+                }
 
                 sRejectionReason = reqRejResp.RejectReason;
+                reqRejResp.Dispose();
 
                 //Get Current DB date
                 if (oTools.GetDate(ref sCurrentDate, ref sMessage) == -1)
@@ -111,7 +115,7 @@ namespace ChangeManagement
                         " SET REQUEST_STATUS = " + (int)Enumerators.StatusOfApproval.Rejected + "," +
                         "REJECTED_BY= N'" + oTools.CompileSQL(oTools.LoginName) + "'," + "REJECTED_ON = N'" +
                         sCurrentDate + "', " + "REJECTION_REASON =  N'" + oTools.CompileSQL(sRejectionReason) +
-                        "' WHERE DCN_ID=" + iDcnId + " AND OBJECT_ID=" + oDataRow[enumDCR_REQUEST_DET.OBJECT_ID.ToString()]+ " and (REQUEST_STATUS is null  or REQUEST_STATUS =0 or REQUEST_STATUS='')"
+                        "' WHERE DCN_ID=" + iDcnId + " AND OBJECT_ID=" + oDataRow[enumDCR_REQUEST_DET.OBJECT_ID.ToString()] + " AND OBJECT_TYPE=" + oDataRow[enumDCR_REQUEST_DET.OBJECT_TYPE.ToString()] + " and (REQUEST_STATUS is null  or REQUEST_STATUS =0 or REQUEST_STATUS='')"
                 };
 
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
@@ -268,7 +272,7 @@ namespace ChangeManagement
 
                 iMailSetting = oTools.GetData(oTools.Native, strExternalMail, ref dsGet, ref strMessage);
 
-                if (iMailSetting == (int)WBizLogics.CEnum.ReturnCodes.Success)
+                if (iMailSetting == (int)WBizLogics.CEnum.ReturnCodes.Success && dsGet != null && dsGet.Tables.Count > 0 && dsGet.Tables[0].Rows.Count > 0)
                 {
                     Int32.TryParse(dsGet.Tables[0].Rows[0][CEnum.MailSettingUser.ENABLE_INT_MAIL.ToString()].ToString(), out iExternalMail);
                 }
@@ -940,8 +944,9 @@ namespace ChangeManagement
                     throw new System.Exception(strMessage);
                 }
             }
-            catch (Exception)
+            catch (Exception oEx)
             {
+                MessageBox.Show(oEx.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
         #endregion Personal Folder
