@@ -88,7 +88,7 @@ namespace ChangeManagement
             }
             catch
             {
-                return false;//error
+                throw;
             }
 
         }
@@ -251,9 +251,14 @@ namespace ChangeManagement
                 oTools.saveRecentItems(iDcnId, 6,
                     (int)HistoryObjectTypeLookup.ENUM_OBJECT_TYPE.DCN, null, null, oTools.LoginName, ref sError);
             }
-            catch
+            catch (Exception err)
             {
-
+                MessageBox.Show(err.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                try
+                {
+                    oTools.ErrorLog(err.ToString(), err.Message, "OpenDCN", this.Name, "ChangeManagement");
+                }
+                catch { }
             }
         }
 
@@ -360,6 +365,8 @@ namespace ChangeManagement
                 {
                     iSuccess = Refresh(iDcnId);
                     this.eDcnOrigin = Enumerators.ChangeManagement.EDCN_ORIGINS.FROM_WORKSPACE;
+                    Cursor.Current = Cursors.Default;
+                    oTools.Msg();
                     return;
                 }
                 else if (eDcnOrigin != Enumerators.ChangeManagement.EDCN_ORIGINS.NEW && iDocId == -1)
@@ -471,7 +478,17 @@ namespace ChangeManagement
                 Cursor.Current = Cursors.Default;
                 oTools.Msg();
             }
-            catch { }
+            catch (Exception err)
+            {
+                Cursor.Current = Cursors.Default;
+                oTools.Msg();
+                MessageBox.Show(err.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                try
+                {
+                    oTools.ErrorLog(err.ToString(), err.Message, " frmDCN_Load", this.Name, "ChangeManagement");
+                }
+                catch { }
+            }
 
         }
 
@@ -559,7 +576,7 @@ namespace ChangeManagement
                 #region PREPARE DATA
 
                 gridView = this.xgdDCN.FocusedView as GridView;
-                if (gridView == null || gridView.GetSelectedRows() == null || gridView.GetSelectedRows().Length == 0) return;
+                if (gridView == null || gridView.GetSelectedRows() == null || gridView.GetSelectedRows().Length == 0) goto EndFunction;
                 oParentRow = gridView.GetDataRow(iRowHandle = gridView.GetSelectedRows()[0]);
 
                 this.bRight = false;
@@ -570,7 +587,7 @@ namespace ChangeManagement
                 if (this.bRight == false)
                 {
                     iStatus = -1;
-                    return;
+                    goto EndFunction;
                 }
                 else
                 {
