@@ -246,6 +246,7 @@ namespace ChangeManagement
                 }
             }
         LoadError:
+            if (oFrmDCNreq != null) oFrmDCNreq.Dispose();
             Cursor.Current = Cursors.Default;
             oTools.Msg();
         }
@@ -293,6 +294,11 @@ namespace ChangeManagement
                 foreach (DataRow drEachAttachedDoc in drRequest.GetChildRows("REQUEST_ATTACHMENTS"))
                 {
                     iReturn = oDocTools.Remove_Associated(int.Parse(drEachAttachedDoc["DOC_ID_ASSO"].ToString()), bAttachemnetDelete, ref sMessageToShow);
+                    if (iReturn == -1)
+                    {
+                        MessageBox.Show(oTools.GetMessage("Request deletion failed.\n\n", MMessages.Msg_305028,true) + sMessageToShow, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        goto LoadError;
+                    }
                     drEachAttachedDoc.Delete();
                 }
                 iReturn = oTools.ExecuteSQL(oTools.Native, aStrQuery, ref cSelectQry, ref sMessageToShow);
@@ -345,7 +351,7 @@ namespace ChangeManagement
             string[] cSelectQry = null;
             DataRow drRequest = null;
             DataRow drOldRequestData;
-            frmReqRejRes dlgRejectRequest;
+            frmReqRejRes dlgRejectRequest = null;
             DevExpress.XtraGrid.Views.Grid.GridView dgvRequestView = null;
             try
             {
@@ -410,6 +416,7 @@ namespace ChangeManagement
                 }
             }
         LoadError:
+            if (dlgRejectRequest != null) dlgRejectRequest.Dispose();
             Cursor.Current = Cursors.Default;
             oTools.Msg();
         }
