@@ -148,7 +148,7 @@ namespace ChangeManagement
 								," and REQUEST_STATUS <> ",1,
 								" and OBJECT_ID not in " + "(select distinct DR2.object_id " +
 								" from  DCN_REQUEST_DET DR2 " +					
-								" where DR2.OBJECT_ID=DR2.OBJECT_ID and DR2.OBJECT_type=DR2.OBJECT_type " +			
+								" where DR2.OBJECT_ID=dr1.OBJECT_ID and DR2.OBJECT_type=dr1.OBJECT_type " +			
 								" and REQUEST_STATUS =",1," and DCN_ID = ",iDcnId,") ")};
 
                     Cursor.Current = Cursors.WaitCursor;
@@ -303,7 +303,7 @@ namespace ChangeManagement
 
                     }
                 }
-                if (dsresults.Tables[0].Rows[0]["OBJECT_ID"].ToString() != "")
+                if (dsresults.Tables.Count > 0 && dsresults.Tables[0].Rows.Count > 0 && dsresults.Tables[0].Rows[0]["OBJECT_ID"].ToString() != "")
                 {
                     int.TryParse(dsresults.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out objectid);
                 }
@@ -375,6 +375,20 @@ namespace ChangeManagement
 
                         }
                     }
+                    else
+                    {
+                        for (int t = 0; t < 2 && !ChkVal; t++)
+                        {
+                            foreach (DataRow oDr in dsChar.Tables[t].Rows)
+                            {
+                                if (oDr["IS_MANDATORY"].ToString() == "1")
+                                {
+                                    ChkVal = true;
+                                    break;
+                                }
+                            }
+                        }
+                    }
                 }
                 if (ChkVal)
                 {
@@ -383,9 +397,9 @@ namespace ChangeManagement
                 }
                 return 1;
             }
-            catch (Exception)
+            catch (Exception Ex)
             {
-                sErr = sMsg; return -1;
+                sErr = sMsg != "" ? sMsg : Ex.Message; return -1;
             }
         }
         //show mandatory properties dialog
