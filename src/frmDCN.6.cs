@@ -109,10 +109,15 @@ namespace ChangeManagement
         }
         #endregion
 
+        private bool bWindowPositioned = false;
+
         private void frmDCN_Activated(object sender, EventArgs e)
         {
-            if (WindowState != FormWindowState.Minimized)
+            if (WindowState != FormWindowState.Minimized && !bWindowPositioned)
+            {
+                bWindowPositioned = true;
                 PositionWindow();
+            }
         }
 
         /// <summary>
@@ -325,6 +330,7 @@ namespace ChangeManagement
             }
             catch
             {
+                sFileName = sEmptyString;
             }
 
             return sFileName;
@@ -335,7 +341,7 @@ namespace ChangeManagement
         {
             int iSuccess = -1;
             string sMsg = sEmptyString;
-            string[] sqlCommand = { "*,SELECT DCN_ID FROM DCN_MST WHERE IDOC_ID=" + iDocId + " AND STATUS = " + (int)Enumerators.ChangeManagement.EDOC_STATUS.CompleteApprove + "  AND DCN_MST.DOC_REV_NO = (SELECT INT_REV_NO FROM DOC_INFO WHERE IDOC_ID=" + iDocId + ")" };
+            string[] sqlCommand = { "*,SELECT INT_REV_NO,DOC_STATUS FROM DOC_INFO WHERE IDOC_ID=" + iDocId, "*,SELECT DCN_ID FROM DCN_MST WHERE IDOC_ID=" + iDocId + " AND STATUS = " + (int)Enumerators.ChangeManagement.EDOC_STATUS.CompleteApprove + "  AND DCN_MST.DOC_REV_NO = (SELECT INT_REV_NO FROM DOC_INFO WHERE IDOC_ID=" + iDocId + ")" };
             DataSet oDsCn = null;
 
             eDcnStatus = Enumerators.ChangeManagement.EDCN_STATUS.Unknown;
