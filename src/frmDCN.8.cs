@@ -81,7 +81,7 @@ namespace ChangeManagement
                     {
                         MessageBox.Show(oTools.GetMessage("You do not have the Approve/Reject CN right for some of the object.", 305169, true),
                             oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        iRetValue = -1;
+                        return -1;
                     }
                 }
 
@@ -94,8 +94,10 @@ namespace ChangeManagement
                     return -1;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                try { oTools.ErrorLog(ex.ToString(), ex.Message, "", this.Name, "ChangeManagement"); } catch { }
                 return -1;
             }
         }
