@@ -41,7 +41,7 @@ namespace ChangeManagement
 			if (this.eDcnOrigin == Shared.Enumerators.ChangeManagement.EDCN_ORIGINS.INWARDS ||
 				this.eDcnOrigin == Shared.Enumerators.ChangeManagement.EDCN_ORIGINS.AUTOMATION)
 			{
-				MessageBox.Show(oTools.GetMessage("You cannot create a new CN from ", 303097, true) + eDcnOrigin.GetTypeCode(), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(oTools.GetMessage("You cannot create a new CN from ", 303097, true) + eDcnOrigin.ToString(), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return -1;
 			}
 			//Get Max DCN ID
@@ -160,7 +160,7 @@ namespace ChangeManagement
 				}
 				else
 				{
-					sCnRefNo = oTools.CompileSQL(sDocNo) + "-" + sSheetNo + "_" + sInternalRevNo + "-" + sMaxID;
+					sCnRefNo = sDocNo + "-" + sSheetNo + "_" + sInternalRevNo + "-" + sMaxID;
 				}
 				if (sCnRefNo.Trim() == "")
 				{
@@ -171,9 +171,9 @@ namespace ChangeManagement
 				this.sDcnRaisedBy = oTools.LoginName;
 				this.sDcnRaisedOn = strCurrDate;
 			}
-			catch
+			catch (Exception eMyException)
 			{
-				MessageBox.Show(sMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(sFailureHeader + eMyException.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return -1;
 			}
 			
@@ -215,10 +215,11 @@ namespace ChangeManagement
 					throw new Exception(oTools.GetMessage("New DCN created, but failed to display on the list.", 303102, true));
 				}
 			}
-			catch
+			catch (Exception eMyException)
 			{
-				MessageBox.Show(sFailureHeader, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				return -1;
+				MessageBox.Show((iDcnId > 0 ? sEmptyString : sFailureHeader) + eMyException.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				if (iDcnId <= 0)
+					return -1;
 			}
 
 			MessageBox.Show(oTools.GetMessage("New open CN created for Document - ", 303104, true) + sDocNo, oTools.ApplicationName,

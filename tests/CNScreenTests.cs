@@ -30,7 +30,7 @@ namespace ChangeManagement.Tests
         static int NewDoc(Shared.Tools oTools)
         {
             int iDoc = Db.NextId(oTools, "DOC_INFO", "IDOC_ID");
-            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, REVISION_NO, REV_SERIES_ID, ORDER_ID, SHEET_NO, NO_OF_SHEETS) VALUES (@p0, @p1, 'cn test', 1, 0, 0, 1, 0, '1', 1)", iDoc, "D" + iDoc);
+            oTools.DbExecute("INSERT INTO DOC_INFO (IDOC_ID, DOC_NO, DOC_DESCRIPTION, DOC_STATUS, INT_REV_NO, REVISION_NO, REV_SERIES_ID, ORDER_ID, SHEET_NO, NO_OF_SHEETS) VALUES (@p0, @p1, 'cn test', 1, 0, 0, 1, 0, '1', 1)", iDoc, "O'D" + iDoc);
             return iDoc;
         }
         #endregion
@@ -96,6 +96,7 @@ namespace ChangeManagement.Tests
             DataTable dtMst = Db.Rows(oTools, "SELECT * FROM DCN_MST WHERE DCN_ID = @p0", iCn);
             Assert.Equal(0, Convert.ToInt32(dtMst.Rows[0]["STATUS"]));
             Assert.Equal(oTools.LoginName, dtMst.Rows[0]["RAISED_BY"]);
+            Assert.StartsWith("O'D" + iDoc + "-", dtMst.Rows[0]["DCN_REF_NO"].ToString());
             Assert.Equal(1, Db.Rows(oTools, "SELECT * FROM DCN_OBJECTS WHERE DCN_ID = @p0 AND OBJECT_ID = @p1 AND OBJECT_TYPE = 0", iCn, iDoc).Rows.Count);
             DataTable dtReq = Requests(oTools, iCn);
             Assert.Single(dtReq.Rows);
