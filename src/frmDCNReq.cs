@@ -1099,14 +1099,14 @@ namespace ChangeManagement
 					txtRemarks.Visible		= true;
 					txtCauseCode.Visible	= true;
 					cboPriority.Visible		= true;
-					txtRR.Visible			= true;
+					txtRR.Visible			= txtRR.Text.Trim().Length > 0;
 					btnSelectReason.Visible	= true;
 					btnSelectCauseCode.Visible = true;
 					lblReasonForChng.Visible= true;
 					lblRemarks.Visible		= true;
 					lblCauseCode.Visible	= true;
 					lblPriority.Visible		= true;
-					lblRR.Visible			= true;
+					lblRR.Visible			= txtRR.Visible;
 					txtChange.Width			=360;
 					txtChange.Height		=45;
 					txtChange.Left			=158;
