@@ -295,10 +295,9 @@ namespace ChangeManagement
                 if ((iReturn == 1) && (ds != null && ds.Tables.Count > 0) && (ds.Tables[0].Rows.Count > 0))
                 {
                     iBOMId = (Int32.Parse(ds.Tables[0].Rows[0]["BOM_ID"].ToString()));
-                    // Ids of 1 or less are not added: for example, a BOM_ID of 1 skips AddBom2CR,
-                    // yet NewlyAddedObjectType is still set to BOM because any returned row
-                    // reaches that line.
-                    if (iBOMId > 1)
+                    // Ids below 1 are not added, yet NewlyAddedObjectType is still set to BOM
+                    // because any returned row reaches that line.
+                    if (iBOMId > 0)
                     {
                         this.AddBom2CR(iBOMId);
                     }
