@@ -223,7 +223,7 @@ namespace ChangeManagement
                 oDs.Tables["INPUT_MAIN"].Rows.Add(oDr);
                 for (int i = 0; i < oChild.Length; i++)
                 {
-                    if (oChild[i]["REQUEST_STATUS"].ToString().Equals("0"))
+                    if (oChild[i]["REQUEST_STATUS"] == DBNull.Value || oChild[i]["REQUEST_STATUS"].ToString().Trim() == "" || oChild[i]["REQUEST_STATUS"].ToString().Trim() == "0")
                     {
                         oDr = null;
                         oDr = oDs.Tables["INPUT_CR_REQUESTS"].NewRow();
@@ -246,12 +246,14 @@ namespace ChangeManagement
                 frmReqRejRes fReqWindow = new frmReqRejRes(ref oTools);
                 if (fReqWindow.ShowDialog(this) != DialogResult.OK)
                 {
+                    fReqWindow.Dispose();
                     Cursor.Current = Cursors.Default;
                     oTools.Msg();
                     return;
                 }
 
                 string sReason = fReqWindow.RejectReason;
+                fReqWindow.Dispose();
                 if (oTools.GetDate(ref sTempTag, ref sTag) == -1)
                 {
                     MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_1796"), 305031, true) + sTag, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -379,12 +381,14 @@ namespace ChangeManagement
                 frmReqRejRes fReqWindow = new frmReqRejRes(ref oTools);
                 if (fReqWindow.ShowDialog(this) != DialogResult.OK)
                 {
+                    fReqWindow.Dispose();
                     Cursor.Current = Cursors.Default;
                     oTools.Msg();
                     return;
                 }
 
                 string sReason = fReqWindow.RejectReason;
+                fReqWindow.Dispose();
                 if (oTools.GetDate(ref sTempTag, ref sTag) == -1)
                 {
                     MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_1796"), 305031, true) + sTag, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -395,7 +399,7 @@ namespace ChangeManagement
                 sSQLs = new string[1];
                 sSQLs[0] = "UPDATE CR_REQUESTS SET REQUEST_STATUS = " + (int)CRRequestStatus.Rejected + ",ACC_REJ_BY= N'" + oTools.CompileSQL(oTools.LoginName) +
                            "',ACC_REJ_ON = N'" + sTempTag + "',ACC_REJ_REVOKE_RES= N'" + oTools.CompileSQL(sReason) +
-                           "' WHERE CR_ID=" + iDCR_ID + " AND OBJECT_ID=" + oDrParent["OBJECT_ID"] + " and (REQUEST_STATUS is null  or REQUEST_STATUS =0 or REQUEST_STATUS='')";
+                           "' WHERE CR_ID=" + iDCR_ID + " AND OBJECT_ID=" + oDrParent["OBJECT_ID"] + " AND OBJECT_TYPE=" + oDrParent["OBJECT_TYPE"] + " and (REQUEST_STATUS is null  or REQUEST_STATUS =0 or REQUEST_STATUS='')";
 
 
                 Cursor.Current = Cursors.WaitCursor;
