@@ -64,6 +64,7 @@ namespace ChangeManagement
                 }
 
                 iRetVal = oTools.GetDate(ref sClosedDate, ref sMsg);
+                if (iRetVal != 1) throw new Exception(MsgManager.GetMessage("M_6009"));
 
                 asEci[0] = "UPDATE CR_MST SET STATUS = " + ((int)Enumerators.ChangeManagement.EDCR_STATUS.CLOSED).ToString() +
                 ",LAST_EDITED_BY =  N'" + oTools.CompileSQL(oTools.LoginName) + "',LAST_EDITED_ON= N'" + sClosedDate +
@@ -274,7 +275,8 @@ namespace ChangeManagement
                         CurrentGrid.Refresh();
                     }
                     oGridView.RefreshData();
-                    oGridView.SetRowExpanded(oGridView.GetSelectedRows()[0], true);
+                    if (oGridView.GetSelectedRows() != null && oGridView.GetSelectedRows().Length > 0)
+                        oGridView.SetRowExpanded(oGridView.GetSelectedRows()[0], true);
             }
             catch (Exception oExp)
             {
@@ -312,7 +314,6 @@ namespace ChangeManagement
                     if (!bDocRight)
                     {
                         MessageBox.Show(oTools.GetMessage(MsgManager.GetMessage("M_6185"), 708092, true), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                        this.Close();
                         return;
                     }
                     cWorkFlow oWorkFlow = new cWorkFlow(ref oTools);
@@ -332,6 +333,11 @@ namespace ChangeManagement
                                 MessageBox.Show(sMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 return;
                             }
+                            if (!bIsUserInAction)
+                            {
+                                MessageBox.Show(sMsg.Length > 0 ? sMsg : MsgManager.GetMessage("M_4396"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                return;
+                            }
                         }
                     }
                     //:::::::::::::::End:::::::::::::::
@@ -341,6 +347,7 @@ namespace ChangeManagement
                     MessageBox.Show(oValEx.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     try { oTools.ErrorLog(oValEx.ToString(), oValEx.Message, " ", this.Name, "Document"); }
                     catch { }
+                    return;
                 }
                 try
                 {
