@@ -44,6 +44,10 @@ namespace ChangeManagement
                         throw new Exception(sMessage);
                     }
                 }
+                else
+                {
+                    throw new Exception(sMessage);
+                }
 
                 return 1;
             }
@@ -174,6 +178,7 @@ namespace ChangeManagement
                     DCRAttchments.RefreshDataSource();
                     DCRAttchments.Refresh();
                 }
+                oAddDocument.Dispose();
 
             }
             catch (Exception ex)
@@ -288,6 +293,7 @@ namespace ChangeManagement
                         oDocumentdetails.iCalledForOldRev = true;
                         oDocumentdetails.sTitleText = sDocNo;
                         oDocumentdetails.ShowDialog();
+                        oDocumentdetails.Dispose();
                     }
                     else
                     {
@@ -484,7 +490,7 @@ namespace ChangeManagement
                                 return;
                             }
                         }
-                        if (j != 1)
+                        if (j != 1 && System.Convert.ToString(oDocDetails.Tables[0].Rows[0]["CREATED_BY"]) != oTools.LoginName)
                         {
                             MessageBox.Show(WMsg.MsgManager.GetMessage("M_2252"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             return;
