@@ -447,9 +447,10 @@ namespace ChangeManagement
                     throw new System.Exception("Error occurred while fetching the attachment details.");
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception oEx)
             {
                 iReturn = -1;
+                sErr = oEx.Message;
             }
             return iReturn;
         }
@@ -529,7 +530,7 @@ namespace ChangeManagement
                         dr["MENU_ITEM"] = "Add BOM";
                         oDtRestrictedMenus.Rows.Add(dr);
                     }
-                    if (oDtRestrictedMenus.Select("MENU_ITEM='Add Redline'").Length == 0)
+                    if (oDtRestrictedMenus.Select("MENU_ITEM='BOM Redline'").Length == 0)
                     {
                         dr = oDtRestrictedMenus.NewRow();
                         dr["MENU_ITEM"] = "BOM Redline";
@@ -642,8 +643,11 @@ namespace ChangeManagement
                 }
                 mnuDocSheets.Hide();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                try { oTools.ErrorLog(ex.ToString(), ex.Message, "tsmConfigure_Click", this.Name, "ChangeManagement"); }
+                catch { }
             }
         }
 
