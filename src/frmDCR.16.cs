@@ -145,12 +145,11 @@ namespace ChangeManagement
                                     }
                                 }
                             }
-                            else if (dr1 != null && dr1.Length > 1)
+                            else if (dr1 != null && dr1.Length > 0)
                             {
-                                // Several cached rows share this display text, so rows for the
+                                // Cached rows match this display text, so rows for the
                                 // characteristic with a different LOV_DISPLAY are dropped and the
-                                // matching ones kept. Exactly one match leaves the cache
-                                // untouched.
+                                // matching ones kept.
                                 dr1 = oDsCustomLov.Tables[0].Select("CHAR_ID =" + iCharID + " AND CLASS_ID =" + iClassID  + " AND LOV_DISPLAY <>'" + oTools.CompileSQL(sValue_) + "'");
                                 if (dr1.Length != 0)
                                 {
@@ -201,9 +200,12 @@ namespace ChangeManagement
                         ofrmLov.sLOVvalues = sValue_;
                         ofrmLov.bfromDocumentDetails = true;
                         ofrmLov.ShowDialog();
-                        if (ofrmLov.DialogResult != DialogResult.OK) return;
+                        DialogResult oLovResult = ofrmLov.DialogResult;
                         // coDs holds the rows chosen in the dialog.
                         DataSet oDs = ofrmLov.coDs;
+                        string sLovText = ofrmLov.sLOVvalues;
+                        ofrmLov.Dispose();
+                        if (oLovResult != DialogResult.OK) return;
                         // Cached rows for this characteristic are removed before the result is
                         // examined, so an OK with no rows chosen also leaves the cache empty for
                         // it.
@@ -277,7 +279,7 @@ namespace ChangeManagement
                                 // stays. Any failure here, such as having no active editor, is
                                 // ignored.
                                 if (oSelectedDataRows != null)
-                                    if (ofrmLov.sLOVvalues.Length == 0)
+                                    if (sLovText.Length == 0)
                                         oSelectedDataRows["VALUE"] = string.Empty;
                                 oView = (DevExpress.XtraGrid.Views.Grid.GridView)grdCRProperties.FocusedView;
                                 if (oView != null)
@@ -761,8 +763,11 @@ namespace ChangeManagement
                                 dr = oDsCustomLovValues.Tables[0].Select("LOV_DISPLAY ='" + oTools.CompileSQL(dt.Rows[0]["VALUE"].ToString()) + "' AND CHAR_ID = " + dt.Rows[0]["FIELD_NAME"].ToString().Replace("CHAR_", ""));
                                 int iClassID = -1;
                                 int iCharID = -1;
-                                int.TryParse(dr[0]["CLASS_ID"].ToString(), out iClassID);
-                                int.TryParse(dr[0]["CHAR_ID"].ToString(), out iCharID);
+                                if (dr.Length != 0)
+                                {
+                                    int.TryParse(dr[0]["CLASS_ID"].ToString(), out iClassID);
+                                    int.TryParse(dr[0]["CHAR_ID"].ToString(), out iCharID);
+                                }
                                 // An iCustomLOVDisplayStyle outside the four known styles leaves
                                 // oDisplayStyle at 0.
                                 Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle oDisplayStyle = 0;
@@ -786,7 +791,7 @@ namespace ChangeManagement
                                 // GetLovDtls is asked for the entry with this display text. A
                                 // result of 1 with rows returned puts the first LOV_ID into
                                 // KEY_FIELD.
-                                if (oCustom.GetLovDtls(-1, "IDOC_ID", iCharID, iClassID, 0, oDisplayStyle, -2, dt.Rows[0]["VALUE"].ToString(), ref oDtLov, ref sMsg) == 1)
+                                if (dr.Length != 0 && oCustom.GetLovDtls(-1, "IDOC_ID", iCharID, iClassID, 0, oDisplayStyle, -2, dt.Rows[0]["VALUE"].ToString(), ref oDtLov, ref sMsg) == 1)
                                 {
                                     if (oDtLov != null && oDtLov.Rows.Count > 0)
                                     {
