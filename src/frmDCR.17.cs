@@ -182,6 +182,7 @@ namespace ChangeManagement
                             gvCRproperties.ActiveEditor.Text = oSearchLOV.sSelectedValue;
                         }
                     }
+                    oSearchLOV.Dispose();
                 }
             }
             catch (Exception oException)
