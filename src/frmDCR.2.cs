@@ -38,22 +38,28 @@ namespace ChangeManagement
 
                 oSelectedGridView = xgdDCR.FocusedView as GridView;
 
-                oSheetRow = oSelectedGridView.GetDataRow(oSelectedGridView.GetSelectedRows()[0]);
-                oSheetParentRow = oSheetRow.GetParentRow("SHEET_REQUESTS");
-
                 if (((oSelectedGridView != null) && (oSelectedGridView.GetSelectedRows() != null)) && (oSelectedGridView.GetSelectedRows().Length > 0))
                 {
+                    oSheetRow = oSelectedGridView.GetDataRow(oSelectedGridView.GetSelectedRows()[0]);
+                    oSheetParentRow = oSheetRow.GetParentRow("SHEET_REQUESTS");
 
                     bIsDCRAttachWindowOpened = true;
 
-                    moAttachments = new frmDCRAttachments(ref oSelectedGridView, ref oDsDcrRequests, ref oTools);
-                    moCurrentGrid = moAttachments.XtraGrid;
+                    try
+                    {
+                        moAttachments = new frmDCRAttachments(ref oSelectedGridView, ref oDsDcrRequests, ref oTools);
+                        moCurrentGrid = moAttachments.XtraGrid;
 
-                    moAttachments.GridHandler = new MouseEventHandler(grdChildViewAttachments_MouseDown);
-                    moAttachments.ShowDialog(this);
-                    //Check wether attachment form is closed
-                    bIsDCRAttachWindowOpened = false;
-                    moCurrentGrid = null;
+                        moAttachments.GridHandler = new MouseEventHandler(grdChildViewAttachments_MouseDown);
+                        moAttachments.ShowDialog(this);
+                    }
+                    finally
+                    {
+                        //Check wether attachment form is closed
+                        bIsDCRAttachWindowOpened = false;
+                        moCurrentGrid = null;
+                        if (moAttachments != null) moAttachments.Dispose();
+                    }
 
                 }
             }
@@ -135,7 +141,7 @@ namespace ChangeManagement
                         return;
 
                     iObjectID = int.Parse(oSheetRow["OBJECT_ID"].ToString());
-                    iObjectRevNo = int.Parse(oSheetRow["REVISION_NO"].ToString());
+                    iObjectRevNo = int.Parse(oSheetRow["INT_REV_NO"].ToString());
                     iAttachments = new int[iRowIndexes.Length];
                     for (int i = 0; i < iRowIndexes.Length; i++)
                     {
@@ -419,8 +425,10 @@ namespace ChangeManagement
             {
                 string Error = string.Empty;
                 int Count = -1;
-                PartMaster.frmPartDetails frmViewPartDetails = new PartMaster.frmPartDetails(iPartID, ref oTools);
-                frmViewPartDetails.ShowDialog();
+                using (PartMaster.frmPartDetails frmViewPartDetails = new PartMaster.frmPartDetails(iPartID, ref oTools))
+                {
+                    frmViewPartDetails.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
@@ -501,7 +509,6 @@ namespace ChangeManagement
                 {
                     if (LastAddedObjectType > 0 && NewlyAddedObjectType > 0 && LastAddedObjectType == NewlyAddedObjectType)
                     {//No changes, no need to update the last added object type cache
-                        return;
                     }
                     else if (NewlyAddedObjectType > 0 && LastAddedObjectType != NewlyAddedObjectType)
                     { //Changes committed, cache file needs to be updated
@@ -528,7 +535,7 @@ namespace ChangeManagement
                             dsTemp.ReadXml(filePath);
 
                         }
-                        DataRow drTemp = dsTemp.Tables[0].Rows.Find(new object[] { LastAddedObjectType, oTools.LoginName });
+                        DataRow drTemp = dsTemp.Tables[0].Rows.Find(new object[] { LastAddedObjectType, oTools.CompileSQL(oTools.LoginName) });
                         if (drTemp != null) drTemp.Delete();
                         dsTemp.AcceptChanges();
                         drTemp = null;
