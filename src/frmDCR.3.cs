@@ -41,7 +41,7 @@ namespace ChangeManagement
             int iLoadWfd = -1;
             int iLoginReturn = 0;
             bool bUserAccessActive = false;
-            // Becomes true when the CC query returns 1, whatever bIsCC holds, or when the user is
+            // Becomes true when the CC query returns 1 and bIsCC is true, or when the user is
             // in the current stage. It gates building oDsWorkFlowData and the later access
             // decision.
             bool bOpenWfdEna = false;
@@ -69,9 +69,9 @@ namespace ChangeManagement
             {
                 if (IsHeaderChanged())
                     return 1;
-                // Only the call's success matters here. Whether the user is really CC'd stays in
-                // bIsCC for later checks.
-                if (objWF.CurrUsrIsCc(iDCR_ID, "DCR", ref bIsCC, ref rsErr) == 1)
+                // The call must succeed and report the user as CC'd. bIsCC is also kept for
+                // later checks.
+                if (objWF.CurrUsrIsCc(iDCR_ID, "DCR", ref bIsCC, ref rsErr) == 1 && bIsCC)
                 {
                     bOpenWfdEna = true;
                 }
@@ -135,6 +135,7 @@ namespace ChangeManagement
                                     else if (fmChkConfAssgnOut.iDontShow == 0)
                                         iCachedOperationOnSend = 0;
                                     OBJ_DOCTOOL.SetCachedOperationOnSend(iCachedOperationOnSend, (int)Shared.Enumerators.ConfigureDetail.ASSIGN_WF_WHEN_NO_FILES);
+                                    fmChkConfAssgnOut.Dispose();
 
                                     // Forward reports cancellation through the iCancel field. A
                                     // value of -2 turns into failure with M_7528; anything else
@@ -162,6 +163,7 @@ namespace ChangeManagement
                                     else if (fmChkConfAssgnOut.iDontShow == 0)
                                         iCachedOperationOnSend = 0;
                                     OBJ_DOCTOOL.SetCachedOperationOnSend(iCachedOperationOnSend, (int)Shared.Enumerators.ConfigureDetail.ASSIGN_WF_WHEN_NO_FILES);
+                                    fmChkConfAssgnOut.Dispose();
                                     iReturn = -1;
                                     rsErr = WMsg.MsgManager.GetMessage("M_7528");
                                     return iReturn;
@@ -794,7 +796,7 @@ namespace ChangeManagement
 
                     if (odataset != null && odataset.Tables.Count > 0 && odataset.Tables[0].Rows.Count > 0)
                     {
-                        DataRow[] oDataRows = odataset.Tables[0].Select(" LOGIN_NAME = '" + oTools.CompileSQL(oTools.LoginName) + "'");
+                        DataRow[] oDataRows = odataset.Tables[0].Select(" LOGIN_NAME = '" + oTools.CompileSQL(oTools.CompileSQL(oTools.LoginName)) + "'");
                         if (oDataRows != null && oDataRows.Length > 0)
                         {
                             int.TryParse(oDataRows[0]["LAST_ADDED_CR_OBJTYPE"].ToString(), out LastAddedObjectType);
