@@ -86,7 +86,7 @@ namespace ChangeManagement
 
                 #endregion
 
-                frmReqRejRes = new frmReqRejRes(ref oTools);
+                using (frmReqRejRes = new frmReqRejRes(ref oTools))
                 if (frmReqRejRes.ShowDialog(this) == DialogResult.OK)
                 {
                     sRejectReason = frmReqRejRes.RejectReason;
@@ -170,7 +170,7 @@ namespace ChangeManagement
                     && MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_260"), 305035, false), oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.No)
                 {
                     frmReqRejRes frmReqRejRes;
-                    frmReqRejRes = new frmReqRejRes(ref oTools);
+                    using (frmReqRejRes = new frmReqRejRes(ref oTools))
                     if (frmReqRejRes.ShowDialog(this) == DialogResult.OK)
                     {
                         sRejectReason = frmReqRejRes.RejectReason;
@@ -235,33 +235,6 @@ namespace ChangeManagement
                                     " WHERE CRD.CR_ID=" + iDCR_ID + " and ITEM_NO=" +
                                     "(SELECT ITEM_NO FROM REDLINE_BOM_DTL " +
                                     "WHERE REQUEST_ID=" + row["REQUEST_ID"] + " AND CR_ID=" + this.iDCR_ID + " )))";
-                            DataSet ds = new DataSet();
-                            r = oTools.GetData(oTools.Native, sParameters, ref ds, ref sMessage);
-                            if (r == 1)
-                            {
-                                DataRow[] detrows = ds.Tables[0].Select("REQUEST_ID=" + row["REQUEST_ID"]);
-                                if (detrows.Length != 0 && int.Parse(detrows[0]["ITEM_MODE"].ToString()) == 3 && int.Parse(detrows[0]["ITEM_INDICATOR"].ToString()) != 1)
-                                {
-                                    DataRow[] row_DCR_DataSet = null;
-                                    foreach (DataRow detrow in ds.Tables[0].Rows)
-                                    {
-                                        row_DCR_DataSet = oDsDcrRequests.Tables["DCR_REQUESTS"].Select("REQUEST_ID=" + detrow["REQUEST_ID"]);
-                                        if (row_DCR_DataSet.Length != 0)
-                                        {
-                                            foreach (DataRow row_DCR in row_DCR_DataSet)
-                                                row_DCR["REQUEST_STATUS"] = 2;
-                                        }
-                                    }
-                                }
-                                else
-                                {
-                                    row["REQUEST_STATUS"] = 2;
-                                }
-                            }
-                            oDsDcrRequests.Tables["DCR_REQUESTS"].AcceptChanges();
-                            xgdDCR.RefreshDataSource();
-                            xgdDCR.DataSource = oDsDcrRequests.Tables["DCR_SHEETS"];
-                            grdMainViewSheets.BestFitColumns();
                             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                             oTools.Msg("Updating data.");
                             r = oTools.ExecuteSQL(oTools.Native, sSQL, ref sReturns, ref sMessage);
@@ -273,6 +246,33 @@ namespace ChangeManagement
                             else
                             {
                                 MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_3156"), 305038, true), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                DataSet ds = new DataSet();
+                                r = oTools.GetData(oTools.Native, sParameters, ref ds, ref sMessage);
+                                if (r == 1)
+                                {
+                                    DataRow[] detrows = ds.Tables[0].Select("REQUEST_ID=" + row["REQUEST_ID"]);
+                                    if (detrows.Length != 0 && int.Parse(detrows[0]["ITEM_MODE"].ToString()) == 3 && int.Parse(detrows[0]["ITEM_INDICATOR"].ToString()) != 1)
+                                    {
+                                        DataRow[] row_DCR_DataSet = null;
+                                        foreach (DataRow detrow in ds.Tables[0].Rows)
+                                        {
+                                            row_DCR_DataSet = oDsDcrRequests.Tables["DCR_REQUESTS"].Select("REQUEST_ID=" + detrow["REQUEST_ID"]);
+                                            if (row_DCR_DataSet.Length != 0)
+                                            {
+                                                foreach (DataRow row_DCR in row_DCR_DataSet)
+                                                    row_DCR["REQUEST_STATUS"] = 2;
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        row["REQUEST_STATUS"] = 2;
+                                    }
+                                }
+                                oDsDcrRequests.Tables["DCR_REQUESTS"].AcceptChanges();
+                                xgdDCR.RefreshDataSource();
+                                xgdDCR.DataSource = oDsDcrRequests.Tables["DCR_SHEETS"];
+                                grdMainViewSheets.BestFitColumns();
                                 // Change the value in the dataset
                                 row["REQUEST_STATUS"] = 2;
                                 row["ACC_REJ_BY"] = oTools.LoginName;
@@ -329,8 +329,7 @@ namespace ChangeManagement
                     if (MessageBox.Show(oTools.GetMessage(WMsg.MsgManager.GetMessage("M_251"), 305040, false), oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.No)
                     {
                         frmReqRejRes frmReqRejRes;
-                        frmReqRejRes = new frmReqRejRes(ref oTools);
-                        frmReqRejRes = new frmReqRejRes(ref oTools);
+                        using (frmReqRejRes = new frmReqRejRes(ref oTools))
                         if (frmReqRejRes.ShowDialog(this) == DialogResult.OK)
                         {
                             sRejectReason = frmReqRejRes.RejectReason;
@@ -361,7 +360,11 @@ namespace ChangeManagement
                                                      " and  ITEM_INDICATOR <> (SELECT ITEM_INDICATOR FROM REDLINE_BOM_DTL WHERE REQUEST_ID=" +
                                                      row["REQUEST_ID"] + " AND CR_ID=" + this.iDCR_ID + " ) and REQUEST_STATUS=" + 2;
                                 r = oTools.GetData(oTools.Native, sParameters, ref ds, ref sMessage);
-                                if (r == 1 && int.Parse(ds.Tables[0].Rows[0][0].ToString()) > 0)
+                                if (r == -1)
+                                {
+                                    MessageBox.Show(sMessage, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                }
+                                else if (r == 1 && int.Parse(ds.Tables[0].Rows[0][0].ToString()) > 0)
                                 {
                                     MessageBox.Show(WMsg.MsgManager.GetMessage("M_4045"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 }
