@@ -400,8 +400,16 @@ namespace ChangeManagement
                                 }                           
                             }
                         }
-                        catch
+                        catch (Exception exWf)
                         {
+                            MessageBox.Show(exWf.Message, this.oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            try
+                            {
+                                this.oTools.ErrorLog(exWf.ToString(), exWf.Message, "  ", this.Name, "ChangeManagement");
+                            }
+                            catch
+                            {
+                            }
                         }
 
                         CChangeManagement oChangeMngment = new CChangeManagement(ref this.oTools);
