@@ -72,7 +72,7 @@ namespace ChangeManagement
                 }
                 #endregion
 
-                if (oDsRunDet.Tables[0].Rows[0]["OBJECT_ID"].ToString() != "")
+                if (oDsRunDet.Tables.Count > 0 && oDsRunDet.Tables[0].Rows.Count > 0 && oDsRunDet.Tables[0].Rows[0]["OBJECT_ID"].ToString() != "")
                 {
                     int.TryParse(oDsRunDet.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iObject_Id);
                 }
@@ -156,6 +156,20 @@ namespace ChangeManagement
                             }
                         }
                     }
+                    else
+                    {
+                        for (int t = 0; t < 2 && !bvalidation; t++)
+                        {
+                            foreach (DataRow oDr in oDsWFCustomprops.Tables[t].Rows)
+                            {
+                                if (oDr["IS_MANDATORY"].ToString() == "1")
+                                {
+                                    bvalidation = true;
+                                    break;
+                                }
+                            }
+                        }
+                    }
                 }
 
                 if (bvalidation)
@@ -168,9 +182,9 @@ namespace ChangeManagement
                 return (int)ReturnValue.SUCCESS;
 
             }
-            catch (Exception)
+            catch (Exception Ex)
             {
-                sErr = sErrMsg;
+                sErr = Ex.Message;
                 return (int)ReturnValue.FAILURE;
             }
 
@@ -368,6 +382,11 @@ namespace ChangeManagement
                 if (sdoc_id.ToString().Trim() != "")
                 {
                     sSql[0] = "*, SELECT COUNT(*) FROM DOC_INFO  WHERE (DOC_STATUS <> 1 AND DOC_STATUS <>3)And IDOC_ID =  N'" + sdoc_id.Replace("'", "''") + "'";
+                }
+                else
+                {
+                    iCount = 0;
+                    return (int)ReturnValue.SUCCESS;
                 }
                 iRetVal = oTools.GetData(oTools.Native, sSql, ref odsResults, ref sErrMsg);
                 if (iRetVal != (int)ReturnValue.SUCCESS)
