@@ -36,6 +36,7 @@ namespace ChangeManagement
     /// </summary>
     public partial class frmDCR : System.Windows.Forms.Form
     {
+        private bool bWindowSized = false;
         /// <summary>
         /// Submits the CR to the selected forwarders
         /// </summary>
@@ -133,12 +134,13 @@ namespace ChangeManagement
                                 if (oDsViews.Tables[0].Rows.Count > 0)
                                     drFilter = oDsViews.Tables[0].Select("FIELD_NAME ='STATUS' ");
 
-                        if (drFilter.Length > 0 && drFilter[0]["VALUE"] != DBNull.Value && drFilter[0]["VALUE"].ToString().Trim().Length > 0)
+                        if (drFilter != null && drFilter.Length > 0 && drFilter[0]["VALUE"] != DBNull.Value && drFilter[0]["VALUE"].ToString().Trim().Length > 0)
                         {
                             drFilter[0]["VALUE"] = "Submitted";
                             drFilter[0]["KEY_FIELD"] = (int)Shared.Enumerators.ChangeManagement.EDCR_STATUS.DCR_SUBMITTED;
                         }
-                        oDsViews.Tables[0].AcceptChanges();
+                        if (drFilter != null)
+                            oDsViews.Tables[0].AcceptChanges();
                         eDcrStatus = Shared.Enumerators.ChangeManagement.EDCR_STATUS.DCR_SUBMITTED;
                         drFilter = null;
 
@@ -410,7 +412,7 @@ namespace ChangeManagement
 
                 sqlQry[0] = "*, SELECT CR_ID, CR_REF_NO FROM CR_MST WHERE CR_ID = -999 ";
                 ArrayList ArCrIds = new ArrayList(0); /*Array list Created since we need to avoid the duplicate entries*/
-                foreach (DataRow dr1 in oDataSet.Tables[0].Select("LOGIN_NAME = '" + oTools.CompileSQL(oTools.LoginName) + "'", "OPENED_ON DESC"))
+                foreach (DataRow dr1 in oDataSet.Tables[0].Select("LOGIN_NAME = '" + oTools.CompileSQL(oTools.CompileSQL(oTools.LoginName)) + "'", "OPENED_ON DESC"))
                 {
                     if (iCount >= iCtr) //checking whether the data is greater than or equal to counter or not
                         break;
@@ -581,8 +583,12 @@ namespace ChangeManagement
         {
             try
             {
-                this.Width = 900;
-                this.Height = 600;
+                if (!bWindowSized)
+                {
+                    this.Width = 900;
+                    this.Height = 600;
+                    bWindowSized = true;
+                }
 
                 if (this.eDcrOrigin == Shared.Enumerators.ChangeManagement.EDCR_ORIGINS.FROM_OTHER_DCO || this.bModalWin)
                 {
