@@ -90,8 +90,8 @@ namespace ChangeManagement
                 {
                     foreach (DataRow oRw in oDsDcrRequests.Tables[vsTableName].Rows)
                     {
-                        if ((int)oRw["OBJECT_ID"] == (int)oDt.Rows[0]["IDOC_ID"]
-                            && (int)oRw["REVISION_NO"] == (int)oDt.Rows[0]["REVISION_NO"])
+                        if (oDt.Rows.Count > 0 && Convert.ToInt32(oRw["OBJECT_ID"]) == Convert.ToInt32(oDt.Rows[0]["IDOC_ID"])
+                            && Convert.ToInt32(oRw["REVISION_NO"]) == Convert.ToInt32(oDt.Rows[0]["REVISION_NO"]))
                         {
                             oRw["USER_REV_NO"] = oDt.Rows[0]["USER_REV_NO"];
                         }
@@ -344,8 +344,15 @@ namespace ChangeManagement
 
                 return iReturnVal;
             }
-            catch (Exception)
+            catch (Exception Exc)
             {
+                MessageBox.Show(sSaveFailed + Exc.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                try
+                {
+                    oTools.ErrorLog(Exc.ToString(), Exc.Message, "", this.Name, "ChangeManagement");
+                }
+                catch
+                { }
                 return iReturnVal; ;
             }
             finally
@@ -390,8 +397,15 @@ namespace ChangeManagement
                 return 1;
 
             }
-            catch (Exception)
+            catch (Exception Exc)
             {
+                MessageBox.Show(Exc.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                try
+                {
+                    oTools.ErrorLog(Exc.ToString(), Exc.Message, "", this.Name, "ChangeManagement");
+                }
+                catch
+                { }
                 return -1;
             }
         }
