@@ -740,6 +740,8 @@ namespace ChangeManagement
                 }
                 else
                 {
+                    if (oNewSecurity == null)
+                        oNewSecurity = new WSecurity.CSecurity(ref oTools);
                     bRight = oNewSecurity.SM_CheckSecurity(NucleusEnumerators.Nucleus_Objects.A_DOCUMENT_SHEET, Int32.Parse(roDocSheetRow["OBJECT_ID"].ToString()), oTools.LoginName, bIsLatest ? WSecurity.CSecurity.SecurityAccess.SAVE_NEW : WSecurity.CSecurity.SecurityAccess.VIEW, ref sMessage);
                     if (bRight == false)
                     {
