@@ -122,7 +122,7 @@ namespace ChangeManagement
             }
             catch
             {
-                return false;
+                throw;
             }
         }
 
