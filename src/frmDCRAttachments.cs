@@ -125,7 +125,8 @@ namespace ChangeManagement
 			this.grdcRequest_Id = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.grdcInOut = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.rpoImages = new DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox();
-			this.imgDoc = new System.Windows.Forms.ImageList();
+			this.components = new System.ComponentModel.Container();
+			this.imgDoc = new System.Windows.Forms.ImageList(this.components);
 			this.grdcFileName = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.grdcCheckOutBy = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.grdcCheckOutOn = new DevExpress.XtraGrid.Columns.GridColumn();
