@@ -28,6 +28,7 @@ namespace ChangeManagement
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmDCRExternalList));
             this.panel3 = new System.Windows.Forms.Panel();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
@@ -41,7 +42,7 @@ namespace ChangeManagement
             this.tlcDocCate = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.tlcDocType = new DevExpress.XtraTreeList.Columns.TreeListColumn();
             this.tlcSheetNo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
-            this.cmnuOptions = new System.Windows.Forms.ContextMenuStrip();
+            this.cmnuOptions = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmAddXrefs = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmRemove = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmSettings = new System.Windows.Forms.ToolStripMenuItem();
