@@ -199,8 +199,8 @@ namespace ChangeManagement
 
                 if (iTaskId > 0) throw new Exception("Document is Attached to a task.");
 
-                frmWF_Resources oFrmResource = new frmWF_Resources(ref oTools, iDcrId, iDocId, iRevNo);
-                oFrmResource.ShowDialog();
+                using (frmWF_Resources oFrmResource = new frmWF_Resources(ref oTools, iDcrId, iDocId, iRevNo))
+                    oFrmResource.ShowDialog();
             }
             catch (Exception ex)
             {
