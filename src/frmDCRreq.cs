@@ -848,13 +848,13 @@ namespace ChangeManagement
 									if(bIsUpdate==false)
 									{
 										//Add "REQUEST_BY" Column and data if the request is new i.e not an update..
-										this.oDs.Tables[0].Columns.Add("REQUEST_BY",typeof(string),"'"+ sLogName + "'");
+										this.oDs.Tables[0].Columns.Add("REQUEST_BY",typeof(string),"'"+ sLogName.Replace("'", "''") + "'");
 										sLogName=(bIsUpdate==false)?sTemp:sEmptyString;
 										this.oDs.Tables[0].Columns.Add("REQUEST_ON",typeof(string),"'"+ sLogName + "'");
 									}
 
 									//Add These columns always i.e either it is a new request or existing..
-									this.oDs.Tables[0].Columns.Add("LAST_EDITED_BY",typeof(string),"'"+ oTools.LoginName + "'");
+									this.oDs.Tables[0].Columns.Add("LAST_EDITED_BY",typeof(string),"'"+ oTools.LoginName.Replace("'", "''") + "'");
 									this.oDs.Tables[0].Columns.Add("LAST_EDITED_ON",typeof(string),"'"+ sTemp + "'");
 									this.oDs.Tables[0].Columns.Add("DESC_OF_CHANGE_NEEDED",typeof(string),"'"+ oTools.CompileSQL(this.txtChange.Text.ToString()).Trim() + "'");
 									this.oDs.Tables[0].Columns.Add("REASON_FOR_CHANGE",typeof(string),"'"+ oTools.CompileSQL(this.txtReason.Text.ToString()).Trim() + "'");
@@ -1459,6 +1459,7 @@ namespace ChangeManagement
 			DataRow oDataClone = null;
 	
 			DevExpress.XtraGrid.Views.Grid.GridView oDgrView = null;
+			frmRevisionDetails FrmRevisionDetails = null;
             string sNextUserRevNoValue = string.Empty;
 			try
 			{
@@ -1504,7 +1505,7 @@ namespace ChangeManagement
 					}
 				}
 
-				frmRevisionDetails FrmRevisionDetails = new frmRevisionDetails(ref this.oTools);
+				FrmRevisionDetails = new frmRevisionDetails(ref this.oTools);
 				FrmRevisionDetails.IDocId = this.iObjectId;
 				FrmRevisionDetails.IDocRev = this.iObjectRev;
 				FrmRevisionDetails.ODsRevisionDetails = this.oDsRevisionDetailsCopy;
@@ -1573,7 +1574,7 @@ namespace ChangeManagement
 							if (sNextUserRevNoValue.Length > 0)
 								this.gvView.SetRowCellValue(this.gvView.FocusedRowHandle, this.gvView.Columns["NEXT_USER_REV_NO"], sNextUserRevNoValue);
 							else
-								this.gvView.SetRowCellValue(this.gvView.FocusedRowHandle, this.gvView.Columns["NEXT_USER_REV_NO"], this.oDs.Tables[0].Rows[0]["NEXT_USER_REV_NO"]);
+								this.gvView.SetRowCellValue(this.gvView.FocusedRowHandle, this.gvView.Columns["NEXT_USER_REV_NO"], this.gvView.GetRowCellValue(this.gvView.FocusedRowHandle, this.gvView.Columns["NEXT_USER_REV_NO"]));
 
 						}
 
@@ -1593,6 +1594,11 @@ namespace ChangeManagement
 					this.oTools.ErrorLog(oEx.ToString(), oEx.Message, "", this.Name, "Change Management");
 				}
 				catch { }
+			}
+			finally
+			{
+				if (FrmRevisionDetails != null)
+					FrmRevisionDetails.Dispose();
 			}
 		}
 
@@ -1681,7 +1687,7 @@ namespace ChangeManagement
                 if (oDrColl.Length == 0)
                     return;
                 
-                frmRevisionDetails FrmRevisionDetails = new frmRevisionDetails(ref this.oTools);
+                frmRevisionDetails FrmRevisionDetails = null;
                 
                 for (int i = 0; i < oDrColl.Length; i++)
                 {
@@ -1722,6 +1728,7 @@ namespace ChangeManagement
                         iTmpIndex = -1;
 
                         oTmpDsRevChangesCopy = new DataSet();
+                        FrmRevisionDetails = new frmRevisionDetails(ref this.oTools);
                         using (FrmRevisionDetails)
                         {
 
