@@ -70,6 +70,7 @@ namespace ChangeManagement
                 if (iDCR_ID < 1 || iObjectId < 1 || iObjectType < 0)
                 {
                     Close();
+                    return;
                 }
                 ShowRequest();
                 Shared.CWEIManager oCwei = new Shared.CWEIManager(ref oTools);
