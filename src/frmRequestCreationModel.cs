@@ -204,6 +204,7 @@ namespace ChangeManagement
                         oDsTemp.Tables[0].Columns["OBJECT"].ColumnName = "Object";
                         if (oDsTemp.Tables[0].Columns.Contains("LCS_USER_REV_NO"))
                         {
+                            oDsTemp.Tables[0].Columns.Remove("Revision Number");
                             oDsTemp.Tables[0].Columns["LCS_USER_REV_NO"].Caption = "Revision Number";
                             oDsTemp.Tables[0].Columns["LCS_USER_REV_NO"].ColumnName = "Revision Number";
                         }
@@ -258,14 +259,14 @@ namespace ChangeManagement
                         oDsTemp.Tables[0].Columns.Remove("HDR_NEED_TO_REVISE");
                     // The message uses sType, for example "These part(s) already have an open
                     // change request." for object type 2.
-                    frmHelpwithExport objdlg = new frmHelpwithExport("These " + sType + "(s) already have an open change request.", oDsTemp, "",ref oTools);
-                    objdlg.ShowDialog();
+                    using (frmHelpwithExport objdlg = new frmHelpwithExport("These " + sType + "(s) already have an open change request.", oDsTemp, "",ref oTools))
+                        objdlg.ShowDialog();
                 }
                 return iResult;
             }
             catch (Exception)
             {
-                return -1;
+                throw;
             }
         }
 
