@@ -267,6 +267,7 @@ namespace ChangeManagement
             frmPartDet.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             frmPartDet.ShowInTaskbar = false;
             frmPartDet.ShowDialog();
+            frmPartDet.Dispose();
         }
         /// <summary>
         /// This function takes care of all the operations for the workflow route / details.
