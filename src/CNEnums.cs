@@ -1,9 +1,9 @@
 /*
- * The change-note enumerations of the module (CNPublicTools, frmDCN.9), the workspace interfaces
- * and the empty namespace CN_Requests that frmDCN.6.cs imports. The numbers are those the SQL of
+ * The change-note enumerations of the module (CNPublicTools, frmDCN.NewCN), the workspace interfaces
+ * and the empty namespace CN_Requests that frmDCN.FillDetails.cs imports. The numbers are those the SQL of
  * the module writes and compares: DCN_OBJECTS.OBJECT_TYPE 0/2/8 (document/part/BOM, as in
- * frmDCN.3/.4/.10), DCN_MST.STATUS 0/1 for open and in-progress notes (CChangeManagement.2.cs),
- * DCN_REQUEST_DET.REQUEST_STATUS 0 pending and 1 accepted (frmDCN.7/.11), DOC_INFO.DOC_STATUS 0 in work.
+ * frmDCN.RequestEvents, frmDCN.Approve, frmDCN.DeleteObjects), DCN_MST.STATUS 0/1 for open and in-progress notes (CChangeManagement.ApproveDCR.cs),
+ * DCN_REQUEST_DET.REQUEST_STATUS 0 pending and 1 accepted (frmDCN.Security, frmDCN.ImportCR), DOC_INFO.DOC_STATUS 0 in work.
  */
 namespace ChangeManagement
 {

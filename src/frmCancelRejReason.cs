@@ -1,5 +1,5 @@
 /*
- * Asks for the reason when the rejection of a CN request is cancelled (frmDCN.3). It is the
+ * Asks for the reason when the rejection of a CN request is cancelled (frmDCN.RequestEvents). It is the
  * reject-reason dialog with its own caption: RejectReason, OK refused while the reason is empty, Cancel.
  */
 namespace ChangeManagement

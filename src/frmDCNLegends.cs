@@ -1,5 +1,5 @@
 /*
- * The CN screen's legend of its icons, as frmDCRLegends is the CR screen's (frmDCN.8
+ * The CN screen's legend of its icons, as frmDCRLegends is the CR screen's (frmDCN.NavBar
  * nbiLegends_LinkClicked). A fixed list of labels; OK, Cancel and Escape close it.
  */
 using System;

@@ -1,6 +1,6 @@
 /*
  * Asks for the reason given with a decision on requests: rejecting, accepting or cancelling a
- * rejection (frmDCR.4/.12, frmDCN.3/.11). The callers read RejectReason after DialogResult.OK and
+ * rejection (frmDCR.AcceptRejectRequest, frmDCR.AcceptRejectAll, frmDCN.RequestEvents, frmDCN.ImportCR). The callers read RejectReason after DialogResult.OK and
  * store it with the request, so OK is refused while the reason is empty: the button stays disabled
  * and a click on it keeps the dialog open.
  */

@@ -147,7 +147,7 @@ namespace Shared.Enumerators
     }
     public enum CharValue
     {
-        LOV = 1,   // a characteristic with a list of values (CUSTOM_LOV_MSTR rows); frmDCR.8 filters LOV_TYPE=1
+        LOV = 1,   // a characteristic with a list of values (CUSTOM_LOV_MSTR rows); frmDCR.UpdateDCR filters LOV_TYPE=1
     }
     public enum ConfigureDetail
     {
@@ -224,7 +224,7 @@ namespace Shared.Enumerators
         BOM = 8,
         CHANGE_NOTE = 1,
         CR = 3,
-        CRType = 3,   // the CR root of GENEALOGY (OBJECT = 3), as frmDCR.16 reads it
+        CRType = 3,   // the CR root of GENEALOGY (OBJECT = 3), as frmDCR.CustomProperties reads it
         Document = 0,
     }
     public enum Objects

@@ -186,7 +186,7 @@ namespace WBizLogics
         public enum BOMCategory { BOM = 0, STANDARD = 0, Normal = 0, CUSTOM = 1, SUBASSY = 2, FGASSY = 3, FG = 4, DESIGN = 5, CURRENT = 6, EBOM = 7, ENGINEERING_BOM = 7, MANUFACTURING_BOM = 8, OPTIONAL_BOM = 9, MASTER_BOM = 10, Master = 10, LOCAL = 11, PLANT_WIDE = 12, ORG_PLANTS = 13, Prototype = 14, Serial = 15, CHANGE_REQUEST = 16 }
         public enum BOMStatus { Progress = 0 }
         public enum BOM_Status { WIP = 0, RELEASED = 1, UNDER_REDLINE = 2 }
-        public enum CProperties { ChangeManagement = 3 }   // the CR: its GENEALOGY root (OBJECT = 3) and custom-value object type, as frmDCR.12 and .16 write 3
+        public enum CProperties { ChangeManagement = 3 }   // the CR: its GENEALOGY root (OBJECT = 3) and custom-value object type, as frmDCR.AcceptRejectAll and frmDCR.CustomProperties write 3
         public enum CRStatus { OPEN = 0 }
         public enum CustChar { BOM_ITEM = 10 }
         public enum CustomMode { VIEW = 0 }
@@ -233,7 +233,7 @@ namespace WBizLogics
             }
             catch (Exception ex) { H8.Log(null, ex, "GetDefaultProperties", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
-        public CEnum.ReturnCodes GetPartDetails(int iPartId, ref DataSet roDs, ref string rsErr) { Shared.Tools oT = Shared.Tools.Current; return GetPartDetails(ref oT, ref roDs, "PM.PART_ID=" + iPartId, ref rsErr); } // frmBOMDetails.9.cs:436
+        public CEnum.ReturnCodes GetPartDetails(int iPartId, ref DataSet roDs, ref string rsErr) { Shared.Tools oT = Shared.Tools.Current; return GetPartDetails(ref oT, ref roDs, "PM.PART_ID=" + iPartId, ref rsErr); } // frmBOMDetails.PartSearch.cs
         // A new part ("ADD") needs a part number that no part has yet.
         public CEnum.ReturnCodes Validate(ref DataSet roDsPart, ref bool rbValid, string sAction, ref string rsErr)
         {
