@@ -1,4 +1,4 @@
--- Tables and columns that the host stand-ins of issue 7 (stubs/Shared, WSecurity, NumberGenerator, Utilities, Search)
+-- Tables and columns that the host stand-ins (stubs/Shared, WSecurity, NumberGenerator, Utilities, Search)
 -- read or write and that the module's own SQL does not name. Run after schema.sql.
 
 -- Rights (WSecurity): a row grants (ALLOWED 1) or withholds (0) a right (SecurityAccess name or '*') on an object type

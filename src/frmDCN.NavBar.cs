@@ -151,7 +151,7 @@ namespace ChangeManagement
 
         private void nbiSubmit_LinkClicked(object sender, NavBarLinkEventArgs e)
         {
-            AssignWorkflow(); //issue 15145
+            AssignWorkflow();
         }
 
         private void AssignWorkflow()

@@ -1,4 +1,4 @@
-// Issue 16: the BOM line editor (frmBOMDetails) on a BOM of three lines in a CR, through the editor's own handlers.
+// The BOM line editor (frmBOMDetails) on a BOM of three lines in a CR, through the editor's own handlers.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -85,7 +85,7 @@ namespace ChangeManagement.Tests
             oTools.DbExecute("INSERT INTO CR_REQUESTS (CR_ID, REQUEST_ID, OBJECT_ID, OBJECT_TYPE, REQUEST_BY, REQUEST_STATUS, DESC_OF_CHANGE_NEEDED) VALUES (@p0, @p1, @p2, 8, @p3, 0, 'Change')",
                 iCr, Db.NextId(oTools, "CR_REQUESTS", "REQUEST_ID"), iBom, oTools.LoginName);
             oTools.DbExecute("UPDATE CONFIG_CR SET IS_BOM_REDLINE_ENABLED = 1");
-            // the item-number increment of the plant-wide BOMs' level (issue 24)
+            // the item-number increment of the plant-wide BOMs' level
             oTools.DbExecute("INSERT INTO GENEALOGY (GENO_KEY, LEVEL_CODE) SELECT COALESCE(MAX(GENO_KEY), 0) + 1, 'PLANT_WIDE' FROM GENEALOGY HAVING COUNT(*) FILTER (WHERE LEVEL_CODE = 'PLANT_WIDE') = 0");
             oTools.DbExecute("INSERT INTO DP_LEVEL_BOM (GENO_KEY, ITEM_INCR_BY) SELECT MIN(GENO_KEY), '5' FROM GENEALOGY WHERE LEVEL_CODE = 'PLANT_WIDE'");
             string sIncrement = null, sNextItem = null;

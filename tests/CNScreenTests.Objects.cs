@@ -1,4 +1,4 @@
-// Issue 12 (jobs 75, 77, 79, 81, 84, 85, 92) and the last part of issue 10 on the CN screen: a new CN asks its object type,
+// The CN screen: a new CN asks its object type,
 // opening a CN and the recent list, viewing a request, accepting one, removing an object, the object's properties, MOM,
 // legends and the personal folder; each through the screen's own handlers, asserting on the rows or the dialog.
 using System;
@@ -76,7 +76,7 @@ namespace ChangeManagement.Tests
 
         #endregion
 
-        // Job 75 and issue 10: New asks the object type (frmCRObjectType); the user chooses Part (or BOM), picks the object
+        // New asks the object type (frmCRObjectType); the user chooses Part (or BOM), picks the object
         // in its picker and enters the first request; the CN is made on that object.
         [Theory]
         [InlineData("Part")]
@@ -112,7 +112,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(sType + " change", Requests(oTools, iCn).Rows[0]["DESC_OF_CHANGE_NEEDED"]);
         }
 
-        // Job 77: Open (the toolbar button and the select button) picks a CN and shows it; each opened CN goes to the
+        // Open (the toolbar button and the select button) picks a CN and shows it; each opened CN goes to the
         // Open button's recent list, whose item shows its CN again.
         [Fact]
         public void OpenCN_ShowsThePickedCNAndKeepsTheRecentList()
@@ -135,7 +135,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(2, Convert.ToInt32(oTools.DbScalar("SELECT COUNT(*) FROM RECENT_ITEMS WHERE LOGIN_NAME = @p0 AND OBJECT_ID IN (@p1, @p2)", oTools.LoginName, iCnA, iCnB)));
         }
 
-        // Job 79: View shows the selected request in the request dialog, read-only and without Save; nothing is written.
+        // View shows the selected request in the request dialog, read-only and without Save; nothing is written.
         [Fact]
         public void ViewRequest_ShowsTheRequestReadOnly()
         {
@@ -165,7 +165,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(DBNull.Value, drReq["LAST_EDITED_BY"]);
         }
 
-        // Job 80: of an object's two requests, the selected one is deleted; the other stays.
+        // Of an object's two requests, the selected one is deleted; the other stays.
         [Fact]
         public void DeleteRequest_OfTwo_DeletesTheSelectedOne()
         {
@@ -183,7 +183,7 @@ namespace ChangeManagement.Tests
             Assert.NotEqual(oDeleted.ToString(), dtReq.Rows[0]["REQUEST_ID"].ToString());
         }
 
-        // Job 82 (all): every pending request of the selected object is rejected with the reason; the other object's stays.
+        // Every pending request of the selected object is rejected with the reason; the other object's stays.
         [Fact]
         public void RejectAll_RejectsThePendingRequestsOfTheObject()
         {
@@ -200,7 +200,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(0, Convert.ToInt32(Request(oTools, iCn, iOther)["REQUEST_STATUS"]));
         }
 
-        // Job 81: accepting the selected request of a released document (confirmed) marks it accepted by the user.
+        // Accepting the selected request of a released document (confirmed) marks it accepted by the user.
         [Fact]
         public void AcceptRequest_MarksItAccepted()
         {
@@ -220,7 +220,7 @@ namespace ChangeManagement.Tests
             Assert.NotEqual(DBNull.Value, drReq["ACCEPTED_ON"]);
         }
 
-        // Job 84: in edit mode, removing the selected one of two objects deletes it and its requests; the other stays.
+        // In edit mode, removing the selected one of two objects deletes it and its requests; the other stays.
         [Fact]
         public void RemoveObject_DeletesItAndItsRequests()
         {
@@ -240,7 +240,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(new[] { iDoc }, Requests(oTools, iCn).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["OBJECT_ID"])).ToArray());
         }
 
-        // Job 85: the object menu's Properties shows the details of a document object and of a part object; the screen's
+        // The object menu's Properties shows the details of a document object and of a part object; the screen's
         // document-details link shows the document's.
         [Fact]
         public void ObjectProperties_ShowTheObjectsDetails()
@@ -270,7 +270,7 @@ namespace ChangeManagement.Tests
             }
         }
 
-        // Job 92: the minutes of meeting of the CN's CR, the legend, and sending the CN to a personal folder.
+        // The minutes of meeting of the CN's CR, the legend, and sending the CN to a personal folder.
         [Fact]
         public void MomLegendsAndPersonalFolder()
         {

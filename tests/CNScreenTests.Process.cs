@@ -1,5 +1,5 @@
-// Issue 12, the CN's process on the CN screen (frmDCN): import of CR requests (job 91), submit into a workflow and
-// approve (jobs 89, 88), reject (job 89), the workflow actions (job 90) and the CN attachment (jobs 86, 87).
+// The CN's process on the CN screen (frmDCN): import of CR requests, submit into a workflow and
+// approve, reject, the workflow actions and the CN attachment.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -54,7 +54,7 @@ namespace ChangeManagement.Tests
             return iCr;
         }
 
-        // Submit (job 89): frmAssignWF, the team picked, its users confirmed, assigned.
+        // Submit: frmAssignWF, the team picked, its users confirmed, assigned.
         static Ui Submit(frmDCN oFrm, int iTeam)
         {
             var ui = new Ui().On("frmGrid", f => Pick(f, "WF_TEAM_ID", iTeam)).On("frmRunAssignUsers", f => { f.DialogResult = DialogResult.OK; f.Close(); })
@@ -159,9 +159,9 @@ namespace ChangeManagement.Tests
         static DataRow Mst(Shared.Tools oTools, int iCn) { return Db.Rows(oTools, "SELECT * FROM DCN_MST WHERE DCN_ID = @p0", iCn).Rows[0]; }
         #endregion
 
-        // Issue 12's "done when": a CN on a released document; a request added and edited; the accepted requests of a
-        // closed CR imported (job 91); the requests accepted; submitted into a workflow (job 89); approved by the
-        // workflow's user from the workspace (job 88).
+        // A CN on a released document; a request added and edited; the accepted requests of a
+        // closed CR imported; the requests accepted; submitted into a workflow; approved by the
+        // workflow's user from the workspace.
         [Fact]
         public void CnFromDocument_ImportSubmitApprove()
         {
@@ -222,7 +222,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(1L, Convert.ToInt64(oTools.DbScalar("SELECT COUNT(*) FROM DCN_OBJECTS WHERE DCN_ID = @p0", iCn)));
             Assert.Equal(1, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)));   // workflow completed
         }
-            // Job 89 (reject): the workflow's user rejects the submitted CN from the workspace; the CN is rejected, its workflow ends.
+            // The workflow's user rejects the submitted CN from the workspace; the CN is rejected, its workflow ends.
         [Fact]
         public void RejectSubmittedCn()
         {
@@ -239,7 +239,7 @@ namespace ChangeManagement.Tests
             }
             Assert.NotEqual(0, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)));
         }
-            // Job 90: the submitter views the workflow; the first stage's user sends the CN on, the second stage's user
+            // The submitter views the workflow; the first stage's user sends the CN on, the second stage's user
         // forwards it back to him, and he closes the route (before the last stage, whose last user approves or rejects).
         [Fact]
         public void WorkflowViewSendForwardClose()
@@ -276,7 +276,7 @@ namespace ChangeManagement.Tests
                 Assert.True(1 == Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)), string.Join("|", ui.Messages));
             }
         }
-            // Job 86: the CN template is copied to the CN's object as its attachment; then a file of the user's is attached.
+            // The CN template is copied to the CN's object as its attachment; then a file of the user's is attached.
         [Fact]
         public void AttachTemplateThenFileToCn()
         {
@@ -304,7 +304,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("my change note", sText);
             System.IO.File.Delete(sFile);
         }
-            // Job 87: the CN's attachment is viewed, copied out, checked out, changed and checked in, then deleted.
+            // The CN's attachment is viewed, copied out, checked out, changed and checked in, then deleted.
         [Fact]
         public void WorkWithTheCnAttachment()
         {

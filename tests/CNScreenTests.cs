@@ -1,4 +1,4 @@
-// Issue 12: the CN screen frmDCN (jobs 74-92) and issue 10's CN part, opened as CChangeManagement.InvokeDCN opens it and
+// The CN screen frmDCN, opened as CChangeManagement.InvokeDCN opens it and
 // driven through its own handlers, asserting on DCN_MST, DCN_OBJECTS and DCN_REQUEST_DET.
 using System;
 using System.Data;

@@ -1,4 +1,4 @@
-// The CR screen (frmDCR), jobs 39-44 and 46-49: request attachments (list, view, copy out, check out/in, delete, markup)
+// The CR screen (frmDCR): request attachments (list, view, copy out, check out/in, delete, markup)
 // and the CR's reference documents, driven through the screen's own handlers; the rows of DOC_INFO_ASSO, FILE_INDEX and
 // CR_ATTACHMENTS and the files in the stand-ins' vault and work folders tell the result.
 using System;
@@ -127,7 +127,7 @@ namespace ChangeManagement.Tests
 
         #endregion
 
-        // Jobs 39, 41, 43: the request's attachment window lists its file; in it the file is viewed, copied out, then deleted.
+        // The request's attachment window lists its file; in it the file is viewed, copied out, then deleted.
         [Fact]
         public void AttachmentListViewCopyOutDelete()
         {
@@ -154,7 +154,7 @@ namespace ChangeManagement.Tests
             Assert.False(File.Exists(Path.Combine(VaultFolder(), "asso_" + iAsso + ".txt")));
         }
 
-        // Job 42: the attachment is checked out (FILE_INDEX.COUT_BY), the check-out cancelled, checked out again, edited and checked in.
+        // The attachment is checked out (FILE_INDEX.COUT_BY), the check-out cancelled, checked out again, edited and checked in.
         [Fact]
         public void AttachmentCheckOutCancelCheckIn()
         {
@@ -182,7 +182,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("final", File.ReadAllText(Path.Combine(VaultFolder(), "asso_" + iAsso + ".txt")));
         }
 
-        // Jobs 44, 40: in the attachment window a markup of the request's document is created (a copy of its file), then viewed.
+        // In the attachment window a markup of the request's document is created (a copy of its file), then viewed.
         [Fact]
         public void CreateAndViewMarkup()
         {
@@ -228,7 +228,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(new[] { "COMMENTS", "MARKUP" }, dt.Rows.Cast<DataRow>().OrderBy(r => Convert.ToInt32(r["DOC_ID_ASSO"])).Select(r => r["ATTACHMENT_TYPE"].ToString()));
         }
 
-        // Job 46: a new reference document is added to the CR (frmAddDocument with a file) and listed.
+        // A new reference document is added to the CR (frmAddDocument with a file) and listed.
         [Fact]
         public void AddReferenceDocument()
         {
@@ -267,7 +267,7 @@ namespace ChangeManagement.Tests
             Application.DoEvents();
         }
 
-        // Jobs 47, 48: the reference is viewed, its details shown, copied out, its attached file opened by double click on
+        // The reference is viewed, its details shown, copied out, its attached file opened by double click on
         // Has Attachment; it is checked out (FILE_INDEX.COUT_BY), edited and checked in.
         [Fact]
         public void ReferenceViewDetailsCopyOutCheckOutIn()
@@ -301,7 +301,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("revised", File.ReadAllText(sVaultFile));
         }
 
-        // Job 49: the reference's file is replaced by a file the user picks, the file deleted from the vault, the reference detached.
+        // The reference's file is replaced by a file the user picks, the file deleted from the vault, the reference detached.
         [Fact]
         public void ReferenceReplaceDeleteDetach()
         {

@@ -54,7 +54,7 @@ namespace ChangeManagement.Tests
 
         #endregion
 
-        // Job 25: the split button repeats the last kind of object added (a BOM, from the user's cache): the BOM picker opens.
+        // The split button repeats the last kind of object added (a BOM, from the user's cache): the BOM picker opens.
         [Fact]
         public void RepeatLastAddedObjectType()
         {
@@ -83,7 +83,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 26: viewing the object's sheet shows its file from the vault.
+        // Viewing the object's sheet shows its file from the vault.
         [Fact]
         public void ViewObjectSheet()
         {
@@ -99,7 +99,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 27: the object's sheet is copied out into the folder the user picks.
+        // The object's sheet is copied out into the folder the user picks.
         [Fact]
         public void CopyOutObjectSheet()
         {
@@ -116,7 +116,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 28: the properties of each kind of object: the document's details, the BOM's property values, the part's details.
+        // The properties of each kind of object: the document's details, the BOM's property values, the part's details.
         [Fact]
         public void ObjectProperties()
         {
@@ -149,7 +149,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 35: all pending requests of the selected object are rejected with one reason; requests of other objects stay.
+        // All pending requests of the selected object are rejected with one reason; requests of other objects stay.
         [Fact]
         public void RejectAllRequestsOfObject()
         {
@@ -166,7 +166,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 66 (import from CNs): the requests of a CN on the selected document are copied into the CR.
+        // The requests of a CN on the selected document are copied into the CR.
         [Fact]
         public void ImportRequestsFromCn()
         {
@@ -187,7 +187,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 36: the accepted requests of an approved CR on the same document are imported (frmImportCRRequests): one ticked
+        // The accepted requests of an approved CR on the same document are imported (frmImportCRRequests): one ticked
         // in the grid (Space on its Sel cell), then the rest with Select all, whose ticks the grid shows on screen.
         [Fact]
         public void ImportRequestsFromOtherCr()
@@ -246,7 +246,7 @@ namespace ChangeManagement.Tests
             return iDark;
         }
 
-        // Job 37: the document's next revision is overridden in the revision details dialog.
+        // The document's next revision is overridden in the revision details dialog.
         [Fact]
         public void NextRevisionDetails()
         {
@@ -269,7 +269,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 38: the auto CN of the object is shown: the host is asked to show the CN of the document at its revision.
+        // The auto CN of the object is shown: the host is asked to show the CN of the document at its revision.
         [Fact]
         public void ShowAutoCn()
         {
@@ -284,7 +284,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 45: a referred template is attached to the object (a new template document), its details shown, then detached.
+        // A referred template is attached to the object (a new template document), its details shown, then detached.
         [Fact]
         public void ReferredTemplateAttachShowDetach()
         {
@@ -312,7 +312,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Jobs 26-28, 35-38, 45: on a blank screen (no object selected) the object jobs do nothing; with nothing to act on
+        // On a blank screen (no object selected) the object jobs do nothing; with nothing to act on
         // they give the module's message (no pending request M_2205, no template M_626 / M_627, nothing to import M_4070)
         // and change nothing.
         [Fact]

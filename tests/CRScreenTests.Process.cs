@@ -1,4 +1,4 @@
-// The CR screen (frmDCR), jobs 52-65 of the CR's process: flush, reject, CN numbers, board escalation, minutes of meeting,
+// The CR screen (frmDCR), the CR's process: flush, reject, CN numbers, board escalation, minutes of meeting,
 // custom properties, the object-menu configuration and the recent-CR list, each through the screen's own handlers.
 using System;
 using System.Data;
@@ -44,7 +44,7 @@ namespace ChangeManagement.Tests
             return iOld;
         }
 
-        // Job 52: the CR in work is flushed: its run ends, its forwarders go and it is back to Submitted.
+        // The CR in work is flushed: its run ends, its forwarders go and it is back to Submitted.
         [Fact]
         public void FlushCrWorkflow()
         {
@@ -61,7 +61,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 56: the last stage's user rejects the CR; it is rejected by the user and its run ends.
+        // The last stage's user rejects the CR; it is rejected by the user and its run ends.
         [Fact]
         public void RejectCr()
         {
@@ -78,7 +78,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 58: CN reference numbers are generated for the CR's objects: a CN of the CR and the object's link to it.
+        // CN reference numbers are generated for the CR's objects: a CN of the CR and the object's link to it.
         [Fact]
         public void GenerateCnRefNumbers()
         {
@@ -113,7 +113,7 @@ namespace ChangeManagement.Tests
             }
         }
 
-        // Job 59: the chairperson of a board-routed CR escalates it to another board: the old board's rows close, the new
+        // The chairperson of a board-routed CR escalates it to another board: the old board's rows close, the new
         // board's members get the next cycle and the CR runs again, routed to them.
         [Fact]
         public void EscalateBoardRoutedCr()
@@ -168,7 +168,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("crboard", Scalar(oTools, "SELECT h.SENT_TO FROM WF_RUN_ROUTING_HISTORY h JOIN WF_RUN r ON r.RUN_ID = h.RUN_ID WHERE r.OBJECT_ID = @p0 AND r.OBJECT_TYPE = 'DCR' AND r.STATUS = 0 AND h.STATUS = 0", iCr).ToString().Trim());
         }
 
-        // Job 60 (history, reassign): the board's comments are listed; the CR's pending workflow entry is handed to another user.
+        // The board's comments are listed; the CR's pending workflow entry is handed to another user.
         [Fact]
         public void BoardHistoryAndReassignResource()
         {
@@ -202,7 +202,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(sOther, Scalar(oTools, "SELECT SENT_TO FROM WF_RUN_ROUTING_HISTORY WHERE RUN_ID = @p0 AND STATUS = 0", iRun));
         }
 
-        // Job 61: the minutes of meeting of the CR's board routing are shown.
+        // The minutes of meeting of the CR's board routing are shown.
         [Fact]
         public void ViewMinutesOfMeeting()
         {
@@ -220,7 +220,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("MOM" + iMom, sShown);
         }
 
-        // Jobs 62, 63: "more details" shows the CR's custom properties; the value entered there goes into the header rows,
+        // "more details" shows the CR's custom properties; the value entered there goes into the header rows,
         // is saved with the header and shows again when the CR is reopened.
         [Fact]
         public void CustomPropertiesMoreDetails()
@@ -268,7 +268,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("Steel", sReopened);
         }
 
-        // Job 64: the admin configures the object menu: the screen keeps a menu of the user (FORM_MENU_MSTR) and opens
+        // The admin configures the object menu: the screen keeps a menu of the user (FORM_MENU_MSTR) and opens
         // the configuration, whose choice is stored with it.
         [Fact]
         public void ConfigureObjectMenu()
@@ -285,7 +285,7 @@ namespace ChangeManagement.Tests
             Assert.True(Convert.ToInt64(Scalar(oTools, "SELECT COUNT(*) FROM MENU_ITEM_DETAILS WHERE MENU_ID = @p0", iMenu)) > 0);
         }
 
-        // Job 65: CRs opened on the screen come into its recent list (btnOpen's drop-down); an item opens its CR; closing
+        // CRs opened on the screen come into its recent list (btnOpen's drop-down); an item opens its CR; closing
         // the screen keeps the user's grid view in OBJECT_VIEWS_CACHE.
         [Fact]
         public void RecentCrListOpensCr()

@@ -1,5 +1,5 @@
-// Issue 9: a CR routed through a workflow team of two stages and two users, from the CR screen (jobs 51, 53, 54) and the
-// users' CR workspaces (job 93); the WF_RUN* rows tell where the run stands.
+// A CR routed through a workflow team of two stages and two users, from the CR screen and the
+// users' CR workspaces; the WF_RUN* rows tell where the run stands.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,7 +15,7 @@ namespace ChangeManagement.Tests
         #region Workflow helpers
 
         // A submitted CR (forwarder: the seeding user) and a team of two stages, one user each; the CR is forwarded into the
-        // team from the CR screen (job 51). Returns the CR id; roOne and roTwo are the stage users.
+        // team from the CR screen. Returns the CR id; roOne and roTwo are the stage users.
         static int ForwardIntoTwoStages(out Shared.Tools roOne, out Shared.Tools roTwo)
         {
             Shared.Tools oTools = Seed(out int iDoc, out int iPart, out int iBom);
@@ -79,7 +79,7 @@ namespace ChangeManagement.Tests
 
         #endregion
 
-        // Jobs 51, 93, 54 (send), 53: the forwarded CR starts at stage one for the first user, whose workspace lists it; his
+        // The forwarded CR starts at stage one for the first user, whose workspace lists it; his
         // send moves it to the second user's workspace; the workflow view draws both stages.
         [Fact]
         public void WorkflowSendMovesCrToSecondStage()
@@ -108,7 +108,7 @@ namespace ChangeManagement.Tests
             Assert.Equal("1,2", sStages);
         }
 
-        // Job 54 (forward, close route): the first user forwards his entry to the second user inside stage one; the second
+        // The first user forwards his entry to the second user inside stage one; the second
         // user closes the route, which ends the run.
         [Fact]
         public void WorkflowForwardThenCloseRoute()

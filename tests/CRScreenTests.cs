@@ -1,4 +1,4 @@
-// The CR screen (frmDCR), jobs 21-66: the screen is built as CChangeManagement.InvokeDCR builds it, shown, and driven
+// The CR screen (frmDCR): the screen is built as CChangeManagement.InvokeDCR builds it, shown, and driven
 // through its own handlers as the user would; the rows of CR_MST, CR_OBJECTS and CR_REQUESTS tell the result.
 using System;
 using System.Data;
@@ -111,7 +111,7 @@ namespace ChangeManagement.Tests
             }
         }
 
-        // Jobs 21, 24, 66: a blank screen starts a new CR; the user picks the document and enters the request.
+        // A blank screen starts a new CR; the user picks the document and enters the request.
         [Fact]
         public void NewCrOnDocument()
         {
@@ -125,7 +125,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
     
-        // Job 22: a BOM is added to the CR (picked, with its request).
+        // A BOM is added to the CR (picked, with its request).
         [Fact]
         public void AddBomToCr()
         {
@@ -139,7 +139,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 23: a part is added to the CR.
+        // A part is added to the CR.
         [Fact]
         public void AddPartToCr()
         {
@@ -154,7 +154,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 30: the selected request is shown read-only (view), then shown and its text changed (edit).
+        // The selected request is shown read-only (view), then shown and its text changed (edit).
         [Fact]
         public void ViewAndEditRequest()
         {
@@ -177,7 +177,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Jobs 29, 63: the header (category, remarks) is edited and saved; the reopened screen shows the new values.
+        // The header (category, remarks) is edited and saved; the reopened screen shows the new values.
         [Fact]
         public void SaveHeaderAndReopen()
         {
@@ -203,7 +203,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 31: the selected request is accepted with a comment.
+        // The selected request is accepted with a comment.
         [Fact]
         public void AcceptRequest()
         {
@@ -217,7 +217,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 32 (issue 10): rejecting asks for the reason and stores it with the request.
+        // Rejecting asks for the reason and stores it with the request.
         [Fact]
         public void RejectRequestStoresReason()
         {
@@ -233,7 +233,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 32 (issue 10): an empty reason is refused; the dialog stays until cancelled and the request stays pending.
+        // An empty reason is refused; the dialog stays until cancelled and the request stays pending.
         [Fact]
         public void RejectRequestEmptyReasonRefused()
         {
@@ -254,7 +254,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 32: reject with no request selected changes nothing.
+        // Reject with no request selected changes nothing.
         [Fact]
         public void RejectWithoutSelection()
         {
@@ -270,7 +270,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 50: the CR is submitted to the forwarders the user picks.
+        // The CR is submitted to the forwarders the user picks.
         [Fact]
         public void SubmitCr()
         {
@@ -286,7 +286,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Jobs 51, 55: the submitted CR is forwarded into a workflow team, then approved.
+        // The submitted CR is forwarded into a workflow team, then approved.
         [Fact]
         public void ForwardIntoWorkflowAndApprove()
         {
@@ -313,7 +313,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 33: the rejection of the selected request is cancelled with a reason; the request is pending again.
+        // The rejection of the selected request is cancelled with a reason; the request is pending again.
         [Fact]
         public void CancelRejection()
         {
@@ -328,7 +328,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 34: all pending requests of the selected object are accepted.
+        // All pending requests of the selected object are accepted.
         [Fact]
         public void AcceptAllRequestsOfObject()
         {
@@ -345,7 +345,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 57: an approved CR is closed.
+        // An approved CR is closed.
         [Fact]
         public void CloseApprovedCr()
         {
@@ -358,7 +358,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 60 (comments): a board member adds a comment to the CR's board routing.
+        // A board member adds a comment to the CR's board routing.
         [Fact]
         public void AddBoardComment()
         {
@@ -377,7 +377,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 30 (delete): the selected request of an object with two requests is deleted.
+        // The selected request of an object with two requests is deleted.
         [Fact]
         public void DeleteRequest()
         {
@@ -391,7 +391,7 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // Job 22/23 (remove): the selected object is taken off the CR with its requests; the other object stays.
+        // The selected object is taken off the CR with its requests; the other object stays.
         [Fact]
         public void RemoveObjectFromCr()
         {

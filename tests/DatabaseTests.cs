@@ -1,4 +1,4 @@
-// Issue "The database": the module's own public calls read back what the rows say, through Tools on PostgreSQL.
+// The database: the module's own public calls read back what the rows say, through Tools on PostgreSQL.
 using System.Data;
 using Xunit;
 using Shared.Enumerators.ChangeManagement;

@@ -1,4 +1,4 @@
-// Issue "The request and routing dialogs" (jobs 67-73): each dialog built as its caller builds it, filled as a user
+// The request and routing dialogs: each dialog built as its caller builds it, filled as a user
 // would, its own Save/OK handler invoked; asserts on what it hands back or the rows it writes.
 using System;
 using System.Data;

@@ -1,4 +1,4 @@
-// Issue 17: the CR screen's related-object forms (frmAddDependancy, frmAddXRefDocs, frmDCRExternalList), each opened from
+// The CR screen's related-object forms (frmAddDependancy, frmAddXRefDocs, frmDCRExternalList), each opened from
 // its item on the CR screen (frmDCR's handler, on the selected document) as a user would, listing from the database and
 // doing its action; the rows of CR_OBJECTS and DCR_EXTERNAL_LINKS tell the result. The legend (frmDCRLegends, from the
 // navigation bar's Legends link) is CRScreenTests.NavBarLegendsLinkShowsTheLegend.
@@ -64,10 +64,9 @@ namespace ChangeManagement.Tests
             }
         }
 
-        // Job 109: "Add Task Objects" lists the documents sharing the document's planning task, with their ids and
-        // revisions (issue 27); Add stays off on an open CR and, on a CR in work, attaches the ticked documents under
-        // it: the first with its run's team, the second, with guided-routing history, with team 0 and its routed user
-        // (issue 24).
+        // "Add Task Objects" lists the documents sharing the document's planning task, with their ids and
+        // revisions; Add stays off on an open CR and, on a CR in work, attaches the ticked documents under
+        // it: the first with its run's team, the second, with guided-routing history, with team 0 and its routed user.
         [Fact]
         public void AddDependancy_FromScreen_AttachesTheTickedTaskDocument()
         {
@@ -101,7 +100,7 @@ namespace ChangeManagement.Tests
             Assert.Equal(iDoc + 2, Convert.ToInt32(Assert.Single(Db.Rows(oTools, "SELECT OBJECT_ID FROM CR_ROUTING_USERS WHERE CR_ID = @p0 AND LOGIN_NAME = 'ROUTED'", iCr).Rows.Cast<DataRow>())[0]));
         }
 
-        // Job 110: "Referenced Documents" lists the document's child and parent references and attaches the ticked child.
+        // "Referenced Documents" lists the document's child and parent references and attaches the ticked child.
         [Fact]
         public void AddXRefDocs_FromScreen_AttachesTheTickedChildDocument()
         {
@@ -122,7 +121,7 @@ namespace ChangeManagement.Tests
             Assert.Empty(Db.Rows(oTools, "SELECT * FROM CR_OBJECTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc + 2).Rows);
         }
 
-        // Job 111: "Related Objects" lists the CR's external links; Remove deletes the selected one.
+        // "Related Objects" lists the CR's external links; Remove deletes the selected one.
         [Fact]
         public void ExternalList_FromScreen_RemovesTheSelectedLink()
         {

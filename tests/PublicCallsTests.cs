@@ -1,4 +1,4 @@
-// Issue 14 (with the "done when" cases of issues 7 and 8): the module's public calls, CChangeManagement and
+// The module's public calls, CChangeManagement and
 // CNPublicTools, run as the host runs them, their dialogs answered as a user would, checked on the rows they write.
 using System;
 using System.Data;
@@ -124,7 +124,7 @@ namespace ChangeManagement.Tests
         }
         #endregion
 
-        #region Done when (issues 7, 8, 14)
+        #region Host flows
         [Fact]
         public void ReviseDocument_WithoutTheRightIsRefused_AndGoesOnOnceGranted()
         {

@@ -1,4 +1,4 @@
-// Issue 13: the CR and CN workspaces (jobs 93-102), opened as the example host opens them, on items routed to a user of
+// The CR and CN workspaces, opened as the example host opens them, on items routed to a user of
 // the test's own through WF_RUN / WF_RUN_STAGE_STATUS / WF_RUN_ROUTING_HISTORY rows, and driven through their own handlers.
 using System;
 using System.Collections.Generic;
@@ -125,7 +125,7 @@ namespace ChangeManagement.Tests
         }
         #endregion
 
-        #region CR workspace (jobs 93-98)
+        #region CR workspace
         [Fact]
         public void CRWorkspace_ListsTheCRsRoutedToMe()
         {
@@ -282,7 +282,7 @@ namespace ChangeManagement.Tests
         }
         #endregion
 
-        #region CN workspace (jobs 99-102)
+        #region CN workspace
         [Fact]
         public void CNWorkspace_ListsTheCNRoutedToMe()
         {

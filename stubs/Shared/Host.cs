@@ -82,7 +82,7 @@ namespace Shared
 
 namespace Shared
 {
-    // Query helper of the stand-ins of issue 7: rows with the column names upper-cased, as the module's SQL spells them.
+    // Query helper of the host stand-ins: rows with the column names upper-cased, as the module's SQL spells them.
     internal static class Db7
     {
         public static DataTable Q(Tools oTools, string sSql, params object[] aArgs)
