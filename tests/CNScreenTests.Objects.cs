@@ -97,7 +97,7 @@ namespace ChangeManagement.Tests
             frmDCN oFrm = OpenBlank(oTools);
             using (var ui = new Ui().On<frmCRObjectType>(f => { (bBom ? f.rbBOM : f.rbPart).Checked = true; f.BeginInvoke((Action)(() => f.btnOK.PerformClick())); })
                                     .On<PartMaster.frmPartSearch>(f => Pick(f, "PART_ID", iPart))
-                                    .On<HostStubs8.PickForm>(f => Pick(f, "BOM_ID", iBom))
+                                    .On<HostStubs.PickForm>(f => Pick(f, "BOM_ID", iBom))
                                     .On<frmDCNreq>(f => FillRequest(f, sType + " change")))
             {
                 Call(oFrm, "btnNew_Click");

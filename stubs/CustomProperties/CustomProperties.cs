@@ -7,14 +7,14 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using HostStubs8;
+using HostStubs;
 
 namespace CustomProperties
 {
     public partial class Custom
     {
         private Shared.Tools oTools;
-        public Custom(ref Shared.Tools roTools) { oTools = H8.T(roTools); OpenShowDialogue = true; }
+        public Custom(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); OpenShowDialogue = true; }
         public bool IsForWorkflow { get; set; }
         public bool OpenShowDialogue { get; set; }
         public DataSet odsWf { get; set; }
@@ -27,7 +27,7 @@ namespace CustomProperties
         internal static DataTable Chars(Shared.Tools oTools, int iTypeId, int iObjId, int iObjType)
         {
             iObjType = Norm(iObjType);
-            DataTable dt = H8.Q(oTools, "SELECT DISTINCT CM.char_id, CM.char_name, COALESCE(TL.field_name, CM.char_name) AS field_name, CM.data_type, CC.class_id, " +
+            DataTable dt = StubTools.Q(oTools, "SELECT DISTINCT CM.char_id, CM.char_name, COALESCE(TL.field_name, CM.char_name) AS field_name, CM.data_type, CC.class_id, " +
                 "COALESCE(CM.is_mandatory,0) AS is_mandatory, V.char_value, V.lov_ids AS \"LOV_IDs\", " +
                 "CASE WHEN EXISTS (SELECT 1 FROM custom_lov_mstr LM WHERE LM.char_id=CM.char_id) THEN 1 ELSE 0 END AS lov_type FROM custom_obj_type_class_link L " +
                 "JOIN custom_class_char_mstr CC ON CC.class_id=L.class_id JOIN custom_char_mstr CM ON CM.char_id=CC.char_id " +
@@ -44,7 +44,7 @@ namespace CustomProperties
             try
             {
                 DataTable dt = Chars(oTools, iItemGenoKey, iDCR_ID, iObjType);
-                oDsItemCustChara = H8.Ds(dt);
+                oDsItemCustChara = StubTools.Ds(dt);
                 if (OpenShowDialogue && dt.Rows.Count > 0)
                 {
                     Shared.Tools t = oTools;
@@ -53,7 +53,7 @@ namespace CustomProperties
                 }
                 return 1;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "ShowCustomCharValues", "Custom", ref sErr); return -1; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "ShowCustomCharValues", "Custom", ref sErr); return -1; }
         }
         // 0 when a mandatory characteristic (IS_MANDATORY = 1) has no value, else 1.
         public int CheckMandatoryEntered(DataSet dsCRTypeChar, ref string rsErr)
@@ -61,8 +61,8 @@ namespace CustomProperties
             if (dsCRTypeChar == null || dsCRTypeChar.Tables.Count == 0 || !dsCRTypeChar.Tables[0].Columns.Contains("IS_MANDATORY")) return 1;
             DataTable dt = dsCRTypeChar.Tables[0];
             string sVal = dt.Columns.Contains("CHAR_VALUE") ? "CHAR_VALUE" : "VALUE";
-            DataRow[] a = dt.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && H8.I(r["IS_MANDATORY"]) == 1 && H8.S(r[sVal]).Trim().Length == 0).ToArray();
-            rsErr = string.Join(", ", a.Select(r => H8.S(r[dt.Columns.Contains("CHAR_NAME") ? "CHAR_NAME" : sVal])));
+            DataRow[] a = dt.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && StubTools.I(r["IS_MANDATORY"]) == 1 && StubTools.S(r[sVal]).Trim().Length == 0).ToArray();
+            rsErr = string.Join(", ", a.Select(r => StubTools.S(r[dt.Columns.Contains("CHAR_NAME") ? "CHAR_NAME" : sVal])));
             return a.Length > 0 ? 0 : 1;
         }
         // 1 when the document's type (its GENO_KEY) has a mandatory characteristic without a value on the document, else 0.
@@ -70,24 +70,24 @@ namespace CustomProperties
         {
             try
             {
-                DataRow dr = H8.Obj(oTools, H8.DOC, docId);
+                DataRow dr = StubTools.Obj(oTools, StubTools.DOC, docId);
                 if (dr == null) return 0;
-                DataSet ds = H8.Ds(Chars(oTools, H8.I(dr["GENO_KEY"]), docId, DOC_KEY));
+                DataSet ds = StubTools.Ds(Chars(oTools, StubTools.I(dr["GENO_KEY"]), docId, DOC_KEY));
                 return CheckMandatoryEntered(ds, ref sErrorDescription) == 0 ? 1 : 0;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "CheckForMandatoryCustomProperty", "Custom", ref sErrorDescription); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "CheckForMandatoryCustomProperty", "Custom", ref sErrorDescription); }
         }
         // List-of-values rows of the characteristic (CUSTOM_LOV_MSTR), with LOV_DISPLAY in the display style; p7 narrows to one display text.
         public int GetLovDtls(int p0, string p1, int iCharID, int iClassID, int p4, Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle oDisplayStyle, int p6, string p7, ref DataTable oDtLov, ref string sMsg)
         {
             try { oDtLov = Lov(oTools, iCharID, iClassID, oDisplayStyle, p7); return 1; }
-            catch (Exception ex) { return H8.Log(oTools, ex, "GetLovDtls", "Custom", ref sMsg); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "GetLovDtls", "Custom", ref sMsg); }
         }
         internal static DataTable Lov(Shared.Tools oTools, int iCharID, int iClassID, Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle e, string sDisplay)
         {
             string sDisp = e == Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle.Description ? "lov_description" : e == Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle.Value ? "lov_value"
                 : e == Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle.DescriptionValue ? "lov_description||' - '||lov_value" : "lov_value||' - '||lov_description";
-            return H8.Q(oTools, "SELECT * FROM (SELECT lov_id, char_id, class_id, lov_value, lov_description, " + sDisp + " AS lov_display FROM custom_lov_mstr " +
+            return StubTools.Q(oTools, "SELECT * FROM (SELECT lov_id, char_id, class_id, lov_value, lov_description, " + sDisp + " AS lov_display FROM custom_lov_mstr " +
                 "WHERE char_id=@p0 AND (@p1<=0 OR class_id=@p1)) X WHERE COALESCE(@p2,'')='' OR lov_display=@p2 OR lov_value=@p2 ORDER BY lov_id", iCharID, iClassID, sDisplay ?? "");
         }
         // Dependent characteristics are recomputed from the list of values: a characteristic whose value is one LOV entry takes
@@ -99,15 +99,15 @@ namespace CustomProperties
                 if (oDsCustomChars == null || oDsCustomChars.Tables.Count == 0 || !oDsCustomChars.Tables[0].Columns.Contains("LOV_IDs")) return 1;
                 foreach (DataRow dr in oDsCustomChars.Tables[0].Select("CHAR_ID=" + iCharID))
                 {
-                    int iLov = H8.I(H8.S(dr["LOV_IDs"]).Split(',')[0]);
+                    int iLov = StubTools.I(StubTools.S(dr["LOV_IDs"]).Split(',')[0]);
                     if (iLov <= 0) continue;
-                    string sVal = H8.S(oTools.DbScalar("SELECT lov_value FROM custom_lov_mstr WHERE lov_id=@p0", iLov));
+                    string sVal = StubTools.S(oTools.DbScalar("SELECT lov_value FROM custom_lov_mstr WHERE lov_id=@p0", iLov));
                     string sCol = oDsCustomChars.Tables[0].Columns.Contains("CHAR_VALUE") && oDsCustomChars.Tables[0].Columns["CHAR_VALUE"].Expression == "" ? "CHAR_VALUE" : "VALUE";
-                    if (sVal.Length > 0 && oDsCustomChars.Tables[0].Columns[sCol].Expression == "" && H8.S(dr[sCol]).Length == 0) dr[sCol] = sVal;
+                    if (sVal.Length > 0 && oDsCustomChars.Tables[0].Columns[sCol].Expression == "" && StubTools.S(dr[sCol]).Length == 0) dr[sCol] = sVal;
                 }
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Apply_Dependant_CustomProperty", "Custom", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Apply_Dependant_CustomProperty", "Custom", ref sMessage); }
         }
         // Stores each row's value for the object (CUSTOM_CHAR_VALUES); for a CR also in CUSTOM_CHANGE_REQUEST_CHAR_DETAILS.<FIELD_NAME>.
         public int SaveCustomChar(int iDCR_ID, int p1, int p2, ref DataSet oDsItemCustChara, ref string sErr, bool p5)
@@ -118,23 +118,23 @@ namespace CustomProperties
                 DataTable dt = oDsItemCustChara.Tables[0];
                 p1 = Norm(p1);
                 bool bCr = p1 == CR_KEY;
-                var lCrCols = bCr ? H8.Columns(oTools, "custom_change_request_char_details") : new System.Collections.Generic.List<string>();
-                if (bCr && lCrCols.Count > 0 && H8.N(oTools, "SELECT COUNT(*) FROM custom_change_request_char_details WHERE object_id=@p0", iDCR_ID) == 0)
-                    H8.X(oTools, "INSERT INTO custom_change_request_char_details (object_id, object_type, object_rev_no) VALUES (@p0,@p1,@p2)", iDCR_ID, p1, p2);
+                var lCrCols = bCr ? StubTools.Columns(oTools, "custom_change_request_char_details") : new System.Collections.Generic.List<string>();
+                if (bCr && lCrCols.Count > 0 && StubTools.N(oTools, "SELECT COUNT(*) FROM custom_change_request_char_details WHERE object_id=@p0", iDCR_ID) == 0)
+                    StubTools.X(oTools, "INSERT INTO custom_change_request_char_details (object_id, object_type, object_rev_no) VALUES (@p0,@p1,@p2)", iDCR_ID, p1, p2);
                 foreach (DataRow dr in dt.Rows)
                 {
                     if (dr.RowState == DataRowState.Deleted || !dt.Columns.Contains("CHAR_ID")) continue;
-                    string sVal = H8.Col(dr, "CHAR_VALUE", "VALUE"), sLov = H8.Col(dr, "LOV_IDs", "KEY_FIELD");
-                    H8.X(oTools, "DELETE FROM custom_char_values WHERE object_type=@p0 AND object_id=@p1 AND char_id=@p2", p1, iDCR_ID, H8.I(dr["CHAR_ID"]));
-                    H8.X(oTools, "INSERT INTO custom_char_values (object_type, object_id, char_id, char_value, lov_ids) VALUES (@p0,@p1,@p2,@p3,@p4)", p1, iDCR_ID, H8.I(dr["CHAR_ID"]), sVal, sLov);
-                    string sField = H8.Col(dr, "FIELD_NAME").ToLower();
+                    string sVal = StubTools.Col(dr, "CHAR_VALUE", "VALUE"), sLov = StubTools.Col(dr, "LOV_IDs", "KEY_FIELD");
+                    StubTools.X(oTools, "DELETE FROM custom_char_values WHERE object_type=@p0 AND object_id=@p1 AND char_id=@p2", p1, iDCR_ID, StubTools.I(dr["CHAR_ID"]));
+                    StubTools.X(oTools, "INSERT INTO custom_char_values (object_type, object_id, char_id, char_value, lov_ids) VALUES (@p0,@p1,@p2,@p3,@p4)", p1, iDCR_ID, StubTools.I(dr["CHAR_ID"]), sVal, sLov);
+                    string sField = StubTools.Col(dr, "FIELD_NAME").ToLower();
                     if (bCr && sField.Length > 0 && lCrCols.Contains(sField))
-                        H8.X(oTools, "UPDATE custom_change_request_char_details SET " + sField + "=CAST(NULLIF(@p1,'') AS " + H8.S(oTools.DbScalar("SELECT data_type FROM information_schema.columns " +
+                        StubTools.X(oTools, "UPDATE custom_change_request_char_details SET " + sField + "=CAST(NULLIF(@p1,'') AS " + StubTools.S(oTools.DbScalar("SELECT data_type FROM information_schema.columns " +
                             "WHERE table_name='custom_change_request_char_details' AND column_name=@p0", sField)) + ") WHERE object_id=@p0", iDCR_ID, sVal);
                 }
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "SaveCustomChar", "Custom", ref sErr); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "SaveCustomChar", "Custom", ref sErr); }
         }
     }
 
@@ -152,10 +152,10 @@ namespace CustomProperties
         public DataSet oDsCharacters { get { return oDsChars ?? Datasourse; } set { oDsChars = value; } }
         public frmCUstomCharValues(ref Shared.Tools roTools)
         {
-            oTools = H8.T(roTools); Text = "Custom Properties"; Size = new Size(640, 380); StartPosition = FormStartPosition.CenterParent;
+            oTools = StubTools.T(roTools); Text = "Custom Properties"; Size = new Size(640, 380); StartPosition = FormStartPosition.CenterParent;
             Load += (s, e) =>
             {
-                if (Datasourse == null || Datasourse.Tables.Count == 0) Datasourse = H8.Ds(Custom.Chars(oTools, ObjectId, ObjectId, ObjectType));
+                if (Datasourse == null || Datasourse.Tables.Count == 0) Datasourse = StubTools.Ds(Custom.Chars(oTools, ObjectId, ObjectId, ObjectType));
                 oDsCharacters = Datasourse;
                 DataTable dt = Datasourse.Tables[0];
                 if (dt.Columns.Contains("CHAR_VALUE") && dt.Columns["CHAR_VALUE"].ReadOnly) dt.Columns["CHAR_VALUE"].ReadOnly = false;
@@ -175,20 +175,20 @@ namespace CustomProperties
         public string sLOVvalues { get; set; }
         public frmSearchLOV(ref Shared.Tools roTools, int iClassID, int iCharID, int iReserved1, int iObjectId, int iReserved2, DataTable dtLov, bool bFlag)
         {
-            Shared.Tools oTools = H8.T(roTools);
+            Shared.Tools oTools = StubTools.T(roTools);
             Text = "Values"; Size = new Size(560, 400); StartPosition = FormStartPosition.CenterParent;
             DataTable dt = dtLov != null && dtLov.Rows.Count > 0 ? dtLov.Copy() : Custom.Lov(oTools, iCharID, iClassID, Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle.ValueDescription, "");
             PickForm.Build(this, dt, true, false, g);
             g.DataBindingComplete += (s, e) =>
             {
                 var lSel = (sLOVvalues ?? "").Split(',').Select(x => x.Trim()).ToList();
-                foreach (DataGridViewRow r in g.Rows) r.Selected = r.DataBoundItem is DataRowView && lSel.Contains(H8.Col(((DataRowView)r.DataBoundItem).Row, "LOV_DISPLAY", "LOV_VALUE"));
+                foreach (DataGridViewRow r in g.Rows) r.Selected = r.DataBoundItem is DataRowView && lSel.Contains(StubTools.Col(((DataRowView)r.DataBoundItem).Row, "LOV_DISPLAY", "LOV_VALUE"));
             };
             FormClosing += (s, e) =>
             {
                 DataTable dtOut = dt.Clone();
                 if (DialogResult == DialogResult.OK) foreach (DataRow dr in PickForm.Selected(g)) dtOut.ImportRow(dr);
-                coDs = H8.Ds(dtOut);
+                coDs = StubTools.Ds(dtOut);
             };
         }
     }
@@ -201,7 +201,7 @@ namespace CustomProperties
         public frmSearchWrenchLOV(ref Shared.Tools roTools, int iPropID, int iLovID)
         {
             Text = "Values"; Size = new Size(560, 400); StartPosition = FormStartPosition.CenterParent;
-            DataTable dt = Custom.Lov(H8.T(roTools), iPropID > 0 ? iPropID : iLovID, 0, Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle.ValueDescription, "");
+            DataTable dt = Custom.Lov(StubTools.T(roTools), iPropID > 0 ? iPropID : iLovID, 0, Shared.NucleusEnumerators.Utilities.CustomLOVDisplayStyle.ValueDescription, "");
             PickForm.Build(this, dt, false, false, g);
             sSelectedValue = "";
             FormClosing += (s, e) => { DataRow[] a = PickForm.Selected(g); if (DialogResult == DialogResult.OK && a.Length > 0) sSelectedValue = Convert.ToString(a[0]["LOV_VALUE"]); };

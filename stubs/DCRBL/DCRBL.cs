@@ -4,7 +4,7 @@
 using System;
 using System.Data;
 using System.Linq;
-using HostStubs8;
+using HostStubs;
 using CM = Shared.Enumerators.ChangeManagement;
 
 namespace DCRBL
@@ -19,7 +19,7 @@ namespace DCRBL
     {
         public enum UPDATE_IN { BOM = 8 }
         private Shared.Tools oTools;
-        public CRPublicTools(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public CRPublicTools(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         public int FolderID { get; set; }
         public bool bIsForFastTrack { get; set; }
         public DataTable oDtDelSqls { get; set; }
@@ -29,7 +29,7 @@ namespace DCRBL
         // the CN of the object is missing or not yet released. Rejected (3) and closed (5) CRs no longer hold it.
         private DataRow ActiveCR(int iType, int iId)
         {
-            DataTable dt = H8.Q(oTools, "SELECT cm.cr_id, cm.status FROM cr_mst cm JOIN cr_objects co ON co.cr_id=cm.cr_id " +
+            DataTable dt = StubTools.Q(oTools, "SELECT cm.cr_id, cm.status FROM cr_mst cm JOIN cr_objects co ON co.cr_id=cm.cr_id " +
                 "LEFT JOIN dcn_mst dm ON dm.dcn_id=co.dcn_id WHERE co.object_type=@p0 AND co.object_id=@p1 AND (cm.status IN (0,1,4) " +
                 "OR (cm.status=2 AND (COALESCE(co.dcn_id,0)<=0 OR dm.status IN (0,1)))) ORDER BY cm.cr_id DESC", iType, iId);
             return dt.Rows.Count > 0 ? dt.Rows[0] : null;
@@ -37,8 +37,8 @@ namespace DCRBL
         private bool Holds(int iType, int iId, ref int riCrId, ref int riStatus)
         {
             DataRow dr = ActiveCR(iType, iId);
-            riCrId = dr == null ? 0 : H8.I(dr["cr_id"]);   // 0, not -1: a new CR form holds -1
-            riStatus = dr == null ? -1 : H8.I(dr["status"]);
+            riCrId = dr == null ? 0 : StubTools.I(dr["cr_id"]);   // 0, not -1: a new CR form holds -1
+            riStatus = dr == null ? -1 : StubTools.I(dr["status"]);
             return dr != null;
         }
 
@@ -50,17 +50,17 @@ namespace DCRBL
             int iStatus = -1;
             try
             {
-                if (H8.Obj(oTools, H8.DOC, iDOC_ID) == null) return bIsForFastTrack ? CM.EDOC_STATUS.CONFIGURED : CM.EDOC_STATUS.PDMDOCUMENT_WITH_NO_TEMPLATE;
-                if (!Holds(H8.DOC, iDOC_ID, ref iDCRId, ref iStatus)) { eCRState = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.NORMALDOCUMENT_WITH_NORMALCR; }
+                if (StubTools.Obj(oTools, StubTools.DOC, iDOC_ID) == null) return bIsForFastTrack ? CM.EDOC_STATUS.CONFIGURED : CM.EDOC_STATUS.PDMDOCUMENT_WITH_NO_TEMPLATE;
+                if (!Holds(StubTools.DOC, iDOC_ID, ref iDCRId, ref iStatus)) { eCRState = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.NORMALDOCUMENT_WITH_NORMALCR; }
                 eCRState = iStatus == 2 ? CM.EDCR_STATUS.In_Preparation : (CM.EDCR_STATUS)iStatus;
                 if (bIsForFastTrack)
                 {
-                    H8.Show(oTools, "Document " + iDOC_ID + " is already on change request " + iDCRId + ".");
+                    StubTools.Show(oTools, "Document " + iDOC_ID + " is already on change request " + iDCRId + ".");
                     return CM.EDOC_STATUS.CONFIGURED;
                 }
                 return CM.EDOC_STATUS.NORMALDOCUMENT_WITH_NO_CR;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "CanHaveChangeRequestForDocument", "CRPublicTools", ref s); H8.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "CanHaveChangeRequestForDocument", "CRPublicTools", ref s); StubTools.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
         }
 
         // Part: FALSE when free, TRUE with the CR's id and status when held (IN_PROGRESS when under revision), ERROR when
@@ -70,14 +70,14 @@ namespace DCRBL
             int iStatus = -1;
             try
             {
-                if (H8.Obj(oTools, H8.PART, iPartId) == null) return CM.EDOC_STATUS.ERROR;
-                if (!Holds(H8.PART, iPartId, ref iChangeRequestID, ref iStatus)) { eCrStat = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.FALSE; }
+                if (StubTools.Obj(oTools, StubTools.PART, iPartId) == null) return CM.EDOC_STATUS.ERROR;
+                if (!Holds(StubTools.PART, iPartId, ref iChangeRequestID, ref iStatus)) { eCrStat = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.FALSE; }
                 eCrStat = iStatus == 2 ? CM.EDCR_STATUS.IN_PROGRESS : (CM.EDCR_STATUS)iStatus;
                 if (!bIsForFastTrack) return CM.EDOC_STATUS.TRUE;
-                H8.Show(oTools, "Part " + iPartId + " is already on change request " + iChangeRequestID + ".");
+                StubTools.Show(oTools, "Part " + iPartId + " is already on change request " + iChangeRequestID + ".");
                 return CM.EDOC_STATUS.ERROR;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "CanHaveChangeRequestForPart", "CRPublicTools", ref s); H8.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "CanHaveChangeRequestForPart", "CRPublicTools", ref s); StubTools.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
         }
 
         // BOM: NO_CR when free, WIP_EXIST with the CR's id and status when held (WORK_IN_PROGRESS when under revision), ERROR
@@ -89,13 +89,13 @@ namespace DCRBL
             {
                 // The fast-track caller marks itself by handing in SHIPPED; a fast-track CR is always new.
                 bool bFast = bIsForFastTrack || eCRStatus == CM.EDCR_STATUS.SHIPPED;
-                if (H8.Obj(oTools, H8.BOM, iBOMID) == null) return CM.EDOC_STATUS.ERROR;
-                if (!Holds(H8.BOM, iBOMID, ref iCR_id, ref iStatus)) { eCRStatus = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.NO_CR; }
-                if (bFast) { H8.Show(oTools, "BOM " + iBOMID + " is already on change request " + iCR_id + "."); iCR_id = 0; return CM.EDOC_STATUS.COPIED; }
+                if (StubTools.Obj(oTools, StubTools.BOM, iBOMID) == null) return CM.EDOC_STATUS.ERROR;
+                if (!Holds(StubTools.BOM, iBOMID, ref iCR_id, ref iStatus)) { eCRStatus = CM.EDCR_STATUS.NONE; return CM.EDOC_STATUS.NO_CR; }
+                if (bFast) { StubTools.Show(oTools, "BOM " + iBOMID + " is already on change request " + iCR_id + "."); iCR_id = 0; return CM.EDOC_STATUS.COPIED; }
                 eCRStatus = iStatus == 2 ? CM.EDCR_STATUS.WORK_IN_PROGRESS : (CM.EDCR_STATUS)iStatus;
                 return CM.EDOC_STATUS.WIP_EXIST;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "CanHaveChangeRequestForBOM", "CRPublicTools", ref s); H8.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "CanHaveChangeRequestForBOM", "CRPublicTools", ref s); StubTools.Show(oTools, s); return CM.EDOC_STATUS.ERROR; }
         }
 
         // One row per object with the object's details and DCR_STATUS: ENABLE (free), EDCR_STATUS.EXISTING with EXT_DCR_ID
@@ -104,7 +104,7 @@ namespace DCRBL
         {
             try
             {
-                string sKey = iType == H8.DOC ? "IDOC_ID" : "PART_ID";
+                string sKey = iType == StubTools.DOC ? "IDOC_ID" : "PART_ID";
                 DataTable dt = new DataTable();
                 foreach (string c in new[] { "OBJECT_ID", "OBJECT_TYPE", "DCR_STATUS", "EXT_DCR_ID" }) dt.Columns.Add(c, typeof(int));
                 foreach (string c in new[] { sKey, "OBJECT", "OBJECT_NO", "OBJECT_DESC", "DESCRIPTION", "SHEET_NO", "REV_NO_VALUE", "USER_REV_NO", "USER_REV_NO_VALUE", "REVISION_NO", "INT_REV_NO", "LCS_CODE", "ERROR", "TEAM_ID" })
@@ -112,48 +112,48 @@ namespace DCRBL
                 bool bDisabled = false;
                 foreach (DataRow drIn in dtIn.Rows)
                 {
-                    int iId = H8.I(H8.Col(drIn, sKey, "OBJECT_ID")), iCr = -1, iStatus = -1;
+                    int iId = StubTools.I(StubTools.Col(drIn, sKey, "OBJECT_ID")), iCr = -1, iStatus = -1;
                     if (iId <= 0) continue;
-                    DataRow dr = dt.NewRow(), drObj = H8.Obj(oTools, iType, iId);
-                    dr["OBJECT_ID"] = iId; dr[sKey] = iId; dr["OBJECT_TYPE"] = iType; dr["OBJECT"] = H8.Name(iType);
+                    DataRow dr = dt.NewRow(), drObj = StubTools.Obj(oTools, iType, iId);
+                    dr["OBJECT_ID"] = iId; dr[sKey] = iId; dr["OBJECT_TYPE"] = iType; dr["OBJECT"] = StubTools.Name(iType);
                     if (drObj != null)
                     {
-                        bool bDoc = iType == H8.DOC;
+                        bool bDoc = iType == StubTools.DOC;
                         dr["OBJECT_NO"] = drObj[bDoc ? "doc_no" : "part_no"];
                         dr["OBJECT_DESC"] = dr["DESCRIPTION"] = drObj[bDoc ? "doc_description" : "part_desc"];
                         if (bDoc) { dr["SHEET_NO"] = drObj["sheet_no"]; dr["LCS_CODE"] = drObj["lcs_code"]; dr["REV_NO_VALUE"] = dr["USER_REV_NO"] = drObj["rev_no_value"]; }
-                        dr["USER_REV_NO_VALUE"] = bDoc && H8.S(drObj["user_rev_no_value"]).Length > 0 ? drObj["user_rev_no_value"] : dr["REV_NO_VALUE"];
+                        dr["USER_REV_NO_VALUE"] = bDoc && StubTools.S(drObj["user_rev_no_value"]).Length > 0 ? drObj["user_rev_no_value"] : dr["REV_NO_VALUE"];
                         dr["REVISION_NO"] = dr["INT_REV_NO"] = drObj["int_rev_no"];
                     }
-                    int iObjStatus = drObj == null ? -1 : H8.I(drObj[iType == H8.DOC ? "doc_status" : "part_status"]);
-                    if (drObj == null || (iType == H8.DOC && iObjStatus == 4)) { dr["DCR_STATUS"] = (int)CM.EDOC_STATUS.DISABLE; dr["ERROR"] = drObj == null ? "Object not found." : "Object is obsolete."; }
+                    int iObjStatus = drObj == null ? -1 : StubTools.I(drObj[iType == StubTools.DOC ? "doc_status" : "part_status"]);
+                    if (drObj == null || (iType == StubTools.DOC && iObjStatus == 4)) { dr["DCR_STATUS"] = (int)CM.EDOC_STATUS.DISABLE; dr["ERROR"] = drObj == null ? "Object not found." : "Object is obsolete."; }
                     else if (!Holds(iType, iId, ref iCr, ref iStatus)) dr["DCR_STATUS"] = (int)CM.EDOC_STATUS.ENABLE;
                     else if (iStatus == 2) { dr["DCR_STATUS"] = (int)CM.EDOC_STATUS.DISABLE; dr["EXT_DCR_ID"] = iCr; dr["ERROR"] = "Work in progress under CR " + iCr + "."; }
                     else { dr["DCR_STATUS"] = (int)CM.EDCR_STATUS.EXISTING; dr["EXT_DCR_ID"] = iCr; dr["ERROR"] = "Already on CR " + iCr + "."; }
-                    bDisabled |= H8.I(dr["DCR_STATUS"]) == (int)CM.EDOC_STATUS.DISABLE;
+                    bDisabled |= StubTools.I(dr["DCR_STATUS"]) == (int)CM.EDOC_STATUS.DISABLE;
                     dt.Rows.Add(dr);
                 }
                 dt.AcceptChanges();
                 rdtOut = dt;
                 return bDisabled ? CM.EDOC_STATUS.DISABLE : CM.EDOC_STATUS.ENABLE;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "CanHaveChangeRequest", "CRPublicTools", ref rsErr); return CM.EDOC_STATUS.CONFIGURED; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "CanHaveChangeRequest", "CRPublicTools", ref rsErr); return CM.EDOC_STATUS.CONFIGURED; }
         }
         public CM.EDOC_STATUS CanHaveChangeRequestForDocument(DataTable oDtDoc, bool bForFastTrack, ref DataTable dtDcrTemp, ref string sErr)
         {
-            return CheckTable(oDtDoc, H8.DOC, ref dtDcrTemp, ref sErr);
+            return CheckTable(oDtDoc, StubTools.DOC, ref dtDcrTemp, ref sErr);
         }
         public CM.EDOC_STATUS CanHaveChangeRequestForPart(DataTable dtParts, ref DataTable rdtPartInfo, ref string rsErr)
         {
-            return CheckTable(dtParts, H8.PART, ref rdtPartInfo, ref rsErr);
+            return CheckTable(dtParts, StubTools.PART, ref rdtPartInfo, ref rsErr);
         }
         #endregion
 
         #region Numbers, series, status
         public int GetMaxID()
         {
-            try { return H8.Next(oTools, "cr_mst", "cr_id"); }
-            catch (Exception ex) { string s = ""; return H8.Log(oTools, ex, "GetMaxID", "CRPublicTools", ref s); }
+            try { return StubTools.Next(oTools, "cr_mst", "cr_id"); }
+            catch (Exception ex) { string s = ""; return StubTools.Log(oTools, ex, "GetMaxID", "CRPublicTools", ref s); }
         }
 
         // 1 when the object's revision series (REV_SERIES_DTL_MSTR) defines the index after revisedno, or when the object has no series.
@@ -162,11 +162,11 @@ namespace DCRBL
             try
             {
                 if (intseriesid <= 0) return 1;
-                if (H8.N(oTools, "SELECT COUNT(*) FROM rev_series_dtl_mstr WHERE rev_series_id=@p0 AND internal_rev_no=@p1", intseriesid, revisedno + 1) > 0) return 1;
-                H8.Show(oTools, "Next revision series values are not specified (series " + intseriesid + ", after " + revisedno + ").");
+                if (StubTools.N(oTools, "SELECT COUNT(*) FROM rev_series_dtl_mstr WHERE rev_series_id=@p0 AND internal_rev_no=@p1", intseriesid, revisedno + 1) > 0) return 1;
+                StubTools.Show(oTools, "Next revision series values are not specified (series " + intseriesid + ", after " + revisedno + ").");
                 return -1;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "CheckNextSeriesIsDefined", "CRPublicTools", ref s); H8.Show(oTools, s); return -1; }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "CheckNextSeriesIsDefined", "CRPublicTools", ref s); StubTools.Show(oTools, s); return -1; }
         }
 
         public CM.EDCR_STATUS GetDCRstatus(int iDCR_ID)
@@ -176,7 +176,7 @@ namespace DCRBL
                 object o = oTools.DbScalar("SELECT status FROM cr_mst WHERE cr_id=@p0", iDCR_ID);
                 return o == null || o == DBNull.Value ? CM.EDCR_STATUS.NONE : (CM.EDCR_STATUS)Convert.ToInt32(o);
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "GetDCRstatus", "CRPublicTools", ref s); return CM.EDCR_STATUS.NONE; }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "GetDCRstatus", "CRPublicTools", ref s); return CM.EDCR_STATUS.NONE; }
         }
         #endregion
 
@@ -197,12 +197,12 @@ namespace DCRBL
         {
             try
             {
-                foreach (DataRow dr in H8.Q(oTools, "SELECT * FROM cr_objects WHERE cr_id=@p0", iCr).Rows)
-                    if (H8.Revise(oTools, H8.I(dr["OBJECT_TYPE"]), H8.I(dr["OBJECT_ID"]), dr, ref rsErr) != 1) return -1;
-                H8.X(oTools, "UPDATE cr_mst SET status=2, approved_by=@p1, approved_on=@p2, is_obj_revised=1 WHERE cr_id=@p0", iCr, oTools.LoginName ?? "", DateTime.Now);
+                foreach (DataRow dr in StubTools.Q(oTools, "SELECT * FROM cr_objects WHERE cr_id=@p0", iCr).Rows)
+                    if (StubTools.Revise(oTools, StubTools.I(dr["OBJECT_TYPE"]), StubTools.I(dr["OBJECT_ID"]), dr, ref rsErr) != 1) return -1;
+                StubTools.X(oTools, "UPDATE cr_mst SET status=2, approved_by=@p1, approved_on=@p2, is_obj_revised=1 WHERE cr_id=@p0", iCr, oTools.LoginName ?? "", DateTime.Now);
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "CreateNewDCR", "CRPublicTools", ref rsErr); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "CreateNewDCR", "CRPublicTools", ref rsErr); }
         }
 
         // Writes the CR from the request rows that frmDCRreq hands back: the CR_MST row when the id is new (the given id, the
@@ -215,52 +215,52 @@ namespace DCRBL
                 if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) { rsErr = "No request to save."; return -1; }
                 DataTable dt = ds.Tables[0];
                 DataRow dr0 = dt.Rows[0];
-                int iCr = riCrId > 0 ? riCrId : H8.I(H8.Col(dr0, "CR_ID"));
+                int iCr = riCrId > 0 ? riCrId : StubTools.I(StubTools.Col(dr0, "CR_ID"));
                 string sLogin = oTools.LoginName ?? "";
-                if (iCr <= 0 || H8.N(oTools, "SELECT COUNT(*) FROM cr_mst WHERE cr_id=@p0", iCr) == 0)
+                if (iCr <= 0 || StubTools.N(oTools, "SELECT COUNT(*) FROM cr_mst WHERE cr_id=@p0", iCr) == 0)
                 {
                     if (iCr <= 0) iCr = GetMaxID();
-                    string sRef = !string.IsNullOrEmpty(sRefNo) ? sRefNo : H8.Col(dr0, "CR_REF_NO");
+                    string sRef = !string.IsNullOrEmpty(sRefNo) ? sRefNo : StubTools.Col(dr0, "CR_REF_NO");
                     if (sRef.Length == 0) sRef = sLogin + "_" + iCr;
-                    string sBy = H8.Col(dr0, "CR_RAISED_BY", "REQUEST_BY");
-                    H8.X(oTools, "INSERT INTO cr_mst (cr_id, cr_ref_no, raised_by, raised_on, status, routing_type, is_obj_revised, last_edited_by, last_edited_on) " +
-                        "VALUES (@p0,@p1,@p2,@p3,0,0,0,@p4,@p5)", iCr, sRef, sBy.Length > 0 ? sBy : sLogin, H8.Dt(H8.Col(dr0, "CR_RAISED_ON")), sLogin, DateTime.Now);
+                    string sBy = StubTools.Col(dr0, "CR_RAISED_BY", "REQUEST_BY");
+                    StubTools.X(oTools, "INSERT INTO cr_mst (cr_id, cr_ref_no, raised_by, raised_on, status, routing_type, is_obj_revised, last_edited_by, last_edited_on) " +
+                        "VALUES (@p0,@p1,@p2,@p3,0,0,0,@p4,@p5)", iCr, sRef, sBy.Length > 0 ? sBy : sLogin, StubTools.Dt(StubTools.Col(dr0, "CR_RAISED_ON")), sLogin, DateTime.Now);
                 }
-                int iReq = H8.N(oTools, "SELECT GREATEST((SELECT COALESCE(MAX(request_id),0) FROM cr_requests),(SELECT COALESCE(MAX(request_id),0) FROM dcn_request_det))+1");
+                int iReq = StubTools.N(oTools, "SELECT GREATEST((SELECT COALESCE(MAX(request_id),0) FROM cr_requests),(SELECT COALESCE(MAX(request_id),0) FROM dcn_request_det))+1");
                 foreach (DataRow dr in dt.Rows)
                 {
-                    int iId = H8.I(H8.Col(dr, "OBJECT_ID")), iType = H8.I(H8.Col(dr, "OBJECT_TYPE"));
+                    int iId = StubTools.I(StubTools.Col(dr, "OBJECT_ID")), iType = StubTools.I(StubTools.Col(dr, "OBJECT_TYPE"));
                     if (iId <= 0) iId = iObjId;
-                    if (iType < 0) iType = iObjType < 0 ? H8.DOC : iObjType;
-                    DataRow drObj = H8.Obj(oTools, iType, iId);
-                    if (drObj == null) throw new Exception(H8.Name(iType) + " " + iId + " not found.");
-                    int iRev = H8.I(drObj["int_rev_no"]);
-                    if (H8.N(oTools, "SELECT COUNT(*) FROM cr_objects WHERE cr_id=@p0 AND object_id=@p1 AND object_type=@p2", iCr, iId, iType) == 0)
-                        H8.X(oTools, "INSERT INTO cr_objects (cr_id, object_id, object_type, int_rev_no, dcn_id, next_revision_no, next_user_rev_no_value, next_lcs_code, " +
+                    if (iType < 0) iType = iObjType < 0 ? StubTools.DOC : iObjType;
+                    DataRow drObj = StubTools.Obj(oTools, iType, iId);
+                    if (drObj == null) throw new Exception(StubTools.Name(iType) + " " + iId + " not found.");
+                    int iRev = StubTools.I(drObj["int_rev_no"]);
+                    if (StubTools.N(oTools, "SELECT COUNT(*) FROM cr_objects WHERE cr_id=@p0 AND object_id=@p1 AND object_type=@p2", iCr, iId, iType) == 0)
+                        StubTools.X(oTools, "INSERT INTO cr_objects (cr_id, object_id, object_type, int_rev_no, dcn_id, next_revision_no, next_user_rev_no_value, next_lcs_code, " +
                             "next_rev_no_index, next_user_rev_no_index, next_lcs_rev_series_id, is_lcs_user_rev_no_overriden) VALUES (@p0,@p1,@p2,@p3,0,@p4,@p5,@p6,@p7,@p8,@p9,@p10)",
-                            iCr, iId, iType, iRev, Nz(H8.Col(dr, "NEXT_REVISION_NO")), Nz(H8.Col(dr, "NEXT_USER_REV_NO_VALUE", "NEXT_USER_REV_NO")), Nz(H8.Col(dr, "NEXT_LCS_CODE")),
-                            NzI(H8.Col(dr, "NEXT_REV_NO_INDEX", "NEXT_REV_INDEX")), NzI(H8.Col(dr, "NEXT_USER_REV_NO_INDEX", "NEXT_LCS_REV_INDEX")), NzI(H8.Col(dr, "NEXT_LCS_REV_SERIES_ID")),
-                            H8.I(H8.Col(dr, "IS_LCS_USER_REV_NO_OVERRIDEN")) == 1 ? 1 : 0);
-                    int iReqId = H8.I(H8.Col(dr, "REQUEST_ID"));
+                            iCr, iId, iType, iRev, Nz(StubTools.Col(dr, "NEXT_REVISION_NO")), Nz(StubTools.Col(dr, "NEXT_USER_REV_NO_VALUE", "NEXT_USER_REV_NO")), Nz(StubTools.Col(dr, "NEXT_LCS_CODE")),
+                            NzI(StubTools.Col(dr, "NEXT_REV_NO_INDEX", "NEXT_REV_INDEX")), NzI(StubTools.Col(dr, "NEXT_USER_REV_NO_INDEX", "NEXT_LCS_REV_INDEX")), NzI(StubTools.Col(dr, "NEXT_LCS_REV_SERIES_ID")),
+                            StubTools.I(StubTools.Col(dr, "IS_LCS_USER_REV_NO_OVERRIDEN")) == 1 ? 1 : 0);
+                    int iReqId = StubTools.I(StubTools.Col(dr, "REQUEST_ID"));
                     if (iReqId <= 0 || iReqId < iReq) iReqId = iReq;
                     iReq = iReqId + 1;
-                    string sAccBy = H8.Col(dr, "ACC_REJ_BY");
-                    string sReqBy = H8.Col(dr, "REQUEST_BY");
-                    H8.X(oTools, "INSERT INTO cr_requests (request_id, cr_id, object_id, object_type, request_by, request_on, desc_of_change_needed, reason_for_change, " +
+                    string sAccBy = StubTools.Col(dr, "ACC_REJ_BY");
+                    string sReqBy = StubTools.Col(dr, "REQUEST_BY");
+                    StubTools.X(oTools, "INSERT INTO cr_requests (request_id, cr_id, object_id, object_type, request_by, request_on, desc_of_change_needed, reason_for_change, " +
                         "request_remarks, cause_code, priority, request_status, acc_rej_by, acc_rej_on, last_edited_by, last_edited_on, is_generated) " +
                         "VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p4,@p14,0)",
-                        iReqId, iCr, iId, iType, sReqBy.Length > 0 ? sReqBy : sLogin, H8.Dt(H8.Col(dr, "REQUEST_ON")), H8.Col(dr, "DESC_OF_CHANGE_NEEDED"),
-                        H8.Col(dr, "REASON_FOR_CHANGE"), H8.Col(dr, "REQUEST_REMARKS"), H8.I(H8.Col(dr, "CAUSE_CODE")), Math.Max(0, H8.I(H8.Col(dr, "PRIORITY"))),
-                        sAccBy.Length > 0 ? 1 : 0, Nz(sAccBy), sAccBy.Length > 0 ? H8.Dt(H8.Col(dr, "ACC_REJ_ON")) : (object)DBNull.Value, DateTime.Now);
+                        iReqId, iCr, iId, iType, sReqBy.Length > 0 ? sReqBy : sLogin, StubTools.Dt(StubTools.Col(dr, "REQUEST_ON")), StubTools.Col(dr, "DESC_OF_CHANGE_NEEDED"),
+                        StubTools.Col(dr, "REASON_FOR_CHANGE"), StubTools.Col(dr, "REQUEST_REMARKS"), StubTools.I(StubTools.Col(dr, "CAUSE_CODE")), Math.Max(0, StubTools.I(StubTools.Col(dr, "PRIORITY"))),
+                        sAccBy.Length > 0 ? 1 : 0, Nz(sAccBy), sAccBy.Length > 0 ? StubTools.Dt(StubTools.Col(dr, "ACC_REJ_ON")) : (object)DBNull.Value, DateTime.Now);
                 }
                 riCrId = iCr;
                 if (FolderID > 0) { Shared.Tools t = oTools; new Utilities.DocumentTools(ref t).UpdateInPersonalFolder(FolderID, iCr, ref rsErr); }
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "CreateNewDCR", "CRPublicTools", ref rsErr); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "CreateNewDCR", "CRPublicTools", ref rsErr); }
         }
         private static object Nz(string s) { return s.Length == 0 ? (object)DBNull.Value : s; }
-        private static object NzI(string s) { int i = H8.I(s); return i < 0 ? (object)DBNull.Value : i; }
+        private static object NzI(string s) { int i = StubTools.I(s); return i < 0 ? (object)DBNull.Value : i; }
         #endregion
 
         #region Security
@@ -269,25 +269,25 @@ namespace DCRBL
             string sMsg = "";
             Shared.Tools t = oTools;
             if (new WSecurity.CSecurity(ref t).SM_CheckSecurity(eObj, iId, oTools.LoginName, eRight, ref sMsg)) return 1;
-            if (bShow) H8.Show(oTools, sMsg);
+            if (bShow) StubTools.Show(oTools, sMsg);
             return -1;
         }
         public int GetBOMRight(object voObjId, WSecurity.CSecurity.SecurityAccess p1)
         {
-            return Check(Shared.NucleusEnumerators.Nucleus_Objects.BOM_HEADER, H8.I(voObjId), p1, true);
+            return Check(Shared.NucleusEnumerators.Nucleus_Objects.BOM_HEADER, StubTools.I(voObjId), p1, true);
         }
         // The user may raise a CR on the object: CR creation right plus write right on the object itself.
         public int GetObjectCRRaiseSecurity(object voObjId, int iObjType, DataSet oDs1, bool p3, bool p4)
         {
-            var eObj = iObjType == H8.PART ? Shared.NucleusEnumerators.Nucleus_Objects.PART : iObjType == H8.BOM ? Shared.NucleusEnumerators.Nucleus_Objects.BOM_HEADER : Shared.NucleusEnumerators.Nucleus_Objects.DOCUMENT;
+            var eObj = iObjType == StubTools.PART ? Shared.NucleusEnumerators.Nucleus_Objects.PART : iObjType == StubTools.BOM ? Shared.NucleusEnumerators.Nucleus_Objects.BOM_HEADER : Shared.NucleusEnumerators.Nucleus_Objects.DOCUMENT;
             if (Check(Shared.NucleusEnumerators.Nucleus_Objects.Change_Request, -1, WSecurity.CSecurity.SecurityAccess.Create, p4) != 1) return -1;
-            return Check(eObj, H8.I(voObjId), WSecurity.CSecurity.SecurityAccess.WRITE, p4);
+            return Check(eObj, StubTools.I(voObjId), WSecurity.CSecurity.SecurityAccess.WRITE, p4);
         }
         // The user may raise a CR on the document: the document's ACCESS_TO_CREATE_DCR right (and, when asked, the module's right).
         public int GetUserDocumentSecurity(object iDocID, DataSet oDsResult, bool p2, bool p3)
         {
             if (p2 && Check(Shared.NucleusEnumerators.Nucleus_Objects.CHANGE_MANAGEMENT, -1, WSecurity.CSecurity.SecurityAccess.MODULE_FUNCTION_RIGHT, p3) != 1) return -1;
-            return Check(Shared.NucleusEnumerators.Nucleus_Objects.DOCUMENTS, H8.I(iDocID), WSecurity.CSecurity.SecurityAccess.ACCESS_TO_CREATE_DCR, p3);
+            return Check(Shared.NucleusEnumerators.Nucleus_Objects.DOCUMENTS, StubTools.I(iDocID), WSecurity.CSecurity.SecurityAccess.ACCESS_TO_CREATE_DCR, p3);
         }
         #endregion
 
@@ -295,7 +295,7 @@ namespace DCRBL
         // Mails the CR's raiser and requesters (and its routing users) that the CR was created or extended by the listed objects.
         public void SendMailOnDCRCreation(int iDCR_ID, string sCR_Ref_No, int iSource, DataTable dt)
         {
-            string sObjects = dt == null ? "" : string.Join(", ", dt.Rows.Cast<DataRow>().Select(r => H8.Name(H8.I(r["OBJECT_TYPE"])) + " " + H8.S(r["OBJECT_ID"])));
+            string sObjects = dt == null ? "" : string.Join(", ", dt.Rows.Cast<DataRow>().Select(r => StubTools.Name(StubTools.I(r["OBJECT_TYPE"])) + " " + StubTools.S(r["OBJECT_ID"])));
             Mail(iDCR_ID, "CR " + sCR_Ref_No + (iSource == 1 ? " extended" : " created"), "CR " + sCR_Ref_No + ": " + sObjects);
         }
         public void SendMailOnDCRSubmit(int iDCR_ID, string sDcrRefNo)
@@ -306,14 +306,14 @@ namespace DCRBL
         {
             try
             {
-                DataTable dtUsers = H8.Q(oTools, "SELECT raised_by AS login_name FROM cr_mst WHERE cr_id=@p0 UNION SELECT request_by FROM cr_requests WHERE cr_id=@p0 " +
+                DataTable dtUsers = StubTools.Q(oTools, "SELECT raised_by AS login_name FROM cr_mst WHERE cr_id=@p0 UNION SELECT request_by FROM cr_requests WHERE cr_id=@p0 " +
                     "UNION SELECT login_name FROM cr_routing_users WHERE cr_id=@p0", iDCR_ID);
                 dtUsers.Columns[0].ColumnName = "LOGIN_NAME";
                 string sErr = "";
                 Shared.Tools t = oTools;
-                new Utilities.MailTools(ref t).SendMail(oTools.LoginName, H8.Ds(dtUsers), sSubject, sBody, null, 0, "", iDCR_ID, Shared.Enumerators.Mail.ExternalMailList.CHANGE_MANAGEMENT, ref sErr);
+                new Utilities.MailTools(ref t).SendMail(oTools.LoginName, StubTools.Ds(dtUsers), sSubject, sBody, null, 0, "", iDCR_ID, Shared.Enumerators.Mail.ExternalMailList.CHANGE_MANAGEMENT, ref sErr);
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "SendMail", "CRPublicTools", ref s); }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "SendMail", "CRPublicTools", ref s); }
         }
         #endregion
     }

@@ -1,6 +1,6 @@
 // Stand-in for the host program's Document assembly: document details and status from DOC_INFO / FILE_INDEX, and the
 // file operations (check-out, check-in, copy-out, replace, remove, view) against a vault folder holding one file per
-// document revision (H8.Vault: setting CM_VAULT_FOLDER, default under the temp folder); plain forms for its dialogs.
+// document revision (StubTools.Vault: setting CM_VAULT_FOLDER, default under the temp folder); plain forms for its dialogs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using HostStubs8;
+using HostStubs;
 
 namespace Document
 {
@@ -21,7 +21,7 @@ namespace Document
     {
         private Shared.Tools oTools;
         public DocumentTools() { oTools = Shared.Tools.Current; }
-        public DocumentTools(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public DocumentTools(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         public bool bCheckOutCancelled { get; set; }
         public void Dispose() { }
 
@@ -29,23 +29,23 @@ namespace Document
         private const string DETAILS = "SELECT DI.*, FI.COUT_BY, FI.FILE_TYPE FROM doc_info DI LEFT JOIN file_index FI ON FI.file_id=DI.file_id";
         private DataRow Row(int iDocId)
         {
-            DataTable dt = H8.Q(oTools, DETAILS + " WHERE DI.idoc_id=@p0", iDocId);
+            DataTable dt = StubTools.Q(oTools, DETAILS + " WHERE DI.idoc_id=@p0", iDocId);
             return dt.Rows.Count > 0 ? dt.Rows[0] : null;
         }
-        private string Ext(DataRow dr) { string s = dr.Table.Columns.Contains("FILE_TYPE") ? H8.S(dr["FILE_TYPE"]).Trim() : ""; return s.Length == 0 ? ".dat" : s.StartsWith(".") ? s : "." + s; }
-        private string FileOf(DataRow dr, int iRev) { return H8.VaultFile(H8.I(dr["IDOC_ID"]), iRev < 0 ? H8.I(dr["INT_REV_NO"]) : iRev, Ext(dr)); }
+        private string Ext(DataRow dr) { string s = dr.Table.Columns.Contains("FILE_TYPE") ? StubTools.S(dr["FILE_TYPE"]).Trim() : ""; return s.Length == 0 ? ".dat" : s.StartsWith(".") ? s : "." + s; }
+        private string FileOf(DataRow dr, int iRev) { return StubTools.VaultFile(StubTools.I(dr["IDOC_ID"]), iRev < 0 ? StubTools.I(dr["INT_REV_NO"]) : iRev, Ext(dr)); }
         private int Fail(ref string rsMsg, string sText) { rsMsg = sText; return -1; }
 
         public int Get_DocumentDetails(int iDocId, ref DataSet roDsDetails, ref string rsErr)
         {
             try
             {
-                DataTable dt = H8.Q(oTools, DETAILS + " WHERE DI.idoc_id=@p0", iDocId);
+                DataTable dt = StubTools.Q(oTools, DETAILS + " WHERE DI.idoc_id=@p0", iDocId);
                 if (!dt.Columns.Contains("DOC_TYPE")) dt.Columns.Add("DOC_TYPE", typeof(int)).DefaultValue = 0;
-                roDsDetails = H8.Ds(dt);
+                roDsDetails = StubTools.Ds(dt);
                 return dt.Rows.Count > 0 ? 1 : Fail(ref rsErr, "Document " + iDocId + " not found.");
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Get_DocumentDetails", "DocumentTools", ref rsErr); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Get_DocumentDetails", "DocumentTools", ref rsErr); }
         }
         // Details of every document named by IDOC_ID (or OBJECT_ID / DOC_ID) in the first table of oDsOperIn.
         public int Get_DocumentDetails(DataSet oDsOperIn, ref DataSet oDsOperOut, ref string sMessage)
@@ -53,20 +53,20 @@ namespace Document
             try
             {
                 DataTable dtIn = oDsOperIn.Tables[0];
-                int[] aIds = dtIn.Rows.Cast<DataRow>().Select(r => H8.I(H8.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID"))).Where(i => i > 0).Distinct().ToArray();
-                DataTable dt = H8.Q(oTools, DETAILS + " WHERE DI.idoc_id = ANY(@p0) ORDER BY DI.doc_no, DI.sheet_no", aIds);
+                int[] aIds = dtIn.Rows.Cast<DataRow>().Select(r => StubTools.I(StubTools.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID"))).Where(i => i > 0).Distinct().ToArray();
+                DataTable dt = StubTools.Q(oTools, DETAILS + " WHERE DI.idoc_id = ANY(@p0) ORDER BY DI.doc_no, DI.sheet_no", aIds);
                 if (dt.Columns.Contains("REVISION_NO")) dt.Columns.Remove("REVISION_NO");   // DOC_INFO's own column, upper-cased by Tools
                 dt.Columns.Add("REVISION_NO", typeof(int)); // a plain column: frmDCRExternalList keys the table on (IDOC_ID, REVISION_NO)
                 foreach (DataRow dr in dt.Rows) // the revision the caller names (DCR_EXTERNAL_LINKS.REVISION_NO), else the current one
                 {
-                    DataRow drIn = dtIn.Rows.Cast<DataRow>().FirstOrDefault(r => H8.I(H8.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID")) == H8.I(dr["IDOC_ID"]));
-                    string sRev = drIn == null ? "" : H8.Col(drIn, "REVISION_NO", "INT_REV_NO");
-                    dr["REVISION_NO"] = sRev.Length > 0 ? (object)H8.I(sRev) : dr["INT_REV_NO"];
+                    DataRow drIn = dtIn.Rows.Cast<DataRow>().FirstOrDefault(r => StubTools.I(StubTools.Col(r, "IDOC_ID", "OBJECT_ID", "DOC_ID")) == StubTools.I(dr["IDOC_ID"]));
+                    string sRev = drIn == null ? "" : StubTools.Col(drIn, "REVISION_NO", "INT_REV_NO");
+                    dr["REVISION_NO"] = sRev.Length > 0 ? (object)StubTools.I(sRev) : dr["INT_REV_NO"];
                 }
-                oDsOperOut = H8.Ds(dt);
+                oDsOperOut = StubTools.Ds(dt);
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Get_DocumentDetails", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Get_DocumentDetails", "DocumentTools", ref sMessage); }
         }
         // Lets the user pick documents (work in progress only for WIP); the chosen rows come back in the first table.
         public int Get_Documents(Shared.Enumerators.Document.CorrespondenceDisplayMode p0, ref DataSet oDataSet, ref string sMsg)
@@ -77,24 +77,24 @@ namespace Document
         {
             try
             {
-                DataTable dt = H8.Q(oTools, "SELECT idoc_id, doc_no, sheet_no, doc_description, int_rev_no, rev_no_value, doc_status FROM doc_info" +
+                DataTable dt = StubTools.Q(oTools, "SELECT idoc_id, doc_no, sheet_no, doc_description, int_rev_no, rev_no_value, doc_status FROM doc_info" +
                     (p0 == Shared.Enumerators.Document.CorrespondenceDisplayMode.WIP ? " WHERE COALESCE(doc_status,0)=0" : p0 == Shared.Enumerators.Document.CorrespondenceDisplayMode.Normal ? "" : " WHERE COALESCE(doc_status,0)<>4") +
                     " ORDER BY doc_no, sheet_no");
                 DataRow[] aSel = PickForm.Pick("Documents" + (p3.Length > 0 ? " (" + p3 + ")" : ""), dt, true);
                 DataTable dtOut = dt.Clone();
                 foreach (DataRow dr in aSel) dtOut.ImportRow(dr);
-                oTransferedData = H8.Ds(dtOut);
+                oTransferedData = StubTools.Ds(dtOut);
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Get_Documents", "DocumentTools", ref sErrorMsg); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Get_Documents", "DocumentTools", ref sErrorMsg); }
         }
         // A document can be revised when it exists, is not obsolete (4) and is not checked out.
         public int Validate_RevisionDetails(int iDocID, DataSet oDSDocuments, ref string sMessage)
         {
             DataRow dr = Row(iDocID);
             if (dr == null) return Fail(ref sMessage, "Document " + iDocID + " not found.");
-            if (H8.I(dr["DOC_STATUS"]) == 4) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " is obsolete.");
-            if (H8.S(dr["COUT_BY"]).Trim().Length > 0) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " is checked out by " + H8.S(dr["COUT_BY"]) + ".");
+            if (StubTools.I(dr["DOC_STATUS"]) == 4) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " is obsolete.");
+            if (StubTools.S(dr["COUT_BY"]).Trim().Length > 0) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " is checked out by " + StubTools.S(dr["COUT_BY"]) + ".");
             return 1;
         }
         public int IsDocumentExists(int iDocID, ref bool bIsDocExists, ref string sMessage)
@@ -102,14 +102,14 @@ namespace Document
             DataRow dr = Row(iDocID);
             if (dr == null) return Fail(ref sMessage, "Document " + iDocID + " not found.");
             bIsDocExists = File.Exists(FileOf(dr, -1));
-            if (!bIsDocExists) sMessage = "No file in the vault for document " + H8.S(dr["DOC_NO"]) + ".";
+            if (!bIsDocExists) sMessage = "No file in the vault for document " + StubTools.S(dr["DOC_NO"]) + ".";
             return 1;
         }
         // 1 when the document is on a transmittal (TRANS_DOC_DET), 0 when not, -1 on error.
         public int CheckDocumetInTransmittal(int iDocumentID, ref string sMessage)
         {
-            try { return H8.N(oTools, "SELECT COUNT(*) FROM trans_doc_det WHERE idoc_id=@p0", iDocumentID) > 0 ? 1 : 0; }
-            catch (Exception ex) { return H8.Log(oTools, ex, "CheckDocumetInTransmittal", "DocumentTools", ref sMessage); }
+            try { return StubTools.N(oTools, "SELECT COUNT(*) FROM trans_doc_det WHERE idoc_id=@p0", iDocumentID) > 0 ? 1 : 0; }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "CheckDocumetInTransmittal", "DocumentTools", ref sMessage); }
         }
         public int CheckRightForOpenWith(int documentID, int p1, int p2, ref string sErr)
         {
@@ -123,15 +123,15 @@ namespace Document
             {
                 DataRow dr = Row(iDocumentID);
                 if (dr == null) return Fail(ref sMessage, "Document " + iDocumentID + " not found.");
-                int iTeam = dr.Table.Columns.Contains("WF_TEAM_ID") ? H8.I(dr["WF_TEAM_ID"]) : -1;
-                if (iTeam <= 0) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " has no workflow team.");
-                if (H8.N(oTools, "SELECT COUNT(*) FROM wf_run WHERE object_type='DOC' AND object_id=@p0 AND status=0", iDocumentID) > 0)
-                    return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " already has a running workflow.");
+                int iTeam = dr.Table.Columns.Contains("WF_TEAM_ID") ? StubTools.I(dr["WF_TEAM_ID"]) : -1;
+                if (iTeam <= 0) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " has no workflow team.");
+                if (StubTools.N(oTools, "SELECT COUNT(*) FROM wf_run WHERE object_type='DOC' AND object_id=@p0 AND status=0", iDocumentID) > 0)
+                    return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " already has a running workflow.");
                 Shared.Tools t = oTools;
                 new Nucleus_GateWay.cWorkFlow(ref t).StartRun("DOC", iDocumentID, iTeam, "Workflow assigned.", null, 1);
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "AssignWorkflow", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "AssignWorkflow", "DocumentTools", ref sMessage); }
         }
         #endregion
 
@@ -144,19 +144,19 @@ namespace Document
                 bCheckOutCancelled = false;
                 DataRow dr = Row(iDocID);
                 if (dr == null) return Fail(ref sMessage, "Document " + iDocID + " not found.");
-                string sBy = H8.S(dr["COUT_BY"]).Trim();
-                if (sBy.Length > 0) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " is already checked out by " + sBy + ".");
-                if (H8.I(dr["FILE_ID"]) <= 0) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " has no file entry.");
+                string sBy = StubTools.S(dr["COUT_BY"]).Trim();
+                if (sBy.Length > 0) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " is already checked out by " + sBy + ".");
+                if (StubTools.I(dr["FILE_ID"]) <= 0) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " has no file entry.");
                 string sSrc = FileOf(dr, -1);
                 // A new revision starts from the file of the latest earlier revision.
-                for (int iRev = H8.I(dr["INT_REV_NO"]) - 1; !File.Exists(sSrc) && iRev >= 0; iRev--)
+                for (int iRev = StubTools.I(dr["INT_REV_NO"]) - 1; !File.Exists(sSrc) && iRev >= 0; iRev--)
                     if (File.Exists(FileOf(dr, iRev))) File.Copy(FileOf(dr, iRev), sSrc);
                 if (!File.Exists(sSrc)) return Fail(ref sMessage, "No file in the vault: " + sSrc);
-                File.Copy(sSrc, Path.Combine(H8.WorkFolder(oTools), Path.GetFileName(sSrc)), true);
-                H8.X(oTools, "UPDATE file_index SET cout_by=@p1 WHERE file_id=@p0", H8.I(dr["FILE_ID"]), oTools.LoginName ?? "");
+                File.Copy(sSrc, Path.Combine(StubTools.WorkFolder(oTools), Path.GetFileName(sSrc)), true);
+                StubTools.X(oTools, "UPDATE file_index SET cout_by=@p1 WHERE file_id=@p0", StubTools.I(dr["FILE_ID"]), oTools.LoginName ?? "");
                 return Get_DocumentDetails(iDocID, ref dsTableDetails, ref sMessage);
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Checkout", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Checkout", "DocumentTools", ref sMessage); }
         }
         // Copies the work-folder file back into the vault and clears the check-out.
         public int Checkin(int iDocID, ref DataSet dsTableDetails, ref string sMessage)
@@ -165,16 +165,16 @@ namespace Document
             {
                 DataRow dr = Row(iDocID);
                 if (dr == null) return Fail(ref sMessage, "Document " + iDocID + " not found.");
-                if (!string.Equals(H8.S(dr["COUT_BY"]).Trim(), oTools.LoginName, StringComparison.OrdinalIgnoreCase))
-                    return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " is not checked out by " + oTools.LoginName + ".");
-                string sDst = FileOf(dr, -1), sWork = Path.Combine(H8.WorkFolder(oTools), Path.GetFileName(sDst));
+                if (!string.Equals(StubTools.S(dr["COUT_BY"]).Trim(), oTools.LoginName, StringComparison.OrdinalIgnoreCase))
+                    return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " is not checked out by " + oTools.LoginName + ".");
+                string sDst = FileOf(dr, -1), sWork = Path.Combine(StubTools.WorkFolder(oTools), Path.GetFileName(sDst));
                 if (!File.Exists(sWork)) return Fail(ref sMessage, "The checked-out file is missing: " + sWork);
                 File.Copy(sWork, sDst, true);
                 File.Delete(sWork);
-                H8.X(oTools, "UPDATE file_index SET cout_by=NULL WHERE file_id=@p0", H8.I(dr["FILE_ID"]));
+                StubTools.X(oTools, "UPDATE file_index SET cout_by=NULL WHERE file_id=@p0", StubTools.I(dr["FILE_ID"]));
                 return Get_DocumentDetails(iDocID, ref dsTableDetails, ref sMessage);
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Checkin", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Checkin", "DocumentTools", ref sMessage); }
         }
         // Copy-out: the revision's vault file into a folder the user picks (no check-out).
         public int Copy(int iDocID, ref string sMessage) { return Copy(iDocID, -1, ref sMessage); }
@@ -191,7 +191,7 @@ namespace Document
             try
             {
                 if (string.IsNullOrEmpty(sCopyToPath))
-                    using (FolderBrowserDialog f = new FolderBrowserDialog { SelectedPath = H8.WorkFolder(oTools) })
+                    using (FolderBrowserDialog f = new FolderBrowserDialog { SelectedPath = StubTools.WorkFolder(oTools) })
                     {
                         if (f.ShowDialog() != DialogResult.OK) return 0;
                         sCopyToPath = f.SelectedPath;
@@ -201,18 +201,18 @@ namespace Document
                 foreach (object o in aDocIDS)
                 {
                     string[] a = o.ToString().Split(':');
-                    DataRow dr = Row(H8.I(a[0]));
-                    if (dr == null) { dt.Rows.Add(H8.I(a[0]), "", "Not found"); continue; }
-                    string sSrc = FileOf(dr, a.Length > 1 ? H8.I(a[1]) : -1), sDst = Path.Combine(sCopyToPath, Path.GetFileName(sSrc));
-                    if (!File.Exists(sSrc)) { dt.Rows.Add(H8.I(a[0]), sSrc, "No file in the vault"); continue; }
+                    DataRow dr = Row(StubTools.I(a[0]));
+                    if (dr == null) { dt.Rows.Add(StubTools.I(a[0]), "", "Not found"); continue; }
+                    string sSrc = FileOf(dr, a.Length > 1 ? StubTools.I(a[1]) : -1), sDst = Path.Combine(sCopyToPath, Path.GetFileName(sSrc));
+                    if (!File.Exists(sSrc)) { dt.Rows.Add(StubTools.I(a[0]), sSrc, "No file in the vault"); continue; }
                     File.Copy(sSrc, sDst, true);
-                    dt.Rows.Add(H8.I(a[0]), sDst, "Copied");
+                    dt.Rows.Add(StubTools.I(a[0]), sDst, "Copied");
                 }
-                dsCopyOut = H8.Ds(dt);
+                dsCopyOut = StubTools.Ds(dt);
                 sMessage = string.Join(Environment.NewLine, dt.Rows.Cast<DataRow>().Select(r => r["IDOC_ID"] + ": " + r["STATUS"] + " " + r["FILE_PATH"]));
                 return dt.Select("STATUS<>'Copied'").Length == 0 ? 1 : -1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Copy", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Copy", "DocumentTools", ref sMessage); }
         }
         // Replaces the current revision's vault file with a file the user picks.
         public int Replace_Doc(int iDocID, ref DataSet dsDocumentAttributeValues, ref string sMessage)
@@ -221,7 +221,7 @@ namespace Document
             {
                 DataRow dr = Row(iDocID);
                 if (dr == null) return Fail(ref sMessage, "Document " + iDocID + " not found.");
-                if (H8.S(dr["COUT_BY"]).Trim().Length > 0) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " is checked out by " + H8.S(dr["COUT_BY"]) + ".");
+                if (StubTools.S(dr["COUT_BY"]).Trim().Length > 0) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " is checked out by " + StubTools.S(dr["COUT_BY"]) + ".");
                 using (OpenFileDialog f = new OpenFileDialog())
                 {
                     if (f.ShowDialog() != DialogResult.OK) return 0;
@@ -229,7 +229,7 @@ namespace Document
                 }
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Replace_Doc", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Replace_Doc", "DocumentTools", ref sMessage); }
         }
         // Removes the current revision's file from the vault after confirmation (0 = declined); iChecOutByID gets its size.
         public int Remove(int iDocID, bool p1, bool p2, ref decimal iChecOutByID, ref string sMessage, string p5)
@@ -238,21 +238,21 @@ namespace Document
             {
                 DataRow dr = Row(iDocID);
                 if (dr == null) return Fail(ref sMessage, "Document " + iDocID + " not found.");
-                if (H8.S(dr["COUT_BY"]).Trim().Length > 0) return Fail(ref sMessage, "Document " + H8.S(dr["DOC_NO"]) + " is checked out by " + H8.S(dr["COUT_BY"]) + ".");
+                if (StubTools.S(dr["COUT_BY"]).Trim().Length > 0) return Fail(ref sMessage, "Document " + StubTools.S(dr["DOC_NO"]) + " is checked out by " + StubTools.S(dr["COUT_BY"]) + ".");
                 string sFile = FileOf(dr, -1);
                 if (!File.Exists(sFile)) return Fail(ref sMessage, "No file in the vault: " + sFile);
-                if (p1 && MessageBox.Show(p5 + ": " + H8.S(dr["DOC_NO"]) + "?", oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return 0;
+                if (p1 && MessageBox.Show(p5 + ": " + StubTools.S(dr["DOC_NO"]) + "?", oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return 0;
                 iChecOutByID = new FileInfo(sFile).Length;
                 File.Delete(sFile);
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "Remove", "DocumentTools", ref sMessage); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "Remove", "DocumentTools", ref sMessage); }
         }
         public int DocumentOpenWith(int iIDoc_Id, int p1, int p2, ref string sReturnString)
         {
             DataRow dr = Row(iIDoc_Id);
             if (dr == null) return Fail(ref sReturnString, "Document " + iIDoc_Id + " not found.");
-            return View(iIDoc_Id, H8.I(dr["INT_REV_NO"]), ref sReturnString);
+            return View(iIDoc_Id, StubTools.I(dr["INT_REV_NO"]), ref sReturnString);
         }
         #endregion
 
@@ -274,14 +274,14 @@ namespace Document
         {
             DataRow dr = Row(iDocID);
             if (dr == null) return Fail(ref sErr, "Document " + iDocID + " not found.");
-            return Viewer.Open(FileOf(dr, iLatestRevNo), H8.S(dr["DOC_NO"]), ref sErr);
+            return Viewer.Open(FileOf(dr, iLatestRevNo), StubTools.S(dr["DOC_NO"]), ref sErr);
         }
         // The Specter (comment) file of a revision: <id>_<rev>.spector in the vault.
         public int ViewSpecter(int p0, int iLatestRevNo, ref string sErr)
         {
             DataRow dr = Row(p0);
             if (dr == null) return Fail(ref sErr, "Document " + p0 + " not found.");
-            return Viewer.Open(H8.VaultFile(p0, iLatestRevNo < 0 ? H8.I(dr["INT_REV_NO"]) : iLatestRevNo, ".spector"), H8.S(dr["DOC_NO"]), ref sErr);
+            return Viewer.Open(StubTools.VaultFile(p0, iLatestRevNo < 0 ? StubTools.I(dr["INT_REV_NO"]) : iLatestRevNo, ".spector"), StubTools.S(dr["DOC_NO"]), ref sErr);
         }
         // iDocID: the parent document's association (DOC_INFO_ASSO.DOC_ID_ASSO); its file in the viewer.
         public int ViewAssociatedDocument(int iParentDocId, int iDocID, int iAssociationType, bool isFromOldRev, ref string sErr)
@@ -321,7 +321,7 @@ namespace Document
         public object IntRevNo { get; set; }
         public frmAddDocument(ref Shared.Tools roTools)
         {
-            oTools = H8.T(roTools); DocumentID = -1; Text = "Add Document"; Size = new Size(460, 230); StartPosition = FormStartPosition.CenterParent;
+            oTools = StubTools.T(roTools); DocumentID = -1; Text = "Add Document"; Size = new Size(460, 230); StartPosition = FormStartPosition.CenterParent;
             TableLayoutPanel p = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
             foreach (var o in new[] { Tuple.Create("Document No", txtDocNo), Tuple.Create("Sheet No", txtSheet), Tuple.Create("Description", txtDesc), Tuple.Create("File", txtFile) })
             { p.Controls.Add(new Label { Text = o.Item1, AutoSize = true }); o.Item2.Width = 300; p.Controls.Add(o.Item2); }
@@ -335,17 +335,17 @@ namespace Document
         {
             try
             {
-                if (txtDocNo.Text.Trim().Length == 0) { H8.Show(oTools, "Document No is empty."); return; }
-                int iDoc = H8.Next(oTools, "doc_info", "idoc_id"), iFile = H8.Next(oTools, "file_index", "file_id");
+                if (txtDocNo.Text.Trim().Length == 0) { StubTools.Show(oTools, "Document No is empty."); return; }
+                int iDoc = StubTools.Next(oTools, "doc_info", "idoc_id"), iFile = StubTools.Next(oTools, "file_index", "file_id");
                 string sExt = txtFile.Text.Length > 0 ? Path.GetExtension(txtFile.Text) : ".dat";
-                H8.X(oTools, "INSERT INTO file_index (file_id, file_type) VALUES (@p0,@p1)", iFile, sExt);
-                H8.X(oTools, "INSERT INTO doc_info (idoc_id, doc_no, sheet_no, doc_description, int_rev_no, rev_no_value, doc_status, file_id) VALUES (@p0,@p1,@p2,@p3,0,'0',0,@p4)",
+                StubTools.X(oTools, "INSERT INTO file_index (file_id, file_type) VALUES (@p0,@p1)", iFile, sExt);
+                StubTools.X(oTools, "INSERT INTO doc_info (idoc_id, doc_no, sheet_no, doc_description, int_rev_no, rev_no_value, doc_status, file_id) VALUES (@p0,@p1,@p2,@p3,0,'0',0,@p4)",
                     iDoc, txtDocNo.Text.Trim(), txtSheet.Text.Trim(), txtDesc.Text.Trim(), iFile);
-                if (txtFile.Text.Length > 0) File.Copy(txtFile.Text, H8.VaultFile(iDoc, 0, sExt), true);
+                if (txtFile.Text.Length > 0) File.Copy(txtFile.Text, StubTools.VaultFile(iDoc, 0, sExt), true);
                 DocumentID = iDoc; DocumentNo = txtDocNo.Text.Trim(); IntRevNo = 0;
                 DialogResult = DialogResult.OK;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "Save", Name, ref s); H8.Show(oTools, s); }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "Save", Name, ref s); StubTools.Show(oTools, s); }
         }
     }
 
@@ -363,7 +363,7 @@ namespace Document
                 using (OpenFileDialog f = new OpenFileDialog())
                     if (f.ShowDialog() == DialogResult.OK)
                         foreach (DataRow dr in dtObjects.Rows)
-                            File.Copy(f.FileName, H8.VaultFile(H8.I(H8.Col(dr, "IDOC_ID", "OBJECT_ID")), Math.Max(0, H8.I(H8.Col(dr, "INT_REV_NO", "REVISION_NO"))), iAttType == (int)AttType.Spector ? ".spector" : ".comment"), true);
+                            File.Copy(f.FileName, StubTools.VaultFile(StubTools.I(StubTools.Col(dr, "IDOC_ID", "OBJECT_ID")), Math.Max(0, StubTools.I(StubTools.Col(dr, "INT_REV_NO", "REVISION_NO"))), iAttType == (int)AttType.Spector ? ".spector" : ".comment"), true);
             };
         }
     }
@@ -376,10 +376,10 @@ namespace Document
         public List<int> DocIDList { get; set; }
         public frmBulkDocumentUpdate(ref Shared.Tools roTools)
         {
-            oTools = H8.T(roTools); Text = "Update Documents"; Size = new Size(700, 400); StartPosition = FormStartPosition.CenterParent;
+            oTools = StubTools.T(roTools); Text = "Update Documents"; Size = new Size(700, 400); StartPosition = FormStartPosition.CenterParent;
             Load += (s, e) =>
             {
-                dt = H8.Q(oTools, "SELECT idoc_id, doc_no, sheet_no, doc_description FROM doc_info WHERE idoc_id = ANY(@p0)", (DocIDList ?? new List<int>()).ToArray());
+                dt = StubTools.Q(oTools, "SELECT idoc_id, doc_no, sheet_no, doc_description FROM doc_info WHERE idoc_id = ANY(@p0)", (DocIDList ?? new List<int>()).ToArray());
                 DataGridView g = new DataGridView();
                 PickForm.Build(this, dt, true, true, g);
                 g.Columns[0].ReadOnly = g.Columns[1].ReadOnly = g.Columns[2].ReadOnly = true;
@@ -389,7 +389,7 @@ namespace Document
                 if (DialogResult != DialogResult.OK || dt == null) return;
                 foreach (DataRow dr in dt.Rows)
                     if (dr.RowState == DataRowState.Modified)
-                        H8.X(oTools, "UPDATE doc_info SET doc_description=@p1 WHERE idoc_id=@p0", H8.I(dr["IDOC_ID"]), H8.S(dr["DOC_DESCRIPTION"]));
+                        StubTools.X(oTools, "UPDATE doc_info SET doc_description=@p1 WHERE idoc_id=@p0", StubTools.I(dr["IDOC_ID"]), StubTools.S(dr["DOC_DESCRIPTION"]));
             };
         }
     }
@@ -404,20 +404,20 @@ namespace Document
         public bool iCalledForOldRev { get; set; }
         public string sTitleText { get; set; }
         public bool showDocumentAttachments { get; set; }
-        public frmDocDetails(ref Shared.Tools roTools) { oTools = H8.T(roTools); Init(); }
-        public frmDocDetails(ref Shared.Tools roTools, int iDocId, int iRevNo) { oTools = H8.T(roTools); DocumentID = iDocId; iRev = iRevNo; Init(); }
+        public frmDocDetails(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); Init(); }
+        public frmDocDetails(ref Shared.Tools roTools, int iDocId, int iRevNo) { oTools = StubTools.T(roTools); DocumentID = iDocId; iRev = iRevNo; Init(); }
         private void Init()
         {
             Size = new Size(760, 460); StartPosition = FormStartPosition.CenterParent;
             Load += (s, e) =>
             {
                 Text = string.IsNullOrEmpty(sTitleText) ? "Document Details" : sTitleText;
-                DataTable dt = H8.Q(oTools, "SELECT idoc_id, int_rev_no, doc_no, sheet_no, doc_description, rev_no_value, doc_status, lcs_code, 'current' AS revision FROM doc_info WHERE idoc_id=@p0 " +
+                DataTable dt = StubTools.Q(oTools, "SELECT idoc_id, int_rev_no, doc_no, sheet_no, doc_description, rev_no_value, doc_status, lcs_code, 'current' AS revision FROM doc_info WHERE idoc_id=@p0 " +
                     "UNION ALL SELECT idoc_id, int_rev_no, doc_no, sheet_no, doc_description, rev_no_value, NULL, lcs_code, 'old' FROM doc_info_rev WHERE idoc_id=@p0 ORDER BY 2 DESC", DocumentID);
                 DataGridView g = new DataGridView();
                 if (bShowCustomProperty) { ShowProperties(); return; }
                 PickForm.Build(this, dt, false, false, g);
-                if (iRev >= 0) Shown += (s2, e2) => { foreach (DataGridViewRow r in g.Rows) if (H8.I(r.Cells["INT_REV_NO"].Value) == iRev) g.CurrentCell = r.Cells[0]; };
+                if (iRev >= 0) Shown += (s2, e2) => { foreach (DataGridViewRow r in g.Rows) if (StubTools.I(r.Cells["INT_REV_NO"].Value) == iRev) g.CurrentCell = r.Cells[0]; };
             };
         }
     }
@@ -427,8 +427,8 @@ namespace Document
         // The document's custom properties (those of its GENO_KEY), editable; OK stores them for the document.
         private void ShowProperties()
         {
-            DataRow dr = H8.Obj(oTools, H8.DOC, DocumentID);
-            DataSet ds = H8.Ds(CustomProperties.Custom.Chars(oTools, dr == null ? -1 : H8.I(dr["GENO_KEY"]), DocumentID, CustomProperties.Custom.DOC_KEY));
+            DataRow dr = StubTools.Obj(oTools, StubTools.DOC, DocumentID);
+            DataSet ds = StubTools.Ds(CustomProperties.Custom.Chars(oTools, dr == null ? -1 : StubTools.I(dr["GENO_KEY"]), DocumentID, CustomProperties.Custom.DOC_KEY));
             DataGridView g = new DataGridView();
             PickForm.Build(this, ds.Tables[0], false, true, g);
             g.DataBindingComplete += (s, e) => { foreach (DataGridViewColumn c in g.Columns) c.ReadOnly = c.DataPropertyName != "CHAR_VALUE"; };
@@ -436,7 +436,7 @@ namespace Document
             {
                 if (DialogResult != DialogResult.OK) return;
                 string sErr = "";
-                if (new CustomProperties.Custom(ref oTools).SaveCustomChar(DocumentID, CustomProperties.Custom.DOC_KEY, 0, ref ds, ref sErr, false) != 1) H8.Show(oTools, sErr);
+                if (new CustomProperties.Custom(ref oTools).SaveCustomChar(DocumentID, CustomProperties.Custom.DOC_KEY, 0, ref ds, ref sErr, false) != 1) StubTools.Show(oTools, sErr);
             };
         }
     }
@@ -465,12 +465,12 @@ namespace Document
                 foreach (DataRow dr in dt.Rows)
                 {
                     string sMsg = ""; DataSet ds = null;
-                    int r = bIn ? o.Checkin(H8.I(dr["IDOC_ID"]), ref ds, ref sMsg) : o.Checkout(H8.I(dr["IDOC_ID"]), ref ds, ref sMsg);
+                    int r = bIn ? o.Checkin(StubTools.I(dr["IDOC_ID"]), ref ds, ref sMsg) : o.Checkout(StubTools.I(dr["IDOC_ID"]), ref ds, ref sMsg);
                     dr["RESULT"] = r == 1 ? "Done" : sMsg;
                     if (r != 1) iAll = -1;
                 }
                 if (f is frmMultipleCheckIn) ((frmMultipleCheckIn)f).miOperationStatus = iAll; else ((frmMultipleCheckOut)f).miOperationStatus = iAll;
-                if (iAll != 1) H8.Show(oTools, string.Join(Environment.NewLine, dt.Rows.Cast<DataRow>().Select(r => r["IDOC_ID"] + ": " + r["RESULT"])));
+                if (iAll != 1) StubTools.Show(oTools, string.Join(Environment.NewLine, dt.Rows.Cast<DataRow>().Select(r => r["IDOC_ID"] + ": " + r["RESULT"])));
             };
         }
     }

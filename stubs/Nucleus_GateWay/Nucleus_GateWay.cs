@@ -5,7 +5,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
-using HostStubs8;
+using HostStubs;
 using RC = Shared.NucleusEnumerators.ReturnCode_Nucleus;
 
 namespace Nucleus_GateWay
@@ -24,7 +24,7 @@ namespace Nucleus_GateWay
     public partial class cChangeManagement
     {
         private Shared.Tools oTools;
-        public cChangeManagement(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public cChangeManagement(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
 
         #region Accept requests
         public RC GetSchemaAcceptRequest(ref DataSet oDs, ref string sTag)
@@ -40,19 +40,19 @@ namespace Nucleus_GateWay
             try
             {
                 if (oDs == null || !oDs.Tables.Contains("INPUT_MAIN") || oDs.Tables["INPUT_MAIN"].Rows.Count == 0) return G.Fail(ref sTag, "No CR given.");
-                int iCr = H8.I(oDs.Tables["INPUT_MAIN"].Rows[0]["CR_ID"]);
+                int iCr = StubTools.I(oDs.Tables["INPUT_MAIN"].Rows[0]["CR_ID"]);
                 object oStatus = oTools.DbScalar("SELECT status FROM cr_mst WHERE cr_id=@p0", iCr);
                 if (oStatus == null || oStatus == DBNull.Value) return G.Fail(ref sTag, "CR " + iCr + " not found.");
                 if (!new[] { 0, 1, 4 }.Contains(Convert.ToInt32(oStatus))) return G.Fail(ref sTag, "CR " + iCr + " is no longer open (status " + oStatus + ").");
                 foreach (DataRow dr in oDs.Tables["INPUT_CR_REQUESTS"].Rows)
                 {
-                    object o = oTools.DbScalar("SELECT COALESCE(request_status,0) FROM cr_requests WHERE cr_id=@p0 AND request_id=@p1", iCr, H8.I(dr["REQUEST_ID"]));
+                    object o = oTools.DbScalar("SELECT COALESCE(request_status,0) FROM cr_requests WHERE cr_id=@p0 AND request_id=@p1", iCr, StubTools.I(dr["REQUEST_ID"]));
                     if (o == null || o == DBNull.Value) return G.Fail(ref sTag, "Request " + dr["REQUEST_ID"] + " is not on CR " + iCr + ".");
                     if (Convert.ToInt32(o) != 0) return G.Fail(ref sTag, "Request " + dr["REQUEST_ID"] + " is not pending.");
                 }
                 return RC.Successful;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "ValidateAcceptRequest", "cChangeManagement", ref sTag); return RC.Failure; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "ValidateAcceptRequest", "cChangeManagement", ref sTag); return RC.Failure; }
         }
         // Marks the requests accepted (1) with the accepting user, time and comment.
         public RC AcceptRequest(ref DataSet oDs, ref string sTag)
@@ -61,13 +61,13 @@ namespace Nucleus_GateWay
             if (eRc != RC.Successful) return eRc;
             try
             {
-                int iCr = H8.I(oDs.Tables["INPUT_MAIN"].Rows[0]["CR_ID"]);
+                int iCr = StubTools.I(oDs.Tables["INPUT_MAIN"].Rows[0]["CR_ID"]);
                 foreach (DataRow dr in oDs.Tables["INPUT_CR_REQUESTS"].Rows)
-                    H8.X(oTools, "UPDATE cr_requests SET request_status=1, acc_rej_by=@p2, acc_rej_on=@p3, acc_rej_revoke_res=@p4, last_edited_by=@p2, last_edited_on=@p3 " +
-                        "WHERE cr_id=@p0 AND request_id=@p1", iCr, H8.I(dr["REQUEST_ID"]), oTools.LoginName ?? "", DateTime.Now, H8.S(dr["ACCEPT_COMMENTS"]));
+                    StubTools.X(oTools, "UPDATE cr_requests SET request_status=1, acc_rej_by=@p2, acc_rej_on=@p3, acc_rej_revoke_res=@p4, last_edited_by=@p2, last_edited_on=@p3 " +
+                        "WHERE cr_id=@p0 AND request_id=@p1", iCr, StubTools.I(dr["REQUEST_ID"]), oTools.LoginName ?? "", DateTime.Now, StubTools.S(dr["ACCEPT_COMMENTS"]));
                 return RC.Successful;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "AcceptRequest", "cChangeManagement", ref sTag); return RC.Failure; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "AcceptRequest", "cChangeManagement", ref sTag); return RC.Failure; }
         }
         #endregion
 
@@ -79,7 +79,7 @@ namespace Nucleus_GateWay
             return RC.Successful;
         }
         // Approves the CR (CR_MST.STATUS 2). When CONFIG_CR.IS_OBJ_REV_CR_APP is 1, or 2 with OBJECT_REVISE_REQUIRED, every
-        // object with an accepted request moves to its next revision (H8.Revise) and the CR is marked IS_OBJ_REVISED.
+        // object with an accepted request moves to its next revision (StubTools.Revise) and the CR is marked IS_OBJ_REVISED.
         public RC ApproveChangeRequest(ref DataSet oDsInputApprove, ref string sMessageApprove)
         {
             try
@@ -87,23 +87,23 @@ namespace Nucleus_GateWay
                 if (oDsInputApprove == null || !oDsInputApprove.Tables.Contains("INPUT_MAIN") || oDsInputApprove.Tables["INPUT_MAIN"].Rows.Count == 0)
                     return G.Fail(ref sMessageApprove, "No CR given.");
                 DataRow drIn = oDsInputApprove.Tables["INPUT_MAIN"].Rows[0];
-                int iCr = H8.I(drIn["CR_ID"]);
+                int iCr = StubTools.I(drIn["CR_ID"]);
                 object oStatus = oTools.DbScalar("SELECT status FROM cr_mst WHERE cr_id=@p0", iCr);
                 if (oStatus == null || oStatus == DBNull.Value) return G.Fail(ref sMessageApprove, "CR " + iCr + " not found.");
                 if (!new[] { 0, 1, 4 }.Contains(Convert.ToInt32(oStatus))) return G.Fail(ref sMessageApprove, "CR " + iCr + " cannot be approved in status " + oStatus + ".");
-                DataTable dtObj = H8.Q(oTools, "SELECT * FROM cr_objects co WHERE cr_id=@p0 AND EXISTS (SELECT 1 FROM cr_requests r WHERE r.cr_id=co.cr_id " +
+                DataTable dtObj = StubTools.Q(oTools, "SELECT * FROM cr_objects co WHERE cr_id=@p0 AND EXISTS (SELECT 1 FROM cr_requests r WHERE r.cr_id=co.cr_id " +
                     "AND r.object_id=co.object_id AND r.object_type=co.object_type AND r.request_status=1)", iCr);
                 if (dtObj.Rows.Count == 0) return G.Fail(ref sMessageApprove, "CR " + iCr + " has no accepted request.");
-                int iConfig = H8.N(oTools, "SELECT COALESCE(MAX(is_obj_rev_cr_app),0) FROM config_cr");
-                bool bRevise = iConfig == 1 || (iConfig == 2 && H8.I(drIn["OBJECT_REVISE_REQUIRED"]) == 1);
+                int iConfig = StubTools.N(oTools, "SELECT COALESCE(MAX(is_obj_rev_cr_app),0) FROM config_cr");
+                bool bRevise = iConfig == 1 || (iConfig == 2 && StubTools.I(drIn["OBJECT_REVISE_REQUIRED"]) == 1);
                 if (bRevise)
                     foreach (DataRow dr in dtObj.Rows)
-                        if (H8.Revise(oTools, H8.I(dr["object_type"]), H8.I(dr["object_id"]), dr, ref sMessageApprove) != 1) return RC.Failure;
-                H8.X(oTools, "UPDATE cr_mst SET status=2, approved_by=@p1, approved_on=@p2, is_obj_revised=@p3, last_edited_by=@p1, last_edited_on=@p2 WHERE cr_id=@p0",
+                        if (StubTools.Revise(oTools, StubTools.I(dr["object_type"]), StubTools.I(dr["object_id"]), dr, ref sMessageApprove) != 1) return RC.Failure;
+                StubTools.X(oTools, "UPDATE cr_mst SET status=2, approved_by=@p1, approved_on=@p2, is_obj_revised=@p3, last_edited_by=@p1, last_edited_on=@p2 WHERE cr_id=@p0",
                     iCr, oTools.LoginName ?? "", DateTime.Now, bRevise ? 1 : 0);
                 return RC.Successful;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "ApproveChangeRequest", "cChangeManagement", ref sMessageApprove); return RC.Failure; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "ApproveChangeRequest", "cChangeManagement", ref sMessageApprove); return RC.Failure; }
         }
         #endregion
     }
@@ -111,7 +111,7 @@ namespace Nucleus_GateWay
     public partial class cDocument
     {
         private Shared.Tools oTools;
-        public cDocument(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public cDocument(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         public RC GetSchemaUpdateDocument(ref DataSet dsGenDocuments, ref string sErr)
         {
             dsGenDocuments = new DataSet();
@@ -123,31 +123,31 @@ namespace Nucleus_GateWay
         {
             try
             {
-                var lCols = H8.Columns(oTools, "doc_info");
+                var lCols = StubTools.Columns(oTools, "doc_info");
                 foreach (DataRow dr in dsGenDocuments.Tables["INPUT_MAIN"].Rows)
                 {
-                    int iDoc = H8.I(dr["IDOC_ID"]);
-                    if (H8.Obj(oTools, H8.DOC, iDoc) == null) return G.Fail(ref sErr, "Document " + iDoc + " not found.");
+                    int iDoc = StubTools.I(dr["IDOC_ID"]);
+                    if (StubTools.Obj(oTools, StubTools.DOC, iDoc) == null) return G.Fail(ref sErr, "Document " + iDoc + " not found.");
                     foreach (DataColumn c in dr.Table.Columns)
                     {
                         string s = c.ColumnName.ToLower();
                         if (s == "process_id" || s == "idoc_id" || dr[c] == DBNull.Value) continue;
                         string sTarget = lCols.Contains(s) ? s : s.StartsWith("doc_") && lCols.Contains(s.Substring(4)) ? s.Substring(4) : null;
                         if (sTarget != null)
-                            H8.X(oTools, "UPDATE doc_info SET " + sTarget + "=CAST(NULLIF(@p1,'') AS " + H8.S(oTools.DbScalar("SELECT data_type FROM information_schema.columns " +
+                            StubTools.X(oTools, "UPDATE doc_info SET " + sTarget + "=CAST(NULLIF(@p1,'') AS " + StubTools.S(oTools.DbScalar("SELECT data_type FROM information_schema.columns " +
                                 "WHERE table_name='doc_info' AND column_name=@p0", sTarget)) + ") WHERE idoc_id=@p0", iDoc, dr[c].ToString());
                     }
                 }
                 return RC.Successful;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "UpdateDocument", "cDocument", ref sErr); return RC.Failure; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "UpdateDocument", "cDocument", ref sErr); return RC.Failure; }
         }
     }
 
     public partial class cSecurity
     {
         private Shared.Tools oTools;
-        public cSecurity(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public cSecurity(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         // The right is checked through WSecurity.CSecurity: a right of the same name, else Finalize as APPROVE and any other
         // right as MODIFY. Denied: E_UNSUCCESSFUL on an object's rights, eBusinessRuleViolation on module-level rights.
         public RC CheckSecurity<T>(int iObjectId, Shared.NucleusEnumerators.Nucleus_Objects eObject, T eRight, string sLoginName, ref Shared.NucleusEnumerators.SecurityAccess reAccess, ref string rsErr)
@@ -167,7 +167,7 @@ namespace Nucleus_GateWay
     public partial class cUtilities
     {
         private Shared.Tools oTools;
-        public cUtilities(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public cUtilities(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         public RC CreateHelpDataSet(ref DataSet oDsHelp, ref string sErr)
         {
             oDsHelp = new DataSet();
@@ -181,8 +181,8 @@ namespace Nucleus_GateWay
             DataTable dt = oPD.Tables[0];
             foreach (string c in new[] { "_PROCESS_STATUS_DESC_", "_NUCLEUS_ERROR_MESSAGE_" }) if (!dt.Columns.Contains(c)) dt.Columns.Add(c, typeof(string));
             foreach (DataRow dr in dt.Rows)
-                if (H8.S(dr["_PROCESS_STATUS_DESC_"]).Length == 0)
-                    dr["_PROCESS_STATUS_DESC_"] = dt.Columns.Contains("_PROCESS_STATUS_") && H8.I(dr["_PROCESS_STATUS_"]) == 1 ? "Success" : "Failure";
+                if (StubTools.S(dr["_PROCESS_STATUS_DESC_"]).Length == 0)
+                    dr["_PROCESS_STATUS_DESC_"] = dt.Columns.Contains("_PROCESS_STATUS_") && StubTools.I(dr["_PROCESS_STATUS_"]) == 1 ? "Success" : "Failure";
             return 1;
         }
         public void ShowHelpWindow(DataSet oPD, string sMail_Body, int p2, ref int iPP)
@@ -196,7 +196,7 @@ namespace Nucleus_GateWay
     public partial class cWorkBreakdownStructure
     {
         private Shared.Tools oTools;
-        public cWorkBreakdownStructure(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public cWorkBreakdownStructure(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         public RC GetSchemaTaskScheduleAndStartWorkflow(ref DataSet oDs, ref string sError)
         {
             oDs = new DataSet();
@@ -212,28 +212,28 @@ namespace Nucleus_GateWay
                 cWorkFlow oWf = new cWorkFlow(ref oTools);
                 foreach (DataRow dr in oDs.Tables["INPUT_MAIN"].Rows)
                 {
-                    int iTask = H8.I(dr["TASK_ID"]);
+                    int iTask = StubTools.I(dr["TASK_ID"]);
                     string sErr = "";
-                    int iTeam = H8.N(oTools, "SELECT COALESCE(MAX(wf_team_id),0) FROM wbs_details WHERE task_id=@p0", iTask);
+                    int iTeam = StubTools.N(oTools, "SELECT COALESCE(MAX(wf_team_id),0) FROM wbs_details WHERE task_id=@p0", iTask);
                     if (iTeam <= 0) sErr = "Task " + iTask + " has no workflow team.";
-                    else if (H8.N(oTools, "SELECT COUNT(*) FROM wf_run WHERE object_type='TSK' AND object_id=@p0 AND status=0", iTask) > 0) sErr = "Task " + iTask + " already has a running workflow.";
-                    else oWf.StartRun("TSK", iTask, iTeam, "Workflow started.", null, H8.I(dr["PROCESS_ID"]));
+                    else if (StubTools.N(oTools, "SELECT COUNT(*) FROM wf_run WHERE object_type='TSK' AND object_id=@p0 AND status=0", iTask) > 0) sErr = "Task " + iTask + " already has a running workflow.";
+                    else oWf.StartRun("TSK", iTask, iTeam, "Workflow started.", null, StubTools.I(dr["PROCESS_ID"]));
                     dr["_PROCESS_STATUS_"] = sErr.Length == 0 ? 1 : 2;
                     oDs.Tables["PROCESS_DETAILS"].Rows.Add(dr["PROCESS_ID"], iTask, sErr.Length == 0 ? 1 : 2, sErr);
                 }
                 oDs.AcceptChanges();
                 return RC.Successful;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "TaskScheduleAndStartWorkflow", "cWorkBreakdownStructure", ref sError); return RC.Failed; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "TaskScheduleAndStartWorkflow", "cWorkBreakdownStructure", ref sError); return RC.Failed; }
         }
         // Re-points the WBS's task links (WBS_OBJECTS.TASK_REV_NO) at the tasks' current revisions.
         public void UpdateRelatedTaskDetails(int iWbs, Shared.NucleusEnumerators.Nucleus_Objects p1, ref string sErr)
         {
             try
             {
-                H8.X(oTools, "UPDATE wbs_objects wo SET task_rev_no=wd.task_revno FROM wbs_details wd WHERE wd.task_id=wo.task_id AND wd.wbs_id=@p0", iWbs);
+                StubTools.X(oTools, "UPDATE wbs_objects wo SET task_rev_no=wd.task_revno FROM wbs_details wd WHERE wd.task_id=wo.task_id AND wd.wbs_id=@p0", iWbs);
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "UpdateRelatedTaskDetails", "cWorkBreakdownStructure", ref sErr); }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "UpdateRelatedTaskDetails", "cWorkBreakdownStructure", ref sErr); }
         }
     }
 
@@ -242,7 +242,7 @@ namespace Nucleus_GateWay
     public partial class cWorkFlow
     {
         private Shared.Tools oTools;
-        public cWorkFlow(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public cWorkFlow(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
 
         public RC GetSchema(Shared.NucleusEnumerators.WorkFlow.Operations p0, ref DataSet oDsTemp, ref string[] arrMsgs)
         {
@@ -270,9 +270,9 @@ namespace Nucleus_GateWay
                 {
                     if (p0 == Shared.NucleusEnumerators.WorkFlow.Operations.START_WF)
                     {
-                        if (H8.N(oTools, "SELECT COUNT(*) FROM wf_team_mst WHERE wf_team_id=@p0", H8.I(dr["WF_ID"])) == 0) return Fail(ref strMessages, "Workflow team " + dr["WF_ID"] + " not found.");
+                        if (StubTools.N(oTools, "SELECT COUNT(*) FROM wf_team_mst WHERE wf_team_id=@p0", StubTools.I(dr["WF_ID"])) == 0) return Fail(ref strMessages, "Workflow team " + dr["WF_ID"] + " not found.");
                     }
-                    else if (H8.N(oTools, "SELECT COUNT(*) FROM wf_run WHERE run_id=@p0 AND status=0", H8.I(dr["RUN_ID"])) == 0)
+                    else if (StubTools.N(oTools, "SELECT COUNT(*) FROM wf_run WHERE run_id=@p0 AND status=0", StubTools.I(dr["RUN_ID"])) == 0)
                         return Fail(ref strMessages, "Workflow run " + dr["RUN_ID"] + " is not running.");
                 }
                 return RC.JobDone;
@@ -291,18 +291,18 @@ namespace Nucleus_GateWay
                 {
                     if (p0 == Shared.NucleusEnumerators.WorkFlow.Operations.START_WF)
                     {
-                        int iType = H8.I(dr["OBJECT_TYPE"]);
+                        int iType = StubTools.I(dr["OBJECT_TYPE"]);
                         string sType = iType == (int)Shared.NucleusEnumerators.Nucleus_Objects.TASK ? "TSK" : iType == (int)Shared.NucleusEnumerators.Nucleus_Objects.CHANGE_REQUEST ? "DCR" : "DOC";
-                        DataRow[] aRes = oDsTemp.Tables.Contains("INPUT_RESOURCES") ? oDsTemp.Tables["INPUT_RESOURCES"].Select("PROCESS_ID=" + H8.I(dr["PROCESS_ID"])) : new DataRow[0];
-                        StartRun(sType, H8.I(dr["OBJECT_ID"]), H8.I(dr["WF_ID"]), H8.S(dr["ROUTING_COMMENTS"]), aRes, H8.I(dr["PROCESS_ID"]));
+                        DataRow[] aRes = oDsTemp.Tables.Contains("INPUT_RESOURCES") ? oDsTemp.Tables["INPUT_RESOURCES"].Select("PROCESS_ID=" + StubTools.I(dr["PROCESS_ID"])) : new DataRow[0];
+                        StartRun(sType, StubTools.I(dr["OBJECT_ID"]), StubTools.I(dr["WF_ID"]), StubTools.S(dr["ROUTING_COMMENTS"]), aRes, StubTools.I(dr["PROCESS_ID"]));
                     }
                     else
                     {
-                        int iRun = H8.I(dr["RUN_ID"]);
-                        string sComment = H8.S(dr["ROUTING_COMMENTS"]);
-                        H8.X(oTools, "UPDATE wf_run_routing_history SET status=1, route_status=1, routing_comments=COALESCE(NULLIF(@p1,''),routing_comments), last_edited_on=@p2 WHERE run_id=@p0 AND status=0",
+                        int iRun = StubTools.I(dr["RUN_ID"]);
+                        string sComment = StubTools.S(dr["ROUTING_COMMENTS"]);
+                        StubTools.X(oTools, "UPDATE wf_run_routing_history SET status=1, route_status=1, routing_comments=COALESCE(NULLIF(@p1,''),routing_comments), last_edited_on=@p2 WHERE run_id=@p0 AND status=0",
                             iRun, sComment, DateTime.Now);
-                        H8.X(oTools, "UPDATE wf_run SET status=@p1 WHERE run_id=@p0", iRun, p0 == Shared.NucleusEnumerators.WorkFlow.Operations.REJECT_WORKFLOW ? 2 : 1);
+                        StubTools.X(oTools, "UPDATE wf_run SET status=@p1 WHERE run_id=@p0", iRun, p0 == Shared.NucleusEnumerators.WorkFlow.Operations.REJECT_WORKFLOW ? 2 : 1);
                     }
                     dr["_PROCESS_STATUS_"] = 1;
                 }
@@ -310,23 +310,23 @@ namespace Nucleus_GateWay
                 arrMsgs = new[] { "<INFO>Done</INFO>" };
                 return RC.JobDone;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "WFProcess", "cWorkFlow", ref s); return Fail(ref arrMsgs, s); }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "WFProcess", "cWorkFlow", ref s); return Fail(ref arrMsgs, s); }
         }
 
         // Opens a run of the team's workflow on the object at its first stage, routed to the given resources (or the user).
         internal int StartRun(string sType, int iObj, int iTeam, string sComment, DataRow[] aRes, int iProcess)
         {
-            int iRun = H8.Next(oTools, "wf_run", "run_id");
-            H8.X(oTools, "INSERT INTO wf_run (run_id, object_type, object_id, wf_team_id, status, guided_unguided) VALUES (@p0,@p1,@p2,@p3,0,0)", iRun, sType, iObj, iTeam);
-            int iStage = H8.N(oTools, "SELECT COALESCE(MIN(stage_id),0) FROM wf_team_stage_det WHERE wf_team_id=@p0", iTeam);
-            int iRouting = H8.Next(oTools, "wf_run_stage_status", "routing_id");
-            H8.X(oTools, "INSERT INTO wf_run_stage_status (run_id, routing_id, stage_id, approval_of_stage, stage_type, is_external) " +
+            int iRun = StubTools.Next(oTools, "wf_run", "run_id");
+            StubTools.X(oTools, "INSERT INTO wf_run (run_id, object_type, object_id, wf_team_id, status, guided_unguided) VALUES (@p0,@p1,@p2,@p3,0,0)", iRun, sType, iObj, iTeam);
+            int iStage = StubTools.N(oTools, "SELECT COALESCE(MIN(stage_id),0) FROM wf_team_stage_det WHERE wf_team_id=@p0", iTeam);
+            int iRouting = StubTools.Next(oTools, "wf_run_stage_status", "routing_id");
+            StubTools.X(oTools, "INSERT INTO wf_run_stage_status (run_id, routing_id, stage_id, approval_of_stage, stage_type, is_external) " +
                 "VALUES (@p0,@p1,@p2,0,(SELECT MAX(stage_type) FROM wf_team_stage_det WHERE wf_team_id=@p3 AND stage_id=@p2),0)", iRun, iRouting, iStage, iTeam);
-            var lUsers = (aRes ?? new DataRow[0]).Select(r => H8.S(r["LOGIN_NAME"])).Where(s => s.Length > 0).Distinct().ToList();
+            var lUsers = (aRes ?? new DataRow[0]).Select(r => StubTools.S(r["LOGIN_NAME"])).Where(s => s.Length > 0).Distinct().ToList();
             if (lUsers.Count == 0) lUsers.Add(oTools.LoginName ?? "");
             int iSub = 1;
             foreach (string sUser in lUsers)
-                H8.X(oTools, "INSERT INTO wf_run_routing_history (run_id, routing_id, routing_sub_id, sent_by, sent_to, sent_date, status, route_status, route_sub_type, " +
+                StubTools.X(oTools, "INSERT INTO wf_run_routing_history (run_id, routing_id, routing_sub_id, sent_by, sent_to, sent_date, status, route_status, route_sub_type, " +
                     "routing_comments, from_stage_id, sent_to_stage_id, sequence, guided_unguided, is_read) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,0,0,2,@p6,@p7,@p7,@p2,0,0)",
                     iRun, iRouting, iSub++, oTools.LoginName ?? "", sUser, DateTime.Now, sComment, iStage);
             return iRun;
@@ -337,13 +337,13 @@ namespace Nucleus_GateWay
         {
             try
             {
-                int iStage = H8.N(oTools, "SELECT COALESCE(MIN(stage_id),0) FROM wf_team_stage_det WHERE wf_team_id=@p0", iTempWFTeamID);
-                DataTable dt = H8.Q(oTools, "SELECT stage_id AS \"STAGE_ID\", login_name AS \"LOGIN_NAME\", 1 AS \"SEQUENCE\" FROM temp_wf_start_res WHERE object_id=@p0 AND object_type='TSK'", iTaskID);
+                int iStage = StubTools.N(oTools, "SELECT COALESCE(MIN(stage_id),0) FROM wf_team_stage_det WHERE wf_team_id=@p0", iTempWFTeamID);
+                DataTable dt = StubTools.Q(oTools, "SELECT stage_id AS \"STAGE_ID\", login_name AS \"LOGIN_NAME\", 1 AS \"SEQUENCE\" FROM temp_wf_start_res WHERE object_id=@p0 AND object_type='TSK'", iTaskID);
                 if (dt.Rows.Count == 0) dt.Rows.Add(iStage, oTools.LoginName ?? "", 1);
-                oDsResource = H8.Ds(dt);
+                oDsResource = StubTools.Ds(dt);
                 return RC.JobDone;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "GetWFresources", "cWorkFlow", ref sError); return RC.Failed; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "GetWFresources", "cWorkFlow", ref sError); return RC.Failed; }
         }
 
         public string RemoveMessageTag(string p0) { return p0 == null ? "" : Regex.Replace(p0, "<[^>]*>", "").Trim(); }

@@ -33,7 +33,7 @@ namespace NumberGenerator
             try
             {
                 bool bModule = string.Equals(sLogic, "MODULE", StringComparison.OrdinalIgnoreCase);
-                DataTable dtTemplate = Shared.Db7.Q(oTools, "SELECT TEMPLATE_ID, FORMAT FROM NUMBER_TEMPLATE WHERE " + (bModule ? "MODULE_ID" : "TEMPLATE_ID") +
+                DataTable dtTemplate = Shared.HostQuery.Q(oTools, "SELECT TEMPLATE_ID, FORMAT FROM NUMBER_TEMPLATE WHERE " + (bModule ? "MODULE_ID" : "TEMPLATE_ID") +
                     " = @p0 ORDER BY TEMPLATE_ID LIMIT 1", iId);
                 if (dtTemplate.Rows.Count == 0) { sErr = "NUMBER_TEMPLATE " + sLogic + " " + iId; return -1; }
                 iTemplateId = Convert.ToInt32(dtTemplate.Rows[0]["TEMPLATE_ID"]);

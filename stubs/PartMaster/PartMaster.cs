@@ -5,14 +5,14 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using HostStubs8;
+using HostStubs;
 
 namespace PartMaster
 {
     public partial class PartTools
     {
         private Shared.Tools oTools;
-        public PartTools(ref Shared.Tools roTools) { oTools = H8.T(roTools); }
+        public PartTools(ref Shared.Tools roTools) { oTools = StubTools.T(roTools); }
         // Removes the links of the listed documents (IDOC_ID) from the part; the documents that were not linked come back in oDsDocs.
         public int DetachDocuments(int iPartNo, int iPartStatus, int iParentBOMId, int iGenokey, DataSet MyDataet, ref DataSet oDsDocs, ref string sErrs)
         {
@@ -20,20 +20,20 @@ namespace PartMaster
             {
                 DataTable dt = new DataTable(); dt.Columns.Add("IDOC_ID", typeof(int)); dt.Columns.Add("ERROR", typeof(string));
                 foreach (DataRow dr in MyDataet.Tables[0].Rows)
-                    if (H8.X(oTools, "DELETE FROM part_documents WHERE part_id=@p0 AND idoc_id=@p1", iPartNo, H8.I(dr["IDOC_ID"])) == 0)
-                        dt.Rows.Add(H8.I(dr["IDOC_ID"]), "Not linked to the part.");
-                oDsDocs = H8.Ds(dt);
+                    if (StubTools.X(oTools, "DELETE FROM part_documents WHERE part_id=@p0 AND idoc_id=@p1", iPartNo, StubTools.I(dr["IDOC_ID"])) == 0)
+                        dt.Rows.Add(StubTools.I(dr["IDOC_ID"]), "Not linked to the part.");
+                oDsDocs = StubTools.Ds(dt);
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "DetachDocuments", "PartTools", ref sErrs); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "DetachDocuments", "PartTools", ref sErrs); }
         }
         // Readies frmRelateObject for the part: the relation as mode, IDOC_ID as field; refused for an unknown or obsolete part.
         public int DocumentAdd(DataSet oDsPartDetails, Shared.Enumerators.Part_Obj_Relation oPart_Obj_Relation, ref int iObjectId, ref string sMode, ref string sFieldName, ref string sErr)
         {
-            int iPart = oDsPartDetails == null || oDsPartDetails.Tables.Count == 0 || oDsPartDetails.Tables[0].Rows.Count == 0 ? -1 : H8.I(oDsPartDetails.Tables[0].Rows[0]["PART_ID"]);
-            DataRow dr = H8.Obj(oTools, H8.PART, iPart);
+            int iPart = oDsPartDetails == null || oDsPartDetails.Tables.Count == 0 || oDsPartDetails.Tables[0].Rows.Count == 0 ? -1 : StubTools.I(oDsPartDetails.Tables[0].Rows[0]["PART_ID"]);
+            DataRow dr = StubTools.Obj(oTools, StubTools.PART, iPart);
             if (dr == null) { sErr = "Part " + iPart + " not found."; return -1; }
-            if (H8.I(dr["PART_STATUS"]) == 4) { sErr = "Part " + H8.S(dr["PART_NO"]) + " is obsolete."; return -1; }
+            if (StubTools.I(dr["PART_STATUS"]) == 4) { sErr = "Part " + StubTools.S(dr["PART_NO"]) + " is obsolete."; return -1; }
             sMode = oPart_Obj_Relation.ToString(); sFieldName = "IDOC_ID"; iObjectId = 0;
             return 1;
         }
@@ -45,9 +45,9 @@ namespace PartMaster
         public frmPartDetails(int iPartID, ref Shared.Tools roTools)
         {
             Text = "Part Details"; Size = new Size(600, 500); StartPosition = FormStartPosition.CenterParent;
-            DataRow dr = H8.Obj(roTools, H8.PART, iPartID);
+            DataRow dr = StubTools.Obj(roTools, StubTools.PART, iPartID);
             DataTable dt = new DataTable(); dt.Columns.Add("PROPERTY"); dt.Columns.Add("VALUE");
-            if (dr != null) foreach (DataColumn c in dr.Table.Columns) dt.Rows.Add(c.ColumnName.ToUpper(), H8.S(dr[c]));
+            if (dr != null) foreach (DataColumn c in dr.Table.Columns) dt.Rows.Add(c.ColumnName.ToUpper(), StubTools.S(dr[c]));
             PickForm.Build(this, dt, false, false, new DataGridView());
         }
     }
@@ -65,7 +65,7 @@ namespace PartMaster
         public frmPartMaster(ref Shared.Tools roTools, int iGenoKey, ref DataSet roDsDefaultProperties, DataTable dtGenealogy) : this(ref roTools, iGenoKey) { }
         private frmPartMaster(ref Shared.Tools roTools, int iGenoKey)
         {
-            oTools = H8.T(roTools); iGeno = iGenoKey; iPartID = -1; Text = "New Part"; Size = new Size(460, 160); StartPosition = FormStartPosition.CenterParent;
+            oTools = StubTools.T(roTools); iGeno = iGenoKey; iPartID = -1; Text = "New Part"; Size = new Size(460, 160); StartPosition = FormStartPosition.CenterParent;
             TableLayoutPanel p = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
             p.Controls.Add(new Label { Text = "Part No", AutoSize = true }); p.Controls.Add(txtNo);
             p.Controls.Add(new Label { Text = "Description", AutoSize = true }); p.Controls.Add(txtDesc);
@@ -77,16 +77,16 @@ namespace PartMaster
         {
             try
             {
-                if (txtNo.Text.Trim().Length == 0) { H8.Show(oTools, "Part No is empty."); return; }
-                if (H8.N(oTools, "SELECT COUNT(*) FROM part_master WHERE part_no=@p0", txtNo.Text.Trim()) > 0) { H8.Show(oTools, "Part No " + txtNo.Text.Trim() + " exists."); return; }
-                int iId = H8.Next(oTools, "part_master", "part_id");
-                H8.X(oTools, "INSERT INTO part_master (part_id, part_no, part_desc, geno_key, int_rev_no, int_rev_no_index, part_status, created_by, created_on) VALUES (@p0,@p1,@p2,@p3,0,0,0,@p4,@p5)",
+                if (txtNo.Text.Trim().Length == 0) { StubTools.Show(oTools, "Part No is empty."); return; }
+                if (StubTools.N(oTools, "SELECT COUNT(*) FROM part_master WHERE part_no=@p0", txtNo.Text.Trim()) > 0) { StubTools.Show(oTools, "Part No " + txtNo.Text.Trim() + " exists."); return; }
+                int iId = StubTools.Next(oTools, "part_master", "part_id");
+                StubTools.X(oTools, "INSERT INTO part_master (part_id, part_no, part_desc, geno_key, int_rev_no, int_rev_no_index, part_status, created_by, created_on) VALUES (@p0,@p1,@p2,@p3,0,0,0,@p4,@p5)",
                     iId, txtNo.Text.Trim(), txtDesc.Text.Trim(), iGeno, oTools.LoginName ?? "", DateTime.Now);
                 iPartID = iId;
-                oDsPartDetails = H8.Ds(H8.Q(oTools, "SELECT * FROM part_master WHERE part_id=@p0", iId));
+                oDsPartDetails = StubTools.Ds(StubTools.Q(oTools, "SELECT * FROM part_master WHERE part_id=@p0", iId));
                 DialogResult = DialogResult.OK;
             }
-            catch (Exception ex) { string s = ""; H8.Log(oTools, ex, "Save", Name, ref s); H8.Show(oTools, s); }
+            catch (Exception ex) { string s = ""; StubTools.Log(oTools, ex, "Save", Name, ref s); StubTools.Show(oTools, s); }
         }
     }
 
@@ -103,7 +103,7 @@ namespace PartMaster
         {
             Text = "Part Search"; Size = new Size(760, 440); StartPosition = FormStartPosition.CenterParent;
             // The part's details as CPartMaster.GetPartDetails gives them, with the user revision (frmDCN.NewCN reads USER_REV_NO); the criteria names the table PART_MASTER.
-            DataTable dt = H8.Q(oTools, "SELECT part_master.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name, RS.external_rev_no AS user_rev_no FROM part_master LEFT JOIN uom_mstr UM ON UM.uom_code=part_master.uom_code " +
+            DataTable dt = StubTools.Q(oTools, "SELECT part_master.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name, RS.external_rev_no AS user_rev_no FROM part_master LEFT JOIN uom_mstr UM ON UM.uom_code=part_master.uom_code " +
                 "LEFT JOIN shape_master SM ON SM.shape_id=part_master.shape_id LEFT JOIN source_master SRC ON SRC.source_id=part_master.source_id" +
                 " LEFT JOIN rev_series_dtl_mstr RS ON RS.rev_series_id=part_master.rev_series_id AND RS.internal_rev_no=part_master.int_rev_no" +
                 (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY part_master.part_no");
@@ -112,7 +112,7 @@ namespace PartMaster
             {
                 DataTable dtOut = dt.Clone();
                 if (DialogResult == DialogResult.OK) foreach (DataRow dr in PickForm.Selected(g)) dtOut.ImportRow(dr);
-                PropDsSearchResults = H8.Ds(dtOut);
+                PropDsSearchResults = StubTools.Ds(dtOut);
             };
         }
     }
@@ -128,17 +128,17 @@ namespace PartMaster
         public string sDocGenealogyString { get; set; }
         public frmRelateObject(ref Shared.Tools roTools, int iPartId, string sMode, string sFieldName, Shared.Enumerators.Part_Obj_Relation eRelation, ref DataSet roDsSearch)
         {
-            Shared.Tools oTools = H8.T(roTools);
+            Shared.Tools oTools = StubTools.T(roTools);
             iObjID = 0; Text = "Relate Documents (" + sMode + ")"; Size = new Size(760, 440); StartPosition = FormStartPosition.CenterParent;
-            DataTable dt = H8.Q(oTools, "SELECT idoc_id, doc_no, sheet_no, doc_description, int_rev_no FROM doc_info WHERE idoc_id NOT IN (SELECT idoc_id FROM part_documents WHERE part_id=@p0) ORDER BY doc_no", iPartId);
+            DataTable dt = StubTools.Q(oTools, "SELECT idoc_id, doc_no, sheet_no, doc_description, int_rev_no FROM doc_info WHERE idoc_id NOT IN (SELECT idoc_id FROM part_documents WHERE part_id=@p0) ORDER BY doc_no", iPartId);
             PickForm.Build(this, dt, true, false, g);
             FormClosing += (s, e) =>
             {
                 if (DialogResult != DialogResult.OK) return;
                 foreach (DataRow dr in PickForm.Selected(g))
                 {
-                    H8.X(oTools, "INSERT INTO part_documents (part_id, idoc_id, link_type, doc_revno) VALUES (@p0,@p1,@p2,@p3)", iPartId, H8.I(dr["IDOC_ID"]), (int)eRelation, H8.I(dr["INT_REV_NO"]));
-                    if (H8.I(iObjID) <= 0) iObjID = H8.I(dr["IDOC_ID"]);
+                    StubTools.X(oTools, "INSERT INTO part_documents (part_id, idoc_id, link_type, doc_revno) VALUES (@p0,@p1,@p2,@p3)", iPartId, StubTools.I(dr["IDOC_ID"]), (int)eRelation, StubTools.I(dr["INT_REV_NO"]));
+                    if (StubTools.I(iObjID) <= 0) iObjID = StubTools.I(dr["IDOC_ID"]);
                 }
             };
         }

@@ -22,7 +22,7 @@ namespace Search
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, sSql, aArgs);
+                DataTable dt = HostQuery.Q(oTools, sSql, aArgs);
                 DataTable dtChosen = PickListDialog.Pick(sTitle, "", dt, bMulti);
                 if (dtChosen == null) return 0;
                 roDs = new DataSet(); roDs.Tables.Add(dtChosen);
@@ -62,7 +62,7 @@ namespace Search
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT CR_ID, CR_REF_NO, STATUS, RAISED_BY, RAISED_ON, REMARKS FROM CR_MST WHERE STATUS IN (@p0, @p1, @p2) ORDER BY CR_ID DESC",
+                DataTable dt = HostQuery.Q(oTools, "SELECT CR_ID, CR_REF_NO, STATUS, RAISED_BY, RAISED_ON, REMARKS FROM CR_MST WHERE STATUS IN (@p0, @p1, @p2) ORDER BY CR_ID DESC",
                     (int)EDCR_STATUS.OPEN, (int)EDCR_STATUS.FORWARDED, (int)EDCR_STATUS.SUBMITTED);
                 oDsSearchData = new DataSet();
                 if (dt.Rows.Count == 0) { oDsSearchData.Tables.Add(dt); return 1; }
@@ -90,7 +90,7 @@ namespace Search
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT LOGIN_NAME, USER_NAME FROM USER_MSTR WHERE COALESCE(USERDISABLED, 0) = 0 ORDER BY USER_NAME");
+                DataTable dt = HostQuery.Q(oTools, "SELECT LOGIN_NAME, USER_NAME FROM USER_MSTR WHERE COALESCE(USERDISABLED, 0) = 0 ORDER BY USER_NAME");
                 DataTable dtOld = oDsMFUsers != null && oDsMFUsers.Tables.Count > 0 && oDsMFUsers.Tables[0].Columns.Contains("LOGIN_NAME") ? oDsMFUsers.Tables[0] : null;
                 using (PickListDialog oDlg = new PickListDialog("Select Users", "", dt, !bSingle, true))
                 {
@@ -144,7 +144,7 @@ namespace Search
         public DataSet coDs { get; set; }
         protected override void OnLoad(EventArgs e)
         {
-            SetRows("", Db7.Q(oTools, "SELECT CM.CR_ID, CM.CR_REF_NO, CO.OBJECT_ID, CO.OBJECT_TYPE, DI.DOC_NO, CM.STATUS, CM.RAISED_BY FROM CR_MST CM " +
+            SetRows("", HostQuery.Q(oTools, "SELECT CM.CR_ID, CM.CR_REF_NO, CO.OBJECT_ID, CO.OBJECT_TYPE, DI.DOC_NO, CM.STATUS, CM.RAISED_BY FROM CR_MST CM " +
                 "JOIN CR_OBJECTS CO ON CO.CR_ID = CM.CR_ID LEFT JOIN DOC_INFO DI ON DI.IDOC_ID = CO.OBJECT_ID AND DI.INT_REV_NO = CO.INT_REV_NO " +
                 "WHERE (@p0 < 0 OR CM.STATUS = @p0) AND (cardinality(@p1) = 0 OR CO.OBJECT_ID = ANY(@p1)) ORDER BY CM.CR_ID DESC", Status,
                 // the caller lists the CN's object ids, quoted (" N'12' , N'13' ")
@@ -160,8 +160,8 @@ namespace Search
             : base("Search", "", null, eSelection != Shared.Enumerators.SearchSelection.Single, true)
         {
             SetRows("", eSearchId == Shared.Enumerators.SearchIds.Shape
-                ? Db7.Q(roTools, "SELECT * FROM SHAPE_MASTER" + (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY SHAPE_CODE")
-                : Db7.Q(roTools, "SELECT SOURCE_ID, SOURCE_NAME FROM SOURCE_MASTER ORDER BY SOURCE_NAME"));
+                ? HostQuery.Q(roTools, "SELECT * FROM SHAPE_MASTER" + (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria) + " ORDER BY SHAPE_CODE")
+                : HostQuery.Q(roTools, "SELECT SOURCE_ID, SOURCE_NAME FROM SOURCE_MASTER ORDER BY SOURCE_NAME"));
             Accepted += (s, e) => { PropDsSearchResult = new DataSet(); PropDsSearchResult.Tables.Add(SelectedRows()); };
         }
         public DataSet PropDsSearchResult { get; set; }

@@ -144,7 +144,7 @@ namespace Shared
         // Reads the document's revision (IDocRev, else the latest) and its series; the next revision is the series entry after the current one.
         public void FillData(ref string sCurrentLCS, ref string sCurrentUserRev, ref string sCurrentIntRev, ref string sCurrentLCS_REV_SERIES_ID, ref string sNextLCS, ref string sNextLCS_REV_SERIES_ID, ref string sNextUserRev, ref string sNextIntRev, ref ComboBox oCboUserRev, ref ComboBox oCboNextUserRev, ref DataSet oDsLCSDocRevSeries)
         {
-            DataTable dtDoc = Db7.Q(oTools, "SELECT * FROM DOC_INFO WHERE IDOC_ID = @p0 AND (@p1 < 0 OR REVISION_NO = @p1) ORDER BY REVISION_NO DESC LIMIT 1", IDocId, IDocRev);
+            DataTable dtDoc = HostQuery.Q(oTools, "SELECT * FROM DOC_INFO WHERE IDOC_ID = @p0 AND (@p1 < 0 OR REVISION_NO = @p1) ORDER BY REVISION_NO DESC LIMIT 1", IDocId, IDocRev);
             if (dtDoc.Rows.Count == 0) return;
             DataRow drDoc = dtDoc.Rows[0];
             string sSeries = drDoc["REV_SERIES_ID"].ToString();
@@ -154,7 +154,7 @@ namespace Shared
             oDsLCSDocRevSeries.Tables.Clear();
             foreach (string sTable in new[] { "REV_SERIES", "USER_REV_SERIES" })
             {
-                DataTable dt = Db7.Q(oTools, "SELECT EXTERNAL_REV_NO, INTERNAL_REV_NO, REV_SERIES_ID FROM REV_SERIES_DTL_MSTR WHERE REV_SERIES_ID = @p0 ORDER BY INTERNAL_REV_NO", oTools.ConvertToInt(sSeries));
+                DataTable dt = HostQuery.Q(oTools, "SELECT EXTERNAL_REV_NO, INTERNAL_REV_NO, REV_SERIES_ID FROM REV_SERIES_DTL_MSTR WHERE REV_SERIES_ID = @p0 ORDER BY INTERNAL_REV_NO", oTools.ConvertToInt(sSeries));
                 dt.TableName = sTable; oDsLCSDocRevSeries.Tables.Add(dt);
             }
             oDsSeries = oDsLCSDocRevSeries;
@@ -189,7 +189,7 @@ namespace Shared
         public frmWF_Resources(ref Shared.Tools roTools, int iDcrId, int iObjectId, Shared.Enumerators.Objects eObjectType, int iIntRevNo)
             : base("Workflow Resources", "", null, false, true)
         {
-            SetRows("", Db7.Q(roTools, "SELECT WF_TEAM_ID, WF_TEAM_NAME FROM WF_TEAM_MST ORDER BY WF_TEAM_NAME"));
+            SetRows("", HostQuery.Q(roTools, "SELECT WF_TEAM_ID, WF_TEAM_NAME FROM WF_TEAM_MST ORDER BY WF_TEAM_NAME"));
             Accepted += (s, e) =>
             {
                 DataTable dt = SelectedRows();

@@ -83,7 +83,7 @@ namespace Shared
 namespace Shared
 {
     // Query helper of the host stand-ins: rows with the column names upper-cased, as the module's SQL spells them.
-    internal static class Db7
+    internal static class HostQuery
     {
         public static DataTable Q(Tools oTools, string sSql, params object[] aArgs)
         {

@@ -167,7 +167,7 @@ namespace Shared
             {
                 string sName;
                 if (!dNames.TryGetValue(oCol.ColumnName.ToLowerInvariant(), out sName)) sName = oCol.ColumnName.ToUpperInvariant();
-                if (sName != oCol.ColumnName && !dt.Columns.Cast<DataColumn>().Any(x => x != oCol && x.ColumnName == sName)) { oCol.ColumnName = "~" + sName; oCol.ColumnName = sName; } // by case alone: see H8.Q
+                if (sName != oCol.ColumnName && !dt.Columns.Cast<DataColumn>().Any(x => x != oCol && x.ColumnName == sName)) { oCol.ColumnName = "~" + sName; oCol.ColumnName = sName; } // by case alone: see StubTools.Q
             }
         }
 

@@ -14,7 +14,7 @@ namespace Utilities
     public partial class frmBasicDetails : PickListDialog
     {
         public frmBasicDetails(ref Shared.Tools roTools, string sUserName) : base("User Details", sUserName, null, false, false)
-        { SetRows(sUserName, Db7.Q(roTools, "SELECT LOGIN_NAME, USER_NAME, EXT_MAIL_ID FROM USER_MSTR WHERE LOGIN_NAME = @p0 OR USER_NAME = @p0", sUserName ?? "")); }
+        { SetRows(sUserName, HostQuery.Q(roTools, "SELECT LOGIN_NAME, USER_NAME, EXT_MAIL_ID FROM USER_MSTR WHERE LOGIN_NAME = @p0 OR USER_NAME = @p0", sUserName ?? "")); }
     }
 
     // Which items of a context menu the user sees: MENU_ITEM_DETAILS rows of the user's FORM_MENU_MSTR entry.
@@ -30,15 +30,15 @@ namespace Utilities
         public DataTable oDtRestrictedMenus { get; set; }
         int MenuId()
         {
-            DataTable dt = Db7.Q(oTools, "SELECT MENU_ID FROM FORM_MENU_MSTR WHERE LOGIN_NAME = @p0 AND MENU_NAME = @p1 AND FORM_NAME = @p2 AND PROJECT = @p3 AND OBJECT = @p4",
+            DataTable dt = HostQuery.Q(oTools, "SELECT MENU_ID FROM FORM_MENU_MSTR WHERE LOGIN_NAME = @p0 AND MENU_NAME = @p1 AND FORM_NAME = @p2 AND PROJECT = @p3 AND OBJECT = @p4",
                 oTools.LoginName, sMenuName, sFormName, sProject, iObject);
-            return dt.Rows.Count > 0 ? Db7.I(dt.Rows[0]["MENU_ID"]) : -1;
+            return dt.Rows.Count > 0 ? HostQuery.I(dt.Rows[0]["MENU_ID"]) : -1;
         }
         protected override void OnLoad(EventArgs e)
         {
             DataTable dt = new DataTable();
             dt.Columns.Add("SL_NO", typeof(int)); dt.Columns.Add("MENU_ITEM_NAME"); dt.Columns.Add("VISIBLE", typeof(bool));
-            DataTable dtSaved = Db7.Q(oTools, "SELECT MENU_ITEM_NAME, VISIBLE FROM MENU_ITEM_DETAILS WHERE MENU_ID = @p0", MenuId());
+            DataTable dtSaved = HostQuery.Q(oTools, "SELECT MENU_ITEM_NAME, VISIBLE FROM MENU_ITEM_DETAILS WHERE MENU_ID = @p0", MenuId());
             int i = 0;
             foreach (ToolStripItem oItem in oMenu.Items)
             {
@@ -156,7 +156,7 @@ namespace Utilities
                 string sErr = "";
                 if (dt == null || dt.Rows.Count == 0 || this.dtObjects == null || !this.dtObjects.Columns.Contains("OBJECT_ID")) return;
                 foreach (DataRow dr in this.dtObjects.Rows)
-                    new DocumentTools(ref oTools).UpdateInPersonalFolder(Db7.I(dt.Rows[0]["FOLDER_ID"]), Db7.I(dr["OBJECT_ID"]), ref sErr);
+                    new DocumentTools(ref oTools).UpdateInPersonalFolder(HostQuery.I(dt.Rows[0]["FOLDER_ID"]), HostQuery.I(dr["OBJECT_ID"]), ref sErr);
             };
         }
         public bool bWindowCallForSendToPersonalFolder { get; set; }
@@ -165,12 +165,12 @@ namespace Utilities
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT FOLDER_ID, FOLDER_NAME FROM PERSONAL_FOLDERS WHERE LOGIN_NAME = @p0 AND FOLDER_TYPE = @p1 ORDER BY FOLDER_NAME", oTools.LoginName, getFolderType);
-                oDataSet = Db7.Ds(dt);
+                DataTable dt = HostQuery.Q(oTools, "SELECT FOLDER_ID, FOLDER_NAME FROM PERSONAL_FOLDERS WHERE LOGIN_NAME = @p0 AND FOLDER_TYPE = @p1 ORDER BY FOLDER_NAME", oTools.LoginName, getFolderType);
+                oDataSet = HostQuery.Ds(dt);
                 SetRows("", dt.Copy());
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "GetPFolderList", "frmPersonalFolderList", ref strMessage); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "GetPFolderList", "frmPersonalFolderList", ref strMessage); }
         }
     }
 
@@ -189,7 +189,7 @@ namespace Utilities
                 if (txtName.Text.Trim().Length == 0 || !File.Exists(sFilePath)) return;
                 int iFileId = Convert.ToInt32(oTools.DbScalar("SELECT COALESCE(MAX(FILE_ID), 0) + 1 FROM FILE_INDEX"));
                 oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, @p1, @p2)", iFileId, Path.GetExtension(sFilePath), Path.GetFileName(sFilePath));
-                File.Copy(sFilePath, Path.Combine(HostStubs8.H8.Vault(), "file_" + iFileId), true);
+                File.Copy(sFilePath, Path.Combine(HostStubs.StubTools.Vault(), "file_" + iFileId), true);
                 oTools.DbExecute("INSERT INTO WS_VIEWS (FILE_ID, VIEW_NAME, LOGIN_NAME, TYPE, VIEW_TYPE, IS_PUBLIC) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
                     iFileId, txtName.Text.Trim(), oTools.LoginName, iType, iAdvancedView, chkPublic.Checked ? 1 : 0);
                 IViewFileID = iFileId;
@@ -220,7 +220,7 @@ namespace Utilities
                     if (dt.Columns.Contains("SUBJECT")) dr["SUBJECT"] = txtSubject.Text;
                     if (dt.Columns.Contains("MESSAGE")) dr["MESSAGE"] = txtMessage.Text;
                 }
-                PropoDsUsers = Db7.Ds(dt);
+                PropoDsUsers = HostQuery.Ds(dt);
             };
         }
         public bool BShowMailConfigure { get; set; }

@@ -13,7 +13,7 @@ using RC = WBizLogics.CEnum.ReturnCodes;
 
 namespace Utilities
 {
-    internal static class U7
+    internal static class UtilityHelpers
     {
         public static int Fail(ref string rsErr, string sText) { rsErr = sText; return -1; }
         public static int Log(Tools oTools, Exception ex, string sMethod, string sClass, ref string rsErr)
@@ -34,38 +34,38 @@ namespace Utilities
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT GENO_KEY FROM GENEALOGY WHERE UPPER(LEVEL_CODE) = UPPER(@p0) ORDER BY GENO_KEY LIMIT 1", eCategory.ToString());
+                DataTable dt = HostQuery.Q(oTools, "SELECT GENO_KEY FROM GENEALOGY WHERE UPPER(LEVEL_CODE) = UPPER(@p0) ORDER BY GENO_KEY LIMIT 1", eCategory.ToString());
                 if (dt.Rows.Count == 0) { sErr = "GENEALOGY: " + eCategory; return RC.FAILURE; }
-                iBomCatId = Db7.I(dt.Rows[0]["GENO_KEY"]);
+                iBomCatId = HostQuery.I(dt.Rows[0]["GENO_KEY"]);
                 return RC.SUCCESS;
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "GetBOMCategoryGenoKey", "BOMTools", ref sErr); return RC.FAILURE; }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "GetBOMCategoryGenoKey", "BOMTools", ref sErr); return RC.FAILURE; }
         }
         // The BOM's parent part (BOM_HDR.PARENT_PART_ID), its revision and "part no - description".
         public RC GetPartDetailsByBOM(int iBOMId, ref int iPartId, ref int iVersion, ref string sPartDetails, ref string sErr)
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT PM.PART_ID, PM.INT_REV_NO, PM.PART_NO, PM.PART_DESC FROM BOM_HDR BH JOIN PART_MASTER PM ON PM.PART_ID = BH.PARENT_PART_ID WHERE BH.BOM_ID = @p0", iBOMId);
+                DataTable dt = HostQuery.Q(oTools, "SELECT PM.PART_ID, PM.INT_REV_NO, PM.PART_NO, PM.PART_DESC FROM BOM_HDR BH JOIN PART_MASTER PM ON PM.PART_ID = BH.PARENT_PART_ID WHERE BH.BOM_ID = @p0", iBOMId);
                 if (dt.Rows.Count == 0) { sErr = "BOM " + iBOMId + ": no part"; return RC.FAILURE; }
-                iPartId = Db7.I(dt.Rows[0]["PART_ID"]); iVersion = Db7.I(dt.Rows[0]["INT_REV_NO"]);
+                iPartId = HostQuery.I(dt.Rows[0]["PART_ID"]); iVersion = HostQuery.I(dt.Rows[0]["INT_REV_NO"]);
                 sPartDetails = dt.Rows[0]["PART_NO"] + " - " + dt.Rows[0]["PART_DESC"];
                 return RC.SUCCESS;
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "GetPartDetailsByBOM", "BOMTools", ref sErr); return RC.FAILURE; }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "GetPartDetailsByBOM", "BOMTools", ref sErr); return RC.FAILURE; }
         }
         // The genealogy key of the BOM's parent part and the genealogy path.
         public RC GetPartGenokeyByBOM(int iBOMID, ref int iPartGenoKey, ref string sGrpPath, ref string sErrorMsg)
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT PM.GENO_KEY, G.GENEALOGY_STRING FROM BOM_HDR BH JOIN PART_MASTER PM ON PM.PART_ID = BH.PARENT_PART_ID " +
+                DataTable dt = HostQuery.Q(oTools, "SELECT PM.GENO_KEY, G.GENEALOGY_STRING FROM BOM_HDR BH JOIN PART_MASTER PM ON PM.PART_ID = BH.PARENT_PART_ID " +
                     "LEFT JOIN GENEALOGY G ON G.GENO_KEY = PM.GENO_KEY WHERE BH.BOM_ID = @p0", iBOMID);
                 if (dt.Rows.Count == 0) { sErrorMsg = "BOM " + iBOMID + ": no part"; return RC.FAILURE; }
-                iPartGenoKey = Db7.I(dt.Rows[0]["GENO_KEY"]); sGrpPath = dt.Rows[0]["GENEALOGY_STRING"].ToString();
+                iPartGenoKey = HostQuery.I(dt.Rows[0]["GENO_KEY"]); sGrpPath = dt.Rows[0]["GENEALOGY_STRING"].ToString();
                 return RC.SUCCESS;
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "GetPartGenokeyByBOM", "BOMTools", ref sErrorMsg); return RC.FAILURE; }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "GetPartGenokeyByBOM", "BOMTools", ref sErrorMsg); return RC.FAILURE; }
         }
     }
 
@@ -91,54 +91,54 @@ namespace Utilities
         {
             try
             {
-                iTransmittalReleased = U7.N(oTools, "SELECT COUNT(*) FROM TRANS_DOC_DET TD JOIN TRANSMITTAL_MST TM ON TM.TRANS_ID = TD.TRANS_ID WHERE TD.IDOC_ID = @p0 AND TM.RELEASED = 1", iDOC_ID) > 0 ? 1 : 0;
+                iTransmittalReleased = UtilityHelpers.N(oTools, "SELECT COUNT(*) FROM TRANS_DOC_DET TD JOIN TRANSMITTAL_MST TM ON TM.TRANS_ID = TD.TRANS_ID WHERE TD.IDOC_ID = @p0 AND TM.RELEASED = 1", iDOC_ID) > 0 ? 1 : 0;
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Get_Document_Status", "DocumentTools", ref sErrorDescription); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Get_Document_Status", "DocumentTools", ref sErrorDescription); }
         }
         public int ValidateDocAlreadyCheckout(int iDocID, ref string sErr)
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT DI.DOC_NO, FI.COUT_BY FROM DOC_INFO DI JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID = @p0 AND COALESCE(FI.COUT_BY, '') <> ''", iDocID);
-                return dt.Rows.Count == 0 ? 1 : U7.Fail(ref sErr, dt.Rows[0]["DOC_NO"] + ": " + dt.Rows[0]["COUT_BY"]);
+                DataTable dt = HostQuery.Q(oTools, "SELECT DI.DOC_NO, FI.COUT_BY FROM DOC_INFO DI JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID = @p0 AND COALESCE(FI.COUT_BY, '') <> ''", iDocID);
+                return dt.Rows.Count == 0 ? 1 : UtilityHelpers.Fail(ref sErr, dt.Rows[0]["DOC_NO"] + ": " + dt.Rows[0]["COUT_BY"]);
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "ValidateDocAlreadyCheckout", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "ValidateDocAlreadyCheckout", "DocumentTools", ref sErr); }
         }
         // True when iRevNo is the latest revision, or the user goes on with the older one.
         public bool WarnObjectLatestRevision_Proceed(int iDocId, int iRevNo, ref int iLatestRevNo)
         {
-            iLatestRevNo = U7.N(oTools, "SELECT COALESCE(MAX(INT_REV_NO), 0) FROM DOC_INFO WHERE IDOC_ID = @p0", iDocId);
+            iLatestRevNo = UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(INT_REV_NO), 0) FROM DOC_INFO WHERE IDOC_ID = @p0", iDocId);
             return iRevNo >= iLatestRevNo || MessageBox.Show(iRevNo + " < " + iLatestRevNo, oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
         }
         #endregion
 
         #region Associated files (DOC_INFO_ASSO, FILE_INDEX; the file is asso_<id><ext> in the vault)
-        static string AssoFile(int iAssoId, string sExt) { return Path.Combine(HostStubs8.H8.Vault(), "asso_" + iAssoId + (sExt ?? "")); }
+        static string AssoFile(int iAssoId, string sExt) { return Path.Combine(HostStubs.StubTools.Vault(), "asso_" + iAssoId + (sExt ?? "")); }
         DataRow Asso(int iAssoId)
         {
-            DataTable dt = Db7.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.COUT_BY, FI.ORIGINAL_F_NAME FROM DOC_INFO_ASSO A LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAssoId);
+            DataTable dt = HostQuery.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.COUT_BY, FI.ORIGINAL_F_NAME FROM DOC_INFO_ASSO A LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAssoId);
             return dt.Rows.Count > 0 ? dt.Rows[0] : null;
         }
-        string AssoPath(DataRow dr) { return AssoFile(Db7.I(dr["DOC_ID_ASSO"]), dr["FILE_TYPE"].ToString()); }
-        string WorkPath(DataRow dr) { return Path.Combine(HostStubs8.H8.WorkFolder(oTools), Path.GetFileName(AssoPath(dr))); }
+        string AssoPath(DataRow dr) { return AssoFile(HostQuery.I(dr["DOC_ID_ASSO"]), dr["FILE_TYPE"].ToString()); }
+        string WorkPath(DataRow dr) { return Path.Combine(HostStubs.StubTools.WorkFolder(oTools), Path.GetFileName(AssoPath(dr))); }
 
         // Empty table of the associations' columns.
         public int Get_Associated(ref DataSet oDocDs, ref string sErr)
         {
-            try { oDocDs = Db7.Ds(Db7.Q(oTools, "SELECT * FROM DOC_INFO_ASSO WHERE 1 = 0")); return 1; }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Get_Associated", "DocumentTools", ref sErr); }
+            try { oDocDs = HostQuery.Ds(HostQuery.Q(oTools, "SELECT * FROM DOC_INFO_ASSO WHERE 1 = 0")); return 1; }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Get_Associated", "DocumentTools", ref sErr); }
         }
         // Associations of an object (LINK_OBJECT_TYPE, LINK_OBJECT_ID).
         public int Get_Associated(int iWorkEntity, int iLinkType, int iObjectId, int iRevNo, int iAssoId, ref DataSet oDsDCNReqDoc, ref string sMsg)
         {
             try
             {
-                oDsDCNReqDoc = Db7.Ds(Db7.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY, FI.COUT_ON FROM DOC_INFO_ASSO A LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID " +
+                oDsDCNReqDoc = HostQuery.Ds(HostQuery.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY, FI.COUT_ON FROM DOC_INFO_ASSO A LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID " +
                     "WHERE A.LINK_OBJECT_TYPE = @p0 AND A.LINK_OBJECT_ID = @p1 AND (@p2 < 0 OR A.LINK_OBJECT_INT_REV_NO = @p2) ORDER BY A.DOC_ID_ASSO", iLinkType, iObjectId, iRevNo));
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Get_Associated", "DocumentTools", ref sMsg); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Get_Associated", "DocumentTools", ref sMsg); }
         }
         // Stores the file (sFile, else one the user picks) in the vault as a new association; oDocDs gets its row (DOC_ID_ASSO).
         public int Add_Associated(string sFile, ref DataSet oDocDs, bool bSingleDocAttach, ref string sErr)
@@ -148,38 +148,38 @@ namespace Utilities
                 if (string.IsNullOrEmpty(sFile))
                     using (OpenFileDialog oDlg = new OpenFileDialog())
                     {
-                        if (oDlg.ShowDialog() != DialogResult.OK) return U7.Fail(ref sErr, "");
+                        if (oDlg.ShowDialog() != DialogResult.OK) return UtilityHelpers.Fail(ref sErr, "");
                         sFile = oDlg.FileName;
                     }
-                if (!File.Exists(sFile)) return U7.Fail(ref sErr, sFile);
-                int iFileId = U7.N(oTools, "SELECT COALESCE(MAX(FILE_ID), 0) + 1 FROM FILE_INDEX");
-                int iAssoId = U7.N(oTools, "SELECT COALESCE(MAX(DOC_ID_ASSO), 0) + 1 FROM DOC_INFO_ASSO");
+                if (!File.Exists(sFile)) return UtilityHelpers.Fail(ref sErr, sFile);
+                int iFileId = UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(FILE_ID), 0) + 1 FROM FILE_INDEX");
+                int iAssoId = UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(DOC_ID_ASSO), 0) + 1 FROM DOC_INFO_ASSO");
                 oTools.DbExecute("INSERT INTO FILE_INDEX (FILE_ID, FILE_TYPE, ORIGINAL_F_NAME) VALUES (@p0, @p1, @p2)", iFileId, Path.GetExtension(sFile), Path.GetFileName(sFile));
                 // the link: as the caller's row names it (the CN's attachment), else by the properties (a CR request attachment: the request id)
                 DataRow drLink = oDocDs != null && oDocDs.Tables.Count > 0 && oDocDs.Tables[0].Rows.Count > 0 ? oDocDs.Tables[0].Rows[0] : null;
                 if (drLink != null)
                     oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE, ASSOCIATION_TYPE, LINK_OBJECT_VER_NO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
-                        iAssoId, iFileId, Db7.I(drLink["LINK_OBJECT_ID"]), Db7.I(drLink["LINK_OBJECT_INT_REV_NO"]), Db7.I(drLink["LINK_OBJECT_TYPE"]), Db7.I(drLink["ASSOCIATION_TYPE"]), Db7.I(drLink["LINK_OBJECT_VER_NO"]));
+                        iAssoId, iFileId, HostQuery.I(drLink["LINK_OBJECT_ID"]), HostQuery.I(drLink["LINK_OBJECT_INT_REV_NO"]), HostQuery.I(drLink["LINK_OBJECT_TYPE"]), HostQuery.I(drLink["ASSOCIATION_TYPE"]), HostQuery.I(drLink["LINK_OBJECT_VER_NO"]));
                 else
                     oTools.DbExecute("INSERT INTO DOC_INFO_ASSO (DOC_ID_ASSO, FILE_ID, LINK_OBJECT_ID, LINK_OBJECT_INT_REV_NO, LINK_OBJECT_TYPE) VALUES (@p0, @p1, @p2, @p3, @p4)",
                         iAssoId, iFileId, iLinkObjId, IsMarkUpForCr == 1 && iObjRevNo > 0 ? iObjRevNo : iLinkObjVerNo, IsMarkUpForCr);
                 File.Copy(sFile, AssoFile(iAssoId, Path.GetExtension(sFile)), true);
-                oDocDs = Db7.Ds(Db7.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY, FI.COUT_ON FROM DOC_INFO_ASSO A JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAssoId));
+                oDocDs = HostQuery.Ds(HostQuery.Q(oTools, "SELECT A.*, FI.FILE_TYPE, FI.ORIGINAL_F_NAME, FI.COUT_BY, FI.COUT_ON FROM DOC_INFO_ASSO A JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.DOC_ID_ASSO = @p0", iAssoId));
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Add_Associated", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Add_Associated", "DocumentTools", ref sErr); }
         }
         public int Remove_Associated(int iAssociatedDocId, bool bDeleteFile, ref string sMessageToShow)
         {
             try
             {
                 DataRow dr = Asso(iAssociatedDocId);
-                if (dr == null) return U7.Fail(ref sMessageToShow, "DOC_INFO_ASSO " + iAssociatedDocId);
+                if (dr == null) return UtilityHelpers.Fail(ref sMessageToShow, "DOC_INFO_ASSO " + iAssociatedDocId);
                 oTools.DbExecute("DELETE FROM DOC_INFO_ASSO WHERE DOC_ID_ASSO = @p0", iAssociatedDocId);
                 if (bDeleteFile && File.Exists(AssoPath(dr))) File.Delete(AssoPath(dr));
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Remove_Associated", "DocumentTools", ref sMessageToShow); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Remove_Associated", "DocumentTools", ref sMessageToShow); }
         }
         // Check-out: a copy in the user's work folder, FILE_INDEX.COUT_BY set.
         public int Checkout_Associated(int iAssociatedDocId, ref string sOutTime, ref string sErr)
@@ -187,28 +187,28 @@ namespace Utilities
             try
             {
                 DataRow dr = Asso(iAssociatedDocId);
-                if (dr == null) return U7.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
-                if (dr["COUT_BY"].ToString().Trim().Length > 0) return U7.Fail(ref sErr, dr["COUT_BY"].ToString());
+                if (dr == null) return UtilityHelpers.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
+                if (dr["COUT_BY"].ToString().Trim().Length > 0) return UtilityHelpers.Fail(ref sErr, dr["COUT_BY"].ToString());
                 File.Copy(AssoPath(dr), WorkPath(dr), true);
-                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = @p1, COUT_ON = LOCALTIMESTAMP WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]), oTools.LoginName);
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = @p1, COUT_ON = LOCALTIMESTAMP WHERE FILE_ID = @p0", HostQuery.I(dr["FILE_ID"]), oTools.LoginName);
                 sOutTime = DateTime.Now.ToString("s");
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Checkout_Associated", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Checkout_Associated", "DocumentTools", ref sErr); }
         }
         public int Checkin_Associated(int iAssociatedDocId, ref string sModifiedDate, ref string sErrorString)
         {
             try
             {
                 DataRow dr = Asso(iAssociatedDocId);
-                if (dr == null) return U7.Fail(ref sErrorString, "DOC_INFO_ASSO " + iAssociatedDocId);
-                if (!File.Exists(WorkPath(dr))) return U7.Fail(ref sErrorString, WorkPath(dr));
+                if (dr == null) return UtilityHelpers.Fail(ref sErrorString, "DOC_INFO_ASSO " + iAssociatedDocId);
+                if (!File.Exists(WorkPath(dr))) return UtilityHelpers.Fail(ref sErrorString, WorkPath(dr));
                 File.Copy(WorkPath(dr), AssoPath(dr), true); File.Delete(WorkPath(dr));
-                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL, COUT_ON = NULL WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]));
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL, COUT_ON = NULL WHERE FILE_ID = @p0", HostQuery.I(dr["FILE_ID"]));
                 sModifiedDate = DateTime.Now.ToString("s");
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Checkin_Associated", "DocumentTools", ref sErrorString); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Checkin_Associated", "DocumentTools", ref sErrorString); }
         }
         public int Checkin_AssociatedCN(int iAssociatedDocId, ref string sFinalFileName, ref string sMsg)
         {
@@ -222,19 +222,19 @@ namespace Utilities
             try
             {
                 DataRow dr = Asso(iAssociatedDocId);
-                if (dr == null) return U7.Fail(ref sErrorString, "DOC_INFO_ASSO " + iAssociatedDocId);
+                if (dr == null) return UtilityHelpers.Fail(ref sErrorString, "DOC_INFO_ASSO " + iAssociatedDocId);
                 if (File.Exists(WorkPath(dr))) File.Delete(WorkPath(dr));
-                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL, COUT_ON = NULL WHERE FILE_ID = @p0", Db7.I(dr["FILE_ID"]));
+                oTools.DbExecute("UPDATE FILE_INDEX SET COUT_BY = NULL, COUT_ON = NULL WHERE FILE_ID = @p0", HostQuery.I(dr["FILE_ID"]));
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "UndoCheckout_Assoicated", "DocumentTools", ref sErrorString); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "UndoCheckout_Assoicated", "DocumentTools", ref sErrorString); }
         }
         // Only the user who checked the file out may cancel it.
         public int UndoCheckout_Assoicated_WithCancelCheckoutValidation(int iDocId, int iAssociatedDocId, ref string sMsg)
         {
             DataRow dr = Asso(iAssociatedDocId);
             if (dr != null && !string.Equals(dr["COUT_BY"].ToString().Trim(), oTools.LoginName, StringComparison.OrdinalIgnoreCase))
-                return U7.Fail(ref sMsg, dr["COUT_BY"].ToString());
+                return UtilityHelpers.Fail(ref sMsg, dr["COUT_BY"].ToString());
             return UndoCheckout_Assoicated(iAssociatedDocId, ref sMsg);
         }
         // Copy-out into sTargetFilePath (a folder, or a file name; empty: the work folder); the caller reads a value left in
@@ -251,15 +251,15 @@ namespace Utilities
             try
             {
                 DataRow dr = Asso(iAssociatedDocId);
-                if (dr == null) return U7.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
+                if (dr == null) return UtilityHelpers.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
                 string sName = dr["ORIGINAL_F_NAME"].ToString().Trim().Length > 0 ? dr["ORIGINAL_F_NAME"].ToString().Trim() : Path.GetFileName(AssoPath(dr));
-                string sTarget = string.IsNullOrEmpty(sTargetFilePath) ? HostStubs8.H8.WorkFolder(oTools) : sTargetFilePath;
+                string sTarget = string.IsNullOrEmpty(sTargetFilePath) ? HostStubs.StubTools.WorkFolder(oTools) : sTargetFilePath;
                 if (Directory.Exists(sTarget)) sTarget = Path.Combine(sTarget, sName);
                 File.Copy(AssoPath(dr), sTarget, true);
                 sTargetFilePath = sTarget;
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Copy_Associated", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Copy_Associated", "DocumentTools", ref sErr); }
         }
         public int Copy_AssociatedCRCN(int iAssociatedDocId, int iReadOnly, ref string sErr)
         {
@@ -273,23 +273,23 @@ namespace Utilities
         {
             try
             {
-                DataTable dtDoc = Db7.Q(oTools, "SELECT DI.IDOC_ID, DI.INT_REV_NO, FI.FILE_TYPE FROM DOC_INFO DI JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.FILE_ID = @p0 ORDER BY DI.INT_REV_NO DESC LIMIT 1", iFileId);
-                DataTable dtAsso = Db7.Q(oTools, "SELECT A.DOC_ID_ASSO, FI.FILE_TYPE FROM DOC_INFO_ASSO A JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.FILE_ID = @p0", iFileId);
-                string sSource = dtDoc.Rows.Count > 0 ? HostStubs8.H8.VaultFile(Db7.I(dtDoc.Rows[0]["IDOC_ID"]), Db7.I(dtDoc.Rows[0]["INT_REV_NO"]), dtDoc.Rows[0]["FILE_TYPE"].ToString())
-                    : dtAsso.Rows.Count > 0 ? AssoPath(dtAsso.Rows[0]) : Path.Combine(HostStubs8.H8.Vault(), "file_" + iFileId);
-                if (!File.Exists(sSource)) return U7.Fail(ref sErr, sSource);
-                string sTarget = string.IsNullOrEmpty(sTargetPath) ? HostStubs8.H8.WorkFolder(oTools) : sTargetPath;
+                DataTable dtDoc = HostQuery.Q(oTools, "SELECT DI.IDOC_ID, DI.INT_REV_NO, FI.FILE_TYPE FROM DOC_INFO DI JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.FILE_ID = @p0 ORDER BY DI.INT_REV_NO DESC LIMIT 1", iFileId);
+                DataTable dtAsso = HostQuery.Q(oTools, "SELECT A.DOC_ID_ASSO, FI.FILE_TYPE FROM DOC_INFO_ASSO A JOIN FILE_INDEX FI ON FI.FILE_ID = A.FILE_ID WHERE A.FILE_ID = @p0", iFileId);
+                string sSource = dtDoc.Rows.Count > 0 ? HostStubs.StubTools.VaultFile(HostQuery.I(dtDoc.Rows[0]["IDOC_ID"]), HostQuery.I(dtDoc.Rows[0]["INT_REV_NO"]), dtDoc.Rows[0]["FILE_TYPE"].ToString())
+                    : dtAsso.Rows.Count > 0 ? AssoPath(dtAsso.Rows[0]) : Path.Combine(HostStubs.StubTools.Vault(), "file_" + iFileId);
+                if (!File.Exists(sSource)) return UtilityHelpers.Fail(ref sErr, sSource);
+                string sTarget = string.IsNullOrEmpty(sTargetPath) ? HostStubs.StubTools.WorkFolder(oTools) : sTargetPath;
                 if (Directory.Exists(sTarget)) sTarget = Path.Combine(sTarget, Path.GetFileName(sSource));
                 File.Copy(sSource, sTarget, true);
                 sTargetPath = sTarget;
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Copy_File", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Copy_File", "DocumentTools", ref sErr); }
         }
         public int View_Associated(int iAssociatedDocId, ref string sErr)
         {
             DataRow dr = Asso(iAssociatedDocId);
-            if (dr == null) return U7.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
+            if (dr == null) return UtilityHelpers.Fail(ref sErr, "DOC_INFO_ASSO " + iAssociatedDocId);
             return Document.Viewer.Open(AssoPath(dr), dr["ORIGINAL_F_NAME"].ToString(), ref sErr);
         }
         public int ViewMarkups(int iObjectID, int iObjectRevNo, int[] iAttachments, ref string strMsg)
@@ -302,7 +302,7 @@ namespace Utilities
         // (the document's file when no FILE_ID is given), stored as a .markup file; oDsMarkup gets table MARKUP with MARKUP_ID.
         public int CreateMarkup(int IDoc_Id, int iFileID, int iFileRevNo, int iAssoRevNo, int iMarkupRevNo, int iFirstRevNo, ref DataSet oDsMarkup, bool bIsEditMode, ref string sMsg)
         {
-            if (iFileID <= 0) iFileID = U7.N(oTools, "SELECT COALESCE(MAX(FILE_ID), 0) FROM DOC_INFO WHERE IDOC_ID = @p0", IDoc_Id);
+            if (iFileID <= 0) iFileID = UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(FILE_ID), 0) FROM DOC_INFO WHERE IDOC_ID = @p0", IDoc_Id);
             string sCopy = Path.Combine(Path.GetTempPath(), "markup_" + IDoc_Id + "_" + iFileRevNo + ".markup");
             if (Copy_File(iFileID, ref sCopy, ref sMsg) != 1) return -1;
             iLinkObjId = iLinkObjId > 0 ? iLinkObjId : IDoc_Id;
@@ -331,7 +331,7 @@ namespace Utilities
             File.WriteAllLines(ChoiceFile, d.Select(kv => kv.Key + "=" + kv.Value).ToArray());
         }
         // Double-click on a document: 1 details, 2 view, 3 Specter; 0 = not chosen yet.
-        public void GetCachedOperation(ref int iDoubleClickOperation, ref string sReturnMsg) { iDoubleClickOperation = Db7.I(GetChoice("DOUBLE_CLICK", "0")); }
+        public void GetCachedOperation(ref int iDoubleClickOperation, ref string sReturnMsg) { iDoubleClickOperation = HostQuery.I(GetChoice("DOUBLE_CLICK", "0")); }
         public void ShowMessageForDoubleClickOperation(ref int iDoubleClickOperation, ref string sReturnMsg, bool bRemember)
         {
             DataTable dt = new DataTable(); dt.Columns.Add("OPERATION", typeof(int)); dt.Columns.Add("ACTION");
@@ -341,7 +341,7 @@ namespace Utilities
             iDoubleClickOperation = (int)dtChosen.Rows[0]["OPERATION"];
             if (bRemember) SetChoice("DOUBLE_CLICK", iDoubleClickOperation.ToString());
         }
-        public void GetCachedOperationOnSend(ref int iCachedOption, int iDetail) { iCachedOption = Db7.I(GetChoice("ON_SEND_" + iDetail, "0")); }
+        public void GetCachedOperationOnSend(ref int iCachedOption, int iDetail) { iCachedOption = HostQuery.I(GetChoice("ON_SEND_" + iDetail, "0")); }
         public void SetCachedOperationOnSend(int iCachedOption, int iDetail) { SetChoice("ON_SEND_" + iDetail, iCachedOption.ToString()); }
         // Workspace preview layout (splitter positions, pages) per object type.
         public void CachePrviewPage(ref string sMainPage, ref string sSubPage, ref string sSpliterDis, ref string sNavBarStatus, ref string iWFZoom, Shared.Enumerators.ObjectType eType, PreviewCacheOperation eOperation, ref string sInternalSpliterDistance, ref string sErr)
@@ -361,7 +361,7 @@ namespace Utilities
         public int ShowRememberMessage(bool bRemember, WMsg.MessageType eType, ref bool blIsRemeber)
         {
             string sKey = "REMEMBER_" + eType, sSaved = GetChoice(sKey, "");
-            if (sSaved.Length > 0) { blIsRemeber = true; return Db7.I(sSaved); }
+            if (sSaved.Length > 0) { blIsRemeber = true; return HostQuery.I(sSaved); }
             int iAnswer = MessageBox.Show(WMsg.MsgManager.GetMessage(eType.ToString()), oTools.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes ? 1 : 0;
             if (bRemember) SetChoice(sKey, iAnswer.ToString());
             return iAnswer;
@@ -370,12 +370,12 @@ namespace Utilities
 
         #region Workspace views and items
         // WS_VIEWS.VIEW_TYPE of the saved view (0 when none).
-        public int GetWorkspaceViewType(int iViewFileId) { return U7.N(oTools, "SELECT COALESCE(MAX(VIEW_TYPE), 0) FROM WS_VIEWS WHERE FILE_ID = @p0", iViewFileId); }
+        public int GetWorkspaceViewType(int iViewFileId) { return UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(VIEW_TYPE), 0) FROM WS_VIEWS WHERE FILE_ID = @p0", iViewFileId); }
         // WS_USER_DEFAULT_VIEWS.IS_WF_PANE of the user's view (1 preview shown).
         public int GetViewsPreviewPaneStatus(int iViewFileId, ref string sErrMessage)
         {
-            try { return U7.N(oTools, "SELECT COALESCE(MAX(IS_WF_PANE), 0) FROM WS_USER_DEFAULT_VIEWS WHERE FILE_ID = @p0 AND LOGIN_NAME = @p1", iViewFileId, oTools.LoginName); }
-            catch (Exception ex) { return U7.Log(oTools, ex, "GetViewsPreviewPaneStatus", "DocumentTools", ref sErrMessage); }
+            try { return UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(IS_WF_PANE), 0) FROM WS_USER_DEFAULT_VIEWS WHERE FILE_ID = @p0 AND LOGIN_NAME = @p1", iViewFileId, oTools.LoginName); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "GetViewsPreviewPaneStatus", "DocumentTools", ref sErrMessage); }
         }
         // Marks the workspace rows (ROUTING_ID, ROUTING_SUB_ID) read (iRead 1) or unread (0): their routing rows'
         // IS_READ, which the workspaces list, and the rows' IS_READ for the caller's grid; iUR = rows changed.
@@ -388,12 +388,12 @@ namespace Utilities
                 foreach (DataRow dr in oDsread.Tables[0].Rows)
                 {
                     iUR += oTools.DbExecute("UPDATE WF_RUN_ROUTING_HISTORY SET IS_READ = @p0 WHERE ROUTING_ID = @p1 AND ROUTING_SUB_ID = @p2 AND SENT_TO = @p3",
-                        iRead, Db7.I(dr["ROUTING_ID"]), Db7.I(dr["ROUTING_SUB_ID"]), oTools.LoginName);
+                        iRead, HostQuery.I(dr["ROUTING_ID"]), HostQuery.I(dr["ROUTING_SUB_ID"]), oTools.LoginName);
                     if (dr.Table.Columns.Contains("IS_READ")) dr["IS_READ"] = iRead;
                 }
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "UpdateReadStatusOfWSItems", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "UpdateReadStatusOfWSItems", "DocumentTools", ref sErr); }
         }
         // The selected rows of the grid (a DevExpress GridView stand-in) as a table; a selected group row stands for its rows.
         public void GetGridsSelectedObjectsAndGroupedObjects(DevExpress.XtraGrid.Views.Grid.GridView gv, string sKeyField, ref DataSet oDsSelectedRows, string sExtra)
@@ -418,16 +418,16 @@ namespace Utilities
                 DataSet ds = null;
                 GetGridsSelectedObjectsAndGroupedObjects(gv, sKeyField, ref ds, "");
                 if (ds.Tables.Count == 0) return false;
-                DataTable dtFolder = PickListDialog.Pick(oTools.ApplicationName, "", Db7.Q(oTools, "SELECT FOLDER_ID, FOLDER_NAME FROM PERSONAL_FOLDERS WHERE LOGIN_NAME = @p0 ORDER BY FOLDER_NAME", oTools.LoginName), false);
+                DataTable dtFolder = PickListDialog.Pick(oTools.ApplicationName, "", HostQuery.Q(oTools, "SELECT FOLDER_ID, FOLDER_NAME FROM PERSONAL_FOLDERS WHERE LOGIN_NAME = @p0 ORDER BY FOLDER_NAME", oTools.LoginName), false);
                 if (dtFolder == null || dtFolder.Rows.Count == 0) return false;
-                int iFolder = Db7.I(dtFolder.Rows[0]["FOLDER_ID"]);
+                int iFolder = HostQuery.I(dtFolder.Rows[0]["FOLDER_ID"]);
                 string sKey = ds.Tables[0].Columns.Contains(sKeyField ?? "") ? sKeyField : "OBJECT_ID";
                 foreach (DataRow dr in ds.Tables[0].Rows)
                     oTools.DbExecute("INSERT INTO PERSONAL_FOLDER_ITEMS (FOLDER_ID, OBJECT_TYPE, OBJECT_ID) SELECT @p0, @p1, @p2 WHERE NOT EXISTS " +
-                        "(SELECT 1 FROM PERSONAL_FOLDER_ITEMS WHERE FOLDER_ID = @p0 AND OBJECT_TYPE = @p1 AND OBJECT_ID = @p2)", iFolder, iObjectType, Db7.I(dr[sKey]));
+                        "(SELECT 1 FROM PERSONAL_FOLDER_ITEMS WHERE FOLDER_ID = @p0 AND OBJECT_TYPE = @p1 AND OBJECT_ID = @p2)", iFolder, iObjectType, HostQuery.I(dr[sKey]));
                 return true;
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "SendToPersonalFolder", "DocumentTools", ref sErr); return false; }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "SendToPersonalFolder", "DocumentTools", ref sErr); return false; }
         }
         // Records the item (a CN) in the personal folder.
         public int UpdateInPersonalFolder(int iFolderID, int iObjectId, ref string sErr)
@@ -438,7 +438,7 @@ namespace Utilities
                     "(SELECT 1 FROM PERSONAL_FOLDER_ITEMS WHERE FOLDER_ID = @p0 AND OBJECT_TYPE = @p1 AND OBJECT_ID = @p2)", iFolderID, (int)Shared.NucleusEnumerators.Nucleus_Objects.DCN, iObjectId);
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "UpdateInPersonalFolder", "DocumentTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "UpdateInPersonalFolder", "DocumentTools", ref sErr); }
         }
         public static DataTable SelectDistinct(DataTable dtSource, string[] sColumnNames) { return new DataView(dtSource).ToTable(true, sColumnNames); }
         #endregion
@@ -449,13 +449,13 @@ namespace Utilities
         {
             try
             {
-                DataTable dt = Db7.Q(oTools, "SELECT DISTINCT UM.LOGIN_NAME, UM.USER_NAME, UM.EXT_MAIL_ID, DI.DOC_NO FROM CR_OBJECTS CO JOIN CR_MST CM ON CM.CR_ID = CO.CR_ID " +
+                DataTable dt = HostQuery.Q(oTools, "SELECT DISTINCT UM.LOGIN_NAME, UM.USER_NAME, UM.EXT_MAIL_ID, DI.DOC_NO FROM CR_OBJECTS CO JOIN CR_MST CM ON CM.CR_ID = CO.CR_ID " +
                     "JOIN USER_MSTR UM ON UM.LOGIN_NAME = CM.RAISED_BY JOIN DOC_INFO DI ON DI.IDOC_ID = CO.OBJECT_ID WHERE CO.OBJECT_TYPE = 0 AND CO.OBJECT_ID = @p0", iObjectId);
                 if (dt.Rows.Count == 0) return 1;
                 string sDoc = dt.Rows[0]["DOC_NO"].ToString();
-                return new MailTools(ref oTools).SendMail(oTools.LoginName, Db7.Ds(dt), eType + ": " + sDoc, sDoc, null, 0, "DOC", iObjectId, Shared.Enumerators.Mail.ExternalMailList.CHANGE_MANAGEMENT, ref strErr);
+                return new MailTools(ref oTools).SendMail(oTools.LoginName, HostQuery.Ds(dt), eType + ": " + sDoc, sDoc, null, 0, "DOC", iObjectId, Shared.Enumerators.Mail.ExternalMailList.CHANGE_MANAGEMENT, ref strErr);
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "SendMailForDocumentModification", "DocumentTools", ref strErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "SendMailForDocumentModification", "DocumentTools", ref strErr); }
         }
         // Asks whether the part (PART_NO of the first row) is to be released.
         public int ShowMessageOnPartRelease(DataSet oDsPartDetails, ref bool performPartRelease, ref string sErr)
@@ -493,7 +493,7 @@ namespace Utilities
             try
             {
                 List<string> lTo = aTo.Where(s => !string.IsNullOrWhiteSpace(s)).Distinct().ToList();
-                if (lTo.Count == 0) return U7.Fail(ref sErr, "");
+                if (lTo.Count == 0) return UtilityHelpers.Fail(ref sErr, "");
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine("Date: " + DateTime.Now.ToString("r"));
                 sb.AppendLine("From: " + sFrom);
@@ -514,7 +514,7 @@ namespace Utilities
                 File.WriteAllText(Path.Combine(Folder, iMail_ID + ".eml"), sb.ToString(), new UTF8Encoding(false));
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "SendMail", "MailTools", ref sErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "SendMail", "MailTools", ref sErr); }
         }
         static IEnumerable<string> Recipients(DataTable dt, bool bCc)
         {
@@ -562,11 +562,11 @@ namespace Utilities
             try
             {
                 int[] aIds = oDsOrders != null && oDsOrders.Tables.Count > 0 && oDsOrders.Tables[0].Columns.Contains("ORDER_ID")
-                    ? oDsOrders.Tables[0].Rows.Cast<DataRow>().Select(r => Db7.I(r["ORDER_ID"])).Where(i => i > 0).Distinct().ToArray() : new int[0];
-                roDsDCRProjectDetails = Db7.Ds(Db7.Q(oTools, "SELECT ORDER_ID, ORDER_NO, ORDER_DESCRIPTION, ORDER_SHORT_DESCRIPTION FROM ORDER_MASTER WHERE ORDER_ID = ANY(@p0) ORDER BY ORDER_NO", aIds));
+                    ? oDsOrders.Tables[0].Rows.Cast<DataRow>().Select(r => HostQuery.I(r["ORDER_ID"])).Where(i => i > 0).Distinct().ToArray() : new int[0];
+                roDsDCRProjectDetails = HostQuery.Ds(HostQuery.Q(oTools, "SELECT ORDER_ID, ORDER_NO, ORDER_DESCRIPTION, ORDER_SHORT_DESCRIPTION FROM ORDER_MASTER WHERE ORDER_ID = ANY(@p0) ORDER BY ORDER_NO", aIds));
                 return 1;
             }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Get_Order_Details", "OrderTools", ref rsErr); }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Get_Order_Details", "OrderTools", ref rsErr); }
         }
     }
 
@@ -585,7 +585,7 @@ namespace Utilities
                 oTools.WriteLog(Shared.Enumerators.LogOperations.ADD, Shared.Enumerators.Objects.PART, iPartId, 0, 0, eAction + " " + sComment, ref s);
                 return RC.SUCCESS;
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "ChangeStatusPart", "PartTools", ref sErr); return RC.FAILURE; }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "ChangeStatusPart", "PartTools", ref sErr); return RC.FAILURE; }
         }
     }
 
@@ -598,8 +598,8 @@ namespace Utilities
         // The task (WBS_OBJECTS.TASK_ID) the document is attached to; 0 when none.
         public int Get_Task_ID(int iDocId, Shared.NucleusEnumerators.Nucleus_Objects eObject, ref int iTaskId, ref string sMessage)
         {
-            try { iTaskId = U7.N(oTools, "SELECT COALESCE(MAX(TASK_ID), 0) FROM WBS_OBJECTS WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 0", iDocId); return 1; }
-            catch (Exception ex) { return U7.Log(oTools, ex, "Get_Task_ID", "WBSPublicTools", ref sMessage); }
+            try { iTaskId = UtilityHelpers.N(oTools, "SELECT COALESCE(MAX(TASK_ID), 0) FROM WBS_OBJECTS WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 0", iDocId); return 1; }
+            catch (Exception ex) { return UtilityHelpers.Log(oTools, ex, "Get_Task_ID", "WBSPublicTools", ref sMessage); }
         }
         // No automatic schedules are kept: none for the team.
         public void GetAutoSchDetByTaskRevise(int iWF_TEAM_id, ref int iAutoScheduleId, ref DataSet ds_BOM) { iAutoScheduleId = -1; }
@@ -612,7 +612,7 @@ namespace Utilities
                     iObjectId, (int)Shared.Enumerators.ChangeManagement.EDCR_REQUEST_STATUS.ACCEPTED));
                 sCaptureMessage = new[] { dCaptureAP.ToString("0.##") };
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "CaptureActualPercentage", "WBSPublicTools", ref sErr); }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "CaptureActualPercentage", "WBSPublicTools", ref sErr); }
         }
         // Records the progress of each task linked to the requests' objects (WBS_TASK_PROGRESS).
         public void Tasks_Progress_Dtls_Updation(DataTable dt_CR_REQUESTS, int iCrId, int iRule, object oExtra, bool bFlag, ref string sErr)
@@ -620,11 +620,11 @@ namespace Utilities
             try
             {
                 if (dt_CR_REQUESTS == null || !dt_CR_REQUESTS.Columns.Contains("OBJECT_ID")) return;
-                foreach (int iObj in dt_CR_REQUESTS.Rows.Cast<DataRow>().Select(r => Db7.I(r["OBJECT_ID"])).Distinct())
+                foreach (int iObj in dt_CR_REQUESTS.Rows.Cast<DataRow>().Select(r => HostQuery.I(r["OBJECT_ID"])).Distinct())
                     oTools.DbExecute("INSERT INTO WBS_TASK_PROGRESS (TASK_ID, CR_ID, OBJECT_ID, LOGIN_NAME, UPDATED_ON) SELECT TASK_ID, @p0, @p1, @p2, now() FROM WBS_OBJECTS WHERE OBJECT_ID = @p1",
                         iCrId, iObj, oTools.LoginName);
             }
-            catch (Exception ex) { U7.Log(oTools, ex, "Tasks_Progress_Dtls_Updation", "WBSPublicTools", ref sErr); }
+            catch (Exception ex) { UtilityHelpers.Log(oTools, ex, "Tasks_Progress_Dtls_Updation", "WBSPublicTools", ref sErr); }
         }
     }
 

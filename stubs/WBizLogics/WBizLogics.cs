@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using HostStubs8;
+using HostStubs;
 
 namespace WBizLogics
 {
@@ -17,8 +17,8 @@ namespace WBizLogics
 
         private CEnum.ReturnCodes Read(string sSql, ref DataSet roDs, ref string rsErr, params object[] a)
         {
-            try { roDs = H8.Ds(H8.Q(oTools, sSql, a)); return CEnum.ReturnCodes.SUCCESS; }
-            catch (Exception ex) { H8.Log(oTools, ex, "CBom", "CBom", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+            try { roDs = StubTools.Ds(StubTools.Q(oTools, sSql, a)); return CEnum.ReturnCodes.SUCCESS; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "CBom", "CBom", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
         private static string W(string sCriteria) { return string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria; }
 
@@ -31,7 +31,7 @@ namespace WBizLogics
                 riGenoKey = o == null || o == DBNull.Value ? 0 : Convert.ToInt32(o);
                 return CEnum.ReturnCodes.SUCCESS;
             }
-            catch (Exception ex) { H8.Log(oTools, ex, "GetBOMCategoryGenoKey", "CBom", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+            catch (Exception ex) { StubTools.Log(oTools, ex, "GetBOMCategoryGenoKey", "CBom", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
         public CEnum.ReturnCodes GetBOMDetails(int iBomId, ref DataSet roDs, bool bFlag, ref string rsErr)
         {
@@ -47,7 +47,7 @@ namespace WBizLogics
         {
             DataSet ds = null;
             if (Read("SELECT int_rev_no, order_id FROM bom_hdr WHERE bom_id=@p0", ref ds, ref rsErr, iBomId) != CEnum.ReturnCodes.SUCCESS || ds.Tables[0].Rows.Count == 0) return CEnum.ReturnCodes.FAILURE;
-            riRevNo = H8.I(ds.Tables[0].Rows[0][0]); riOrderNo = H8.I(ds.Tables[0].Rows[0][1]);
+            riRevNo = StubTools.I(ds.Tables[0].Rows[0][0]); riOrderNo = StubTools.I(ds.Tables[0].Rows[0][1]);
             return CEnum.ReturnCodes.SUCCESS;
         }
         public CEnum.ReturnCodes GetCircuitReference(string sCriteria, ref DataSet roDs, ref string rsErr)
@@ -79,7 +79,7 @@ namespace WBizLogics
                 "FROM bom_hdr BH JOIN part_master PM ON PM.part_id=BH.parent_part_id WHERE BH.bom_id=@p0", ref ds, ref rsErr, iBomId) != CEnum.ReturnCodes.SUCCESS || ds.Tables[0].Rows.Count == 0)
                 return CEnum.ReturnCodes.FAILURE;
             DataRow dr = ds.Tables[0].Rows[0];
-            riValue1 = H8.I(dr["cnt"]); riValue2 = H8.I(dr["parent_part_id"]); rsValue = H8.S(dr["part_no"]);
+            riValue1 = StubTools.I(dr["cnt"]); riValue2 = StubTools.I(dr["parent_part_id"]); rsValue = StubTools.S(dr["part_no"]);
             return CEnum.ReturnCodes.SUCCESS;
         }
         // The BOM's lines with the names the module's redline query gives them (ITEM_NO_DESC, shape, source, weight unit), keyed on ITEM_ID.
@@ -99,7 +99,7 @@ namespace WBizLogics
         // Workflow team of the object's active run (WF_RUN), else 0.
         public int GetWorkflowAgainstObject(int iObjectType, int iObjectId)
         {
-            try { return H8.N(oTools, "SELECT COALESCE(MAX(wf_team_id),0) FROM wf_run WHERE object_type='BOM' AND object_id=@p0 AND status=0", iObjectId); }
+            try { return StubTools.N(oTools, "SELECT COALESCE(MAX(wf_team_id),0) FROM wf_run WHERE object_type='BOM' AND object_id=@p0 AND status=0", iObjectId); }
             catch { return 0; }
         }
 
@@ -112,18 +112,18 @@ namespace WBizLogics
                 foreach (DataRow dr in roDsItemInfo.Tables[0].Rows)
                 {
                     if (dr.RowState == DataRowState.Deleted) continue;
-                    if (dr.Table.Columns.Contains("ITEM_ID") && H8.I(dr["ITEM_ID"]) <= 0)
-                        dr["ITEM_ID"] = Math.Max(H8.Next(oTools, "redline_bom_dtl", "item_id"), H8.Next(oTools, "bom_dtl", "item_id"));
+                    if (dr.Table.Columns.Contains("ITEM_ID") && StubTools.I(dr["ITEM_ID"]) <= 0)
+                        dr["ITEM_ID"] = Math.Max(StubTools.Next(oTools, "redline_bom_dtl", "item_id"), StubTools.Next(oTools, "bom_dtl", "item_id"));
                     if (dr.Table.Columns.Contains("ITEM_ID") && dr.Table.Columns.Contains("REQUEST_ID"))
-                        H8.X(oTools, "DELETE FROM redline_bom_dtl WHERE item_id=@p0 AND request_id=@p1", H8.I(dr["ITEM_ID"]), H8.I(dr["REQUEST_ID"]));
-                    H8.Insert(oTools, "redline_bom_dtl", new[] { new KeyValuePair<string, object>("BOM_REDLINE_ID", H8.Next(oTools, "redline_bom_dtl", "bom_redline_id")) }
-                        .Concat(H8.Values(dr).Where(kv => kv.Key.ToUpper() != "BOM_REDLINE_ID").Select(kv => new KeyValuePair<string, object>(kv.Key, kv.Value == DBNull.Value ? null : kv.Value.ToString()))));
-                    riItemId = H8.I(dr["ITEM_ID"]);
+                        StubTools.X(oTools, "DELETE FROM redline_bom_dtl WHERE item_id=@p0 AND request_id=@p1", StubTools.I(dr["ITEM_ID"]), StubTools.I(dr["REQUEST_ID"]));
+                    StubTools.Insert(oTools, "redline_bom_dtl", new[] { new KeyValuePair<string, object>("BOM_REDLINE_ID", StubTools.Next(oTools, "redline_bom_dtl", "bom_redline_id")) }
+                        .Concat(StubTools.Values(dr).Where(kv => kv.Key.ToUpper() != "BOM_REDLINE_ID").Select(kv => new KeyValuePair<string, object>(kv.Key, kv.Value == DBNull.Value ? null : kv.Value.ToString()))));
+                    riItemId = StubTools.I(dr["ITEM_ID"]);
                 }
                 roDsItemInfo.AcceptChanges();
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "CreateRedLine_BOMDtl", "CBom", ref rsErr); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "CreateRedLine_BOMDtl", "CBom", ref rsErr); }
         }
         public void DefineErrors(ref DataTable roDtStatus, DataRow[] oErrorRows, string sType, string sMessage)
         {
@@ -155,21 +155,21 @@ namespace WBizLogics
                 rbValid = false;
                 if (roDsItemInfo == null || roDsItemInfo.Tables.Count == 0 || roDsItemInfo.Tables[0].Rows.Count == 0) { rsErr = "No BOM line given."; return 1; }
                 DataRow dr = roDsItemInfo.Tables[0].Rows[0];
-                int iChild = H8.I(H8.Col(dr, "CHILD_PART_ID", "PART_ID"));
-                DataRow drPart = H8.Obj(oTools, H8.PART, iChild);
-                decimal dQty; decimal.TryParse(H8.Col(dr, "BASE_QTY", "ITEM_QTY"), out dQty);
+                int iChild = StubTools.I(StubTools.Col(dr, "CHILD_PART_ID", "PART_ID"));
+                DataRow drPart = StubTools.Obj(oTools, StubTools.PART, iChild);
+                decimal dQty; decimal.TryParse(StubTools.Col(dr, "BASE_QTY", "ITEM_QTY"), out dQty);
                 if (drPart == null) rsErr = "Part " + iChild + " not found.";
-                else if (H8.I(drPart["part_status"]) == (int)CEnum.PartStatus.OBSOLETE) rsErr = "Part " + H8.S(drPart["part_no"]) + " is obsolete.";
+                else if (StubTools.I(drPart["part_status"]) == (int)CEnum.PartStatus.OBSOLETE) rsErr = "Part " + StubTools.S(drPart["part_no"]) + " is obsolete.";
                 else if (iChild == iParentPartId) rsErr = "A part cannot be a line of its own BOM.";
-                else if (H8.I(H8.Col(dr, "QTY_AS_REQD")) != 1 && dQty <= 0) rsErr = "Quantity must be positive.";
+                else if (StubTools.I(StubTools.Col(dr, "QTY_AS_REQD")) != 1 && dQty <= 0) rsErr = "Quantity must be positive.";
                 else if ((eAction == CEnum.Action.Add || eAction == CEnum.Action.ADD) && dr.Table.Columns.Contains("BOM_ID") &&
-                    H8.N(oTools, "SELECT COUNT(*) FROM bom_dtl WHERE bom_id=@p0 AND child_part_id=@p1 AND COALESCE(is_deleted,0)=0", H8.I(dr["BOM_ID"]), iChild) > 0)
-                    rsErr = "Part " + H8.S(drPart["part_no"]) + " is already a line of this BOM.";
+                    StubTools.N(oTools, "SELECT COUNT(*) FROM bom_dtl WHERE bom_id=@p0 AND child_part_id=@p1 AND COALESCE(is_deleted,0)=0", StubTools.I(dr["BOM_ID"]), iChild) > 0)
+                    rsErr = "Part " + StubTools.S(drPart["part_no"]) + " is already a line of this BOM.";
                 else rbValid = true;
                 if (roDsCircuitRef == null) roDsCircuitRef = new DataSet();
                 return 1;
             }
-            catch (Exception ex) { return H8.Log(oTools, ex, "ValidateDtl", "CBom", ref rsErr); }
+            catch (Exception ex) { return StubTools.Log(oTools, ex, "ValidateDtl", "CBom", ref rsErr); }
         }
     }
 
@@ -226,12 +226,12 @@ namespace WBizLogics
         {
             try
             {
-                roDs = H8.Ds(H8.Q(null, "SELECT G.geno_key, D.part_num_tmpl_id, D.can_change_num_logic, D.part_desc, D.uom_code, UM.uom, D.part_type_id, D.is_wf_reqd, D.rev_series_id, " +
+                roDs = StubTools.Ds(StubTools.Q(null, "SELECT G.geno_key, D.part_num_tmpl_id, D.can_change_num_logic, D.part_desc, D.uom_code, UM.uom, D.part_type_id, D.is_wf_reqd, D.rev_series_id, " +
                     "D.is_design_driven, D.is_approval_reqd, D.is_configurable, D.is_assembly, D.is_assembly_driven FROM genealogy G LEFT JOIN genealogy_part_defaults D ON D.geno_key=G.geno_key " +
                     "LEFT JOIN uom_mstr UM ON UM.uom_code=D.uom_code WHERE G.geno_key=@p0", iGenoKey));
                 return CEnum.ReturnCodes.SUCCESS;
             }
-            catch (Exception ex) { H8.Log(null, ex, "GetDefaultProperties", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+            catch (Exception ex) { StubTools.Log(null, ex, "GetDefaultProperties", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
         public CEnum.ReturnCodes GetPartDetails(int iPartId, ref DataSet roDs, ref string rsErr) { Shared.Tools oT = Shared.Tools.Current; return GetPartDetails(ref oT, ref roDs, "PM.PART_ID=" + iPartId, ref rsErr); } // frmBOMDetails.PartSearch.cs
         // A new part ("ADD") needs a part number that no part has yet.
@@ -239,44 +239,44 @@ namespace WBizLogics
         {
             try
             {
-                string sPartNo = H8.S(roDsPart.Tables[0].Rows[0]["PART_NO"]).Trim();
-                rbValid = sPartNo.Length > 0 && (sAction != "ADD" || H8.N(null, "SELECT COUNT(*) FROM part_master WHERE part_no=@p0", sPartNo) == 0);
+                string sPartNo = StubTools.S(roDsPart.Tables[0].Rows[0]["PART_NO"]).Trim();
+                rbValid = sPartNo.Length > 0 && (sAction != "ADD" || StubTools.N(null, "SELECT COUNT(*) FROM part_master WHERE part_no=@p0", sPartNo) == 0);
                 if (rbValid) return CEnum.ReturnCodes.SUCCESS;
                 rsErr = "Part number " + sPartNo + " is empty or taken.";
                 return CEnum.ReturnCodes.FAILURE;
             }
-            catch (Exception ex) { H8.Log(null, ex, "Validate", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+            catch (Exception ex) { StubTools.Log(null, ex, "Validate", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
         public CEnum.ReturnCodes GetPartDetails(ref Shared.Tools roTools, ref DataSet roDs, string sCriteria, ref string rsErr)
         {
             try
             {
-                roDs = H8.Ds(H8.Q(roTools, "SELECT PM.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name FROM part_master PM LEFT JOIN uom_mstr UM ON UM.uom_code=PM.uom_code " +
+                roDs = StubTools.Ds(StubTools.Q(roTools, "SELECT PM.*, UM.uom, SM.shape_code, SM.formula, SRC.source_name FROM part_master PM LEFT JOIN uom_mstr UM ON UM.uom_code=PM.uom_code " +
                     "LEFT JOIN shape_master SM ON SM.shape_id=PM.shape_id LEFT JOIN source_master SRC ON SRC.source_id=PM.source_id" +
                     (string.IsNullOrWhiteSpace(sCriteria) ? "" : " WHERE " + sCriteria)));
                 return CEnum.ReturnCodes.SUCCESS;
             }
-            catch (Exception ex) { H8.Log(roTools, ex, "GetPartDetails", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+            catch (Exception ex) { StubTools.Log(roTools, ex, "GetPartDetails", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
         // A part may be used when it exists and is not obsolete; roDsMandatory lists what is missing (part number, description).
         public CEnum.ReturnCodes Validate(int iPartId, ref bool rbValid, Shared.Enumerators.Part_Actions eAction, ref DataSet roDsMandatory, ref Shared.Tools roTools, ref string rsErr)
         {
             try
             {
-                DataRow dr = H8.Obj(roTools, H8.PART, iPartId);
+                DataRow dr = StubTools.Obj(roTools, StubTools.PART, iPartId);
                 DataTable dt = new DataTable(); dt.Columns.Add("FIELD", typeof(string)); dt.Columns.Add("MESSAGE", typeof(string));
                 if (dr == null) dt.Rows.Add("PART_ID", "Part not found.");
                 else
                 {
-                    if (H8.S(dr["part_no"]).Trim().Length == 0) dt.Rows.Add("PART_NO", "Part number is empty.");
-                    if (H8.S(dr["part_desc"]).Trim().Length == 0) dt.Rows.Add("PART_DESC", "Part description is empty.");
-                    if (H8.I(dr["part_status"]) == (int)CEnum.PartStatus.OBSOLETE) dt.Rows.Add("PART_STATUS", "Part is obsolete.");
+                    if (StubTools.S(dr["part_no"]).Trim().Length == 0) dt.Rows.Add("PART_NO", "Part number is empty.");
+                    if (StubTools.S(dr["part_desc"]).Trim().Length == 0) dt.Rows.Add("PART_DESC", "Part description is empty.");
+                    if (StubTools.I(dr["part_status"]) == (int)CEnum.PartStatus.OBSOLETE) dt.Rows.Add("PART_STATUS", "Part is obsolete.");
                 }
-                roDsMandatory = H8.Ds(dt);
+                roDsMandatory = StubTools.Ds(dt);
                 rbValid = dt.Rows.Count == 0;
                 return CEnum.ReturnCodes.SUCCESS;
             }
-            catch (Exception ex) { H8.Log(roTools, ex, "Validate", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
+            catch (Exception ex) { StubTools.Log(roTools, ex, "Validate", "CPartMaster", ref rsErr); return CEnum.ReturnCodes.FAILURE; }
         }
     }
 }

@@ -8,9 +8,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace HostStubs8
+namespace HostStubs
 {
-    internal static class H8
+    internal static class StubTools
     {
         // Object type codes of CR_OBJECTS / CR_REQUESTS / DCN_OBJECTS, as the module's SQL spells them.
         public const int DOC = 0, PART = 2, BOM = 8;
