@@ -273,32 +273,32 @@ namespace ChangeManagement
                 using (frmWF_Resources objShared = new frmWF_Resources(ref oTools, iDCR_ID, iObject_Id, iObj_Type , iInt_Rev_No))
                 {
 
-                objShared.ShowDialog();
+                    objShared.ShowDialog();
 
-                if (objShared.bclick)
-                {
-                    foreach (DataRow rrow in oDtSelected.Rows)
+                    if (objShared.bclick)
                     {
-                        if (objShared.ivWFTeamID == -1)
+                        foreach (DataRow rrow in oDtSelected.Rows)
                         {
-                            rrow["RESOURCES"] = "";
-                            rrow["WF_TEAM_ID"] = DBNull.Value;
-                            rrow["WF_NAME"] = "";
-                            return -1;
-                        }
-                        else
-                        {
-                            rrow["RESOURCES"] = objShared.svWFTeamDesc.ToString();
-                            rrow["WF_TEAM_ID"] = objShared.ivWFTeamID.ToString();
-                            rrow["WF_NAME"] = objShared.svWFTeamDesc;
-                            rrow["WF_TEAM_NAME"] = objShared.svWFTeamDesc;
-                            rrow.AcceptChanges();
+                            if (objShared.ivWFTeamID == -1)
+                            {
+                                rrow["RESOURCES"] = "";
+                                rrow["WF_TEAM_ID"] = DBNull.Value;
+                                rrow["WF_NAME"] = "";
+                                return -1;
+                            }
+                            else
+                            {
+                                rrow["RESOURCES"] = objShared.svWFTeamDesc.ToString();
+                                rrow["WF_TEAM_ID"] = objShared.ivWFTeamID.ToString();
+                                rrow["WF_NAME"] = objShared.svWFTeamDesc;
+                                rrow["WF_TEAM_NAME"] = objShared.svWFTeamDesc;
+                                rrow.AcceptChanges();
+                            }
                         }
                     }
-                }
-                else {
-                    return -1;
-                }
+                    else {
+                        return -1;
+                    }
                 }
             }
 

@@ -509,17 +509,17 @@ namespace ChangeManagement
                 return;
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
-            if (dr["STATUS"] == DBNull.Value)
-                continue;
+                if (dr["STATUS"] == DBNull.Value)
+                    continue;
             
-            int iWBSStatus = Convert.ToInt32(dr["STATUS"].ToString());
+                int iWBSStatus = Convert.ToInt32(dr["STATUS"].ToString());
 
-            if (iWBSStatus == 2)
-            {
-                string sError = Convert.ToString("Selected document(s) is connected to a task '" + dr["TASK_NAME"].ToString() + "' and this task is in Work breakdown structure '" + dr["WBS_NAME"].ToString() + "' and this WBS is closed");
+                if (iWBSStatus == 2)
+                {
+                    string sError = Convert.ToString("Selected document(s) is connected to a task '" + dr["TASK_NAME"].ToString() + "' and this task is in Work breakdown structure '" + dr["WBS_NAME"].ToString() + "' and this WBS is closed");
 
-                throw new Exception(sError);
-            }
+                    throw new Exception(sError);
+                }
             }
         }
     }

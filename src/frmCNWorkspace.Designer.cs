@@ -17,6 +17,11 @@ namespace ChangeManagement
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				if (oBoldRowFont != null) oBoldRowFont.Dispose();
+				if (oRegularRowFont != null) oRegularRowFont.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -1,5 +1,5 @@
 /*
- * Lets the user choose the object of a new CN: document, part or BOM (frmDCN.NewCN NewCN). Part and
+ * Lets the user choose the object of a new CN: document, part or BOM (frmDCN.NewCN). Part and
  * BOM are offered when the host integrates them (oTools.IntegratePart / IntegrateBOM). The caller
  * reads emObjectType after ShowDialog: the choice on OK, DcnObject.None on Cancel.
  */
