@@ -2250,7 +2250,8 @@ namespace ChangeManagement
 
                         int iMaxTableId = Convert.ToInt32(oDs.Tables[0].Compute("MAX(TABLE_ID)", "").ToString());
 
-                        for (Int32 i = 1; i <= iMaxTableId; i++)
+                        // every table id's columns are read from the one details table, joined once (as in the CN workspace)
+                        for (Int32 i = 1; i <= iMaxTableId && sCustomJoinQuery == string.Empty; i++)
                         {
                             if (sCustomJoinQuery == string.Empty)
                                 sCustomJoinQuery = "  LEFT JOIN CUSTOM_CHANGE_REQUEST_CHAR_DETAILS ON CUSTOM_CHANGE_REQUEST_CHAR_DETAILS.OBJECT_ID=CRM.CR_ID " +

@@ -192,6 +192,24 @@ namespace ChangeManagement
                         }
                         else
                         {
+                            if (bHasWF && ODsInput != null && ODsInput.Tables.Count > 0 && ODsInput.Tables[0].Rows.Count > 0)
+                            {
+                                ODsInput.Tables["INPUT_MAIN"].Rows[0]["NEED_RELEASED_OBJECT"] = 1;
+                                rtCode = ReturnCode_Nucleus.Failed;
+                                rtCode = oWorkFlowNucleus.WFProcess((Shared.NucleusEnumerators.WorkFlow.Operations.ChangeManagement_ApproveDCR),
+                                                                    ref ODsInput, ref strMessages);
+                                if (rtCode == ReturnCode_Nucleus.Failed)
+                                {
+                                    sErr = oWorkFlowNucleus.RemoveMessageTag(strMessages[strMessages.Length - 1].ToString());
+                                    iRet = -1;
+                                    oTools.DbExecute("UPDATE DCN_MST SET STATUS = @p0, APPROVED_BY = NULL, APPROVED_ON = NULL WHERE DCN_ID = @p1", (int)eDcnStatus, iDcnId);
+                                    throw (new Exception(oTools.GetMessage("Work flow release failed.\n\n", 305078, true) + sErr));
+                                }
+                                else
+                                {
+                                    iRet = 1;
+                                }
+                            }
                             if (dsMail != null && dsMail.Tables.Count > 0 && dsMail.Tables[0].Rows.Count > 0)
                             {
                                 iRet = oMailTools.SendMail(dsMail, oTools.LoginName, "DCN", iDcnId, ref sErr);
@@ -213,23 +231,6 @@ namespace ChangeManagement
                             MessageBox.Show(oTools.GetMessage("CN Approved successfully.\n\n", 303034, false), oTools.ApplicationName,
                             MessageBoxButtons.OK, MessageBoxIcon.Information);
 
-                            if (bHasWF && ODsInput != null && ODsInput.Tables.Count > 0 && ODsInput.Tables[0].Rows.Count > 0)
-                            {
-                                ODsInput.Tables["INPUT_MAIN"].Rows[0]["NEED_RELEASED_OBJECT"] = 1;
-                                rtCode = ReturnCode_Nucleus.Failed;
-                                rtCode = oWorkFlowNucleus.WFProcess((Shared.NucleusEnumerators.WorkFlow.Operations.ChangeManagement_ApproveDCR),
-                                                                    ref ODsInput, ref strMessages);
-                                if (rtCode == ReturnCode_Nucleus.Failed)
-                                {
-                                    sErr = oWorkFlowNucleus.RemoveMessageTag(strMessages[strMessages.Length - 1].ToString());
-                                    iRet = -1;
-                                    throw (new Exception(oTools.GetMessage("Work flow release failed.\n\n", 305078, true) + sErr));
-                                }
-                                else
-                                {
-                                    iRet = 1;
-                                }
-                            }
                             oWorkFlow.RaiseEvent();
                             oDsWorkFlowData = null;
                             UIOperations.ExplorerViewOperations(UIOperations.ExpViewOprTypes.ReBind_ExplorerView);

@@ -444,7 +444,10 @@ namespace ChangeManagement
                 {
                     odsInput.Tables["INPUT_MAIN"].Rows[0]["NEED_RELEASED_OBJECT"] = 1;
                     if (oGetWorkflow.WFProcess(Shared.NucleusEnumerators.WorkFlow.Operations.REJECT_WORKFLOW, ref odsInput, ref odsOutput) == Shared.NucleusEnumerators.ReturnCode_Nucleus.Failure)
+                    {
+                        oTools.DbExecute("UPDATE DCN_MST SET STATUS = @p0 WHERE DCN_ID = @p1", (int)eDcnStatus, iDcnId);
                         throw new Exception(oTools.GetMessage("Work flow release failed.\n\n", 305078, true) + oGetWorkflow.RemoveMessageTag(odsOutput[odsOutput.Length - 1].ToString()));
+                    }
                     oWorkFlow.RaiseEvent();
                 }
                 oDsWorkFlowData = null;

@@ -333,7 +333,7 @@ namespace ChangeManagement
             NumberGenerator.NumberGen oGenerator = new NumberGenerator.NumberGen(ref oTools);
             iStatus = oGenerator.Generate(Convert.ToInt32(NucleusEnumerators.Nucleus_Objects.eChangeManagement),
                                                     "MODULE", System.Type.Missing,
-                                                    ref sDcrRefNo,
+                                                    ref sRefNo,
                                                     ref sErrMessage, oNewDs, ref oDsUpdateFlag, ref iDocType, false);
 
             if (iStatus < 1)

@@ -205,7 +205,6 @@ namespace ChangeManagement
             ClearScreen();
             eDcrStatus = (Enumerators.ChangeManagement.EDCR_STATUS)0;
             btnGenNo_Click1(this, EventArgs.Empty);
-            if (sCR_Ref_No.Trim().Length == 0) sCR_Ref_No = sDcrRefNo;
 
             int iFlag = (int)DcnObject.IsDocument;
             if (oTools.IntegrateBOM == 1 || iPartHaveCR == 1)
@@ -514,25 +513,14 @@ namespace ChangeManagement
             }
         }
 
-        // Saves the header (UpdateDcrData: checks, custom properties, objects' expected completion dates; then the CR_MST
-        // fields it validates but leaves unwritten: category, remarks, expected completion date), then reloads.
+        // Saves the header (UpdateDcrData: checks, custom properties, objects' expected completion dates, the CR_MST
+        // category, remarks and expected completion date), then reloads.
         private void btnSave_Click(object sender, EventArgs e)
         {
             try
             {
                 if (iDCR_ID <= 0) return;
                 if (UpdateDcrData() != 1) return;
-                DataRow[] oCategory = oDsViews.Tables[0].Select("FIELD_NAME ='CATEGORY_DESCR' ");
-                DataRow[] oRemarks = oDsViews.Tables[0].Select("FIELD_NAME ='REMARKS' ");
-                DataRow[] oDate = oDsViews.Tables[0].Select("FIELD_NAME ='EXPECT_COMP_DATE' ");
-                string sRemarks = oRemarks.Length > 0 ? oRemarks[0]["VALUE"].ToString() : sEmptyString;
-                DateTime dtDate;
-                oTools.DbExecute("UPDATE CR_MST SET CR_CATEGORY = @p0, REMARKS = @p1, EXPECT_COMP_DATE = @p2, LAST_EDITED_BY = @p3, LAST_EDITED_ON = @p4 WHERE CR_ID = @p5",
-                    oCategory.Length > 0 ? (object)oTools.ConvertToInt(oCategory[0]["KEY_FIELD"].ToString()) : DBNull.Value,
-                    sRemarks.Length > 128 ? sRemarks.Substring(0, 128) : sRemarks,
-                    oDate.Length > 0 && (DateTime.TryParseExact(oDate[0]["VALUE"].ToString(), oTools.sLocalDateFormat, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dtDate)
-                        || DateTime.TryParse(oDate[0]["VALUE"].ToString(), out dtDate)) ? (object)dtDate : DBNull.Value,
-                    oTools.LoginName, DateTime.Now, iDCR_ID);
                 HandleButtonsForProcess(ButtonAction.Action_Save);
                 FillDcrDetails(iDCR_ID);
             }

@@ -310,12 +310,12 @@ namespace ChangeManagement
 
                 try
                 {
-                    int iLen = 2 + oDsDcrRequests.Tables["DCR_SHEETS"].Rows.Count;
+                    int iLen = oDsDcrRequests.Tables["DCR_SHEETS"].Rows.Count;
 
                     iReturnVal = oTools.GetDate(ref sCurrentDate, ref sError);
 
                     saSQL = new string[iLen];
-                    iLen = 2;
+                    iLen = 0;
                     foreach (DataRow drw in oDsDcrRequests.Tables["DCR_SHEETS"].Rows)
                     {
                         saSQL[iLen] = "UPDATE CR_OBJECTS SET EXPECT_COMP_DATE = " +
@@ -327,6 +327,14 @@ namespace ChangeManagement
                     }
                     iReturnVal = oTools.ExecuteSQL(oTools.Native, saSQL, ref saReturn, ref sError);
                     if (iReturnVal == -1) throw new Exception(sError);
+                    DateTime dtDate;
+                    oDrows = oDsViews.Tables[0].Select("FIELD_NAME ='EXPECT_COMP_DATE' ");
+                    iReturnVal = -1;
+                    oTools.DbExecute("UPDATE CR_MST SET CR_CATEGORY = @p0, REMARKS = @p1, EXPECT_COMP_DATE = @p2, LAST_EDITED_BY = @p3, LAST_EDITED_ON = @p4 WHERE CR_ID = @p5",
+                        invType, reviserem,
+                        oDrows.Length > 0 && (DateTime.TryParseExact(oDrows[0]["VALUE"].ToString(), oTools.sLocalDateFormat, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dtDate)
+                            || DateTime.TryParse(oDrows[0]["VALUE"].ToString(), out dtDate)) ? (object)dtDate : DBNull.Value,
+                        oTools.LoginName, DateTime.Now, iDCR_ID);
 
                     iSavedChkId = iChkId;
                 }

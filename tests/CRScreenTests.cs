@@ -122,6 +122,7 @@ namespace ChangeManagement.Tests
             int iCr = Convert.ToInt32(Scalar(oTools, "SELECT MAX(CR_ID) FROM CR_OBJECTS WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 0", iDoc));
             Assert.Equal(0, Convert.ToInt32(Scalar(oTools, "SELECT STATUS FROM CR_MST WHERE CR_ID = @p0", iCr)));
             Assert.Equal("New hole", Scalar(oTools, "SELECT DESC_OF_CHANGE_NEEDED FROM CR_REQUESTS WHERE CR_ID = @p0 AND OBJECT_ID = @p1", iCr, iDoc));
+            Assert.Equal(1, Convert.ToInt32(Scalar(oTools, "SELECT COUNT(*) FROM NUMBER_GEN_LOG L JOIN CR_MST M ON M.CR_REF_NO = L.GEN_NO WHERE M.CR_ID = @p0", iCr)));
             oFrm.Close();
         }
     
@@ -177,7 +178,8 @@ namespace ChangeManagement.Tests
             oFrm.Close();
         }
 
-        // The header (category, remarks) is edited and saved; the reopened screen shows the new values.
+        // The header (category, remarks) is edited and saved; the reopened screen shows the new values. Edited again and
+        // left by Clear, the change is saved when the user says so.
         [Fact]
         public void SaveHeaderAndReopen()
         {
@@ -200,7 +202,12 @@ namespace ChangeManagement.Tests
             oDt = Field<DataSet>(oFrm, "oDsViews").Tables[0];
             Assert.Equal("Urgent", oDt.Select("FIELD_NAME = 'REMARKS'")[0]["VALUE"].ToString());
             Assert.Equal("Cat" + iCat, oDt.Select("FIELD_NAME = 'CATEGORY_DESCR'")[0]["VALUE"].ToString());
+            Click(oFrm, "btnEdit_Click");
+            Field<DataSet>(oFrm, "oDsViews").Tables[0].Select("FIELD_NAME = 'REMARKS'")[0]["VALUE"] = "Later";
+            Field<Button>(oFrm, "btnSave").Tag = 1;
+            using (new Ui()) Click(oFrm, "btnClear_Click");
             oFrm.Close();
+            Assert.Equal("Later", Scalar(oTools, "SELECT REMARKS FROM CR_MST WHERE CR_ID = @p0", iCr));
         }
 
         // The selected request is accepted with a comment.

@@ -229,14 +229,22 @@ namespace ChangeManagement.Tests
             Assert.Equal(0, IsRead(oTools, RoutingOf(oTools, "DCR", iCr)));
         }
 
+        // The advanced view also shows the CR's custom characteristics, here one kept under table id 2.
         [Fact]
         public void CRWorkspace_AdvancedAndSavedView_ShowsColumnsAndSavesTheViewToTheMenu()
         {
             Shared.Tools oTools = NewUser();
-            RouteCr(oTools, oTools.LoginName);
+            int iCr = RouteCr(oTools, oTools.LoginName), iChar = Db.NextId(oTools, "CUSTOM_CHAR_MSTR", "CHAR_ID");
+            oTools.DbExecute("INSERT INTO CUSTOM_CHAR_MSTR (CHAR_ID, CHAR_NAME, DATA_TYPE, TABLE_ID) VALUES (@p0, 'Rev', 1, 2)", iChar);
+            oTools.DbExecute("INSERT INTO CUSTOM_OBJECT_TYPE_CHAR_LINK (CHAR_ID, FIELD_NAME, OBJECT_TYPE) VALUES (@p0, 'OBJECT_REV_NO', 3)", iChar);
+            oTools.DbExecute("INSERT INTO CUSTOM_CLASS_CHAR_MSTR (CLASS_ID, CHAR_ID) VALUES (@p0, @p0)", iChar);
+            oTools.DbExecute("INSERT INTO CUSTOM_OBJ_TYPE_CLASS_LINK (CLASS_ID, OBJ_TYPE, OBJ_TYPE_ID) VALUES (@p0, 3, 6)", iChar);
+            oTools.DbExecute("INSERT INTO CUSTOM_CHANGE_REQUEST_CHAR_DETAILS (OBJECT_ID, OBJECT_TYPE, OBJECT_REV_NO) VALUES (@p0, 3, 7)", iCr);
             frmCRWorkspace oWs = Open<frmCRWorkspace>(oTools);
 
-            Call(oWs, "tsmAdvancedView_Click");
+            try { Call(oWs, "tsmAdvancedView_Click"); }
+            finally { oTools.DbExecute("DELETE FROM CUSTOM_OBJ_TYPE_CLASS_LINK WHERE CLASS_ID = @p0", iChar); }   // other CRs' views keep no such column
+            object oRev = Rows(oWs).Where(r => Convert.ToInt32(r["DCR_ID"]) == iCr).Select(r => r["OBJECT_REV_NO"]).FirstOrDefault();
             bool bDocNoShown = Grid(oWs).Columns["OBJECT_NUMBER"].Visible;
             using (new Ui().On<Utilities.frmSaveView>(f => { Field<TextBox>(f, "txtName").Text = "Mine"; f.DialogResult = DialogResult.OK; }))
                 Call(oWs, "tsmCustomViews_Click");
@@ -246,6 +254,7 @@ namespace ChangeManagement.Tests
             string sView = Field<Label>(oWs, "lblSelectedView").Text;
             Close(oWs);
 
+            Assert.Equal(7, Convert.ToInt32(oRev));
             Assert.True(bDocNoShown);
             Assert.False(bDocNoNormal);
             Assert.NotNull(oItem);
