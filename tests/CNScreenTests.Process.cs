@@ -239,6 +239,37 @@ namespace ChangeManagement.Tests
             }
             Assert.NotEqual(0, Convert.ToInt32(oTools.DbScalar("SELECT STATUS FROM WF_RUN WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn)));
         }
+        // The workflow's run is closed elsewhere while the approver confirms: the approval (then the rejection) fails and
+        // the CN stays in progress.
+        [Fact]
+        public void ApproveOrRejectWhenTheWorkflowStepFails_LeavesTheCnInProgress()
+        {
+            Shared.Tools oTools = NewUser(), oApprover = NewUser();
+            frmDCN oFrm = NewCn(oTools, out int iCn, out int iDoc);
+            Submit(oFrm, Db.NewTeam(oTools, oApprover.LoginName));
+            oFrm.Close();
+            oTools.DbExecute("UPDATE DCN_REQUEST_DET SET REQUEST_STATUS = 1 WHERE DCN_ID = @p0", iCn);   // accepted
+            oFrm = OpenFromWorkspace(oApprover, iCn);
+            using (var ui = new Ui())
+            {
+                ui.OnMessage = m => { if (m.StartsWith("Are you sure to approve")) oTools.DbExecute("UPDATE WF_RUN SET STATUS = 1 WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn); };
+                Call(oFrm, "nbiApprove_LinkClicked", null, null);
+                oFrm.Close();
+                Assert.DoesNotContain(ui.Messages, m => m.StartsWith("CN Approved successfully"));
+                Assert.Contains(ui.Messages, m => m.StartsWith("Failed to approve CN"));
+            }
+            Assert.Equal(1, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));
+            Assert.Equal(DBNull.Value, Mst(oTools, iCn)["APPROVED_BY"]);
+            oTools.DbExecute("UPDATE WF_RUN SET STATUS = 0 WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn);
+            oFrm = OpenFromWorkspace(oApprover, iCn);
+            using (var ui = new Ui())
+            {
+                ui.OnMessage = m => { if (m.StartsWith("Are you sure to reject")) oTools.DbExecute("UPDATE WF_RUN SET STATUS = 1 WHERE OBJECT_ID = @p0 AND OBJECT_TYPE = 'DCN'", iCn); };
+                Call(oFrm, "nbiReject_LinkClicked", null, null);
+                oFrm.Close();
+            }
+            Assert.Equal(1, Convert.ToInt32(Mst(oTools, iCn)["STATUS"]));
+        }
             // The submitter views the workflow; the first stage's user sends the CN on, the second stage's user
         // forwards it back to him, and he closes the route (before the last stage, whose last user approves or rejects).
         [Fact]

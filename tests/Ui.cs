@@ -18,6 +18,7 @@ namespace ChangeManagement.Tests
         readonly Timer oTimer = new Timer { Interval = 50 };
         readonly HashSet<Form> oServed = new HashSet<Form>();
         public DialogResult Answer = DialogResult.Yes;
+        public Action<string> OnMessage;   // called with each message's text before it is answered
 
         public Ui()
         {
@@ -45,6 +46,7 @@ namespace ChangeManagement.Tests
                 if (oForm.GetType().FullName.EndsWith("MessageBoxForm"))
                 {
                     Messages.Add(oForm.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(oForm) as string);
+                    OnMessage?.Invoke(Messages.Last());
                     oForm.DialogResult = Answer;
                     oForm.Close();
                     continue;

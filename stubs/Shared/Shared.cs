@@ -855,7 +855,7 @@ namespace Shared.NucleusEnumerators
     {
         E_UNSUCCESSFUL = 0,
         Failed = -1,
-        Failure = 2,
+        Failure = -1,   // one value: the module tests a failed gateway call against either name
         JobDone = 3,
         RC_VALIDATION_FAILED = 4,
         Successful = 1,
